@@ -1,0 +1,22 @@
+#region
+
+using sanguoprotocol;
+
+#endregion
+
+/// <summary>
+/// Wraps a protocol chat message; the default constructor leaves it null.
+/// </summary>
+public class ChatMessage
+{
+    public ChatMsg m_extraInfo;
+
+    public ChatMessage()
+    {
+    }
+
+    public ChatMessage(ChatMsg m_extraInfo)
+    {
+        this.m_extraInfo = m_extraInfo;
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// BR_None is 2, not 0, so a default-initialised result reads as a red-side win.
+/// </summary>
+public enum EBattleResult
+{
+	BR_RedSideWin,
+	BR_BlueSideWin,
+	BR_None
+}

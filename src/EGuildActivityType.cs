@@ -1,0 +1,9 @@
+/// <summary>
+/// GUILD_ACTIVITY_NULL is 0; JUBAOPEN is 2.
+/// </summary>
+internal enum EGuildActivityType
+{
+	GUILD_ACTIVITY_NULL,
+	GUILD_ACTIVITY_HUANGJINRUQIN,
+	GUILD_ACTIVITY_JUBAOPEN
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// Implicit values 0 to 4, MEMBER_DONATE first.
+/// </summary>
+internal enum EGuildNewsType
+{
+	GUILD_NEWS_MEMBER_DONATE,
+	GUILD_NEWS_GUILD_UPGRADE,
+	GUILD_NEWS_RANK_IMPROVE,
+	GUILD_NEWS_BE_VICE_MASTER,
+	GUILD_NEWS_HUANGJIN_RANK
+}

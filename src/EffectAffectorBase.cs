@@ -1,0 +1,17 @@
+using UnityEngine;
+using GCGame;
+using GCGame.AI;
+
+public class EffectAffectorBase
+{
+    public EffectAffectorBase()
+    {
+
+    }
+    public virtual void Init()
+    {
+    }
+    public virtual void Affect(Transform trm, float time)
+    {
+    }
+}

@@ -1,0 +1,69 @@
+using ProtoBuf;
+using Meldetor.Service;
+using ProtobufProtocol;
+using UnityEngine;
+using sanguoprotocol;
+
+/// <summary>
+/// Single-message result screen for small adventures; closing it hands control back to the root
+/// through ShowAdventureReturn.
+/// </summary>
+public class UIAdventureSmall : MonoBehaviour {
+
+
+    public UIAdventure m_kRoot;
+    private SCAdventureResult m_kSCAdventureResult = null;
+    public UILabel m_kTitle;
+    public GameObject m_kBtn = null;
+    public UILabel m_kText;
+    public UILabel m_kSenderName;
+    public UITexture m_kTextureMain;
+    public UILabel  m_kReward;
+    public UITexture m_kBg;
+    // Use this for initialization
+    void Start ()
+    {
+	    UIEventListener.Get(m_kBtn).onClick += OnClick;
+	}
+
+    void Update()
+    {
+        //方便贴图可以自动更新的做法
+        m_kBg.MarkAsChanged();
+    }
+
+    public void Run(SCAdventureResult kSCAdventureResult)
+    {
+        m_kSCAdventureResult = kSCAdventureResult;
+
+        // The player name is put in front of the label's current text. Calling Run again without
+        // resetting the label repeats the name.
+        m_kTitle.text = PlayerData.Instance().GetPlayerName() + m_kTitle.text; //英雄的XXX
+
+        CSVAdventure.Item adItem =CSVAdventure.Instance().GetItem(m_kSCAdventureResult.nAdventureID);
+        CSVAdventureSmall.Item adSmall =CSVAdventureSmall.Instance().GetItem(adItem.nSizeID);
+
+        m_kSenderName.text = adSmall.strSenderName;
+        m_kText.text = adSmall.strMsgText;
+        RenderUtility.LoadUITexture(m_kTextureMain, adSmall.strSprite,RenderUtility.MATERIALTYPE.MT_UNLIT_TRANSPARENT,"UITexture/card_list/who");
+        // Always shows reward number 1; this screen has only one reward.
+        m_kReward.text = SYSAdventureSystem.GetShowRewardDesc(m_kSCAdventureResult.nAdventureID,1,true);
+        gameObject.SetActive(true);
+    }
+
+    void OnClick(GameObject kGo)
+    {
+        Exit();
+    }
+
+    void Exit()
+    {
+        gameObject.SetActive(false);
+        m_kRoot.ShowAdventureReturn();
+    }
+
+    void OnReturn()
+    {
+        Exit();
+    }
+}

@@ -1,0 +1,29 @@
+using Object = UnityEngine.Object;
+using GameLogic;
+using GameFramework;
+using Games.GlobeDefine;
+using Games.LogicObj;
+using UnityEngine;
+/// <summary>
+/// 属性项item
+/// </summary>
+public class UICardDetailAttItem : MonoBehaviour {
+    public UILabel m_kLabTitle;
+    public UILabel m_kLabAttr1;
+    public UILabel m_kLabAttr2;
+    public UILabel m_kLabAttr3;
+
+    /// <summary>
+    /// Fills the title and three stat labels, then shows the row, so a pooled or hidden item
+    /// becomes visible whenever data is set.
+    /// </summary>
+    public void SetData(string strName,int strAttr1,int strAttr2,int strAttr3)
+    {
+        m_kLabTitle.text = strName;
+        m_kLabAttr1.text = strAttr1.ToString();
+        m_kLabAttr2.text = strAttr2.ToString();
+        m_kLabAttr3.text = strAttr3.ToString();
+
+        gameObject.SetActive(true);
+    }
+}

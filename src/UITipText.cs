@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class UITipText : MonoBehaviour
+{
+	public UILabel m_kLabTitle;
+	public UILabel m_kLabContent;
+	
+	public GameObject m_kSprBg1;
+	public GameObject m_kSprBg2;
+	
+	/// <summary>
+	/// Text heights over 100 grow both backgrounds by the excess, for example 140 adds 40 to each
+	/// background's y scale.
+	/// </summary>
+	public void SetItem(string strTitle, string strContent)
+	{
+		this.gameObject.SetActive(true);
+		
+		m_kLabTitle.text = strTitle;
+		
+		m_kLabContent.text = strContent;
+		
+		float fH = (m_kLabContent.relativeSize.y) * m_kLabContent.transform.localScale.y;
+		
+		if(fH > 100.0f)
+		{
+			if(m_kSprBg1 != null)
+			{
+				// The growth is added to the current scale, so repeated calls keep enlarging the
+				// background.
+				m_kSprBg1.transform.localScale = new Vector3(m_kSprBg1.transform.localScale.x, (fH - 100.0f) + m_kSprBg1.transform.localScale.y, 1);
+			}
+			
+			if(m_kSprBg2 != null)
+			{
+				m_kSprBg2.transform.localScale = new Vector3(m_kSprBg2.transform.localScale.x, (fH - 100.0f) + m_kSprBg2.transform.localScale.y, 1);
+			}
+		}
+	}
+}

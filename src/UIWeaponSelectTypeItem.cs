@@ -1,0 +1,7 @@
+using UnityEngine;
+/// <summary>
+/// Adds no behavior of its own.
+/// </summary>
+public class UIWeaponSelectTypeItem : MonoBehaviour
+{
+}
