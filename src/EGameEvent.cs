@@ -129,5 +129,18 @@ public enum EGameEvent
 	GE_Mail_Remove,
 	GE_PLAYER_RETURN_ZHANLI,
 	GE_PLAYER_RETURN_AFK_DAYS,
-	GE_PLUNDER_NOT_FOUND_TARGET
+	GE_PLUNDER_NOT_FOUND_TARGET,
+
+	/// <summary>
+	/// Other names the arena and challenge systems use for the events above.
+	/// </summary>
+	GEVENT_ARENGETCHANCE = GE_ArenChance,
+	GEVENT_ARENGETITEM = GE_ArenGift,
+	GEVENT_ARENLEVELUP = GE_ArenLevelUp,
+	GEVENT_ARENABATTLERECORD = GE_ArenInfo,
+	EGE_ChallengeInfo = GE_Challenge,
+	/// <summary>
+	/// Sent by the client: the event goes out as the message that selects a challenge.
+	/// </summary>
+	EGE_ChangeChallengeIndex = (int)ProtocolType.CS_Challenge_Index
 }

@@ -170,6 +170,17 @@ public enum MessageName
 
 
     // 分享FACEBOOK消息
-    MN_CAH_FacebookInivte       = 1000
+    MN_CAH_FacebookInivte       = 1000,
+
+    /// <summary>
+    /// These names are registered as game event types (RegeditEventFunc), so each carries the
+    /// number of its server game event (EGameEvent) even where that number is also another
+    /// name's; nothing broadcasts them through MessageHelper.
+    /// </summary>
+    MN_WorldCup_Aesset                      = (int)EGameEvent.GE_Competitor_Aesset,
+    MN_WorldCup_State                       = (int)EGameEvent.GE_Competitor_State,
+    MN_WorldCup_Cancel                      = (int)EGameEvent.GE_Competitor_Cancel,
+    MN_Equipment_SearchResult               = (int)EGameEvent.GE_EQUIPMENT_ACTIVITY_RESULT,
+    MN_Equipment_RepeatRewardResult         = (int)EGameEvent.GE_EQUIPMENT_ACTIVITY_REPEATRESULT
 
 }

@@ -6,7 +6,7 @@ using sanguoprotocol;
 /// One GameEvent instance is reused for every send, so each overload must clear it first and finish
 /// filling it before sending.
 /// </summary>
-class SYSEventSystem : Singleton<SYSEventSystem>
+partial class SYSEventSystem : Singleton<SYSEventSystem>
 {
     sanguoprotocol.GameEvent m_kGameEvent = new sanguoprotocol.GameEvent();
 
