@@ -14,5 +14,6 @@ public enum EBtnClickCount
 	EBCC_FriendBtnCount,
 	EBCC_GuildBtnCount,
 	EBCC_NavBtnCount,
-	EBCC_Count
+	EBCC_Count,
+	EBCC_MAX = EBCC_Count
 }

@@ -40,5 +40,8 @@ public enum ECardLotteryType
 	/// Weapon jumps to 1000; CLT_Count is 1001, so it is not a count of the members.
 	/// </summary>
 	CLT_Weapon = 1000,
-	CLT_Count = 1001
+	CLT_Count = 1001,
+	CLT_Score = 19,
+	CLT_Lucky = CLT_GOD,
+	CLT_Invalid = -1
 }

@@ -12,5 +12,11 @@ public enum ECardOperation
 	CO_StoneStar,
 	CO_StoneCount,
 	CO_AdvStar,
-	CO_Compound
+	CO_Compound,
+	CO_Smriti,
+	CO_New = CO_Add,
+	CO_Update = CO_Upgrade,
+	CO_BroachCollect = CO_Collect,
+	CO_StoneLevelUpgrade = CO_StoneLevel,
+	CO_StoneStarUpgrade = CO_StoneStar
 }

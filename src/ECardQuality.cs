@@ -8,5 +8,6 @@ public enum ECardQuality
 	CQ_Black,
 	CQ_Silver,
 	CQ_Gold,
-	CQ_Diamond
+	CQ_Diamond,
+	CQ_Orange = CQ_Gold
 }

@@ -10,5 +10,6 @@ public enum ECardStyle
 	ECS_SP_YongJiang,
 	ECS_SP_JiangJun,
 	ECS_SP_ZhiJiang,
-	ECS_SP_CeShi
+	ECS_SP_CeShi,
+	ECS_Special
 }

@@ -15,5 +15,6 @@ public enum ECardUsingState
 	CUS_Plan2,
 	CUS_Plan3,
 	CUS_ShowCard,
-	CUS_Free
+	CUS_Free,
+	CUS_TeamPlan1 = CUS_Plan1
 }

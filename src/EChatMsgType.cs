@@ -9,5 +9,12 @@ public enum EChatMsgType
 	CMT_Team,
 	CMT_Country,
 	CMT_Friend,
-	CMT_Count
+	CMT_Count,
+	CMT_Guild = CMT_Group,
+	Chat_System = CMT_System,
+	Chat_World = CMT_World,
+	Chat_Guild = CMT_Group,
+	Chat_Team = CMT_Team,
+	Chat_CupCountry = CMT_Country,
+	Chat_Whisper = CMT_Friend
 }

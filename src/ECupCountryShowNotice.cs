@@ -4,5 +4,7 @@
 public enum ECupCountryShowNotice
 {
 	ECCSN_Close,
-	ECCSN_On
+	ECCSN_On,
+	OnlyMyCity,
+	ENS_NULL = ECCSN_Close
 }

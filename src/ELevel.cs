@@ -17,5 +17,7 @@ public enum ELevel
 	LVL_CupCountryBattleField,
 	LVL_ScenesTransition,
 	LVL_Disconnection,
-	LVL_Count
+	LVL_Count,
+	LVL_Login = LVL_Start,
+	LVL_COUNT = LVL_Count
 }

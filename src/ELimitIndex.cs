@@ -68,5 +68,6 @@ internal enum ELimitIndex
 	/// <summary>
 	/// WildIndex_End is 1014, one past LI_TopTeam.
 	/// </summary>
-	LI_WildIndex_End
+	LI_WildIndex_End,
+	LI_Max = LI_Count
 }

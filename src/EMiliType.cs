@@ -16,5 +16,7 @@ public enum EMiliType
 	MT_GongGong,
 	MT_FangQi,
 	MT_GongQi,
-	MT_Count
+	MT_Count,
+	MT_BuBing = MT_QiangBing,
+	MT_Num = MT_Count
 }

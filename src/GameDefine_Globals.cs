@@ -188,7 +188,10 @@ public enum GUIDE_TYPE
     GT_EquipmentUpgrade,
     GT_EquipmentSet,
     GT_Training,
-    GT_TrainingBookStore
+    GT_TrainingBookStore,
+    GT_BuzhenBudui,
+    GT_BuzhenZhanfa,
+    GT_BuzhenZhuangbei
 }
 
 /// <summary>
@@ -421,7 +424,25 @@ public enum ERewardType
     RT_Fanxian = 101,
     RT_Mail = 102,
     RT_Yupai = 53,
-    RT_BaodiQuan = 54
+    RT_BaodiQuan = 54,
+    /// <summary>
+    /// Names the UI code uses: reward kinds shown by the campaign star rewards (tech power with the
+    /// hammer icon, the store's money, card soul), the resource screen's card and weapon materials,
+    /// challenge fragments; and RT_Battle, the tutorial reward that plays a local battle.
+    /// </summary>
+    ERT_MONEY = RT_TechPower,
+    ERT_DIAMOND = RT_Money,
+    ERT_SPIRIT = RT_CardSoul,
+    EAT_CARD_MATERIAL = RT_Card,
+    EAT_MAGIC_WEAPON_WEPONMATERIAL = RT_WeaponItem,
+    ERT_Debris = RT_ChallengeItems,
+    RT_Item = 103,
+    RT_Battle = 104,
+    /// <summary>
+    /// Reward source types (the third AddNotice argument, the title index of UTF8String.GetAssetAddTitle).
+    /// </summary>
+    ERT_ASSET = 1,
+    ERT_CC_HARASSING = 27
 }
 
 /// <summary>
@@ -433,7 +454,8 @@ public enum EResIconType
     EBI_Small,
     EBI_Big,
     EBI_Holiday,
-    ERI_Border = 10
+    ERI_Border = 10,
+    ERI_Small = EBI_Small
 }
 
 public enum EResPageType
@@ -533,7 +555,8 @@ public enum ERoomState
     ERS_NoTeam,
     ERS_TeamReady,
     ERS_TeamJoin,
-    ERS_TeamFight
+    ERS_TeamFight,
+    ERS_TeamNotExsit
 }
 
 public enum ETroopRoles
@@ -551,7 +574,8 @@ public enum ETimeZone
 {
     ETZ_Default = 0,
     ETZ_Unit = 1,
-    ETZ_Europe = 2
+    ETZ_Europe = 2,
+    ETZ_USA = ETZ_Unit
 }
 
 public enum ESdkInviteReward
@@ -664,7 +688,9 @@ public enum FULLSCREENUI
     UI_StoneReset = 113,
     UI_BookSelect,
     UI_Count,
-    UI_NONE
+    UI_NONE,
+    UI_None = UI_NONE,
+    UI_NUMBER = UI_Count
 }
 
 public enum EStoreType
@@ -675,7 +701,13 @@ public enum EStoreType
     EST_Cardsoul = 3,
     EST_RedeemKey = 5,
     EST_Gear = 6,
-    EST_Count = 7
+    EST_Count = 7,
+    /// <summary>
+    /// The diamond store sells for real money; EST_Hero is the shop goods type of hero offers.
+    /// </summary>
+    EST_Money = EST_Diamond,
+    EST_Hero = 8,
+    EST_MaxNum = 9
 }
 
 public enum EUrlParamType
@@ -712,7 +744,7 @@ public enum EUrlMethodType
 
 /// <summary>
 /// The Min and Max entries are aliases marking the inclusive range of each kind of troop. For
-/// example, Qi runs from 4 to 7, which takes in the left and right Tuji variants. ZF_Count is 8,
+/// example, Qi runs from 4 to 7, which takes in the left and right Tuji variants. ZF_Count is 8
 /// one past the highest value.
 /// </summary>
 public enum EZhanfa

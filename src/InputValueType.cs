@@ -92,7 +92,9 @@ public enum eCCQixieType
     E_CC_QX_YUNTI = 0,
     E_CC_QX_TOUSHI = 1,
     E_CC_QX_CHONGCHE = 2,
-    E_CC_QX_COUNT = 3
+    E_CC_QX_COUNT = 3,
+    CC_QIXIE_NULL = -1,
+    CC_QIXIE_MAX = E_CC_QX_COUNT
 }
 
 /// <summary>
