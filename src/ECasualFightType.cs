@@ -1,0 +1,7 @@
+/// <summary>
+/// Kinds of casual fights.
+/// </summary>
+public enum ECasualFightType
+{
+    WuXieTianXia = 1,
+}

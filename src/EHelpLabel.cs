@@ -1,0 +1,7 @@
+/// <summary>
+/// Help pages (the help screen's page id).
+/// </summary>
+public enum EHelpLabel
+{
+    EHL_Smiriti = 2,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Help pages (the help screen's page id).
+/// </summary>
+public enum EHelpUIId
+{
+    HUI_CardJueXingChange = 3,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Help pages (the help screen's page id).
+/// </summary>
+public enum EMHelpInfo
+{
+    EMHI_ResPlunder = 4,
+}

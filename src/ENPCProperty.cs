@@ -1,0 +1,7 @@
+/// <summary>
+/// Kinds of NPCs (the NPC table's iType).
+/// </summary>
+public enum ENPCProperty
+{
+    NT_Level = 1,
+}
