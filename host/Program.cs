@@ -1,0 +1,61 @@
+// The host: does the engine's part for the game and no more. It builds the first scene's object
+// (the one holding GameCreate), runs the engine stand-in's frames until it is stopped (a frame
+// count, a time, Ctrl+C or the game quitting), and hands the game its settings: the web endpoint
+// of the server list (which names the game server's address and port), the data folders.
+using System;
+using UnityEngine;
+
+static class Program
+{
+    static int Main(string[] args)
+    {
+        string strServerList = Setting(args, "--server-list", "GAME_SERVER_LIST_URL", "http://127.0.0.1:8081/info.php");
+        string strResources = Setting(args, "--resources", "GAME_RESOURCES", null);
+        string strData = Setting(args, "--data", "GAME_DATA", null);
+        int nFrames = int.Parse(Setting(args, "--frames", "GAME_FRAMES", "0"));
+        float fSeconds = float.Parse(Setting(args, "--seconds", "GAME_SECONDS", "0"), System.Globalization.CultureInfo.InvariantCulture);
+
+        if (strResources != null)
+        {
+            EngineHost.ResourcesPath = strResources;
+        }
+        if (strData != null)
+        {
+            EngineHost.PersistentDataPath = strData;
+        }
+        bool bStop = false;
+        Console.CancelKeyPress += delegate(object sender, ConsoleCancelEventArgs e) { e.Cancel = true; bStop = true; };
+
+        // The channel's server list address is a setting of the player build: here it points at
+        // the game server stand-in on this machine.
+        Singleton<SdkInterface>.Instance().Data.ServerListUrl = strServerList;
+
+        GameObject kScene = new GameObject("GameCreate");
+        kScene.AddComponent<GameCreate>();
+
+        int nRun = 0;
+        System.Diagnostics.Stopwatch kClock = System.Diagnostics.Stopwatch.StartNew();
+        while (!bStop && !EngineHost.QuitRequested
+            && (nFrames <= 0 || nRun < nFrames)
+            && (fSeconds <= 0f || kClock.Elapsed.TotalSeconds < fSeconds))
+        {
+            EngineHost.Run(1);
+            nRun++;
+        }
+        Debug.Log("Host stopped after " + nRun + " frames");
+        return 0;
+    }
+
+    static string Setting(string[] args, string strName, string strEnv, string strDefault)
+    {
+        for (int i = 0; i + 1 < args.Length; i++)
+        {
+            if (args[i] == strName)
+            {
+                return args[i + 1];
+            }
+        }
+        string strValue = Environment.GetEnvironmentVariable(strEnv);
+        return string.IsNullOrEmpty(strValue) ? strDefault : strValue;
+    }
+}
