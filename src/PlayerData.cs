@@ -16,6 +16,14 @@ public class PlayerData : Singleton<PlayerData>
     public delegate void DataUpdated();
 
     /// <summary>
+    /// Indexes of the player's limits (GetIndexLimitValue).
+    /// </summary>
+    public enum IndexLimitType
+    {
+        ILT_TROOP = 0,
+    }
+
+    /// <summary>
     /// One data message: the class it is read as, where it is kept and who is told.
     /// </summary>
     private class DataMsg
