@@ -1,0 +1,291 @@
+// Stand-in for the Unity engine (not the engine): WWW does its real HTTP GET or POST (HttpClient)
+// in the background; a coroutine yielding it waits until it is done. file:// addresses read the file.
+// WWWForm builds the form's body as the engine sends it.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public sealed class WWWForm
+    {
+        readonly List<string> m_kFieldNames = new List<string>();
+        readonly List<byte[]> m_kFieldValues = new List<byte[]>();
+        readonly List<string> m_kFileNames = new List<string>();
+        readonly List<string> m_kMimeTypes = new List<string>();
+        bool m_bMultipart;
+        readonly string m_strBoundary = "----StandInBoundary" + Guid.NewGuid().ToString("N");
+
+        public void AddField(string fieldName, string value) { AddField(fieldName, value, Encoding.UTF8); }
+
+        public void AddField(string fieldName, string value, Encoding e)
+        {
+            m_kFieldNames.Add(fieldName);
+            m_kFieldValues.Add(e.GetBytes(value ?? ""));
+            m_kFileNames.Add(null);
+            m_kMimeTypes.Add("text/plain; charset=\"utf-8\"");
+        }
+
+        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
+
+        public void AddBinaryData(string fieldName, byte[] contents) { AddBinaryData(fieldName, contents, null, null); }
+        public void AddBinaryData(string fieldName, byte[] contents, string fileName) { AddBinaryData(fieldName, contents, fileName, null); }
+
+        public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
+        {
+            m_bMultipart = true;
+            m_kFieldNames.Add(fieldName);
+            m_kFieldValues.Add(contents ?? new byte[0]);
+            m_kFileNames.Add(fileName ?? (fieldName + ".dat"));
+            m_kMimeTypes.Add(mimeType ?? "application/octet-stream");
+        }
+
+        public Dictionary<string, string> headers
+        {
+            get
+            {
+                Dictionary<string, string> h = new Dictionary<string, string>();
+                h["Content-Type"] = ContentType;
+                return h;
+            }
+        }
+
+        internal string ContentType
+        {
+            get { return m_bMultipart ? "multipart/form-data; boundary=\"" + m_strBoundary + "\"" : "application/x-www-form-urlencoded"; }
+        }
+
+        public byte[] data
+        {
+            get
+            {
+                MemoryStream ms = new MemoryStream();
+                if (!m_bMultipart)
+                {
+                    for (int i = 0; i < m_kFieldNames.Count; i++)
+                    {
+                        if (i > 0) ms.WriteByte((byte)'&');
+                        byte[] k = Encoding.UTF8.GetBytes(Uri.EscapeDataString(m_kFieldNames[i]));
+                        byte[] v = Encoding.UTF8.GetBytes(Uri.EscapeDataString(Encoding.UTF8.GetString(m_kFieldValues[i])));
+                        ms.Write(k, 0, k.Length);
+                        ms.WriteByte((byte)'=');
+                        ms.Write(v, 0, v.Length);
+                    }
+                    return ms.ToArray();
+                }
+                for (int i = 0; i < m_kFieldNames.Count; i++)
+                {
+                    StringBuilder head = new StringBuilder();
+                    head.Append("--").Append(m_strBoundary).Append("\r\n");
+                    head.Append("Content-Disposition: form-data; name=\"").Append(m_kFieldNames[i]).Append('"');
+                    if (m_kFileNames[i] != null) head.Append("; filename=\"").Append(m_kFileNames[i]).Append('"');
+                    head.Append("\r\nContent-Type: ").Append(m_kMimeTypes[i]).Append("\r\n\r\n");
+                    byte[] hb = Encoding.UTF8.GetBytes(head.ToString());
+                    ms.Write(hb, 0, hb.Length);
+                    ms.Write(m_kFieldValues[i], 0, m_kFieldValues[i].Length);
+                    ms.WriteByte((byte)'\r');
+                    ms.WriteByte((byte)'\n');
+                }
+                byte[] tail = Encoding.UTF8.GetBytes("--" + m_strBoundary + "--\r\n");
+                ms.Write(tail, 0, tail.Length);
+                return ms.ToArray();
+            }
+        }
+    }
+
+    public sealed class WWW : IDisposable, IYieldUntilDone
+    {
+        static readonly HttpClient s_kClient = CreateClient();
+
+        readonly string m_strUrl;
+        readonly CancellationTokenSource m_kCancel = new CancellationTokenSource();
+        volatile bool m_bDone;
+        byte[] m_kBytes;
+        string m_strError;
+        string m_strText;
+        Dictionary<string, string> m_kResponseHeaders = new Dictionary<string, string>();
+        AssetBundle m_kBundle;
+        Texture2D m_kTexture;
+
+        static HttpClient CreateClient()
+        {
+            HttpClient c = new HttpClient();
+            c.Timeout = TimeSpan.FromSeconds(60);
+            return c;
+        }
+
+        public WWW(string url) : this(url, null, null, null) { }
+
+        public WWW(string url, WWWForm form) : this(url, form.data, form.ContentType, null) { }
+
+        public WWW(string url, byte[] postData) : this(url, postData, "application/x-www-form-urlencoded", null) { }
+
+        public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url, postData, null, headers) { }
+
+        WWW(string url, byte[] postData, string contentType, Dictionary<string, string> headers)
+        {
+            m_strUrl = url;
+            Task.Run(delegate { return Fetch(url, postData, contentType, headers); });
+        }
+
+        async Task Fetch(string url, byte[] postData, string contentType, Dictionary<string, string> headers)
+        {
+            try
+            {
+                if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+                {
+                    string path = new Uri(url).LocalPath;
+                    if (File.Exists(path)) m_kBytes = File.ReadAllBytes(path);
+                    else m_strError = "Couldn't open file " + path;
+                    return;
+                }
+                HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+                if (postData != null)
+                {
+                    ByteArrayContent body = new ByteArrayContent(postData);
+                    string type = contentType;
+                    if (headers != null && headers.ContainsKey("Content-Type")) type = headers["Content-Type"];
+                    if (type == null) type = "application/x-www-form-urlencoded";
+                    body.Headers.TryAddWithoutValidation("Content-Type", type);
+                    request.Content = body;
+                }
+                if (headers != null)
+                {
+                    foreach (KeyValuePair<string, string> h in headers)
+                    {
+                        if (h.Key == "Content-Type") continue;
+                        request.Headers.TryAddWithoutValidation(h.Key, h.Value);
+                    }
+                }
+                using (HttpResponseMessage response = await s_kClient.SendAsync(request, m_kCancel.Token).ConfigureAwait(false))
+                {
+                    m_kBytes = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+                    Dictionary<string, string> rh = new Dictionary<string, string>();
+                    rh["STATUS"] = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
+                    foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
+                    foreach (KeyValuePair<string, IEnumerable<string>> h in response.Content.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
+                    m_kResponseHeaders = rh;
+                    if ((int)response.StatusCode >= 400) m_strError = (int)response.StatusCode + " " + response.ReasonPhrase;
+                }
+            }
+            catch (OperationCanceledException)
+            {
+                if (m_strError == null) m_strError = m_kCancel.IsCancellationRequested ? "Aborted" : "Request timeout";
+            }
+            catch (Exception e)
+            {
+                m_strError = e.InnerException != null ? e.InnerException.Message : e.Message;
+            }
+            finally
+            {
+                if (m_kBytes == null) m_kBytes = new byte[0];
+                m_bDone = true;
+            }
+        }
+
+        public string url { get { return m_strUrl; } }
+        public bool isDone { get { return m_bDone; } }
+        public float progress { get { return m_bDone ? 1f : 0f; } }
+        public float uploadProgress { get { return m_bDone ? 1f : 0f; } }
+        public int bytesDownloaded { get { return m_bDone ? m_kBytes.Length : 0; } }
+        bool IYieldUntilDone.IsDoneForYield { get { return m_bDone; } }
+
+        public string error { get { return m_bDone ? m_strError : null; } }
+
+        public byte[] bytes { get { return m_bDone ? m_kBytes : new byte[0]; } }
+
+        public string text
+        {
+            get
+            {
+                if (!m_bDone) return "";
+                if (m_strText == null) m_strText = TextAsset.DecodeText(m_kBytes);
+                return m_strText;
+            }
+        }
+
+        public Dictionary<string, string> responseHeaders { get { return m_bDone ? m_kResponseHeaders : new Dictionary<string, string>(); } }
+
+        // The downloaded bytes as a bundle (its main asset is their text).
+        public AssetBundle assetBundle
+        {
+            get
+            {
+                if (!m_bDone || m_strError != null) return null;
+                if (m_kBundle == null) m_kBundle = AssetBundle.CreateFromMemoryImmediate(m_kBytes);
+                return m_kBundle;
+            }
+        }
+
+        // Only the image's size is read: the stand-in draws nothing.
+        public Texture2D texture
+        {
+            get
+            {
+                if (m_kTexture == null)
+                {
+                    m_kTexture = new Texture2D(2, 2);
+                    if (m_bDone) m_kTexture.LoadImage(m_kBytes);
+                }
+                return m_kTexture;
+            }
+        }
+
+        public void LoadImageIntoTexture(Texture2D tex)
+        {
+            if (m_bDone) tex.LoadImage(m_kBytes);
+        }
+
+        public void Dispose()
+        {
+            if (!m_bDone) m_kCancel.Cancel();
+        }
+
+        // No cache in the stand-in: every call downloads.
+        public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
+        public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url); }
+
+        public static string EscapeURL(string s) { return EscapeURL(s, Encoding.UTF8); }
+
+        public static string EscapeURL(string s, Encoding e)
+        {
+            if (s == null) return null;
+            StringBuilder sb = new StringBuilder();
+            foreach (byte b in e.GetBytes(s))
+            {
+                char c = (char)b;
+                if ((c >= 'a' && c <= 'z') || (c >= 'A' && c <= 'Z') || (c >= '0' && c <= '9') || c == '-' || c == '_' || c == '.' || c == '*') sb.Append(c);
+                else if (c == ' ') sb.Append('+');
+                else sb.Append('%').Append(((int)b).ToString("x2"));
+            }
+            return sb.ToString();
+        }
+
+        public static string UnEscapeURL(string s) { return UnEscapeURL(s, Encoding.UTF8); }
+
+        public static string UnEscapeURL(string s, Encoding e)
+        {
+            if (s == null) return null;
+            if (s.IndexOf('%') < 0 && s.IndexOf('+') < 0) return s;
+            List<byte> bytes = new List<byte>();
+            for (int i = 0; i < s.Length; i++)
+            {
+                char c = s[i];
+                if (c == '+') bytes.Add((byte)' ');
+                else if (c == '%' && i + 2 < s.Length && IsHex(s[i + 1]) && IsHex(s[i + 2]))
+                {
+                    bytes.Add(Convert.ToByte(s.Substring(i + 1, 2), 16));
+                    i += 2;
+                }
+                else bytes.AddRange(e.GetBytes(c.ToString()));
+            }
+            return e.GetString(bytes.ToArray());
+        }
+
+        static bool IsHex(char c) { return (c >= '0' && c <= '9') || (c >= 'a' && c <= 'f') || (c >= 'A' && c <= 'F'); }
+    }
+}
