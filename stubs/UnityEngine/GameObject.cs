@@ -183,6 +183,14 @@ namespace UnityEngine
             return null;
         }
 
+        // an array of the type asked, as the engine gives
+        static Component[] TypedArray(Type type, List<Component> list)
+        {
+            Component[] result = (Component[])Array.CreateInstance(typeof(Component).IsAssignableFrom(type) ? type : typeof(Component), list.Count);
+            for (int i = 0; i < list.Count; i++) result[i] = list[i];
+            return result;
+        }
+
         public Component[] GetComponents(Type type)
         {
             List<Component> list = new List<Component>();
@@ -190,7 +198,7 @@ namespace UnityEngine
             {
                 if (!c.m_bDestroyed && type.IsInstanceOfType(c)) list.Add(c);
             }
-            return list.ToArray();
+            return TypedArray(type, list);
         }
 
         public T[] GetComponents<T>() where T : Component
@@ -259,7 +267,7 @@ namespace UnityEngine
                     if (!c.m_bDestroyed && type.IsInstanceOfType(c)) list.Add(c);
                 }
             }
-            return list.ToArray();
+            return TypedArray(type, list);
         }
 
         public T[] GetComponentsInChildren<T>() where T : Component

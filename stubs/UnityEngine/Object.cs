@@ -174,7 +174,10 @@ namespace UnityEngine
                     found.Add(c);
                 }
             }
-            return found.ToArray();
+            // an array of the type asked, as the engine gives (callers cast it to that type's array)
+            Object[] result = (Object[])Array.CreateInstance(typeof(Object).IsAssignableFrom(type) ? type : typeof(Object), found.Count);
+            for (int i = 0; i < found.Count; i++) result[i] = found[i];
+            return result;
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object
