@@ -29,12 +29,6 @@ namespace UnityEngine
         PlayNow = 2
     }
 
-    public enum AnimationBlendMode
-    {
-        Blend = 0,
-        Additive = 1
-    }
-
     public struct Keyframe
     {
         public float time;
@@ -161,20 +155,9 @@ namespace UnityEngine
         }
     }
 
-    public sealed class AnimationEvent
-    {
-        public string functionName = "";
-        public float time;
-        public string stringParameter = "";
-        public float floatParameter;
-        public int intParameter;
-        public Object objectReferenceParameter;
-    }
-
     public sealed class AnimationClip : Object
     {
         float m_fLength;
-        readonly List<AnimationEvent> m_kEvents = new List<AnimationEvent>();
 
         public float frameRate = 30f;
         public WrapMode wrapMode = WrapMode.Default;
@@ -191,17 +174,6 @@ namespace UnityEngine
         }
 
         public void ClearCurves() { m_fLength = 0f; }
-        public void AddEvent(AnimationEvent evt) { m_kEvents.Add(evt); }
-        public AnimationEvent[] events
-        {
-            get { return m_kEvents.ToArray(); }
-            set
-            {
-                m_kEvents.Clear();
-                if (value != null) m_kEvents.AddRange(value);
-            }
-        }
-        public void EnsureQuaternionContinuity() { }
     }
 
     public sealed class AnimationState
@@ -217,7 +189,6 @@ namespace UnityEngine
 
         public float weight;
         public int layer;
-        public AnimationBlendMode blendMode = AnimationBlendMode.Blend;
 
         internal AnimationState(Animation owner, AnimationClip clip, string name)
         {
@@ -234,7 +205,6 @@ namespace UnityEngine
             s.m_fSpeed = m_fSpeed;
             s.weight = weight;
             s.layer = layer;
-            s.blendMode = blendMode;
             return s;
         }
 
@@ -479,9 +449,6 @@ namespace UnityEngine
             return state;
         }
 
-        public AnimationState CrossFadeQueued(string animation) { return PlayQueued(animation); }
-        public AnimationState CrossFadeQueued(string animation, float fadeLength) { return PlayQueued(animation); }
-
         public void Blend(string animation) { Blend(animation, 1f, 0.3f); }
         public void Blend(string animation, float targetWeight) { Blend(animation, targetWeight, 0.3f); }
 
@@ -535,7 +502,6 @@ namespace UnityEngine
     public sealed class Animator : Behaviour
     {
         readonly Dictionary<string, float> m_kFloats = new Dictionary<string, float>();
-        readonly Dictionary<string, int> m_kInts = new Dictionary<string, int>();
         readonly Dictionary<string, bool> m_kBools = new Dictionary<string, bool>();
         readonly HashSet<string> m_kTriggers = new HashSet<string>();
         string m_strState = "";
@@ -555,7 +521,5 @@ namespace UnityEngine
         public bool GetBool(string name) { bool v; return m_kBools.TryGetValue(name, out v) && v; }
         public void SetFloat(string name, float value) { m_kFloats[name] = value; }
         public float GetFloat(string name) { float v; return m_kFloats.TryGetValue(name, out v) ? v : 0f; }
-        public void SetInteger(string name, int value) { m_kInts[name] = value; }
-        public int GetInteger(string name) { int v; return m_kInts.TryGetValue(name, out v) ? v : 0; }
     }
 }

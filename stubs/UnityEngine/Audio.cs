@@ -3,13 +3,6 @@
 // (always, when it loops).
 namespace UnityEngine
 {
-    public enum AudioRolloffMode
-    {
-        Logarithmic = 0,
-        Linear = 1,
-        Custom = 2
-    }
-
     public sealed class AudioClip : Object
     {
         public AudioClip() { }
@@ -49,7 +42,6 @@ namespace UnityEngine
         public bool ignoreListenerVolume;
         public bool ignoreListenerPause;
         public bool bypassEffects;
-        public AudioRolloffMode rolloffMode = AudioRolloffMode.Logarithmic;
 
         public bool isPlaying
         {
@@ -96,9 +88,6 @@ namespace UnityEngine
             m_fStartTime = Time.time + delay;
         }
 
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
-
         public void Stop()
         {
             m_bPlaying = false;
@@ -108,7 +97,5 @@ namespace UnityEngine
         public void Pause() { m_bPaused = true; }
         public void UnPause() { m_bPaused = false; }
 
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
     }
 }

@@ -51,8 +51,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return m_kGameObject.GetComponentsInChildren<T>(includeInactive); }
         public Component GetComponentInParent(Type t) { return m_kGameObject.GetComponentInParent(t); }
         public T GetComponentInParent<T>() where T : Component { return m_kGameObject.GetComponentInParent<T>(); }
-        public T[] GetComponentsInParent<T>() where T : Component { return m_kGameObject.GetComponentsInParent<T>(); }
-        public T[] GetComponentsInParent<T>(bool includeInactive) where T : Component { return m_kGameObject.GetComponentsInParent<T>(includeInactive); }
 
         public Renderer renderer { get { return m_kGameObject.renderer; } }
         public Collider collider { get { return m_kGameObject.collider; } }

@@ -211,12 +211,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public void GetComponents<T>(List<T> results) where T : Component
-        {
-            results.Clear();
-            results.AddRange(GetComponents<T>());
-        }
-
         public Component GetComponentInChildren(Type type)
         {
             foreach (Transform t in m_kTransform.SelfAndDescendants())
@@ -283,12 +277,6 @@ namespace UnityEngine
             return result;
         }
 
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) where T : Component
-        {
-            results.Clear();
-            results.AddRange(GetComponentsInChildren<T>(includeInactive));
-        }
-
         public Component GetComponentInParent(Type type)
         {
             Transform t = m_kTransform;
@@ -307,23 +295,6 @@ namespace UnityEngine
         public T GetComponentInParent<T>() where T : Component
         {
             return (T)GetComponentInParent(typeof(T));
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive) where T : Component
-        {
-            List<T> list = new List<T>();
-            Transform t = m_kTransform;
-            while ((object)t != null)
-            {
-                if (includeInactive || t.m_kGameObject.activeInHierarchy) list.AddRange(t.m_kGameObject.GetComponents<T>());
-                t = t.m_kParent;
-            }
-            return list.ToArray();
-        }
-
-        public T[] GetComponentsInParent<T>() where T : Component
-        {
-            return GetComponentsInParent<T>(false);
         }
 
         // ---- the old shortcut properties ----

@@ -9,8 +9,6 @@ namespace UnityEngine
         internal bool m_bEnabled = true;
 
         public bool isTrigger;
-        public PhysicMaterial material;
-        public PhysicMaterial sharedMaterial;
 
         public bool enabled
         {
@@ -58,13 +56,6 @@ namespace UnityEngine
         }
     }
 
-    public sealed class PhysicMaterial : Object
-    {
-        public float dynamicFriction = 0.6f;
-        public float staticFriction = 0.6f;
-        public float bounciness;
-    }
-
     public sealed class BoxCollider : Collider
     {
         public Vector3 center = Vector3.zero;
@@ -74,18 +65,6 @@ namespace UnityEngine
         {
             c = center;
             s = size;
-        }
-    }
-
-    public sealed class SphereCollider : Collider
-    {
-        public Vector3 center = Vector3.zero;
-        public float radius = 0.5f;
-
-        internal override void LocalShape(out Vector3 c, out Vector3 s)
-        {
-            c = center;
-            s = Vector3.one * (radius * 2f);
         }
     }
 
@@ -102,27 +81,6 @@ namespace UnityEngine
             s = Vector3.one * (radius * 2f);
             s[direction] = Mathf.Max(height, radius * 2f);
         }
-    }
-
-    public sealed class MeshCollider : Collider
-    {
-        public Mesh sharedMesh;
-        public bool convex;
-
-        internal override void LocalShape(out Vector3 c, out Vector3 s)
-        {
-            Bounds b = sharedMesh == null ? new Bounds() : sharedMesh.bounds;
-            c = b.center;
-            s = b.size;
-        }
-    }
-
-    public enum ForceMode
-    {
-        Force = 0,
-        Impulse = 1,
-        VelocityChange = 2,
-        Acceleration = 5
     }
 
     public sealed class Rigidbody : Component
@@ -151,9 +109,6 @@ namespace UnityEngine
 
         public void MovePosition(Vector3 position) { transform.position = position; }
         public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
-        public void AddForce(Vector3 force) { }
-        public void AddForce(Vector3 force, ForceMode mode) { }
-        public void AddTorque(Vector3 torque) { }
         public void Sleep() { }
         public void WakeUp() { }
         public bool IsSleeping() { return true; }
@@ -182,13 +137,6 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { hitInfo = new RaycastHit(); return false; }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = new RaycastHit(); return false; }
-        public static RaycastHit[] RaycastAll(Ray ray) { return new RaycastHit[0]; }
-        public static RaycastHit[] RaycastAll(Ray ray, float distance) { return new RaycastHit[0]; }
-        public static RaycastHit[] RaycastAll(Ray ray, float distance, int layermask) { return new RaycastHit[0]; }
-        public static bool Linecast(Vector3 start, Vector3 end) { return false; }
-        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
-        public static Collider[] OverlapSphere(Vector3 position, float radius) { return new Collider[0]; }
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) { return new Collider[0]; }
         public static void IgnoreCollision(Collider collider1, Collider collider2) { }
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore) { }
     }

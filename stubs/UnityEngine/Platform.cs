@@ -24,19 +24,9 @@ namespace UnityEngine
         ReachableViaLocalAreaNetwork = 2
     }
 
-    public enum SystemLanguage
-    {
-        Chinese = 6,
-        English = 10,
-        Japanese = 22,
-        Korean = 23,
-        Unknown = 42
-    }
-
     public sealed class Application
     {
         public static int targetFrameRate = -1;
-        public static bool runInBackground;
 
         public static string persistentDataPath { get { return EnsureFolder(EngineHost.PersistentDataPath); } }
         public static string dataPath { get { return EngineHost.DataPath; } }
@@ -45,13 +35,10 @@ namespace UnityEngine
         public static RuntimePlatform platform { get { return EngineHost.Platform; } }
         public static bool isEditor { get { return EngineHost.IsEditor; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
         public static int loadedLevel { get { return 0; } }
         public static string loadedLevelName { get { return ""; } }
         public static bool isLoadingLevel { get { return false; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-        public static string unityVersion { get { return "4.6.0"; } }
 
         static string EnsureFolder(string path)
         {
@@ -75,25 +62,10 @@ namespace UnityEngine
         public static void CaptureScreenshot(string filename) { }
         public static void CaptureScreenshot(string filename, int superSize) { }
 
-        public static void LoadLevel(int index) { Debug.Log("Application.LoadLevel(" + index + ")"); }
-        public static void LoadLevel(string name) { Debug.Log("Application.LoadLevel(" + name + ")"); }
-
         internal static void ResetState()
         {
             targetFrameRate = -1;
-            runInBackground = false;
         }
-    }
-
-    public enum ScreenOrientation
-    {
-        Unknown = 0,
-        Portrait = 1,
-        PortraitUpsideDown = 2,
-        LandscapeLeft = 3,
-        LandscapeRight = 4,
-        AutoRotation = 5,
-        Landscape = 3
     }
 
     public sealed class Screen
@@ -106,11 +78,6 @@ namespace UnityEngine
         public static float dpi { get { return 96f; } }
         public static bool fullScreen;
         public static int sleepTimeout = -1;
-        public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-        public static bool autorotateToPortrait;
-        public static bool autorotateToPortraitUpsideDown;
-        public static bool autorotateToLandscapeLeft = true;
-        public static bool autorotateToLandscapeRight = true;
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
@@ -131,9 +98,6 @@ namespace UnityEngine
         public static int graphicsMemorySize { get { return 1024; } }
         public static int graphicsShaderLevel { get { return 30; } }
         public static int graphicsPixelFillrate { get { return -1; } }
-        public static string deviceModel { get { return "PC"; } }
-        public static string deviceName { get { return Environment.MachineName; } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
         public static string graphicsDeviceName { get { return "Null Device"; } }
         public static bool supportsImageEffects { get { return false; } }
         public static bool supportsRenderTextures { get { return true; } }
@@ -269,12 +233,7 @@ namespace UnityEngine
 
         public static bool Button(Rect position, string text) { return false; }
         public static bool Button(Rect position, Texture image) { return false; }
-        public static void Label(Rect position, string text) { }
-        public static void Box(Rect position, string text) { }
         public static string TextArea(Rect position, string text) { return text; }
         public static string TextArea(Rect position, string text, int maxLength) { return text; }
-        public static string TextField(Rect position, string text) { return text; }
-        public static bool Toggle(Rect position, bool value, string text) { return value; }
-        public static void DrawTexture(Rect position, Texture image) { }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine (not the engine): writes Texture2D pixels as a PNG file's bytes
-// and reads an image's size (PNG or JPEG), for EncodeToPNG and LoadImage.
+// Stand-in for the Unity engine (not the engine): writes Texture2D pixels as a PNG file's bytes,
+// for EncodeToPNG.
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -43,37 +43,6 @@ namespace UnityEngine
             WriteChunk(png, "IDAT", packed.ToArray());
             WriteChunk(png, "IEND", new byte[0]);
             return png.ToArray();
-        }
-
-        internal static bool ReadSize(byte[] data, out int width, out int height)
-        {
-            width = 0;
-            height = 0;
-            if (data == null || data.Length < 24) return false;
-            if (data[0] == 137 && data[1] == 80 && data[2] == 78 && data[3] == 71)
-            {
-                width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
-                height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
-                return true;
-            }
-            if (data[0] == 0xFF && data[1] == 0xD8)
-            {
-                int i = 2;
-                while (i + 9 < data.Length)
-                {
-                    if (data[i] != 0xFF) return false;
-                    byte marker = data[i + 1];
-                    int len = (data[i + 2] << 8) | data[i + 3];
-                    if (marker >= 0xC0 && marker <= 0xC3)
-                    {
-                        height = (data[i + 5] << 8) | data[i + 6];
-                        width = (data[i + 7] << 8) | data[i + 8];
-                        return true;
-                    }
-                    i += 2 + len;
-                }
-            }
-            return false;
         }
 
         static void WriteInt(byte[] b, int at, int v)

@@ -215,14 +215,6 @@ namespace UnityEngine
             m_kPixels[y * m_nWidth + x] = color;
         }
 
-        public Color[] GetPixels() { return (Color[])m_kPixels.Clone(); }
-
-        public void SetPixels(Color[] colors)
-        {
-            if (colors == null) return;
-            Array.Copy(colors, m_kPixels, Math.Min(colors.Length, m_kPixels.Length));
-        }
-
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
@@ -256,33 +248,12 @@ namespace UnityEngine
         {
             return PngWriter.Encode(m_nWidth, m_nHeight, m_kPixels);
         }
-
-        // Reads the size of a PNG or JPEG; the pixels stay blank.
-        public bool LoadImage(byte[] data)
-        {
-            int w, h;
-            if (!PngWriter.ReadSize(data, out w, out h)) return false;
-            Resize(w, h);
-            return true;
-        }
-    }
-
-    public enum RenderTextureFormat
-    {
-        ARGB32 = 0,
-        Depth = 1,
-        ARGBHalf = 2,
-        RGB565 = 4,
-        ARGB4444 = 5,
-        ARGB1555 = 6,
-        Default = 7
     }
 
     public sealed class RenderTexture : Texture
     {
         public static RenderTexture active;
         public int depth;
-        public RenderTextureFormat format = RenderTextureFormat.Default;
         public bool useMipMap;
         public int antiAliasing = 1;
         bool m_bCreated;
@@ -294,11 +265,6 @@ namespace UnityEngine
             this.depth = depth;
         }
 
-        public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth)
-        {
-            this.format = format;
-        }
-
         public bool Create()
         {
             m_bCreated = true;
@@ -307,11 +273,8 @@ namespace UnityEngine
 
         public void Release() { m_bCreated = false; }
         public bool IsCreated() { return m_bCreated; }
-
-        public static RenderTexture GetTemporary(int width, int height) { return new RenderTexture(width, height, 0); }
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return new RenderTexture(width, height, depthBuffer); }
-        public static void ReleaseTemporary(RenderTexture temp) { }
     }
+
 
     public sealed class Mesh : Object
     {
@@ -657,17 +620,9 @@ namespace UnityEngine
         }
     }
 
-    public enum FogMode
-    {
-        Linear = 1,
-        Exponential = 2,
-        ExponentialSquared = 3
-    }
-
     public sealed class RenderSettings : Object
     {
         public static bool fog;
-        public static FogMode fogMode = FogMode.ExponentialSquared;
         public static Color fogColor = Color.gray;
         public static float fogDensity = 0.01f;
         public static float fogStartDistance;

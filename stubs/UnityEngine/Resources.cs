@@ -44,12 +44,6 @@ namespace UnityEngine
         }
     }
 
-    public sealed class ResourceRequest : AsyncOperation
-    {
-        internal Object m_kAsset;
-        public Object asset { get { return m_kAsset; } }
-    }
-
     public sealed class Resources
     {
         static readonly Dictionary<string, Object> s_kCache = new Dictionary<string, Object>();
@@ -117,33 +111,6 @@ namespace UnityEngine
             return (T)Load(path, typeof(T));
         }
 
-        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            ResourceRequest r = new ResourceRequest();
-            r.m_kAsset = Load(path, type);
-            return r;
-        }
-
-        // The text assets in a folder of Resources.
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-
-        public static Object[] LoadAll(string path, Type systemTypeInstance)
-        {
-            List<Object> list = new List<Object>();
-            string dir = Path.Combine(EngineHost.ResourcesPath, path ?? "");
-            if (!Directory.Exists(dir)) return list.ToArray();
-            foreach (string f in Directory.GetFiles(dir))
-            {
-                if (f.EndsWith(".meta", StringComparison.OrdinalIgnoreCase)) continue;
-                string assetPath = string.IsNullOrEmpty(path) ? Path.GetFileNameWithoutExtension(f) : path.TrimEnd('/') + "/" + Path.GetFileNameWithoutExtension(f);
-                Object o = Load(assetPath, systemTypeInstance);
-                if (o != null) list.Add(o);
-            }
-            return list.ToArray();
-        }
-
         public static void UnloadAsset(Object assetToUnload)
         {
             List<string> keys = new List<string>();
@@ -158,18 +125,6 @@ namespace UnityEngine
         {
             return new AsyncOperation();
         }
-    }
-
-    public sealed class AssetBundleRequest : AsyncOperation
-    {
-        internal Object m_kAsset;
-        public Object asset { get { return m_kAsset; } }
-    }
-
-    public sealed class AssetBundleCreateRequest : AsyncOperation
-    {
-        internal AssetBundle m_kBundle;
-        public AssetBundle assetBundle { get { return m_kBundle; } }
     }
 
     // A bundle is its file: its main asset is the file's content as a TextAsset, and a named
@@ -195,14 +150,7 @@ namespace UnityEngine
 
         public static AssetBundle CreateFromFile(string path) { return LoadFromFile(path); }
 
-        public static AssetBundleCreateRequest CreateFromMemory(byte[] binary)
-        {
-            AssetBundleCreateRequest r = new AssetBundleCreateRequest();
-            r.m_kBundle = binary == null ? null : new AssetBundle(null, binary);
-            return r;
-        }
-
-        public static AssetBundle CreateFromMemoryImmediate(byte[] binary) { return binary == null ? null : new AssetBundle(null, binary); }
+        internal static AssetBundle FromBytes(byte[] binary) { return binary == null ? null : new AssetBundle(null, binary); }
 
         public Object mainAsset
         {
@@ -234,27 +182,6 @@ namespace UnityEngine
         public Object LoadAsset(string name) { return Load(name, typeof(Object)); }
         public Object LoadAsset(string name, Type type) { return Load(name, type); }
         public T LoadAsset<T>(string name) where T : Object { return (T)Load(name, typeof(T)); }
-
-        public AssetBundleRequest LoadAsync(string name, Type type)
-        {
-            AssetBundleRequest r = new AssetBundleRequest();
-            r.m_kAsset = Load(name, type);
-            return r;
-        }
-
-        public Object[] LoadAll()
-        {
-            List<Object> list = new List<Object>();
-            string folder = Folder;
-            if (folder == null) return list.ToArray();
-            foreach (string f in Directory.GetFiles(folder))
-            {
-                if (f == m_strPath || f.EndsWith(".meta", StringComparison.OrdinalIgnoreCase)) continue;
-                Object o = Load(Path.GetFileNameWithoutExtension(f));
-                if (o != null) list.Add(o);
-            }
-            return list.ToArray();
-        }
 
         public void Unload(bool unloadAllLoadedObjects)
         {

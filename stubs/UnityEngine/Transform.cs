@@ -128,9 +128,6 @@ namespace UnityEngine
         public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
         public Vector3 InverseTransformDirection(float x, float y, float z) { return InverseTransformDirection(new Vector3(x, y, z)); }
 
-        public Vector3 TransformVector(Vector3 vector) { return TransformPoint(vector) - TransformPoint(Vector3.zero); }
-        public Vector3 InverseTransformVector(Vector3 vector) { return InverseTransformPoint(vector) - InverseTransformPoint(Vector3.zero); }
-
         // ---- moving ----
 
         public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
@@ -168,13 +165,6 @@ namespace UnityEngine
             Quaternion q = Quaternion.AngleAxis(angle, axis);
             if (relativeTo == Space.Self) localRotation = m_qLocalRotation * q;
             else rotation = q * rotation;
-        }
-
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
         }
 
         public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
@@ -279,34 +269,10 @@ namespace UnityEngine
 
         public Transform FindChild(string name) { return Find(name); }
 
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; (object)t != null; t = t.m_kParent)
-            {
-                if ((object)t == (object)parent) return true;
-            }
-            return false;
-        }
-
         public void DetachChildren()
         {
             foreach (Transform child in m_kChildren.ToArray()) child.SetParent(null, true);
         }
-
-        public int GetSiblingIndex() { return (object)m_kParent == null ? 0 : m_kParent.m_kChildren.IndexOf(this); }
-
-        public void SetSiblingIndex(int index)
-        {
-            if ((object)m_kParent == null) return;
-            List<Transform> list = m_kParent.m_kChildren;
-            list.Remove(this);
-            if (index < 0) index = 0;
-            if (index > list.Count) index = list.Count;
-            list.Insert(index, this);
-        }
-
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
         public IEnumerator GetEnumerator()
         {

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (not the engine): WWW does its real HTTP GET or POST (HttpClient)
 // in the background; a coroutine yielding it waits until it is done. file:// addresses read the file.
-// WWWForm builds the form's body as the engine sends it.
+// WWWForm builds a url-encoded form body.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,35 +14,15 @@ namespace UnityEngine
     public sealed class WWWForm
     {
         readonly List<string> m_kFieldNames = new List<string>();
-        readonly List<byte[]> m_kFieldValues = new List<byte[]>();
-        readonly List<string> m_kFileNames = new List<string>();
-        readonly List<string> m_kMimeTypes = new List<string>();
-        bool m_bMultipart;
-        readonly string m_strBoundary = "----StandInBoundary" + Guid.NewGuid().ToString("N");
+        readonly List<string> m_kFieldValues = new List<string>();
 
-        public void AddField(string fieldName, string value) { AddField(fieldName, value, Encoding.UTF8); }
-
-        public void AddField(string fieldName, string value, Encoding e)
+        public void AddField(string fieldName, string value)
         {
             m_kFieldNames.Add(fieldName);
-            m_kFieldValues.Add(e.GetBytes(value ?? ""));
-            m_kFileNames.Add(null);
-            m_kMimeTypes.Add("text/plain; charset=\"utf-8\"");
+            m_kFieldValues.Add(value ?? "");
         }
 
         public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-
-        public void AddBinaryData(string fieldName, byte[] contents) { AddBinaryData(fieldName, contents, null, null); }
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName) { AddBinaryData(fieldName, contents, fileName, null); }
-
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
-        {
-            m_bMultipart = true;
-            m_kFieldNames.Add(fieldName);
-            m_kFieldValues.Add(contents ?? new byte[0]);
-            m_kFileNames.Add(fileName ?? (fieldName + ".dat"));
-            m_kMimeTypes.Add(mimeType ?? "application/octet-stream");
-        }
 
         public Dictionary<string, string> headers
         {
@@ -54,45 +34,20 @@ namespace UnityEngine
             }
         }
 
-        internal string ContentType
-        {
-            get { return m_bMultipart ? "multipart/form-data; boundary=\"" + m_strBoundary + "\"" : "application/x-www-form-urlencoded"; }
-        }
+        internal string ContentType { get { return "application/x-www-form-urlencoded"; } }
 
+        // name=value pairs joined by '&', both escaped
         public byte[] data
         {
             get
             {
-                MemoryStream ms = new MemoryStream();
-                if (!m_bMultipart)
-                {
-                    for (int i = 0; i < m_kFieldNames.Count; i++)
-                    {
-                        if (i > 0) ms.WriteByte((byte)'&');
-                        byte[] k = Encoding.UTF8.GetBytes(Uri.EscapeDataString(m_kFieldNames[i]));
-                        byte[] v = Encoding.UTF8.GetBytes(Uri.EscapeDataString(Encoding.UTF8.GetString(m_kFieldValues[i])));
-                        ms.Write(k, 0, k.Length);
-                        ms.WriteByte((byte)'=');
-                        ms.Write(v, 0, v.Length);
-                    }
-                    return ms.ToArray();
-                }
+                StringBuilder sb = new StringBuilder();
                 for (int i = 0; i < m_kFieldNames.Count; i++)
                 {
-                    StringBuilder head = new StringBuilder();
-                    head.Append("--").Append(m_strBoundary).Append("\r\n");
-                    head.Append("Content-Disposition: form-data; name=\"").Append(m_kFieldNames[i]).Append('"');
-                    if (m_kFileNames[i] != null) head.Append("; filename=\"").Append(m_kFileNames[i]).Append('"');
-                    head.Append("\r\nContent-Type: ").Append(m_kMimeTypes[i]).Append("\r\n\r\n");
-                    byte[] hb = Encoding.UTF8.GetBytes(head.ToString());
-                    ms.Write(hb, 0, hb.Length);
-                    ms.Write(m_kFieldValues[i], 0, m_kFieldValues[i].Length);
-                    ms.WriteByte((byte)'\r');
-                    ms.WriteByte((byte)'\n');
+                    if (i > 0) sb.Append('&');
+                    sb.Append(Uri.EscapeDataString(m_kFieldNames[i])).Append('=').Append(Uri.EscapeDataString(m_kFieldValues[i]));
                 }
-                byte[] tail = Encoding.UTF8.GetBytes("--" + m_strBoundary + "--\r\n");
-                ms.Write(tail, 0, tail.Length);
-                return ms.ToArray();
+                return Encoding.UTF8.GetBytes(sb.ToString());
             }
         }
     }
@@ -107,9 +62,7 @@ namespace UnityEngine
         byte[] m_kBytes;
         string m_strError;
         string m_strText;
-        Dictionary<string, string> m_kResponseHeaders = new Dictionary<string, string>();
         AssetBundle m_kBundle;
-        Texture2D m_kTexture;
 
         static HttpClient CreateClient()
         {
@@ -164,11 +117,6 @@ namespace UnityEngine
                 using (HttpResponseMessage response = await s_kClient.SendAsync(request, m_kCancel.Token).ConfigureAwait(false))
                 {
                     m_kBytes = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                    Dictionary<string, string> rh = new Dictionary<string, string>();
-                    rh["STATUS"] = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
-                    foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                    foreach (KeyValuePair<string, IEnumerable<string>> h in response.Content.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                    m_kResponseHeaders = rh;
                     if ((int)response.StatusCode >= 400) m_strError = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
             }
@@ -190,8 +138,6 @@ namespace UnityEngine
         public string url { get { return m_strUrl; } }
         public bool isDone { get { return m_bDone; } }
         public float progress { get { return m_bDone ? 1f : 0f; } }
-        public float uploadProgress { get { return m_bDone ? 1f : 0f; } }
-        public int bytesDownloaded { get { return m_bDone ? m_kBytes.Length : 0; } }
         bool IYieldUntilDone.IsDoneForYield { get { return m_bDone; } }
 
         public string error { get { return m_bDone ? m_strError : null; } }
@@ -208,36 +154,15 @@ namespace UnityEngine
             }
         }
 
-        public Dictionary<string, string> responseHeaders { get { return m_bDone ? m_kResponseHeaders : new Dictionary<string, string>(); } }
-
         // The downloaded bytes as a bundle (its main asset is their text).
         public AssetBundle assetBundle
         {
             get
             {
                 if (!m_bDone || m_strError != null) return null;
-                if (m_kBundle == null) m_kBundle = AssetBundle.CreateFromMemoryImmediate(m_kBytes);
+                if (m_kBundle == null) m_kBundle = AssetBundle.FromBytes(m_kBytes);
                 return m_kBundle;
             }
-        }
-
-        // Only the image's size is read: the stand-in draws nothing.
-        public Texture2D texture
-        {
-            get
-            {
-                if (m_kTexture == null)
-                {
-                    m_kTexture = new Texture2D(2, 2);
-                    if (m_bDone) m_kTexture.LoadImage(m_kBytes);
-                }
-                return m_kTexture;
-            }
-        }
-
-        public void LoadImageIntoTexture(Texture2D tex)
-        {
-            if (m_bDone) tex.LoadImage(m_kBytes);
         }
 
         public void Dispose()
@@ -248,22 +173,6 @@ namespace UnityEngine
         // No cache in the stand-in: every call downloads.
         public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
         public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url); }
-
-        public static string EscapeURL(string s) { return EscapeURL(s, Encoding.UTF8); }
-
-        public static string EscapeURL(string s, Encoding e)
-        {
-            if (s == null) return null;
-            StringBuilder sb = new StringBuilder();
-            foreach (byte b in e.GetBytes(s))
-            {
-                char c = (char)b;
-                if ((c >= 'a' && c <= 'z') || (c >= 'A' && c <= 'Z') || (c >= '0' && c <= '9') || c == '-' || c == '_' || c == '.' || c == '*') sb.Append(c);
-                else if (c == ' ') sb.Append('+');
-                else sb.Append('%').Append(((int)b).ToString("x2"));
-            }
-            return sb.ToString();
-        }
 
         public static string UnEscapeURL(string s) { return UnEscapeURL(s, Encoding.UTF8); }
 
