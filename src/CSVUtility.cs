@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Games.Item;
-using Games.WorldMap;
 
 /// <summary>
 /// Static lookups over the card data tables plus small formatting, search and error helpers; each
@@ -537,7 +535,7 @@ public class SYSLogin : Singleton<SYSLogin>
     /// If the SDK user is not logged in yet, this shows the SDK login view and sets NeedToLogin
     /// instead of sending anything.
     /// </summary>
-    public void Login(int nType)
+    public void Login(int nType = 0)
     {
         if (!Singleton<SdkInterface>.Instance().IsLogined())
         {

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using LitJson;
-using EC;
-using PDSDK;
 using System.Text;
 
 public class ConfigSystem : Singleton<ConfigSystem>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SG;
 
 /// <summary>
 /// 常量字符串储存类。

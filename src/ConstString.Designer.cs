@@ -1,7 +1,6 @@
 using System.Resources;
 using System.Runtime.CompilerServices;
 using UnityEngine;
-using Info;
 
 public static partial class ConstString {
 	// Properties

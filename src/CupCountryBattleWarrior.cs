@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Wnet;
 using ProtoBuf;
-using engine.helper;
 
 /// <summary>
 /// Drives one troop unit through its battle states (idle, move, attack, climb, die, born) and owns

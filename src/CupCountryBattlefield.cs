@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using CupCountry;
 
 
 /// <summary>
@@ -124,7 +123,7 @@ public class CupCountryBattlefield : MonoBehaviour
         // The combat power is looked up by the side passed in, but the warrior is always added to
         // the blue military list. The side itself travels in the descriptor.
         int zhanli = Singleton<SYSCupCountrySystem>.Instance().GetCreatureZhanli((int)side, playerID);
-        CupCountryWarriorList l = m_kWarriors.GetMilitary(CupCountry.ESide.SIDE_Blue);
+        CupCountryWarriorList l = m_kWarriors.GetMilitary(ESide.SIDE_Blue);
         CCWarriorDesc desc = new CCWarriorDesc(playerID, miliType, side, bingli, maxBingli, zhanli, spawnPos);
         CupCountryBattleWarrior res = l.AddWarrior(desc);
         // Listeners are told after every add, so any UI that counts warriors stays in step.
@@ -135,7 +134,7 @@ public class CupCountryBattlefield : MonoBehaviour
     public CupCountryBattleWarrior ReplaceWarrior(ESide side, int playerID, int bingli, int maxBingli, CCMiliType miliType, Vector3 spawnPos, int prevIndex)
     {
         int zhanli = Singleton<SYSCupCountrySystem>.Instance().GetCreatureZhanli((int)side, playerID);
-        CupCountryWarriorList l = m_kWarriors.GetMilitary(CupCountry.ESide.SIDE_Blue);
+        CupCountryWarriorList l = m_kWarriors.GetMilitary(ESide.SIDE_Blue);
         CCWarriorDesc desc = new CCWarriorDesc(playerID, miliType, side, bingli, maxBingli, zhanli, spawnPos);
         CupCountryBattleWarrior res = l.ReplaceWarrior(desc, prevIndex);
         MessageHelper.Broadcast(MessageName.MN_CC_WARRIOR_CHANGED);
@@ -210,7 +209,7 @@ public class CupCountryBattlefield : MonoBehaviour
                     // effect
                     GameObject effect = ResourceMgr.LoadResources("Effect/Guozhan/Fx_ArrowRain_Prefab");
 
-                    List<CupCountryBattleWarrior> warriors = m_kWarriors.GetMilitary(CupCountry.ESide.SIDE_Blue).GetWarriors();
+                    List<CupCountryBattleWarrior> warriors = m_kWarriors.GetMilitary(ESide.SIDE_Blue).GetWarriors();
                     int i = 0;
                     bool found = false;
                     // Picks the first living warrior standing on the ground (y ≤ 2,
@@ -256,13 +255,13 @@ public class CupCountryBattlefield : MonoBehaviour
                     {
                         // Damage always lands on the side opposite the one that cast the skill.
                         ESide side = m_currentFuryAction._miliSide;
-                        if (side == CupCountry.ESide.SIDE_Red)
+                        if (side == ESide.SIDE_Red)
                         {
-                            side = CupCountry.ESide.SIDE_Blue;
+                            side = ESide.SIDE_Blue;
                         }
                         else
                         {
-                            side = CupCountry.ESide.SIDE_Red;
+                            side = ESide.SIDE_Red;
                         }
 
                         CupCountryBattleWarrior warrior = GetWarriorByIndex(side, pair.Key);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CupCountry;
 
 /// <summary>
 /// Shared battle constants and static state. The static fields outlive a battle, and _Initialize

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ControlUserData;
 
 /// <summary>
 /// Map scene controller: parses flag and city nodes, picks the screen for the current season state,

@@ -1,5 +1,3 @@
-using GCGame;
-using GCGame.TableData;
 using sanguoprotocol;
 using System.Collections;
 using System.Collections.Generic;

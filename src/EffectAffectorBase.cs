@@ -1,6 +1,4 @@
 using UnityEngine;
-using GCGame;
-using GCGame.AI;
 
 public class EffectAffectorBase
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GCGame;
 
 public class EffectBase
 {

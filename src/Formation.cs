@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using UnityEngine;
-using Obrilin;
 
 /// <summary>
 /// Soldier slots for one unit laid out around its commander, who is always slot 0.

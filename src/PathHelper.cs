@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using sanguoserializer;
 using System;
-using com.ralvimex.pathfind;
 
 public class PathHelper
 {

@@ -51,7 +51,7 @@ public class RenderUtility
     /// <param name="matType">类型</param>
     /// <param name="defaultName">默认贴图路径</param>
     /// <returns></returns>
-    public static bool LoadUITexture(UITexture texture, string texAssetPathName, MATERIALTYPE matType, string defaultName = null)
+    public static bool LoadUITexture(UITexture texture, string texAssetPathName, MATERIALTYPE matType = MATERIALTYPE.MT_UNLIT_TRANSPARENT_COLORED, string defaultName = null)
     {
         if(texture == null)
         {

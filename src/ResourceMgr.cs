@@ -5,7 +5,7 @@ public class ResourceMgr
     /// <summary>
     /// Returns null when the load fails, or when the asset (or its clone) is not a T.
     /// </summary>
-    public static T LoadResource<T>(string strRes, bool instantiate) where T : Object
+    public static T LoadResource<T>(string strRes, bool instantiate = true) where T : Object
     {
         T kInstance;
 

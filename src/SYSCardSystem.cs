@@ -891,7 +891,7 @@ public class SYSCardSystem : Singleton<SYSCardSystem>
 
         return nFinalAddtion;
     }
-    public bool GetCardAbility(int nGuid, Card kTempCard, ECardAbility eCardAbility, out int nAbility, List<ECardBonusType> kBonusTypeList, int nCommonderId = 0)
+    public bool GetCardAbility(int nGuid, Card kTempCard, ECardAbility eCardAbility, out int nAbility, List<ECardBonusType> kBonusTypeList = null, int nCommonderId = 0)
     {
         Dictionary<ECardBonusType, int> kTempInfo = null;
         return GetCardAbility(nGuid, kTempCard, eCardAbility, out nAbility, kBonusTypeList, ref kTempInfo, nCommonderId);

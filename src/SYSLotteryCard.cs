@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
-using WellFired;
 using System.IO;
 using LitJson;
 using System;
-using Games.Item;
 /// <summary>
 /// 抽卡子系统
 /// </summary>

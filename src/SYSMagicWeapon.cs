@@ -4,7 +4,6 @@ using System;
 using System.IO;
 using ProtoBuf;
 using sanguoprotocol;
-using sanguoSerializer;
 
 public class SYSMagicWeapon : Singleton<SYSMagicWeapon>
 {

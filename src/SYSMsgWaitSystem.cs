@@ -19,7 +19,7 @@ public class SYSMsgWaitSystem : Singleton<SYSMsgWaitSystem>
     /// Loads an overlay that blocks input and is destroyed when the given message arrives, within
     /// the given open and close delays.
     /// </summary>
-    public void DisableScreenWaitForMsg(int iMsgType, float fOpenDelay, float fCloseDelay)
+    public void DisableScreenWaitForMsg(int iMsgType, float fOpenDelay = 0.1f, float fCloseDelay = 5f)
     {
         if (!CanShow())
         {
@@ -43,7 +43,7 @@ public class SYSMsgWaitSystem : Singleton<SYSMsgWaitSystem>
         SetShowFlag(true);
     }
 
-    public void DisableScreenWaitForGameEvent(int iEventType, float fOpenDelay, float fCloseDelay, int nValueIndex, int nValue)
+    public void DisableScreenWaitForGameEvent(int iEventType, float fOpenDelay = 0.1f, float fCloseDelay = 5f, int nValueIndex = 0, int nValue = 0)
     {
         if (!CanShow())
         {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using sanguoprotocol;
-using SdkInterface;
 using System;
 
 /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Timers;
 using System;
 using sanguoprotocol;
-using SdkInterface;
 
 #region SYSTaskSystem
 /// <summary>

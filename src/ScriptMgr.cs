@@ -7,7 +7,6 @@ using System.Reflection;
 using UnityEngine;
 using ProtoBuf;
 using LuaInterface;
-using sanguo;
 using sanguoprotocol;
 
 #endregion

@@ -54,20 +54,20 @@ public class SdkInterface : AndroidSdkInterfaceBase<SdkInterface>
     /// Only the three names below return a value. Any other name returns false without calling the
     /// native API.
     /// </summary>
-    public override bool CallSdkMethodReturnBool(SdkInterface.SdkExtensionMethod methodName, params object[] args)
+    public override bool CallSdkMethodReturnBool(SdkExtensionMethod methodName, params object[] args)
     {
-        if (methodName == SdkInterface.SdkExtensionMethod.HasGoogleService)
+        if (methodName == SdkExtensionMethod.HasGoogleService)
         {
             return true;
         }
-        if (methodName == SdkInterface.SdkExtensionMethod.IsGoogleServiceAvailable)
+        if (methodName == SdkExtensionMethod.IsGoogleServiceAvailable)
         {
             // Availability is asked of the native side on each call, while HasGoogleService is
             // fixed at true.
             return this._CallSdkApiReturnBool("SdkGoogleServiceAvailable", new object[0]);
         }
         // Expects the achievement argument in args[0].
-        return methodName == SdkInterface.SdkExtensionMethod.UnlockAchievement && this._CallSdkApiReturnBool("SdkUnlockAchievement", new object[]
+        return methodName == SdkExtensionMethod.UnlockAchievement && this._CallSdkApiReturnBool("SdkUnlockAchievement", new object[]
         {
             args[0]
         });
@@ -76,17 +76,17 @@ public class SdkInterface : AndroidSdkInterfaceBase<SdkInterface>
     /// <summary>
     /// Names not matched below are ignored.
     /// </summary>
-    public override void CallSdkMethod(SdkInterface.SdkExtensionMethod methodName, params object[] args)
+    public override void CallSdkMethod(SdkExtensionMethod methodName, params object[] args)
     {
-        if (methodName == SdkInterface.SdkExtensionMethod.GooglePlusLogin)
+        if (methodName == SdkExtensionMethod.GooglePlusLogin)
         {
             this._CallSdkApi("SdkGooglePlusLogin", new object[0]);
         }
-        else if (methodName == SdkInterface.SdkExtensionMethod.DisplayAchievement)
+        else if (methodName == SdkExtensionMethod.DisplayAchievement)
         {
             this._CallSdkApi("SdkDisplayAchievement", new object[0]);
         }
-        else if (methodName == SdkInterface.SdkExtensionMethod.SdkInheritInput)
+        else if (methodName == SdkExtensionMethod.SdkInheritInput)
         {
             // Requires at least three arguments, and fewer throws IndexOutOfRangeException.
             this._CallSdkApi("SdkInheritInput", new object[]
@@ -96,7 +96,7 @@ public class SdkInterface : AndroidSdkInterfaceBase<SdkInterface>
                 args[2]
             });
         }
-        else if (methodName == SdkInterface.SdkExtensionMethod.SdkInheritSet)
+        else if (methodName == SdkExtensionMethod.SdkInheritSet)
         {
             // Same three-argument requirement as SdkInheritInput.
             this._CallSdkApi("SdkInheritSet", new object[]

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Sanguosha.Expression.Expression;
 
 /// <summary>
 /// Medium adventure panel. It shows a single message, with an optional background and the reward,

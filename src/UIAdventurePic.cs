@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using ProtoBuf;
-using Meldetor.Service;
-using ProtobufProtocol;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,4 @@
 using ProtoBuf;
-using Meldetor.Service;
-using ProtobufProtocol;
 using UnityEngine;
 using sanguoprotocol;
 

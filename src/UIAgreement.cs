@@ -1,12 +1,5 @@
 using UnityEngine;
 
-public enum EAgreementType
-{
-    EAT_Korea,
-    EAT_Japan,
-    EAT_Max,
-}
-
 // 用户协议界面
 public class UIAgreement : MonoBehaviour
 {

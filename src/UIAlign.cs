@@ -1,7 +1,5 @@
 using ProtoBuf;
-using Meldetor.Service;
 using UnityEngine;
-using ProtobufProtocol;
 
 public class UIAlign : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using sanguoprotocol;
-using protocol.localmessage;
 
 /// <summary>
 /// 竞技场战斗次数计数器

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Message;
 
 /// <summary>
 ///  调整背景

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Message;
 
 /// <summary>
 /// 调整内容Label，并使分割线sprite的位置跟随label自动变化；找到NextAnchor(用于下一条内容开始拍摄点)

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using UnityEngine;
-using Message;
 
 /// <summary>
 /// 屏蔽触摸按钮

@@ -1,5 +1,4 @@
 using System;
-using Games.LogicObj;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using sanguoprotocol;
-using GameCmd;
 
 /// <summary>
 /// One tactic option button. It slides up from below and shows a selection mark when it matches the

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using sanguo.SerializeAttribute;
 using ProtoBuf;
 using sanguoprotocol;
 

@@ -1,8 +1,4 @@
 using Object = UnityEngine.Object;
-using GameLogic;
-using GameFramework;
-using Games.GlobeDefine;
-using Games.LogicObj;
 using UnityEngine;
 /// <summary>
 /// 属性项item

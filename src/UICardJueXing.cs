@@ -1,8 +1,4 @@
 using Object = UnityEngine.Object;
-using Games.GlobeDefine;
-using Games.LogicObj;
-using GameFramework;
-using GameLogic;
 using UnityEngine;
 /// <summary>
 /// 本类负责整个面板的初始化和界面切换

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using GameDefine;
-using ConfigDefine;
-using ProtoTable;
 
 /// <summary>
 /// One shop entry for a single lottery type. SetInitData must run before UpdateParam, since the
@@ -378,7 +375,7 @@ public class UICardShopListItem : MonoBehaviour
         {
             if (m_kTip != null)
             {
-                m_kTip.CloseTip();
+                m_kTip.CloseTip(null);
             }
         }
     }
@@ -459,7 +456,7 @@ public class UICardShopListItem : MonoBehaviour
             {
                 // The five-draw path only asks for confirmation; the draw itself goes through
                 // m_kCardShop.OnConfirm, so m_kCardShop must be assigned.
-                Singleton<UIManager>.Instance().ShowConfirmAskUI(ConstString.BUY_FIVE_CARDS, m_kCardShop.OnConfirm);
+                Singleton<UIManager>.Instance().ShowConfirmAskUI(ConstString.BUY_FIVE_CARDS, m_kCardShop.OnConfirm, null);
             }
         }
     }

@@ -6,8 +6,6 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using sanguoprotocol;
-using ProtoBuf.IOExtension;
-using StringExtension;
 
 /// <summary>
 /// Chat screen: shows one channel at a time, polls PlayerData dirty flags each frame to redraw, and

@@ -117,7 +117,7 @@ public class UICupCountryMemberList : MonoBehaviour {
         MessageHelper.AddListener<int, int>(MessageName.MN_CC_KICKMEMBER, OnUpdatePickMemberTeamInfo);
     }
 
-    public void SetData(CCMoveTeam data, bool bShow)
+    public void SetData(CCMoveTeam data, bool bShow = true)
     {
 
         if (data == null)

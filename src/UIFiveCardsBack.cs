@@ -2,10 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Logic;
-using Data;
-using ProtoTable;
-using Utility;
 
 public class UIFiveCardsBack : MonoBehaviour
 {

@@ -1,4 +1,3 @@
-using Assets.Scripts.Common;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -357,7 +357,7 @@ public class UIGuildWar : MonoBehaviour
         m_kOpenUIgos[(int)EOpenUI.Normal].GetComponent<UIGuildWarNormal>().ShowActionButton(bShow, iCityID,path);
     }
 
-    public void SetNamePos(bool bShow, bool bNormal)
+    public void SetNamePos(bool bShow, bool bNormal = true)
     {
         for (int i = 0; i < m_siCityCount; ++i)
         {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using sanguo.battle.enums;
 
 /// <summary>
 /// Item widget for one magic weapon; bound either directly through SetWeapon/SetWeaponCsvID or

@@ -1,13 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
 using ProtoBuf;
-using sanguoCommon;
 using sanguoprotocol;
 using UnityEngine;
-using DayChallengeConfig;
-using LimitActionCSVNameSpace;
 using System;
-using VersionChecker;
 
 public class UIMain : MonoBehaviour
 {

@@ -24,14 +24,14 @@ public class UIMainChatContentItem : MonoBehaviour
     /** 
      * @brief 设置数据
      * 
-     * @param rInfo.
+     * @param rChatInfo.
      */
-    public void SetData(ChatMessage rInfo)
+    public void SetData(ChatMessage rChatInfo)
     {
         m_kLabContent.text = string.Empty;
         m_kTexFaceIcon.gameObject.SetActive(false);   //表情
 
-        m_kInfo = rInfo;
+        m_kInfo = rChatInfo;
         // The text and face icon are cleared before the null check, so a reused item never shows
         // the previous message.
         if (m_kInfo == null) 

@@ -1,4 +1,3 @@
-using Config;
 using UnityEngine;
 /// <summary>
 /// Small card view with a face panel and a back panel; the static helpers map enum ids to sprite

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Config;
 
 /// <summary>
 /// Keeps a small card in step with one card guid, refreshing when card or troop data changes.

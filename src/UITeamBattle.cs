@@ -1,5 +1,4 @@
 using UnityEngine;
-using NGUI.Meta;
 using sanguoprotocol;
 
 //---------------------UITeamAbstract---------------------

@@ -1,6 +1,4 @@
 using UnityEngine;
-using sanguo.NetWork;
-using sanguo.Debugger;
 using sanguoprotocol;
 
 /// <summary>

@@ -1,10 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using sanguoprotocol;
-using sanguo.MainGame.Resource;
-using sanguo.MainGame.BaseObject;
-using sanguo.NetWork;
-using sNewbieGuideSystem;
 
 /// <summary>
 /// Panel showing one team's members and declaration, refilled whenever the notice data version

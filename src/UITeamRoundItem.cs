@@ -1,6 +1,5 @@
 using UnityEngine;
 using sanguoprotocol;
-using sanguoSerializer;
 
 /// <summary>
 /// Title item for one cup round; shows that round's texture.

@@ -9,7 +9,7 @@ public class UITextTipItem : MonoBehaviour {
     private float fOffset = 0;
     private float fDefaultOffset = 75;
 
-    public void SetData(string strName, string strContent, string strLevel, int nZhanli)
+    public void SetData(string strName, string strContent, string strLevel, int nZhanli = 0)
     {
         // An empty level string leaves only the name, with no trailing space.
         m_kLabName.text = strLevel != string.Empty ? strName + " " + strLevel : strName;

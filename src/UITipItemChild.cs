@@ -21,7 +21,7 @@ public class UITipItemChild : MonoBehaviour
 	/// Clicks are only possible while the row's collider is enabled, which SetData ties to
 	/// bLimitSysOpened.
 	/// </summary>
-	void OnJumpToNextUI(GameObject kGo)
+	void OnJumpToNextUI(GameObject go)
 	{
         // Guild sources go to the guild scene or the given UI when the player is in a guild, and
         // to the guild list otherwise.

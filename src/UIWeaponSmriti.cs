@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ProtoBuf;
-using Games.LogicObj;
 
 /// <summary>
 /// Screen for passing enhancement level between two magic weapons: the right slot is picked first,

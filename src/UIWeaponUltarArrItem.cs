@@ -1,5 +1,4 @@
 using UnityEngine;
-using Games.LogicObj;
 
 /// <summary>
 /// One row for a weapon's ultra attribute at a given index, showing its level, experience in the

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using splash.utility;
 
 /// <summary>
 /// Per-fighter stats, state flags, and damage and healing records.
