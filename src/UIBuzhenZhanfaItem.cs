@@ -82,7 +82,7 @@ public class UIBuzhenZhanfaItem : MonoBehaviour
         SCDataTroops.OneTroop many = new SCDataTroops.OneTroop();
         if (SYSBuduiSystem.IsBattleTroop(eBattleType))
         {
-            WarriorDesc warriorDesc = SYSBuduiSystem.GetTroopWarrior(nTroopIndex, eBattleType, nGroupIndex);
+            sanguoprotocol.WarriorDesc warriorDesc = SYSBuduiSystem.GetTroopWarrior(nTroopIndex, eBattleType, nGroupIndex);
             // Throws if there is no warrior description for the slot.
             curZhanfa = warriorDesc.nZhanfa;
         }

@@ -406,14 +406,14 @@ public class UIStore : MonoBehaviour {
     private void OnShowDiamondClip(GameObject go)
     {
         // The wait is registered before the request is sent, so a fast reply is not missed.
-        Singleton<SYSMsgWaitSystem>.Instance().DisableScreenWaitForMsg((int)sanguoprotocol.ProtocolType.SC_UPDATE_SHOPMONEY, 0f, 5f);
+        Singleton<SYSMsgWaitSystem>.Instance().DisableScreenWaitForMsg((int)ProtocolType.SC_UPDATE_SHOPMONEY, 0f, 5f);
 
         Singleton<SYSShopSystem>.Instance().SendBuyMoneyReq(9999, 1, " ");
     }
 
     private void OnShowDiamondLunaCard(GameObject go)
     {
-        Singleton<SYSMsgWaitSystem>.Instance().DisableScreenWaitForMsg((int)sanguoprotocol.ProtocolType.SC_UPDATE_SHOPMONEY, 0f, 5f);
+        Singleton<SYSMsgWaitSystem>.Instance().DisableScreenWaitForMsg((int)ProtocolType.SC_UPDATE_SHOPMONEY, 0f, 5f);
 
         Singleton<SYSShopSystem>.Instance().SendBuyMoneyReq(9998, 1, " ");
     }

@@ -930,7 +930,7 @@ public class UITuitu : MonoBehaviour
         GameEvent ge = new GameEvent();
         ge.intparam = new List<int>();
         ge.intparam.Add(id);
-        Game.Instance().GetNetMsgSender().Send(ge, sanguoprotocol.ProtocolType.CS_TUITU_REWARD_REQUEST);
+        Game.Instance().GetNetMsgSender().Send(ge, ProtocolType.CS_TUITU_REWARD_REQUEST);
 
         Singleton<SYSMsgWaitSystem>.Instance().DisableScreenWaitForGameEvent((int)ProtocolType.CS_TUITU_REWARD_REQUEST);
     }
