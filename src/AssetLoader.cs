@@ -197,6 +197,17 @@ class AssetLoader : Singleton<AssetLoader>
         }
         if (assetResource == null)
         {
+            // An asset shipped under Resources (Resources/<path>) is read from there; the others
+            // come from the asset bundles below.
+            AssetResource localResource = new AssetResource(assetPathName);
+            if (localResource.Asset != null)
+            {
+                assetResource = localResource;
+                _assets.Add(assetPathName, assetResource);
+            }
+        }
+        if (assetResource == null)
+        {
             // 是否已经预加载到AssetBundle中
             AssetBundleResource abResource = Singleton<UabManager>.Instance().TryLoadCachedUab(assetPathName);
             if (abResource != null)

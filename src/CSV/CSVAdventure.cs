@@ -1,0 +1,13 @@
+/// <summary>
+/// The rows of CSV/CSVAdventure, keyed by their first column (id).
+/// </summary>
+public class CSVAdventure : CSVTable<CSVAdventure, CSVAdventure.Item>
+{
+	public class Item
+	{
+		public int nSizeID;
+		public string strTitle;
+		public int nSize;
+		public string strText;
+	}
+}

@@ -1,0 +1,31 @@
+/// <summary>
+/// The rows of CSV/CSVCupCountryEvent, keyed by their first column (id).
+/// </summary>
+public class CSVCupCountryEvent : CSVTable<CSVCupCountryEvent, CSVCupCountryEvent.Item>
+{
+	public class Item
+	{
+		public int id;
+		public int[] nStartTime;
+		public int nDurationTime;
+		public string strTitle;
+		public string strMessage;
+		public int[] arrRewards;
+		public int nEventType;
+	}
+
+	/// <summary>
+	/// The kind of the event. False when no row has this id.
+	/// </summary>
+	public bool GetEventType(int id, out int nType)
+	{
+		Item kItem = GetItem(id);
+		if (kItem == null)
+		{
+			nType = 0;
+			return false;
+		}
+		nType = kItem.nEventType;
+		return true;
+	}
+}

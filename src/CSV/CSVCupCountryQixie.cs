@@ -1,0 +1,25 @@
+/// <summary>
+/// The rows of CSV/CSVCupCountryQixie, keyed by their first column (id).
+/// </summary>
+public class CSVCupCountryQixie : CSVTable<CSVCupCountryQixie, CSVCupCountryQixie.Item>
+{
+	public class Item
+	{
+		public string strName;
+	}
+
+	/// <summary>
+	/// The siege engine's name. False when no row has this id.
+	/// </summary>
+	public bool GetName(int id, out string strName)
+	{
+		Item kItem = GetItem(id);
+		if (kItem == null)
+		{
+			strName = string.Empty;
+			return false;
+		}
+		strName = kItem.strName;
+		return true;
+	}
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// The rows of CSV/CSVEvent, keyed by their first column (id).
+/// </summary>
+public class CSVEvent : CSVTable<CSVEvent, CSVEvent.Item>
+{
+	public class Item
+	{
+		public int nQuickFlag;
+	}
+}

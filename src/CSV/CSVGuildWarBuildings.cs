@@ -1,0 +1,10 @@
+/// <summary>
+/// The rows of CSV/CSVGuildWarBuildings, keyed by their first column (id).
+/// </summary>
+public class CSVGuildWarBuildings : CSVTable<CSVGuildWarBuildings, CSVGuildWarBuildings.Item>
+{
+	public class Item
+	{
+		public int nMemCount;
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// The rows of CSV/CSVGuildWarReward, keyed by their first column (id).
+/// </summary>
+public class CSVGuildWarReward : CSVTable<CSVGuildWarReward, CSVGuildWarReward.Item>
+{
+	public class Item
+	{
+	}
+}

@@ -1,0 +1,18 @@
+/// <summary>
+/// The rows of CSV/CSVSMarketItem, keyed by their first column (id).
+/// </summary>
+public class CSVSMarketItem : CSVTable<CSVSMarketItem, CSVSMarketItem.Item>
+{
+	public class Item
+	{
+		public int id;
+		public string nItemType;
+		public int nItemClass;
+		public int nItemCount;
+		public int nPriceClass;
+		public int nPriceType;
+		public int nPriceCount;
+		public int nNeedZhanli;
+		public string strDesc;
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// The rows of CSV/CSVSkillTarget, keyed by their first column (id).
+/// </summary>
+public class CSVSkillTarget : CSVTable<CSVSkillTarget, CSVSkillTarget.Item>
+{
+	public class Item
+	{
+	}
+}

@@ -1,0 +1,32 @@
+/// <summary>
+/// The rows of CSV/CSVTrainingBookInfo, keyed by their first column (id).
+/// </summary>
+public class CSVTrainingBookInfo : CSVTable<CSVTrainingBookInfo, CSVTrainingBookInfo.Item>
+{
+	public class Item
+	{
+		public string strIcon;
+		public int nLevel;
+		public string strBroder;
+		public string strName;
+		public int nWuli;
+		public int nZhili;
+		public int nBing;
+		public string strDesc;
+	}
+
+	/// <summary>
+	/// The text key of the book's name. False when no row has this id.
+	/// </summary>
+	public bool GetName(int id, out string strName)
+	{
+		Item kItem = GetItem(id);
+		if (kItem == null)
+		{
+			strName = string.Empty;
+			return false;
+		}
+		strName = kItem.strName;
+		return true;
+	}
+}
