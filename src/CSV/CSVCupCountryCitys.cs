@@ -46,7 +46,7 @@ public class CSVCupCountryCitys : CSVTable<CSVCupCountryCitys, CSVCupCountryCity
 	}
 
 	/// <summary>
-	/// Where the bandits stand by the city, as "x,y,z". False when no row has this id, and the value is left as it was.
+	/// Where the bandits stand by the city, as "x|y|z". False when no row has this id, and the value is left as it was.
 	/// </summary>
 	public bool GetShanzeiPos(int id, ref string strPos)
 	{

@@ -10,7 +10,7 @@ public class CSVLevelWarriors : CSVTable<CSVLevelWarriors, CSVLevelWarriors.Item
 		public int nType;
 		public int nLevel;
 		public float fForce;
-		public int fIntelligence;
+		public float fIntelligence;
 		public float fTroops;
 		public string strCard;
 		public string strSprite;

@@ -12,8 +12,9 @@ using UnityEngine;
 /// the header: each column is named after a public field of the table's Item, columns with no such
 /// field are skipped. Every other line is one row, keyed by its first column, which must be a whole
 /// number. A cell is read as the field's type: int, float, double, long, bool ("1" or "true"),
-/// string, or an array or List of those, whose elements are separated by ARRAY_SEPERATOR. An empty
-/// cell leaves the field as the Item's initialiser set it.
+/// string, or an array or List of those, whose elements are separated by ARRAY_SEPERATOR. A field
+/// with no cell, or an empty one, reads as empty: 0, false, an empty string, an empty array or
+/// List, or the array its initialiser made.
 /// </summary>
 public class CSVTable<T, TItem> where T : CSVTable<T, TItem>, new() where TItem : class, new()
 {
@@ -110,7 +111,7 @@ public class CSVTable<T, TItem> where T : CSVTable<T, TItem>, new() where TItem 
                 continue;
             }
 
-            TItem kItem = new TItem();
+            TItem kItem = NewItem();
             for (int i = 0; i < arrFields.Length && i < arrCells.Length; ++i)
             {
                 if (arrFields[i] == null || arrCells[i].Length == 0)
@@ -131,6 +132,37 @@ public class CSVTable<T, TItem> where T : CSVTable<T, TItem>, new() where TItem 
         Debug.Log(string.Format("{0} loaded, {1} rows", strName, m_kItems.Count));
     }
 
+    /// <summary>
+    /// A row with its strings, arrays and Lists set to empty ones, so that callers comparing with
+    /// string.Empty or reading Length find no null.
+    /// </summary>
+    static TItem NewItem()
+    {
+        TItem kItem = new TItem();
+        FieldInfo[] arrFields = typeof(TItem).GetFields(BindingFlags.Public | BindingFlags.Instance);
+        for (int i = 0; i < arrFields.Length; ++i)
+        {
+            Type kType = arrFields[i].FieldType;
+            if (arrFields[i].GetValue(kItem) != null)
+            {
+                continue;
+            }
+            if (kType == typeof(string))
+            {
+                arrFields[i].SetValue(kItem, string.Empty);
+            }
+            else if (kType.IsArray)
+            {
+                arrFields[i].SetValue(kItem, Array.CreateInstance(kType.GetElementType(), 0));
+            }
+            else if (kType.IsGenericType && kType.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                arrFields[i].SetValue(kItem, Activator.CreateInstance(kType));
+            }
+        }
+        return kItem;
+    }
+
     static void SetField(TItem kItem, FieldInfo kField, string strCell)
     {
         Type kType = kField.FieldType;
@@ -139,7 +171,7 @@ public class CSVTable<T, TItem> where T : CSVTable<T, TItem>, new() where TItem 
             Type kElement = kType.GetElementType();
             string[] arrParts = strCell.Split(ARRAY_SEPERATOR);
             Array kArray = kField.GetValue(kItem) as Array;
-            if (kArray == null)
+            if (kArray == null || kArray.Length == 0)
             {
                 // No preset size: the array is as long as the cell's list.
                 kArray = Array.CreateInstance(kElement, arrParts.Length);
