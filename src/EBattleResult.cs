@@ -5,5 +5,7 @@ public enum EBattleResult
 {
 	BR_RedSideWin,
 	BR_BlueSideWin,
-	BR_None
+	BR_None,
+	// the nation-war battle library's answer while a battle is still running
+	BR_Invalid
 }

@@ -25,6 +25,13 @@ public enum EDamageType
 	DT_ForceSkill = 51,
 	DT_Physics_End = 52,
 	/// <summary>
+	/// Bounds of the skill and special damage kinds played as hits: those above DT_Cure and below
+	/// DT_CreateChariot (the magic kinds), and those above DT_CreateHorse and below DT_Real.
+	/// </summary>
+	DT_Cure = 60,
+	DT_CreateChariot = 160,
+	DT_CreateHorse = 161,
+	/// <summary>
 	/// Magic normal kinds would follow 102; magic skills start at 150.
 	/// </summary>
 	DT_Magic = 101,

@@ -516,7 +516,11 @@ public enum ESide
     SIDE_Red,
     SIDE_Blue,
     SIDE_Neutral,
-    SIDE_Count
+    SIDE_Count,
+    // names the battle UI uses: our side and the nation-war attacker are red; SIDE_MAX bounds a side
+    S_Our = SIDE_Red,
+    ES_Attacker = SIDE_Red,
+    SIDE_MAX = SIDE_Count
 }
 
 /// <summary>

@@ -29,6 +29,27 @@ internal abstract class StateMachineBase<STATE_ID_T>
         return _currentState;
     }
 
+    // 切换到指定状态 (an id with no added state is ignored)
+    public void GoToState(STATE_ID_T id)
+    {
+        _GoToState(_states.Find(s => EqualityComparer<STATE_ID_T>.Default.Equals(s.ID, id)));
+    }
+
+    // 更新当前状态; the default state is entered first when none is current
+    public void Update()
+    {
+        if (_currentState == null)
+        {
+            _GoToState(_defaultState);
+            return;
+        }
+        STATE_ID_T next = _currentState.Update();
+        if (!EqualityComparer<STATE_ID_T>.Default.Equals(next, _currentState.ID))
+        {
+            GoToState(next);
+        }
+    }
+
     // 设置状态
     private void _GoToState(StateMachineStateBase<STATE_ID_T> targetState)
     {
