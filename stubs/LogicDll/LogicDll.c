@@ -16,7 +16,8 @@
  * Action types of the round actions (GetActionBaseInfo), mirrored by SYSBattleSystem:
  *   0 move, 1 move to, 2 attack, 3 skill, 4 death, 5 cure, 6 win, 7 duel start, 8 duel end,
  *   9 passive, 10 jianghun, 11 equipment, 12 equipment trigger, 13 equipment effect, 14 temple.
- * Global ids: red warriors 0.., blue 10000.., neutral 20000.., equipment 30000..
+ * Global ids: red warriors 1.., blue 10001.., neutral 20001.., equipment 30000..; the bit of a
+ * warrior in a target mask is its id less its side's base (0, 10000, 20000).
  */
 #include <stddef.h>
 #include <stdlib.h>
@@ -599,6 +600,42 @@ static int select_skill_targets(const Warrior *caster, int skillId, int idx, con
     return count;
 }
 
+/* An equipment laid by a skill, with the effects its table rows (AddCSVEquipEffect) give it;
+   it belongs to the caster's side. Returns its id, or -1 when the tables know no such effect. */
+static int create_skill_equipment(int csvid, int side, float x, float y)
+{
+    int found = 0;
+    for (int i = 0; i < g_csvEffects.count; i++)
+        if (g_csvEffects.items[i].csvid == csvid) found = 1;
+    if (!found) return -1;
+    Equipment q;
+    memset(&q, 0, sizeof(q));
+    q.gid = g_nextEquipGid++;
+    q.alive = 1;
+    q.bornRound = g_round;
+    q.side = side;
+    q.x = x;
+    q.y = y;
+    for (int i = 0; i < g_csvEffects.count; i++) {
+        EquipEffectDesc *d = &g_csvEffects.items[i];
+        if (d->csvid != csvid) continue;
+        if (d->lifeRound > q.lifeRound) q.lifeRound = d->lifeRound;
+        EquipEffect e = { q.gid, d->type, d->lifeRound, d->effect, d->attachToCreature, -1, d->findType,
+            d->findSide, d->maxTarget, d->range, d->miliFilter, x, y,
+            { d->param1, d->param2, 0, 0, 0, 0, 0, 0, 0, 0 } };
+        VEC_PUSH(g_equipEffects, e);
+    }
+    for (int i = 0; i < g_csvTriggers.count; i++) {
+        EquipTriggerDesc *d = &g_csvTriggers.items[i];
+        if (d->csvid != csvid) continue;
+        EquipEffect e = { q.gid, d->type, 0, 0.0f, 0, -1, d->findType, d->findSide, d->maxTarget, d->range,
+            d->miliFilter, x, y, { d->param1, d->param2, d->param3, 0, 0, 0, 0, 0, 0, 0 } };
+        VEC_PUSH(g_equipTriggers, e);
+    }
+    VEC_PUSH(g_equipments, q);
+    return q.gid;
+}
+
 static void cast_skill(Warrior *caster, int side, int record)
 {
     SkillDesc *s = find_skill(caster->skillId);
@@ -659,11 +696,16 @@ static void cast_skill(Warrior *caster, int side, int record)
                     value = fabsf(mul - 1.0f) * 100.0f;
                 }
             }
-            /* param1 names the equipment effect slot (1-based) the skill sets off, if any */
-            int slot = 0;
-            for (int e = 0; e < 3; e++)
-                if (p->equipEffect[e] > 0) { slot = e + 1; break; }
-            add_target(act, idx, slot, w->gid, value);
+            add_target(act, idx, 0, w->gid, value);
+        }
+        /* a skill that lays equipment (a trap) puts it at its first target: the entry names the
+           effect slot (1-based) in param1 and carries the new equipment's id */
+        for (int e = 0; e < 3 && n > 0; e++) {
+            if (p->equipEffect[e] <= 0) continue;
+            Warrior *t = find_warrior(targets[0]);
+            if (!t) break;
+            int eq = create_skill_equipment(p->equipEffect[e], side, t->x, t->y);
+            if (eq >= 0) add_target(act, idx, e + 1, t->gid, (float)eq);
         }
     }
     for (int i = 0; i < deadCount; i++) {
@@ -813,7 +855,7 @@ static void run_equipments(void)
                     memset(&w, 0, sizeof(w));
                     int count = 0;
                     for (int k = 0; k < g_warriors.count; k++) if (g_warriors.items[k].side == side) count++;
-                    w.gid = gid_base(side) + count;
+                    w.gid = gid_base(side) + count + 1;
                     w.side = side;
                     w.index = count;
                     w.active = w.alive = 1;
@@ -1229,7 +1271,7 @@ LD_API int GetFreeGlobalID(int side)
     int count = 0;
     for (int i = 0; i < g_warriors.count; i++)
         if (g_warriors.items[i].side == side) count++;
-    return gid_base(side) + count;
+    return gid_base(side) + count + 1;
 }
 
 LD_API int AddWarriorDesc(int iSideType, float fForce, float fIntelligence, float fTroops, float fMorale,
@@ -1242,7 +1284,7 @@ LD_API int AddWarriorDesc(int iSideType, float fForce, float fIntelligence, floa
     memset(&w, 0, sizeof(w));
     w.gid = GetFreeGlobalID(iSideType);
     w.side = iSideType;
-    w.index = w.gid - gid_base(iSideType);
+    w.index = w.gid - gid_base(iSideType) - 1;
     w.active = bCreated ? 0 : 1;
     w.alive = 1;
     w.created = bCreated;
@@ -1632,16 +1674,18 @@ LD_API int GetRedSideWin(void)
 
 LD_API void GetBattleStars(int *pStars, int *pnTroopScore, int *pnMiliScore)
 {
+    /* a win scores 0 to 2 for the troops the red side kept (a third, two thirds) and 0 to 2 for
+       the warriors it kept (half, all); the stars are one for the win plus both scores */
     float maxHp;
     int alive, total;
     float hp = side_hp(SIDE_RED, &maxHp, &alive, &total);
-    int troopScore = maxHp > 0.0f ? (int)(hp * 100.0f / maxHp + 0.5f) : 0;
-    int miliScore = total > 0 ? alive * 100 / total : 0;
-    int stars = 0;
-    if (g_finished && g_redWin) stars = 1 + (troopScore >= 50 ? 1 : 0) + (miliScore >= 100 ? 1 : 0);
-    if (pStars) *pStars = stars;
-    if (pnTroopScore) *pnTroopScore = troopScore;
-    if (pnMiliScore) *pnMiliScore = miliScore;
+    float share = maxHp > 0.0f ? hp / maxHp : 0.0f;
+    int troopScore = share >= 2.0f / 3.0f ? 2 : (share >= 1.0f / 3.0f ? 1 : 0);
+    int miliScore = total > 0 && alive == total ? 2 : (total > 0 && alive * 2 >= total ? 1 : 0);
+    int win = g_finished && g_redWin;
+    if (pStars) *pStars = win ? 1 + troopScore + miliScore : 0;
+    if (pnTroopScore) *pnTroopScore = win ? troopScore : 0;
+    if (pnMiliScore) *pnMiliScore = win ? miliScore : 0;
 }
 
 /* ------------------------------------------------------------------------------------------ */
