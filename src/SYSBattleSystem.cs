@@ -121,6 +121,24 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
         MessageDispatcher.Instance().RegeditMsgFunc((int)ProtocolType.SC_BATTLE_RESULT, OnRecBattleData);
         MessageDispatcher.Instance().RegeditMsgFunc((int)ProtocolType.SC_BATTLE_INFO, OnRecBattleInfo);
         MessageDispatcher.Instance().RegeditMsgFunc((int)ProtocolType.SC_MWEAPON_BATTLE_REWARD, OnRecBattleWeapons);
+        MessageDispatcher.Instance().m_kSceneChanged += OnSceneChanged;
+    }
+
+    /// <summary>
+    /// A battle scene has loaded for the battle set up here: its battlefield comes into it.
+    /// </summary>
+    private void OnSceneChanged(ELevel eLevel)
+    {
+        if (eLevel != ELevel.LVL_BattleField_0 && eLevel != ELevel.LVL_BattleField_1)
+        {
+            return;
+        }
+        if (m_kBattleData == null || Game.Instance().GetBattlefield() != null)
+        {
+            return;
+        }
+        GameObject kGo = new GameObject("Battlefield");
+        kGo.AddComponent<Battlefield>();
     }
 
     #region messages
