@@ -16,6 +16,7 @@ public class SYSActivityAccumulation : SYSAcivityBase
         CYCLE_TYPE_ONCE,                        // 一次性
         CYCLE_TYPE_STEP,                        // 分档领取
         CYCLE_TYPE_IDEPENDENT,                  // 独立领取
+        CYCLE_TYPE_NOTSETING,                   // 未设置(按一次性领取)
     }
 
     public enum CONCERNTYPE                     // 活动检查类型

@@ -866,6 +866,46 @@ public class SYSChat : Singleton<SYSChat>
         return strValue;
     }
 
+    /// <summary>
+    /// Where the face of a message sits once it is shown in kLabel: strDisplayContent is the
+    /// message with the face's key blanked out (the icon is drawn over the blank), and vFaceParam
+    /// holds the printed width of the text before the face on its line (x), the line the face is
+    /// on, counted from 1 (y), and the face's id (z). Without a face vFaceParam is zero and the
+    /// message is shown as it is.
+    /// </summary>
+    public void GetFacePosByLabel(string strMsg, UILabel kLabel, out Vector3 vFaceParam, out string strDisplayContent)
+    {
+        vFaceParam = Vector3.zero;
+        strDisplayContent = strMsg;
+
+        string strFaceName = GetFaceNameInMsg(strMsg);
+        if (string.Empty == strFaceName || null == kLabel || null == kLabel.font)
+        {
+            return;
+        }
+        int iIndex = strMsg.IndexOf(strFaceName);
+        if (iIndex < 0)
+        {
+            return;
+        }
+
+        strDisplayContent = strMsg.Substring(0, iIndex) + FaceBlank + strMsg.Substring(iIndex + strFaceName.Length);
+
+        // The text before the face is wrapped as the label wraps it, so its last line is the line
+        // the face is on.
+        string strBefore = strMsg.Substring(0, iIndex);
+        float fMaxWidth = kLabel.lineWidth / kLabel.transform.localScale.x;
+        string strWrapped = kLabel.font.WrapText(strBefore, fMaxWidth, 0, true, UIFont.SymbolStyle.None);
+        string[] arrLines = strWrapped.Split('\n');
+        string strLastLine = arrLines[arrLines.Length - 1];
+        Vector2 vSize = kLabel.font.CalculatePrintedSize(strLastLine, true, UIFont.SymbolStyle.None);
+
+        vFaceParam = new Vector3(vSize.x, arrLines.Length, GetFaceId(strFaceName));
+    }
+
+    // 表情在文字中占的位置
+    private const string FaceBlank = "      ";
+
     //获得关键字对应的图片路径
     public string GetFacePath(string faceIndex)
     {

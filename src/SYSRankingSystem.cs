@@ -10,6 +10,14 @@ public class SYSRankingSystem : Singleton<SYSRankingSystem>
     private const Int32 Max_Show_Count = 10;
 
     #region Ranking
+    /// <summary>
+    /// Top list ids as the server numbers them (the same numbers as ERankType).
+    /// </summary>
+    public enum TopListType
+    {
+        TLT_COMBAT = 100,   // 全服战力排行榜
+    }
+
     public class TopListItem
     {
         public Int32        playerID;

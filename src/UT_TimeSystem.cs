@@ -4,6 +4,8 @@ using System.Globalization;
 using sanguoprotocol;
 
 public class UT_TimeSystem : Singleton<UT_TimeSystem> {
+    public const int DAY_SECOND = 24 * 3600;    // 一天的秒数
+
     private ulong m_uiServerTime = 0;
     private DateTime m_kNowTimeBase;
     
