@@ -533,7 +533,8 @@ public enum ERoomState
     ERS_NoTeam,
     ERS_TeamReady,
     ERS_TeamJoin,
-    ERS_TeamFight
+    ERS_TeamFight,
+    ERS_TeamNotExsit
 }
 
 public enum ETroopRoles
