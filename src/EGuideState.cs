@@ -5,5 +5,6 @@ public enum EGuideState
 {
 	Preview,
 	Guiding,
-	Over
+	Over,
+	NoBegin
 }

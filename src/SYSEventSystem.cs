@@ -10,23 +10,6 @@ partial class SYSEventSystem : Singleton<SYSEventSystem>
 {
     sanguoprotocol.GameEvent m_kGameEvent = new sanguoprotocol.GameEvent();
 
-    /// <summary>
-    /// Message numbers of the game events sent through this system by platform features.
-    /// </summary>
-    public class GameEventID
-    {
-        public const int FriendChallenge_KK = (int)ProtocolType.CS_CHALL_FRIEND_KK;   // 挑战Kakao好友
-    }
-
-    /// <summary>
-    /// Message numbers of the role's repeat-battle requests.
-    /// </summary>
-    public enum ROLE_EVENT_ID
-    {
-        ROLE_EVENT_ID_BATTLE_REQUEST = (int)ProtocolType.CS_REQ_REPEAT_BATTLE,             // 扫荡
-        ROLE_EVENT_ID_BUY_REPEAT_COUNT = (int)ProtocolType.CS_REQ_ADD_REPEAT_BATTLE_COUNT, // 购买扫荡次数
-    }
-
     public SYSEventSystem()
     {
     }
