@@ -14,6 +14,12 @@ partial class SYSEventSystem : Singleton<SYSEventSystem>
     {
     }
 
+    public void SendGameEvent(int eType)
+    {
+        ClearEvent();
+        Game.Instance().GetNetMsgSender().Send(m_kGameEvent, eType);
+    }
+
     public void SendGameEvent(int eType, int iParam1)
     {
         // Resets the lists so values from the previous send do not carry over into this one.
