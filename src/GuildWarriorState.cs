@@ -1,8 +1,8 @@
 /// <summary>
-/// States of a warrior in the guild war (m_iState), numbered with EWarriorState's EWS_Out (3).
+/// Guild war soldier states beyond the run, attack and stay states of WarrirorState (0 to 2).
 /// </summary>
 public enum GuildWarriorState
 {
-    EGWS_ConqueringCity = 1,
-    EGWS_Dying = 2,
+	EGWS_ConqueringCity = 3,
+	EGWS_Dying = 4
 }

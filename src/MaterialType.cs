@@ -1,7 +1,8 @@
 /// <summary>
-/// Shadow materials as the guild war warriors name them: the pooled (atlas) material.
+/// The shadow materials as the fake shadows name them: Mtl_Pool is the pool's own round texture
+/// shadow, sized by a radius (the soldier atlas draws a quad from four corners instead).
 /// </summary>
-public class MaterialType
+public static class MaterialType
 {
-    public const ShadowPool.ShadowMaterial Mtl_Pool = ShadowPool.ShadowMaterial.SM_ATLAS;
+    public const ShadowPool.ShadowMaterial Mtl_Pool = ShadowPool.ShadowMaterial.SM_TEXTURE;
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using sanguoprotocol;
-using GameCmd;
 
 /// <summary>
 /// One tactic option button. It slides up from below and shows a selection mark when it matches the
@@ -82,7 +81,7 @@ public class UIBuzhenZhanfaItem : MonoBehaviour
         SCDataTroops.OneTroop many = new SCDataTroops.OneTroop();
         if (SYSBuduiSystem.IsBattleTroop(eBattleType))
         {
-            WarriorDesc warriorDesc = SYSBuduiSystem.GetTroopWarrior(nTroopIndex, eBattleType, nGroupIndex);
+            sanguoprotocol.WarriorDesc warriorDesc = SYSBuduiSystem.GetTroopWarrior(nTroopIndex, eBattleType, nGroupIndex);
             // Throws if there is no warrior description for the slot.
             curZhanfa = warriorDesc.nZhanfa;
         }
