@@ -336,15 +336,26 @@ public class Card
     }
 
     /// <summary>
-    /// The active skill of the card at its advance level.
+    /// The active skill of the card at its advance level: advance levels 0 to 3 use the normal,
+    /// real, ghost and god skill of its row, as SYSBuduiSystem.SkillId picks them.
     /// </summary>
     public int SkillId()
     {
-        if (CsvItem() == null)
+        CSVCard.Item kItem = CsvItem();
+        if (kItem == null)
         {
             return 0;
         }
-        return SYSBuduiSystem.SkillId(m_nCsvId, m_nAdvancedLevel);
+        switch (m_nAdvancedLevel)
+        {
+            case 1:
+                return kItem.nRealSkill;
+            case 2:
+                return kItem.nGhostSkill;
+            case 3:
+                return kItem.nGodSkill;
+        }
+        return kItem.nNormalSkill;
     }
 
     /// <summary>

@@ -139,23 +139,22 @@ public class MagicWeapon
     }
 
     /// <summary>
-    /// The name of the first passive skill at the level its experience gives, or the weapon's
-    /// own name when it has none.
+    /// The name of the weapon's first passive skill (the CSVPassiveSkill row of its kind); empty
+    /// when it has none.
     /// </summary>
     public string GetPassiveSkillName()
     {
-        if (GetPassiveSkillCount() > 0)
+        if (GetPassiveSkillCount() == 0)
         {
-            int[] arrLev;
-            if (Singleton<SYSMagicWeapon>.Instance().CalcWeaponAttrLev(this, out arrLev) && arrLev != null)
+            return string.Empty;
+        }
+        foreach (CSVPassiveSkill.Item kSkill in CSVPassiveSkill.Instance().m_kItems.Values)
+        {
+            if (kSkill.nType == m_arrUltraAttrs[0] && kSkill.nLevel == 1)
             {
-                CSVPassiveSkill.Item kSkill = Singleton<SYSMagicWeapon>.Instance().GetSkill(m_arrUltraAttrs[0], arrLev[0]);
-                if (kSkill != null)
-                {
-                    return kSkill.strName;
-                }
+                return kSkill.strName;
             }
         }
-        return GetName();
+        return string.Empty;
     }
 }

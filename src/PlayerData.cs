@@ -11,7 +11,7 @@ using sanguoprotocol;
 /// stored. Game events are kept as the current event and handed to the handlers registered for
 /// their type (MessageDispatcher.ProcessEvent).
 /// </summary>
-public class PlayerData : Singleton<PlayerData>
+public partial class PlayerData : Singleton<PlayerData>
 {
     public delegate void DataUpdated();
 
@@ -78,86 +78,83 @@ public class PlayerData : Singleton<PlayerData>
         kDispatcher.RegeditMsgFunc((int)ProtocolType.SC_PLAYER_SET_SHOW_CARD, OnRecShowCard);
         kDispatcher.RegeditMsgFunc((int)ProtocolType.SC_GAME_EVENT, OnRecGameEvent);
 
-        AddDataMsg(ProtocolType.SC_SOLDIRES, typeof(SCDataSoldiresTech), DataTypeIndex.DTI_Tech, null);
-        AddDataMsg(ProtocolType.SC_TROOPS, typeof(SCDataTroops), DataTypeIndex.DTI_Troops, null);
-        AddDataMsg(ProtocolType.SC_PLAN_TROOPS, typeof(SCDataTroops), DataTypeIndex.DTI_PlanBudui,
-            delegate() { Singleton<SYSBuduiSystem>.Instance().OnSCPlanTroop(); });
-        AddDataMsg(ProtocolType.SC_MYCARDS, typeof(SCDataCards), DataTypeIndex.DTI_Card, null);
-        AddDataMsg(ProtocolType.SC_DATALEVELS, typeof(SCDataLevels), DataTypeIndex.DTI_Level, null);
-        AddDataMsg(ProtocolType.SC_DATA_MYTASKS, typeof(SCDataMyTasks), DataTypeIndex.DTI_Task,
-            delegate() { Singleton<SYSTaskSystem>.Instance().OnTaskDataUpdate(); });
-        AddDataMsg(ProtocolType.SC_DATA_MYASSETS, typeof(SCDataMyAssets), DataTypeIndex.DTI_Base_Assets,
-            delegate() { SYSInfoSystem.Instance().OnMyAssetDataUpdate(); });
-        AddDataMsg(ProtocolType.SC_LIMIT_ASSET, typeof(LimitAsset), DataTypeIndex.DTI_Limit, null);
-        AddDataMsg(ProtocolType.SC_CHALLENGE_ASSET, typeof(ChallengeDataAsset), DataTypeIndex.DTI_Challenge, null);
-        AddDataMsg(ProtocolType.SC_TUITU_REWARD_ASSET, typeof(SCTuituRewardAsset), DataTypeIndex.DTI_TuituReward, null);
-        AddDataMsg(ProtocolType.SC_RECHARGE_BACK_ASSET, typeof(SCRechargeBackAsset), DataTypeIndex.DTI_RechargeBackAsset, null);
-        AddDataMsg(ProtocolType.SC_LUNACARD_ASSET, typeof(SCLunaCardAsset), DataTypeIndex.DTI_LunaCardAsset, null);
-        AddDataMsg(ProtocolType.SC_Equipment_Activity_Asset, typeof(EquipmentActivityAsset), DataTypeIndex.DTI_EquipmentActivity, null);
-        AddDataMsg(ProtocolType.SC_RLT_REPEAT_BATTLE, typeof(RepeatBattleResultList), DataTypeIndex.DTI_BattleResultAsset, null);
-        AddDataMsg(ProtocolType.SC_REMOTEPLAYER_DETAILEDINFO, typeof(SCRemotePlayerDetailedInfo), DataTypeIndex.DTI_RemotePlayerDetailedInfo,
-            delegate() { Singleton<SYSRemotePlayerSystem>.Instance().OnReceiveRemotePlayerDetailedInfo(); });
+        AddDataMsg(ProtocolType.SC_SOLDIRES, typeof(SCDataSoldiresTech), DataTypeIndex.DTI_Tech);
+        AddDataMsg(ProtocolType.SC_TROOPS, typeof(SCDataTroops), DataTypeIndex.DTI_Troops);
+        AddDataMsg(ProtocolType.SC_PLAN_TROOPS, typeof(SCDataTroops), DataTypeIndex.DTI_PlanBudui);
+        AddDataMsg(ProtocolType.SC_MYCARDS, typeof(SCDataCards), DataTypeIndex.DTI_Card);
+        AddDataMsg(ProtocolType.SC_DATALEVELS, typeof(SCDataLevels), DataTypeIndex.DTI_Level);
+        AddDataMsg(ProtocolType.SC_DATA_MYTASKS, typeof(SCDataMyTasks), DataTypeIndex.DTI_Task);
+        AddDataMsg(ProtocolType.SC_DATA_MYASSETS, typeof(SCDataMyAssets), DataTypeIndex.DTI_Base_Assets);
+        AddDataMsg(ProtocolType.SC_LIMIT_ASSET, typeof(LimitAsset), DataTypeIndex.DTI_Limit);
+        AddDataMsg(ProtocolType.SC_CHALLENGE_ASSET, typeof(ChallengeDataAsset), DataTypeIndex.DTI_Challenge);
+        AddDataMsg(ProtocolType.SC_TUITU_REWARD_ASSET, typeof(SCTuituRewardAsset), DataTypeIndex.DTI_TuituReward);
+        AddDataMsg(ProtocolType.SC_RECHARGE_BACK_ASSET, typeof(SCRechargeBackAsset), DataTypeIndex.DTI_RechargeBackAsset);
+        AddDataMsg(ProtocolType.SC_LUNACARD_ASSET, typeof(SCLunaCardAsset), DataTypeIndex.DTI_LunaCardAsset);
+        AddDataMsg(ProtocolType.SC_Equipment_Activity_Asset, typeof(EquipmentActivityAsset), DataTypeIndex.DTI_EquipmentActivity);
+        AddDataMsg(ProtocolType.SC_RLT_REPEAT_BATTLE, typeof(RepeatBattleResultList), DataTypeIndex.DTI_BattleResultAsset);
+        AddDataMsg(ProtocolType.SC_REMOTEPLAYER_DETAILEDINFO, typeof(SCRemotePlayerDetailedInfo), DataTypeIndex.DTI_RemotePlayerDetailedInfo);
 
         // friends and chat
-        AddDataMsg(ProtocolType.SC_FRIEND_ASSET, typeof(FriendAesst), DataTypeIndex.DTI_FriendAsset,
-            delegate() { Singleton<SYSFriendSystem>.Instance().OnFriendAessetUpdate(); });
-        AddDataMsg(ProtocolType.SC_FRIEND_REQ_LIST, typeof(FriendReqList), DataTypeIndex.DTI_FriendReqList,
-            delegate() { Singleton<SYSFriendSystem>.Instance().OnFriendReqListUpdate(); });
-        AddDataMsg(ProtocolType.SC_STRANGER_SKILL, typeof(FriendReqList), DataTypeIndex.DTI_StrangerSkill,
-            delegate() { Singleton<SYSFriendSystem>.Instance().OnStrangerSkillListUpdate(); });
-        AddDataMsg(ProtocolType.SC_INVITE_ASSET_INFO, typeof(InviteAesst), DataTypeIndex.DTI_InviteInfo, null);
-        AddDataMsg(ProtocolType.CHAT_MSG, typeof(ChatMsg), DataTypeIndex.DTI_ChatMsg,
-            delegate() { Singleton<SYSChat>.Instance().OnChatMsgUpdate(); });
+        AddDataMsg(ProtocolType.SC_FRIEND_ASSET, typeof(FriendAesst), DataTypeIndex.DTI_FriendAsset);
+        AddDataMsg(ProtocolType.SC_FRIEND_REQ_LIST, typeof(FriendReqList), DataTypeIndex.DTI_FriendReqList);
+        AddDataMsg(ProtocolType.SC_STRANGER_SKILL, typeof(FriendReqList), DataTypeIndex.DTI_StrangerSkill);
+        AddDataMsg(ProtocolType.SC_INVITE_ASSET_INFO, typeof(InviteAesst), DataTypeIndex.DTI_InviteInfo);
+        AddDataMsg(ProtocolType.CHAT_MSG, typeof(ChatMsg), DataTypeIndex.DTI_ChatMsg);
 
         // resource production and plunder
-        AddDataMsg(ProtocolType.SC_RES_PRODUCE_SYNC_STAT, typeof(SCResourceProduceAsset), DataTypeIndex.DTI_Res,
-            delegate() { Singleton<SysResProduce>.Instance().OnRecTaskListUpdate(); });
-        AddDataMsg(ProtocolType.SC_ENEMY_ASSET, typeof(EnemyAsset), DataTypeIndex.DTI_Enemy,
-            delegate() { Singleton<SysResProduce>.Instance().OnRecEnemyAssetUpdate(); });
-        AddDataMsg(ProtocolType.SC_PVP_INFO, typeof(SCPvPInfo), DataTypeIndex.DTI_PVP,
-            delegate() { Singleton<SysResProduce>.Instance().OnRecFindTargetMsg(); });
+        AddDataMsg(ProtocolType.SC_RES_PRODUCE_SYNC_STAT, typeof(SCResourceProduceAsset), DataTypeIndex.DTI_Res);
+        AddDataMsg(ProtocolType.SC_ENEMY_ASSET, typeof(EnemyAsset), DataTypeIndex.DTI_Enemy);
+        AddDataMsg(ProtocolType.SC_PVP_INFO, typeof(SCPvPInfo), DataTypeIndex.DTI_PVP);
 
         // arena and team season
-        AddDataMsg(ProtocolType.SC_ARENA_ASSET, typeof(ArenaAesst), DataTypeIndex.DTI_ArenaAesst,
-            delegate() { Singleton<SYSArenaSystem>.Instance().OnArenaAesstUpdate(); });
-        AddDataMsg(ProtocolType.SC_ARENA_BATTLE_INFO, typeof(ArenaBattleInfo), DataTypeIndex.DTI_ArenaBattleInfo,
-            delegate() { Singleton<SYSArenaSystem>.Instance().OnArenaBattleInfoUpdate(); });
-        AddDataMsg(ProtocolType.SC_ARENA_TOTAL_RANK, typeof(ArenaTotalRank), DataTypeIndex.DTI_ArenaTotalRank,
-            delegate() { Singleton<SYSArenaSystem>.Instance().OnArenaTotalRankUpdate(); });
-        AddDataMsg(ProtocolType.SC_ARENA_LAST_TOTAL_RANK, typeof(ArenaTotalRank), DataTypeIndex.DTI_ArenaLastTotalRank, null);
-        AddDataMsg(ProtocolType.SC_ARENA_BATTLE_RECORD, typeof(ArenaBattleRecordInfo), DataTypeIndex.DTI_ArenaBattleRecord,
-            delegate() { Singleton<SYSArenaSystem>.Instance().OnArenaBattleRecord(); });
-        AddDataMsg(ProtocolType.SC_COMPETITOR_BATTLE_INFO, typeof(CompetitorInfo), DataTypeIndex.DTI_CompetitorBattleInfo,
-            delegate() { Singleton<SYSCompetitor>.Instance().OnBattleInfo(); });
+        AddDataMsg(ProtocolType.SC_ARENA_ASSET, typeof(ArenaAesst), DataTypeIndex.DTI_ArenaAesst);
+        AddDataMsg(ProtocolType.SC_ARENA_BATTLE_INFO, typeof(ArenaBattleInfo), DataTypeIndex.DTI_ArenaBattleInfo);
+        AddDataMsg(ProtocolType.SC_ARENA_TOTAL_RANK, typeof(ArenaTotalRank), DataTypeIndex.DTI_ArenaTotalRank);
+        AddDataMsg(ProtocolType.SC_ARENA_LAST_TOTAL_RANK, typeof(ArenaTotalRank), DataTypeIndex.DTI_ArenaLastTotalRank);
+        AddDataMsg(ProtocolType.SC_ARENA_BATTLE_RECORD, typeof(ArenaBattleRecordInfo), DataTypeIndex.DTI_ArenaBattleRecord);
+        AddDataMsg(ProtocolType.SC_COMPETITOR_BATTLE_INFO, typeof(CompetitorInfo), DataTypeIndex.DTI_CompetitorBattleInfo);
 
         // activities
-        AddDataMsg(ProtocolType.SC_ACTIVITY_INFO, typeof(ActivityInfo), DataTypeIndex.DTI_ActivityInfoData,
-            delegate() { Singleton<SYSActivitySystem>.Instance().OnActivityInfoUpdate(); });
-        AddDataMsg(ProtocolType.SC_PLAYER_ACTIVITY_ASSET, typeof(ActivityAsset), DataTypeIndex.DTI_ActivityAsset,
-            delegate() { Singleton<SYSActivitySystem>.Instance().OnActivityAessetUpdate(); });
-        AddDataMsg(ProtocolType.SC_PLAYER_ACCUMULATION_ACTIVITY_ASSET, typeof(AccumulationActivityAsset),
-            DataTypeIndex.DTI_AccumulationActivityAsset, null);
+        AddDataMsg(ProtocolType.SC_ACTIVITY_INFO, typeof(ActivityInfo), DataTypeIndex.DTI_ActivityInfoData);
+        AddDataMsg(ProtocolType.SC_PLAYER_ACTIVITY_ASSET, typeof(ActivityAsset), DataTypeIndex.DTI_ActivityAsset);
+        AddDataMsg(ProtocolType.SC_PLAYER_ACCUMULATION_ACTIVITY_ASSET, typeof(AccumulationActivityAsset), DataTypeIndex.DTI_AccumulationActivityAsset);
 
         // cross-server guild war
-        AddDataMsg(ProtocolType.SC_GLOBAL_WAR_INFO, typeof(SCGlobalWarInfo), DataTypeIndex.DTI_GlobalWarInfo,
-            delegate() { Singleton<SYSGlobalBattleSystem>.Instance().OnGlobalWarInfo(); });
-        AddDataMsg(ProtocolType.SC_GLOBAL_WAR_VIEW_BUILDING, typeof(SCGlobalWarViewBuilding), DataTypeIndex.DTI_GlobalWarBuildingView,
-            delegate() { Singleton<SYSGlobalBattleSystem>.Instance().OnViewBuildingInfo(); });
-        AddDataMsg(ProtocolType.SC_NOTIFY_GLOBAL_WAR_BUILDING_STATE, typeof(SCGlobalWarNotifyBuildingState),
-            DataTypeIndex.DTI_GlobalWarBuildingState, delegate() { Singleton<SYSGlobalBattleSystem>.Instance().OnNotifyBuildingState(); });
-        AddDataMsg(ProtocolType.SC_NOTIFY_GLOBAL_WAR_PLAYER_STATE, typeof(SCGlobalWarNotifyPlayerState),
-            DataTypeIndex.DTI_GlobalWarPlayerState, delegate() { Singleton<SYSGlobalBattleSystem>.Instance().OnNotifyPlayerState(); });
-        AddDataMsg(ProtocolType.SC_NOTIFY_GLOBAL_WAR_STAGE, typeof(SCGlobalWarNotifyStage), DataTypeIndex.DTI_GlobalWarStage,
-            delegate() { Singleton<SYSGlobalBattleSystem>.Instance().OnNotifyWarStage(); });
-        AddDataMsg(ProtocolType.SC_GLOBAL_WAR_MASTER_CMD, typeof(SCGlobalWarMasterCmd), DataTypeIndex.DTI_GlobalWarCmd,
-            delegate() { Singleton<SYSGlobalBattleSystem>.Instance().OnNotifyCmd(); });
+        AddDataMsg(ProtocolType.SC_GLOBAL_WAR_INFO, typeof(SCGlobalWarInfo), DataTypeIndex.DTI_GlobalWarInfo);
+        AddDataMsg(ProtocolType.SC_GLOBAL_WAR_VIEW_BUILDING, typeof(SCGlobalWarViewBuilding), DataTypeIndex.DTI_GlobalWarBuildingView);
+        AddDataMsg(ProtocolType.SC_NOTIFY_GLOBAL_WAR_BUILDING_STATE, typeof(SCGlobalWarNotifyBuildingState), DataTypeIndex.DTI_GlobalWarBuildingState);
+        AddDataMsg(ProtocolType.SC_NOTIFY_GLOBAL_WAR_PLAYER_STATE, typeof(SCGlobalWarNotifyPlayerState), DataTypeIndex.DTI_GlobalWarPlayerState);
+        AddDataMsg(ProtocolType.SC_NOTIFY_GLOBAL_WAR_STAGE, typeof(SCGlobalWarNotifyStage), DataTypeIndex.DTI_GlobalWarStage);
+        AddDataMsg(ProtocolType.SC_GLOBAL_WAR_MASTER_CMD, typeof(SCGlobalWarMasterCmd), DataTypeIndex.DTI_GlobalWarCmd);
+
+        AddDataCallbacks();
     }
 
-    private void AddDataMsg(ProtocolType eType, Type kType, DataTypeIndex eIndex, DataUpdated kOnUpdate)
+    private void AddDataMsg(ProtocolType eType, Type kType, DataTypeIndex eIndex)
     {
-        m_kDataMsgs[(int)eType] = new DataMsg(kType, eIndex, kOnUpdate);
+        m_kDataMsgs[(int)eType] = new DataMsg(kType, eIndex, null);
         MessageDispatcher.Instance().RegeditMsgFunc((int)eType, OnRecData);
     }
+
+    /// <summary>
+    /// Tells the system that keeps its own copy of a data message when that message arrives.
+    /// </summary>
+    private void SetDataCallback(ProtocolType eType, DataUpdated kOnUpdate)
+    {
+        DataMsg kMsg;
+        if (m_kDataMsgs.TryGetValue((int)eType, out kMsg))
+        {
+            kMsg.m_kOnUpdate = kOnUpdate;
+        }
+    }
+
+    /// <summary>
+    /// The systems' callbacks (PlayerData.Systems.cs): which system hears of which data, what the
+    /// player's entering starts over, and who keeps the list of goods bought.
+    /// </summary>
+    partial void AddDataCallbacks();
+    partial void OnPlayerEnter();
+    partial void OnShopGoodsUpdate();
 
     private void OnRecData(int iMsgType, MemoryStream kStream)
     {
@@ -204,8 +201,7 @@ public class PlayerData : Singleton<PlayerData>
 
         if (bEnter)
         {
-            Singleton<SYSMailSystem>.Instance().OnPlayerEnter();
-            Singleton<SYSTaskSystem>.Instance().OnPlayerEnter();
+            OnPlayerEnter();
         }
     }
 
@@ -297,7 +293,7 @@ public class PlayerData : Singleton<PlayerData>
                 // the goods bought so far, by shop index
                 SetDataObject(DataTypeIndex.DTI_ShopGameGoods, kEvent);
                 IncreaseDirtyFlag(DataTypeIndex.DTI_ShopGameGoods);
-                Singleton<SYSShopSystem>.Instance().OnBuyGameGoodsUpdate();
+                OnShopGoodsUpdate();
                 break;
         }
     }

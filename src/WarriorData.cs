@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Per-fighter stats, state flags, and damage and healing records.
 /// </summary>
-public class WarriorData
+public partial class WarriorData
 {
 
 	public WarriorData()
