@@ -30,6 +30,11 @@ public class Card
     {
     }
 
+    public Card(int nCsvId, int nLevel)
+        : this(nCsvId, nLevel, 0)
+    {
+    }
+
     public Card(int nCsvId, int nLevel, int nAdvancedLevel)
     {
         m_nCsvId = nCsvId;

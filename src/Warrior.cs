@@ -189,8 +189,13 @@ public class Warrior
         return m_kData;
     }
 
-    public bool GetSelfState(int nIndex)
+    /// <summary>
+    /// Whether the warrior is in the given state this frame (moving, hurt, attacking...), as
+    /// the battle playback marks it in its data.
+    /// </summary>
+    public bool GetSelfState(PassiveSkillFxPool.ShowTime eState)
     {
+        int nIndex = (int)eState;
         if (nIndex < 0 || nIndex >= m_kData.m_bSelfState.Length)
         {
             return false;

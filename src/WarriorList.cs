@@ -28,4 +28,9 @@ public class WarriorList
         }
         return null;
     }
+
+    public int GetWarriorCount()
+    {
+        return m_Warriors.Count;
+    }
 }
