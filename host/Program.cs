@@ -1,7 +1,8 @@
 // The host: does the engine's part for the game and no more. It builds the first scene's object
 // (the one holding GameCreate), runs the engine stand-in's frames until it is stopped (a frame
 // count, a time, Ctrl+C or the game quitting), and hands the game its settings: the web endpoint
-// of the server list (which names the game server's address and port), the data folders.
+// of the server list (which names the game server's address and port), the data folders, and the
+// device's SDK (the platform SDK stand-in) behind the Android bridge.
 using System;
 using UnityEngine;
 
@@ -30,6 +31,21 @@ static class Program
         // the game server stand-in on this machine.
         Singleton<SdkInterface>.Instance().Data.ServerListUrl = strServerList;
 
+        // The device: the publisher's SDK behind the Android activity, answering by messages to
+        // the game's SdkCallback object once a frame.
+        AndroidJavaObject.Device = delegate(string strClass, string strMethod, object[] kArgs)
+        {
+            return strClass.EndsWith(".currentActivity") ? PlatformSdk.Call(strMethod, kArgs) : null;
+        };
+        PlatformSdk.SendToGame = delegate(string strMethod, string strJson)
+        {
+            SdkCallback kCallback = (SdkCallback)Object.FindObjectOfType(typeof(SdkCallback));
+            if (kCallback != null)
+            {
+                kCallback.gameObject.SendMessage(strMethod, strJson);
+            }
+        };
+
         GameObject kScene = new GameObject("GameCreate");
         kScene.AddComponent<GameCreate>();
 
@@ -40,6 +56,7 @@ static class Program
             && (fSeconds <= 0f || kClock.Elapsed.TotalSeconds < fSeconds))
         {
             EngineHost.Run(1);
+            PlatformSdk.DeliverReplies();
             nRun++;
         }
         Debug.Log("Host stopped after " + nRun + " frames");

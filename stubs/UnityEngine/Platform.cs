@@ -35,8 +35,9 @@ namespace UnityEngine
         public static RuntimePlatform platform { get { return EngineHost.Platform; } }
         public static bool isEditor { get { return EngineHost.IsEditor; } }
         public static bool isPlaying { get { return true; } }
+        static string s_strLoadedLevelName = "";
         public static int loadedLevel { get { return 0; } }
-        public static string loadedLevelName { get { return ""; } }
+        public static string loadedLevelName { get { return s_strLoadedLevelName; } }
         public static bool isLoadingLevel { get { return false; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
@@ -55,6 +56,23 @@ namespace UnityEngine
             EngineHost.QuitRequested = true;
         }
 
+        // Scenes are engine assets and not here: loading one leaves the objects kept with
+        // DontDestroyOnLoad and destroys the rest, as leaving the old scene does.
+        public static void LoadLevel(string name)
+        {
+            foreach (GameObject go in GameObject.s_kAll.ToArray())
+            {
+                if (go != null && (object)go.transform.parent == null && !go.m_bDontDestroyOnLoad) Object.Destroy(go);
+            }
+            s_strLoadedLevelName = name;
+        }
+
+        public static AsyncOperation LoadLevelAsync(string name)
+        {
+            LoadLevel(name);
+            return new AsyncOperation();
+        }
+
         // There is no browser: the address is logged.
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL(" + url + ")"); }
 
@@ -65,6 +83,7 @@ namespace UnityEngine
         internal static void ResetState()
         {
             targetFrameRate = -1;
+            s_strLoadedLevelName = "";
         }
     }
 
@@ -235,5 +254,15 @@ namespace UnityEngine
         public static bool Button(Rect position, Texture image) { return false; }
         public static string TextArea(Rect position, string text) { return text; }
         public static string TextArea(Rect position, string text, int maxLength) { return text; }
+    }
+}
+
+namespace UnityEngine
+{
+    public enum TextAlignment
+    {
+        Left = 0,
+        Center = 1,
+        Right = 2
     }
 }

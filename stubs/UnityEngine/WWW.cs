@@ -154,6 +154,12 @@ namespace UnityEngine
             }
         }
 
+        // Images are not decoded (nothing is drawn): a downloaded image is a blank texture.
+        public Texture2D texture
+        {
+            get { return m_bDone && m_strError == null ? new Texture2D(2, 2) : null; }
+        }
+
         // The downloaded bytes as a bundle (its main asset is their text).
         public AssetBundle assetBundle
         {
