@@ -50,6 +50,24 @@ public class UIBuzhenMain : MonoBehaviour
     private UIZhanfa m_kUIZhanfa;
     private UIWarZhanfa m_kUIWarItemZhanfa;
 
+    /// <summary>
+    /// Floor kinds beside the equipment areas 0 to 2: a selected troop lights no floor but moves
+    /// the highlight (TransparentFloor); UnableTouch clears the floor its troop lit.
+    /// </summary>
+    public enum FloorType
+    {
+        UnableTouch = -1,
+        TransparentFloor = 3,
+    }
+
+    /// <summary>
+    /// Opening parameters that stand for a battle type: the yellow-turban activity battle.
+    /// </summary>
+    public enum UIOpenPara
+    {
+        ZhanliOfUnZhanBattle = (int)EBattleType.EBT_Activity,
+    }
+
     public EBattleType m_eBattleType = EBattleType.EBT_None;
     public int m_nGroupIndex = 0;         // 组队对战玩家在服务器列表中的id 本地就是该玩家的position 0，1，2
     public bool m_bAutoFight = false ;       // 休闲战斗,在好友，联盟，勋章列表内的操作

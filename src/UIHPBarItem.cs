@@ -40,6 +40,7 @@ public class UIHPBarItem : MonoBehaviour
     {
         RED = 0,
         GREEN,
+        YELLOW,
     }
 
     void Start()

@@ -9,6 +9,13 @@ using sanguoprotocol;
 /// </summary>
 public class UIResIcon : MonoBehaviour
 {
+    /// <summary>
+    /// Texture kinds asked of GetResourceTextureName; ERIT_1 is the border.
+    /// </summary>
+    public enum E_RES_ICON_TYPE
+    {
+        ERIT_1 = (int)EResIconType.ERI_Border,
+    }
 
     public delegate void OnConfirm(int nIndex);
 
