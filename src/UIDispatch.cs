@@ -91,10 +91,10 @@ public class UIDispatch : MonoBehaviour
             int nMapId = i + 1;
             int nLimit = Singleton<SysDispatch>.Instance().GetMapZhanLiLimit(nMapId);
             List<int> kCards = Singleton<SysDispatch>.Instance().OnGetCardGuidListByZhanli(nLimit);
-            int nFree = Singleton<SysDispatch>.Instance().GetMaxCardCount() - Singleton<SysDispatch>.Instance().GetAccreditCardNum();
+            int nFree = Mathf.Max(0, Singleton<SysDispatch>.Instance().GetMaxCardCount() - Singleton<SysDispatch>.Instance().GetAccreditCardNum());
             if (kCards.Count > nFree)
             {
-                kCards.RemoveRange(nFree < 0 ? 0 : nFree, kCards.Count - (nFree < 0 ? 0 : nFree));
+                kCards.RemoveRange(nFree, kCards.Count - nFree);
             }
             if (kCards.Count == 0)
             {
