@@ -138,6 +138,8 @@ public class UT_UIDragPanel : MonoBehaviour
         {
             return;
         }
+        // The template itself is not a row of the list.
+        m_kCloneItem.gameObject.SetActive(false);
 
         UIGrid kGrid = GetGrid();
         GameObject kParent = (kGrid != null) ? kGrid.gameObject : gameObject;
