@@ -21,7 +21,7 @@ public class SYSAdventureSystem : Singleton<SYSAdventureSystem>
         ESS_Superior = 3,       // 获奖
     }
 
-    private SCAdventureResult m_kLastResult = null;
+    private sanguoprotocol.SCAdventureResult m_kLastResult = null;
 
     public SYSAdventureSystem()
     {
@@ -37,7 +37,7 @@ public class SYSAdventureSystem : Singleton<SYSAdventureSystem>
     /// </summary>
     private void OnAdventureResult(int iMsgType, MemoryStream kStream)
     {
-        SCAdventureResult kResult = NetReciever.m_kSerializer.Deserialize(kStream, null, typeof(SCAdventureResult)) as SCAdventureResult;
+        sanguoprotocol.SCAdventureResult kResult = NetReciever.m_kSerializer.Deserialize(kStream, null, typeof(sanguoprotocol.SCAdventureResult)) as sanguoprotocol.SCAdventureResult;
         if (null == kResult)
         {
             return;
@@ -66,7 +66,7 @@ public class SYSAdventureSystem : Singleton<SYSAdventureSystem>
     /// <summary>
     /// The last adventure result the server sent; null before the first.
     /// </summary>
-    public SCAdventureResult GetLastResult()
+    public sanguoprotocol.SCAdventureResult GetLastResult()
     {
         return m_kLastResult;
     }
