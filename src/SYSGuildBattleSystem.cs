@@ -880,7 +880,7 @@ public class SYSGuildBattleSystem : Singleton<SYSGuildBattleSystem>
         if (m_iCmdBuilding == msg.cmd.building_id)
         {
             m_iCmdBuilding = 0;
-            Singleton<SYSChat>.Instance().SendMsg(EChatMsgType.CMT_Guild, string.Empty, EChatExtraType.CET_BATTLECMD, strFocus);
+            Singleton<SYSChat>.Instance().SendMsg((int)EChatMsgType.CMT_Guild, string.Empty, (int)EChatExtraType.CET_BATTLECMD, strFocus);
         }
     }
     #endregion
