@@ -716,7 +716,7 @@ public class SYSGuildBattleSystem : Singleton<SYSGuildBattleSystem>
         {
             kBuilding.SetBuildPlayers(kView);
         }
-        foreach (GlobalWarBuildingPlayer kPlayer in kView.m_kPlayers)
+        foreach (GlobalWarPlayerState kPlayer in kView.m_kPlayers)
         {
             SetPlayer((int)kPlayer.player_id, kPlayer.name, (int)kPlayer.fighting, kPlayer.csv_ids);
         }

@@ -8,7 +8,7 @@ using sanguoprotocol;
 public class T_SCViewBuilding
 {
     public uint m_iBuildingID;
-    public List<GlobalWarBuildingPlayer> m_kPlayers = new List<GlobalWarBuildingPlayer>();
+    public List<GlobalWarPlayerState> m_kPlayers = new List<GlobalWarPlayerState>();
 
     public T_SCViewBuilding(SCGlobalWarViewBuilding kMsg)
     {

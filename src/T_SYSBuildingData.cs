@@ -25,7 +25,8 @@ public class T_SYSBuildingData
     }
 
     /// <summary>
-    /// Takes the state the server sent; the conquest share is counted from now.
+    /// Takes the state the server sent; the conquest share is counted from the server time it
+    /// was measured at, turned into game time (from now when the server gave no time).
     /// </summary>
     public void SetBuildingStateNode(T_BuildingStateNode kNode)
     {
@@ -42,6 +43,14 @@ public class T_SYSBuildingData
         m_fConquereLeftPercent = kNode.m_fConquereLeftPercent;
         m_fConquerePercentSpeed = kNode.m_fConquerePercentSpeed;
         m_fConquereTime = Time.time;
+        if (kNode.m_iConquereTime > 0)
+        {
+            ulong nNow = Singleton<UT_TimeSystem>.Instance().GetServerTime();
+            if (nNow > kNode.m_iConquereTime)
+            {
+                m_fConquereTime -= (float)(nNow - kNode.m_iConquereTime);
+            }
+        }
     }
 
     public void SetBuildPlayers(T_SCViewBuilding kPlayers)
