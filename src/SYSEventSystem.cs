@@ -6,12 +6,18 @@ using sanguoprotocol;
 /// One GameEvent instance is reused for every send, so each overload must clear it first and finish
 /// filling it before sending.
 /// </summary>
-class SYSEventSystem : Singleton<SYSEventSystem>
+partial class SYSEventSystem : Singleton<SYSEventSystem>
 {
     sanguoprotocol.GameEvent m_kGameEvent = new sanguoprotocol.GameEvent();
 
     public SYSEventSystem()
     {
+    }
+
+    public void SendGameEvent(int eType)
+    {
+        ClearEvent();
+        Game.Instance().GetNetMsgSender().Send(m_kGameEvent, eType);
     }
 
     public void SendGameEvent(int eType, int iParam1)
