@@ -9,13 +9,13 @@ using sanguoprotocol;
 /// </summary>
 public class ChatMessage
 {
-    public ChatMsg m_extraInfo;
+    public sanguoprotocol.ChatMsg m_extraInfo;
 
     public ChatMessage()
     {
     }
 
-    public ChatMessage(ChatMsg m_extraInfo)
+    public ChatMessage(sanguoprotocol.ChatMsg m_extraInfo)
     {
         this.m_extraInfo = m_extraInfo;
     }

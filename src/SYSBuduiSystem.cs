@@ -1040,9 +1040,9 @@ public class SYSBuduiSystem : Singleton<SYSBuduiSystem>
         return Eqlist;
     }
 
-    public List<sanguoprotocol.WarriorDesc> GetTroopWarriorList(EBattleType eBattleType, int nGroupIndex)
+    public List<WarriorDesc> GetTroopWarriorList(EBattleType eBattleType, int nGroupIndex)
     {
-        var warList = new List<sanguoprotocol.WarriorDesc>();
+        var warList = new List<WarriorDesc>();
         int nKey =  GetTroopKey(eBattleType, nGroupIndex);
         if (m_kDicBattleTroop.ContainsKey(nKey) && m_kDicBattleTroop[nKey].battleTroop.warriors != null)
         {
@@ -1056,7 +1056,7 @@ public class SYSBuduiSystem : Singleton<SYSBuduiSystem>
     }
 
 
-    public static sanguoprotocol.WarriorDesc GetTroopWarrior(int nWarriorIndex, EBattleType eBattleType, int nGroupIndex,
+    public static WarriorDesc GetTroopWarrior(int nWarriorIndex, EBattleType eBattleType, int nGroupIndex,
         BuduiFilterType nFilterType = BuduiFilterType.E_NO_FILTER, float fFilterValue = 0f)
     {
         if (IsBattleTroop(eBattleType))
@@ -1090,7 +1090,7 @@ public class SYSBuduiSystem : Singleton<SYSBuduiSystem>
         return null;
     }
 
-    public static sanguoprotocol.WarriorDesc GetTroopWarriorByCsvId(int nCsvId, EBattleType eBattleType, int nGroupIndex)
+    public static WarriorDesc GetTroopWarriorByCsvId(int nCsvId, EBattleType eBattleType, int nGroupIndex)
     {
         if (IsBattleTroop(eBattleType))
         {
@@ -2536,7 +2536,7 @@ public class SYSBuduiSystem : Singleton<SYSBuduiSystem>
     }
     public void SetTroopWarriorZhanfaAndPos(int iTroopIndex, int iWarriorIndex, int iZhanfa, UnityEngine.Vector2 pos2d)
     {
-        sanguoprotocol.WarriorDesc tmp = GetTroopWarrior(iWarriorIndex, EBattleType.EBT_TopTeam, iTroopIndex);
+        WarriorDesc tmp = GetTroopWarrior(iWarriorIndex, EBattleType.EBT_TopTeam, iTroopIndex);
         if (null == tmp)
         {
             return;
@@ -2548,7 +2548,7 @@ public class SYSBuduiSystem : Singleton<SYSBuduiSystem>
     }
     public void SetTroopWarriorSkillPriorityData(int iTroopIndex, List<int> lSkillPriority)
     {
-        List<sanguoprotocol.WarriorDesc> kData = GetTroopWarriorList(EBattleType.EBT_TopTeam, iTroopIndex);
+        List<WarriorDesc> kData = GetTroopWarriorList(EBattleType.EBT_TopTeam, iTroopIndex);
         // Writes only as many priorities as both lists have.
         for (int i = 0; i < Math.Min(lSkillPriority.Count,kData.Count); i++)
         {
@@ -2560,7 +2560,7 @@ public class SYSBuduiSystem : Singleton<SYSBuduiSystem>
     public int GetJianghunIndexByCsvId(EBattleType eBattleType, int nGroupIndex , int nJianghunCsvId)
     {
         int result = -1;
-        List<sanguoprotocol.WarriorDesc> warriorList = GetTroopWarriorList(eBattleType, nGroupIndex);
+        List<WarriorDesc> warriorList = GetTroopWarriorList(eBattleType, nGroupIndex);
         for(int i=0;i<warriorList.Count;i++)
         {
             var iter = warriorList[i];
@@ -2803,10 +2803,10 @@ public class SYSBuduiSystem : Singleton<SYSBuduiSystem>
                 }
             }
 
-            List<sanguoprotocol.WarriorDesc> tmpWarriorList = m_kDicBattleTroop[nKey].battleTroop.warriors;
+            List<WarriorDesc> tmpWarriorList = m_kDicBattleTroop[nKey].battleTroop.warriors;
             if (tmpWarriorList != null)
             {
-                foreach (sanguoprotocol.WarriorDesc item in tmpWarriorList)
+                foreach (WarriorDesc item in tmpWarriorList)
                 {
                     item.fStartPosX *= -1;
                     item.fStartPosY *= -1;
@@ -2839,10 +2839,10 @@ public class SYSBuduiSystem : Singleton<SYSBuduiSystem>
                 }
             }
 
-            List<sanguoprotocol.WarriorDesc> tmpWarriorList = m_kDicBattleTroop[nKey].battleTroop.warriors;
+            List<WarriorDesc> tmpWarriorList = m_kDicBattleTroop[nKey].battleTroop.warriors;
             if (tmpWarriorList != null)
             {
-                foreach (sanguoprotocol.WarriorDesc item in tmpWarriorList)
+                foreach (WarriorDesc item in tmpWarriorList)
                 {
                     item.fStartPosX *= -1;
                     item.fStartPosY *= -1;

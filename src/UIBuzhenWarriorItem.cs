@@ -127,7 +127,7 @@ public class UIBuzhenWarriorItem : MonoBehaviour {
         // from the saved troop list indexed by troop slot.
         if (SYSBuduiSystem.IsBattleTroop(eBattleType))
         {
-            sanguoprotocol.WarriorDesc warriorDesc = SYSBuduiSystem.GetTroopWarrior(m_nIndexOfTroop, eBattleType, nGroupIndex);
+            WarriorDesc warriorDesc = SYSBuduiSystem.GetTroopWarrior(m_nIndexOfTroop, eBattleType, nGroupIndex);
             if (warriorDesc != null)
             {
                 m_kOldPosRelative = SYSBuduiSystem.BattlePos2RelativePos(new Vector2(warriorDesc.fStartPosX, warriorDesc.fStartPosY));

@@ -81,7 +81,7 @@ public class UIBuzhenZhanfaItem : MonoBehaviour
         SCDataTroops.OneTroop many = new SCDataTroops.OneTroop();
         if (SYSBuduiSystem.IsBattleTroop(eBattleType))
         {
-            sanguoprotocol.WarriorDesc warriorDesc = SYSBuduiSystem.GetTroopWarrior(nTroopIndex, eBattleType, nGroupIndex);
+            WarriorDesc warriorDesc = SYSBuduiSystem.GetTroopWarrior(nTroopIndex, eBattleType, nGroupIndex);
             // Throws if there is no warrior description for the slot.
             curZhanfa = warriorDesc.nZhanfa;
         }

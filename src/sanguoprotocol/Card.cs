@@ -73,23 +73,6 @@ namespace sanguoprotocol {
 
 
 	/// <summary>
-	/// Force, intelligence and troops of one source of a card's attributes.
-	/// </summary>
-	[TypeIndex(tyindex=14)]
-	[ProtoContract]
-	public class CardAttr{
-		[ProtoMember(1, IsRequired = false, Name = "iWuli", DataFormat = DataFormat.TwosComplement)] 
-		public int iWuli;
-
-		[ProtoMember(2, IsRequired = false, Name = "iZhili", DataFormat = DataFormat.TwosComplement)] 
-		public int iZhili;
-
-		[ProtoMember(3, IsRequired = false, Name = "iBingli", DataFormat = DataFormat.TwosComplement)] 
-		public int iBingli;
-	}
-
-
-	/// <summary>
 	/// A card as shown to others (a card shown in chat, a card tip): its identity and the
 	/// attributes by source in the order base, tech, troop, stone, weapon, training, awakening,
 	/// with the weapon it carries.

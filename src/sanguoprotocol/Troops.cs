@@ -133,7 +133,8 @@ namespace sanguoprotocol {
 
 
 	/// <summary>
-	/// One warrior of a stored battle troop (the top team's groups).
+	/// One warrior of a battle as the battle system lists it by side: its card, soldiers, skill,
+	/// formation and start position, and its awakening passives.
 	/// </summary>
 	[TypeIndex(tyindex=31)]
 	[ProtoContract]
@@ -173,65 +174,6 @@ namespace sanguoprotocol {
 
 		[ProtoMember(11, IsRequired = false, Name = "jianghun_passiveskills", DataFormat = DataFormat.TwosComplement)] 
 		public List<int> jianghun_passiveskills = new List<int>();
-	}
-
-
-	/// <summary>
-	/// One piece of equipment placed on a battle troop's field.
-	/// </summary>
-	[TypeIndex(tyindex=32)]
-	[ProtoContract]
-	public class EquipDesc{
-		[ProtoMember(1, IsRequired = false, Name = "csvid", DataFormat = DataFormat.TwosComplement)] 
-		public int csvid;
-
-		[ProtoMember(2, IsRequired = false, Name = "posx", DataFormat = DataFormat.FixedSize)] 
-		public float posx;
-
-		[ProtoMember(3, IsRequired = false, Name = "posy", DataFormat = DataFormat.FixedSize)] 
-		public float posy;
-	}
-
-
-	/// <summary>
-	/// The warriors and equipment of a battle troop.
-	/// </summary>
-	[TypeIndex(tyindex=33)]
-	[ProtoContract]
-	public class BattleTroopDesc{
-		[ProtoMember(1, IsRequired = false, Name = "warriors", DataFormat = DataFormat.Default)] 
-		public List<WarriorDesc> warriors = new List<WarriorDesc>();
-
-		[ProtoMember(2, IsRequired = false, Name = "equipments", DataFormat = DataFormat.Default)] 
-		public List<EquipDesc> equipments = new List<EquipDesc>();
-	}
-
-
-	/// <summary>
-	/// A battle troop in short: its commanders' card rows.
-	/// </summary>
-	[TypeIndex(tyindex=34)]
-	[ProtoContract]
-	public class AbstractTroopDesc{
-		[ProtoMember(1, IsRequired = false, Name = "csvid", DataFormat = DataFormat.TwosComplement)] 
-		public List<int> csvid = new List<int>();
-	}
-
-
-	/// <summary>
-	/// One stored battle troop (a group of the top team) and its index among the groups.
-	/// </summary>
-	[TypeIndex(tyindex=35)]
-	[ProtoContract]
-	public class TroopData{
-		[ProtoMember(1, IsRequired = false, Name = "iTroopIndex", DataFormat = DataFormat.TwosComplement)] 
-		public int iTroopIndex;
-
-		[ProtoMember(2, IsRequired = false, Name = "battleTroop", DataFormat = DataFormat.Default)] 
-		public BattleTroopDesc battleTroop;
-
-		[ProtoMember(3, IsRequired = false, Name = "abstractTroop", DataFormat = DataFormat.Default)] 
-		public AbstractTroopDesc abstractTroop;
 	}
 
 
@@ -313,46 +255,6 @@ namespace sanguoprotocol {
 	public class SCCopyBattleTroop{
 		[ProtoMember(1, IsRequired = false, Name = "troopData", DataFormat = DataFormat.Default)] 
 		public TroopData troopData;
-	}
-
-
-	/// <summary>
-	/// A warrior of a battle troop as the client sends it back.
-	/// </summary>
-	[TypeIndex(tyindex=42)]
-	[ProtoContract]
-	public class TroopWarrior{
-		[ProtoMember(1, IsRequired = false, Name = "nCsvId", DataFormat = DataFormat.TwosComplement)] 
-		public int nCsvId;
-
-		[ProtoMember(2, IsRequired = false, Name = "nSkillPriority", DataFormat = DataFormat.TwosComplement)] 
-		public int nSkillPriority;
-
-		[ProtoMember(3, IsRequired = false, Name = "nZhanfa", DataFormat = DataFormat.TwosComplement)] 
-		public int nZhanfa;
-
-		[ProtoMember(4, IsRequired = false, Name = "fStartPosX", DataFormat = DataFormat.FixedSize)] 
-		public float fStartPosX;
-
-		[ProtoMember(5, IsRequired = false, Name = "fStartPosY", DataFormat = DataFormat.FixedSize)] 
-		public float fStartPosY;
-	}
-
-
-	/// <summary>
-	/// A piece of equipment of a battle troop as the client sends it back.
-	/// </summary>
-	[TypeIndex(tyindex=43)]
-	[ProtoContract]
-	public class TroopEquip{
-		[ProtoMember(1, IsRequired = false, Name = "nCsvId", DataFormat = DataFormat.TwosComplement)] 
-		public int nCsvId;
-
-		[ProtoMember(2, IsRequired = false, Name = "fPosX", DataFormat = DataFormat.FixedSize)] 
-		public float fPosX;
-
-		[ProtoMember(3, IsRequired = false, Name = "fPosY", DataFormat = DataFormat.FixedSize)] 
-		public float fPosY;
 	}
 
 
