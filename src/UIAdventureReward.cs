@@ -20,7 +20,7 @@ public class UIAdventureReward : MonoBehaviour
     public GameObject m_kBtn = null;
     public UILabel m_kRewardText;
 
-    private SCAdventureResult m_kSCAdventureResult = null;
+    private sanguoprotocol.SCAdventureResult m_kSCAdventureResult = null;
     private int m_nCurIndex = 0;
 
     // Use this for initialization
@@ -29,7 +29,7 @@ public class UIAdventureReward : MonoBehaviour
         UIEventListener.Get(m_kBtn).onClick += OnClick;
     }
 
-    public void Run(SCAdventureResult kSCAdventureResult)
+    public void Run(sanguoprotocol.SCAdventureResult kSCAdventureResult)
     {
         //处理宝箱
         if (CSVAdventure.Instance().GetItem(kSCAdventureResult.nAdventureID).nSize != 1)

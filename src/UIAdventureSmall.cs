@@ -10,7 +10,7 @@ public class UIAdventureSmall : MonoBehaviour {
 
 
     public UIAdventure m_kRoot;
-    private SCAdventureResult m_kSCAdventureResult = null;
+    private sanguoprotocol.SCAdventureResult m_kSCAdventureResult = null;
     public UILabel m_kTitle;
     public GameObject m_kBtn = null;
     public UILabel m_kText;
@@ -30,7 +30,7 @@ public class UIAdventureSmall : MonoBehaviour {
         m_kBg.MarkAsChanged();
     }
 
-    public void Run(SCAdventureResult kSCAdventureResult)
+    public void Run(sanguoprotocol.SCAdventureResult kSCAdventureResult)
     {
         m_kSCAdventureResult = kSCAdventureResult;
 

@@ -691,11 +691,11 @@ public class UIManager : Singleton<UIManager>
         return kUiObj;
     }
 
-    public void CloseAdventureUI(SCAdventureResult kResult)
+    public void CloseAdventureUI(sanguoprotocol.SCAdventureResult kResult)
     {
         CloseUI(FULLSCREENUI.UI_ADVENTURE);
 
-        MessageHelper.Broadcast<SCAdventureResult>(MessageName.MN_FinishedAdventure, kResult);
+        MessageHelper.Broadcast<sanguoprotocol.SCAdventureResult>(MessageName.MN_FinishedAdventure, kResult);
     }
 
     /// <summary>
