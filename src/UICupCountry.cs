@@ -1435,7 +1435,7 @@ public class UICupCountry : MonoBehaviour
     #region 出征面板
     private void OnInitTeammateInfo(CCMoveTeam moveTeamInfo)                        //初始化队友信息
     {
-        CCTeammate mySelft = Singleton<SYSCupCountrySystem>.Instance().findTeammateByPlayerID(moveTeamInfo, Singleton<SYSCupCountrySystem>.Instance().getMyselfPlayerID());
+        CCPlayer mySelft = Singleton<SYSCupCountrySystem>.Instance().findTeammateByPlayerID(moveTeamInfo, Singleton<SYSCupCountrySystem>.Instance().getMyselfPlayerID());
         if (mySelft == null)
         {
             return;
