@@ -1541,4 +1541,59 @@ public enum ProtocolType
      /// 开关skillConfig=支持 0 = 关闭 1=开启 
      /// </summary>
      CS_CHALLENGE_TOGGLE = 9003,
+     /// <summary>
+     /// The client's own numbers from 9100 on: answers and events the screens wait for, grouped by
+     /// screen. The card screens take 9100 to 9110.
+     /// </summary>
+     SC_CARD_UPGRADE_RESPONSE = 9100,
+     SC_CARD_ADV_RESPONSE = 9101,
+     SC_CARD_ADVSTAR_RESPONSE = 9102,
+     SC_CARDSTONE_UPGRADE_RESPONSE = 9103,
+     SC_CARD_SMRITI_RESPONSE = 9104,
+     SC_CARD_DECOMPOSE_RESPONSE = 9105,
+     /// <summary>
+     /// 合成卡牌: the request SYSCardSystem.Compound sends, with the card index.
+     /// </summary>
+     CS_CARD_COMPOUND = 9106,
+     /// <summary>
+     /// 觉醒: one card changed (a OneCard), the cards eaten, a talent chosen, and the answer to
+     /// activating awakening.
+     /// </summary>
+     SC_CARD_NEW_CARD = 9107,
+     SC_CARD_UPGRADE = 9108,
+     SC_CARD_CHOICE_TALENT = 9109,
+     SC_GENERAL_PLUGIN = 9110,
+     /// <summary>
+     /// The card event (a GameEvent) reaches the handler registered for the game event GE_Card,
+     /// which takes only events of this type, so its number is GE_Card's; it is the one number
+     /// shared with another member (CS_BATTLE).
+     /// </summary>
+     SC_CARD_EVENT = 7,
+     /// <summary>
+     /// Game events of the level and shop screens (the eventtype of a GameEvent): a campaign
+     /// reward's state changed, an item bought.
+     /// </summary>
+     SC_LEVEL_STATUS_CHANGE = 9120,
+     CS_SHOP_ITEM_PURCHESE = 9121,
+     /// <summary>
+     /// The store's money changed; the store's screen waits for it after a purchase.
+     /// </summary>
+     SC_UPDATE_SHOPMONEY = 9122,
+     /// <summary>
+     /// The secret market was refreshed.
+     /// </summary>
+     SC_SMARKET_REFRESH = 9123,
+     /// <summary>
+     /// The battlefield equipment materials changed (an EquipmentResourceAsset).
+     /// </summary>
+     SC_EQUIPMENT_RES_ASSET_UPDATE = 9130,
+     /// <summary>
+     /// A team of the team PvP season could not be made.
+     /// </summary>
+     SC_COMPETITOR_TEAM_CREATE_ERROR = 9140,
+     /// <summary>
+     /// 客户端版本错误, 服务器人数已达到上限: the game server refuses the client.
+     /// </summary>
+     SC_VESION_ERROR = 9150,
+     SC_SERVERBUSY = 9151,
 }
