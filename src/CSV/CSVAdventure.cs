@@ -7,6 +7,9 @@ public class CSVAdventure : CSVTable<CSVAdventure, CSVAdventure.Item>
 	{
 		public int nSizeID;
 		public string strTitle;
+		public int[] arrRewardType;
+		public int[] arrRewardParam;
+		public int[] arrRewardValue;
 		public int nSize;
 		public string strText;
 	}

@@ -7,5 +7,7 @@ public class CSVAdventureBig : CSVTable<CSVAdventureBig, CSVAdventureBig.Item>
 	{
 		public string strPrologue;
 		public string strEnd;
+		public string[] arrMsgText;
+		public string[] arrRewardDesc;
 	}
 }

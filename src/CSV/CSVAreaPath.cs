@@ -5,5 +5,10 @@ public class CSVAreaPath : CSVTable<CSVAreaPath, CSVAreaPath.Item>
 {
 	public class Item
 	{
+		public int iMapID;
+		public int iTargetMapID;
+		public float fX;
+		public float fY;
+		public float fZ;
 	}
 }

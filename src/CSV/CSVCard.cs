@@ -17,15 +17,21 @@ public class CSVCard : CSVTable<CSVCard, CSVCard.Item>
 		public int nQuality;
 		public int nStyle;
 		public int nMiliType;
-		public int nParentID;
-		public string strSprite;
-		public int nGender;
+		public string strDesc;
 		public int nCountry;
-		public string strCard;
+		public int nUncommon;
+		public int nTroopID;
+		public int[] arrCoopID;
+		public int[] arrCoopBonus;
+		public string[] arrCoopName;
+		public int nFriendSkill;
 		public int fForce;
 		public int fIntelligence;
 		public int fTroops;
-		public int nUncommon;
+		public int nParentID;
+		public string strSprite;
+		public int nGender;
+		public string strCard;
 		public int[] arrWeaponType;
 		public string strSkillVoice;
 		public int nMaterialID;
@@ -33,7 +39,6 @@ public class CSVCard : CSVTable<CSVCard, CSVCard.Item>
 		public int nParentLimLevel;
 		public int nIndex;
 		public int nDecIndex;
-		public int nTroopID;
 		public string strDeathVoice;
 	}
 }

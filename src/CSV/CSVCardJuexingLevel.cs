@@ -6,7 +6,7 @@ public class CSVCardJuexingLevel : CSVTable<CSVCardJuexingLevel, CSVCardJuexingL
 	public class Item
 	{
 		public int id;
-		public int needLight;
 		public int nNeedExp;
+		public int needLight;
 	}
 }

@@ -5,9 +5,10 @@ public class CSVCupCountryTeamBuff : CSVTable<CSVCupCountryTeamBuff, CSVCupCount
 {
 	public class Item
 	{
+		public int id;
+		public string strTex;
 		public float fColorR;
 		public float fColorG;
 		public float fColorB;
-		public string strTex;
 	}
 }

@@ -5,6 +5,7 @@ public class CSVEquipmentEffect : CSVTable<CSVEquipmentEffect, CSVEquipmentEffec
 {
 	public class Item
 	{
+		public int id;
 		public float fEffectRange;
 		public int nShowFlag;
 		public string strIcon;
@@ -16,6 +17,13 @@ public class CSVEquipmentEffect : CSVTable<CSVEquipmentEffect, CSVEquipmentEffec
 		public float fEffect3;
 		public int nEffectType4;
 		public float fEffect4;
+		public int nLifeRound;
+		public float fTriggerRange;
+		public string strModel;
+		public string strTriggerFx;
+		public string strLastedFx;
+		public string strTroopTriggerFx;
+		public string strTroopLastedFx;
 		public string strName;
 	}
 }

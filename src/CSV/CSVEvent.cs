@@ -5,6 +5,9 @@ public class CSVEvent : CSVTable<CSVEvent, CSVEvent.Item>
 {
 	public class Item
 	{
+		public int nShowID;
+		public string strName;
+		public int nBigFlag;
 		public int nQuickFlag;
 	}
 }

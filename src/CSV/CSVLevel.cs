@@ -6,12 +6,12 @@ public class CSVLevel : CSVTable<CSVLevel, CSVLevel.Item>
 	public class Item
 	{
 		public int id;
+		public int nCardLotteryType;
 		public int nWarrior0;
 		public int nWarrior1;
 		public int nWarrior2;
 		public int nWarrior3;
 		public int nWarrior4;
-		public int nCardLotteryType;
 		public int nExtraType;
 		public int nExtraNum;
 		public int nItemNum;

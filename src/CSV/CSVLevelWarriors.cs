@@ -5,6 +5,7 @@ public class CSVLevelWarriors : CSVTable<CSVLevelWarriors, CSVLevelWarriors.Item
 {
 	public class Item
 	{
+		public int id;
 		public int nQuality;
 		public string strName;
 		public int nType;
@@ -16,5 +17,6 @@ public class CSVLevelWarriors : CSVTable<CSVLevelWarriors, CSVLevelWarriors.Item
 		public string strSprite;
 		public string strSkillVoice;
 		public string strDeathVoice;
+		public int nSkillID;
 	}
 }

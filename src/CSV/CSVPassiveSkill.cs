@@ -10,11 +10,12 @@ public class CSVPassiveSkill : CSVTable<CSVPassiveSkill, CSVPassiveSkill.Item>
 		public int nLevel;
 		public int nPassive;
 		public string strName;
-		public string strFx;
-		public int nAddZhanli;
-		public float fTroopBuffs;
 		public string strIconName;
 		public string strDesc;
+		public string strFx;
+		public float fResistDebuff;
+		public int nAddZhanli;
+		public float fTroopBuffs;
 		public int nDirection;
 		public int nPostion;
 		public string strParams;
@@ -25,7 +26,6 @@ public class CSVPassiveSkill : CSVTable<CSVPassiveSkill, CSVPassiveSkill.Item>
 		public int nTarget;
 		public float fPKChanceUp;
 		public int nPKKilled;
-		public float fResistDebuff;
 		public float fDamageToSexUp;
 		public float fMagicDamageUp;
 		public float fMagicResist;

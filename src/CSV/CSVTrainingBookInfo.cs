@@ -5,13 +5,15 @@ public class CSVTrainingBookInfo : CSVTable<CSVTrainingBookInfo, CSVTrainingBook
 {
 	public class Item
 	{
+		public int id;
 		public string strIcon;
 		public int nLevel;
 		public string strBroder;
-		public string strName;
 		public int nWuli;
 		public int nZhili;
 		public int nBing;
+		public int nType;
+		public string strName;
 		public string strDesc;
 	}
 

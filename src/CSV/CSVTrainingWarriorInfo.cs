@@ -5,6 +5,8 @@ public class CSVTrainingWarriorInfo : CSVTable<CSVTrainingWarriorInfo, CSVTraini
 {
 	public class Item
 	{
+		public int nWarriorType1;
+		public int nWarriorType2;
 		public int nBookType1;
 		public int nBookType2;
 		public int nBookType3;
