@@ -99,7 +99,7 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
     private Dictionary<int, SkillItem[]> m_kSkills = null;
 
     private List<int>[] m_kSideGids = new List<int>[(int)ESide.SIDE_Count];
-    private List<WarriorDesc>[] m_kBattleWarriors = new List<WarriorDesc>[(int)ESide.SIDE_Count];
+    private List<sanguoprotocol.WarriorDesc>[] m_kBattleWarriors = new List<sanguoprotocol.WarriorDesc>[(int)ESide.SIDE_Count];
     private Dictionary<int, EquipInfo> m_kEquips = new Dictionary<int, EquipInfo>();
     private Dictionary<int, int> m_kJianghunAccStat = new Dictionary<int, int>();
     private List<int> m_kBattleWeapons = new List<int>();
@@ -112,7 +112,7 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
         for (int i = 0; i < (int)ESide.SIDE_Count; i++)
         {
             m_kSideGids[i] = new List<int>();
-            m_kBattleWarriors[i] = new List<WarriorDesc>();
+            m_kBattleWarriors[i] = new List<sanguoprotocol.WarriorDesc>();
         }
     }
 
@@ -207,7 +207,6 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
         kData.battleValue = nLevelID;
         kData.seed = nLevelID;
         kData.attack = new BattleSide();
-        kData.attack.pid = (ulong)PlayerData.Instance().GetPlayerID();
         kData.attack.warriors.AddRange(Singleton<SYSBuduiSystem>.Instance().GetTroopWarriorList(EBattleType.EBT_PVE, 0));
         kData.defence = MakeLevelSide(nLevelID);
         m_bDemon = true;
@@ -234,7 +233,7 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
             {
                 continue;
             }
-            WarriorDesc kDesc = new WarriorDesc();
+            sanguoprotocol.WarriorDesc kDesc = new sanguoprotocol.WarriorDesc();
             kDesc.csvid = kItem.id;
             kDesc.fForce = kItem.fForce;
             kDesc.fIntelligence = kItem.fIntelligence;
@@ -346,7 +345,7 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
         int nZhanli = kSide.zhanli;
         for (int i = 0; i < kSide.warriors.Count; i++)
         {
-            WarriorDesc w = kSide.warriors[i];
+            sanguoprotocol.WarriorDesc w = kSide.warriors[i];
             if (w == null)
             {
                 continue;
@@ -580,14 +579,14 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
         foreach (int nGid in m_kSideGids[(int)ESide.SIDE_Red])
         {
             kFrame.redhp.Add(LogicDllInterface.GetHP(nGid));
-            kFrame.redForce.Add(LogicDllInterface.GetForce(nGid));
-            kFrame.redIntel.Add(LogicDllInterface.GetIntelligence(nGid));
+            kFrame.redForce.Add((int)LogicDllInterface.GetForce(nGid));
+            kFrame.redIntel.Add((int)LogicDllInterface.GetIntelligence(nGid));
         }
         foreach (int nGid in m_kSideGids[(int)ESide.SIDE_Blue])
         {
             kFrame.bluehp.Add(LogicDllInterface.GetHP(nGid));
-            kFrame.blueForce.Add(LogicDllInterface.GetForce(nGid));
-            kFrame.blueIntel.Add(LogicDllInterface.GetIntelligence(nGid));
+            kFrame.blueForce.Add((int)LogicDllInterface.GetForce(nGid));
+            kFrame.blueIntel.Add((int)LogicDllInterface.GetIntelligence(nGid));
         }
         kFrame.redSideMorale = LogicDllInterface.GetMorale((int)ESide.SIDE_Red);
         kFrame.blueSideMorale = LogicDllInterface.GetMorale((int)ESide.SIDE_Blue);
@@ -790,7 +789,7 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
     {
         for (int i = 0; i < (int)ESide.SIDE_Count; i++)
         {
-            foreach (WarriorDesc w in m_kBattleWarriors[i])
+            foreach (sanguoprotocol.WarriorDesc w in m_kBattleWarriors[i])
             {
                 if (w.nSkillID == nSkillID && w.is_jianghun_active)
                 {
@@ -806,12 +805,12 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
     /// </summary>
     public CSVPassiveSkill.Item GetCardPassiveItemByCSVID(ESide eSide, int nCSVID, EPassiveSkill ePassive)
     {
-        List<WarriorDesc> kList = GetBattleWarrior(eSide);
+        List<sanguoprotocol.WarriorDesc> kList = GetBattleWarrior(eSide);
         if (kList == null)
         {
             return null;
         }
-        foreach (WarriorDesc w in kList)
+        foreach (sanguoprotocol.WarriorDesc w in kList)
         {
             if (w.csvid != nCSVID || w.passiveskills == null)
             {
@@ -834,7 +833,7 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
         return m_kSideGids[(int)eSide];
     }
 
-    public List<WarriorDesc> GetBattleWarrior(ESide eSide)
+    public List<sanguoprotocol.WarriorDesc> GetBattleWarrior(ESide eSide)
     {
         if ((int)eSide < 0 || (int)eSide >= (int)ESide.SIDE_Count)
         {
@@ -851,7 +850,7 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
     {
         for (int i = 0; i < (int)ESide.SIDE_Count; i++)
         {
-            foreach (WarriorDesc w in m_kBattleWarriors[i])
+            foreach (sanguoprotocol.WarriorDesc w in m_kBattleWarriors[i])
             {
                 if (CSVUtility.GetModelType((EMiliType)w.nMiliType) == CSVUtility.GetModelType(eMiliType))
                 {
