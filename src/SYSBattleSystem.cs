@@ -386,7 +386,7 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
         }
         LogicDllInterface.SetTroopDesc(nSide, kSide.level, nZhanli);
 
-        foreach (EquipDesc kEquip in kSide.equipments)
+        foreach (sanguoprotocol.EquipDesc kEquip in kSide.equipments)
         {
             AddTroopEquip(eSide, kEquip);
         }
@@ -395,7 +395,7 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
     /// <summary>
     /// A trap of the troop: laid at its place when the battle starts, set off by the other side.
     /// </summary>
-    private void AddTroopEquip(ESide eSide, EquipDesc kEquip)
+    private void AddTroopEquip(ESide eSide, sanguoprotocol.EquipDesc kEquip)
     {
         CSVEquipmentEffect.Item kItem = CSVEquipmentEffect.Instance().GetItem(kEquip.csvid);
         if (kItem == null)
