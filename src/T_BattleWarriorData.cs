@@ -37,7 +37,7 @@ public class T_BattleWarriorData
 
         m_iID = (int)rData.player_id;
         m_iGuildID = (int)rData.room_id;
-        m_strName = rData.player_name;
+        m_strName = rData.name;
         m_iLevel = (int)rData.level;
         m_iFighting = (int)rData.fighting;
         m_iState = (int)rData.state;
