@@ -330,6 +330,18 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
 
         LogicDllInterface.Fight(kData.seed, kData.pkOpen);
 
+        if ((nRunMode & (int)EDllRunMode.RM_VERIFY) != 0)
+        {
+            // a verify run resolves the whole battle at once, without its scene (the library ends
+            // it by its round limit at the latest)
+            while (LogicDllInterface.GetBattleFinished() == 0)
+            {
+                LogicDllInterface.GoNextRound(-1);
+            }
+            UpdateBattleState();
+            return;
+        }
+
         SetCurBattleDialogState(BATTLE_CONVERSATION.BC_BATTLE_BEGIN_CONVERSATION);
         Singleton<GameGlobalData>.Instance().SetPlayerLocation(ELocationType.LT_BattleScene, m_nCurLevelID);
         Game.Instance().LoadScene(ELevel.LVL_BattleField_0, true, true);
