@@ -522,7 +522,19 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
         {
             LogicDllInterface.AddWeather2(kItem);
         }
+        foreach (KeyValuePair<int, CSVJianghunAccumulate.Item> kPair in CSVJianghunAccumulate.Instance().m_kItems)
+        {
+            LogicDllInterface.AddCSVJianghunAccumulate(kPair.Key, kPair.Value.nType, kPair.Value.nNormalizedValue, kPair.Value.nHun);
+        }
         LogicDllInterface.CSVEquipClear();
+        foreach (KeyValuePair<int, CSVEquipmentGolem.Item> kPair in CSVEquipmentGolem.Instance().m_kItems)
+        {
+            CSVEquipmentGolem.Item kGolem = kPair.Value;
+            LogicDllInterface.AddCSVEquipGelom(kPair.Key, kGolem.nSide, kGolem.nMiliType, kGolem.fWuli, kGolem.fZhili,
+                kGolem.fBingli, kGolem.fAttackRange, kGolem.fSpeed, kGolem.nSkillID, kGolem.nAbility, kGolem.nLifeRound,
+                kGolem.nInheritBuff, kGolem.nInheritWu, kGolem.nInheritZhi, kGolem.nInheritBing,
+                kGolem.nPassive1, kGolem.nPassive2, kGolem.nPassive3);
+        }
         foreach (CSVEquipmentEffect.Item kItem in CSVEquipmentEffect.Instance().m_kItems.Values)
         {
             int[] arrTypes = new int[] { kItem.nEffectType1, kItem.nEffectType2, kItem.nEffectType3, kItem.nEffectType4 };
