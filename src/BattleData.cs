@@ -77,10 +77,10 @@ public class BattleSide
     public int zhanli;
 
     [ProtoMember(5, IsRequired = false, Name = "warriors", DataFormat = DataFormat.Default)]
-    public List<sanguoprotocol.WarriorDesc> warriors = new List<sanguoprotocol.WarriorDesc>();
+    public List<WarriorDesc> warriors = new List<WarriorDesc>();
 
     [ProtoMember(6, IsRequired = false, Name = "equipments", DataFormat = DataFormat.Default)]
-    public List<sanguoprotocol.EquipDesc> equipments = new List<sanguoprotocol.EquipDesc>();
+    public List<EquipDesc> equipments = new List<EquipDesc>();
 }
 
 /// <summary>

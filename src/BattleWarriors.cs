@@ -46,10 +46,10 @@ public class BattleWarriors
         for (int nSide = 0; nSide < (int)ESide.SIDE_Count; nSide++)
         {
             List<int> lGids = Singleton<SYSBattleSystem>.Instance().GetSideGids((ESide)nSide);
-            List<sanguoprotocol.WarriorDesc> lDescs = Singleton<SYSBattleSystem>.Instance().GetBattleWarrior((ESide)nSide);
+            List<WarriorDesc> lDescs = Singleton<SYSBattleSystem>.Instance().GetBattleWarrior((ESide)nSide);
             for (int i = 0; i < lGids.Count && i < lDescs.Count; i++)
             {
-                sanguoprotocol.WarriorDesc kData = lDescs[i];
+                WarriorDesc kData = lDescs[i];
                 EMiliType eMiliType = (EMiliType)kData.nMiliType;
                 Vector3 vPos = Vector3.zero;
                 kStartPos.TryGetValue(lGids[i], out vPos);

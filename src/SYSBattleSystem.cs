@@ -99,7 +99,7 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
     private Dictionary<int, SkillItem[]> m_kSkills = null;
 
     private List<int>[] m_kSideGids = new List<int>[(int)ESide.SIDE_Count];
-    private List<sanguoprotocol.WarriorDesc>[] m_kBattleWarriors = new List<sanguoprotocol.WarriorDesc>[(int)ESide.SIDE_Count];
+    private List<WarriorDesc>[] m_kBattleWarriors = new List<WarriorDesc>[(int)ESide.SIDE_Count];
     private Dictionary<int, EquipInfo> m_kEquips = new Dictionary<int, EquipInfo>();
     private Dictionary<int, int> m_kJianghunAccStat = new Dictionary<int, int>();
     private List<int> m_kBattleWeapons = new List<int>();
@@ -112,7 +112,7 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
         for (int i = 0; i < (int)ESide.SIDE_Count; i++)
         {
             m_kSideGids[i] = new List<int>();
-            m_kBattleWarriors[i] = new List<sanguoprotocol.WarriorDesc>();
+            m_kBattleWarriors[i] = new List<WarriorDesc>();
         }
     }
 
@@ -233,7 +233,10 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
             {
                 continue;
             }
-            sanguoprotocol.WarriorDesc kDesc = new sanguoprotocol.WarriorDesc();
+            EMiliType eMiliType = (EMiliType)kItem.nType;
+            WarriorDesc kDesc = new WarriorDesc(eMiliType, WarriorDesc.GetBossModel(eMiliType), WarriorDesc.GetSoldireModel(eMiliType),
+                kItem.fTroops, Vector3.zero, 0, kItem.id, kItem.nSkillID, kItem.fForce + kItem.fIntelligence, 0, kItem.nLevel,
+                false, 0, false);
             kDesc.csvid = kItem.id;
             kDesc.fForce = kItem.fForce;
             kDesc.fIntelligence = kItem.fIntelligence;
@@ -357,7 +360,7 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
         int nZhanli = kSide.zhanli;
         for (int i = 0; i < kSide.warriors.Count; i++)
         {
-            sanguoprotocol.WarriorDesc w = kSide.warriors[i];
+            WarriorDesc w = kSide.warriors[i];
             if (w == null)
             {
                 continue;
@@ -398,7 +401,7 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
         }
         LogicDllInterface.SetTroopDesc(nSide, kSide.level, nZhanli);
 
-        foreach (sanguoprotocol.EquipDesc kEquip in kSide.equipments)
+        foreach (EquipDesc kEquip in kSide.equipments)
         {
             AddTroopEquip(eSide, kEquip);
         }
@@ -407,7 +410,7 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
     /// <summary>
     /// A trap of the troop: laid at its place when the battle starts, set off by the other side.
     /// </summary>
-    private void AddTroopEquip(ESide eSide, sanguoprotocol.EquipDesc kEquip)
+    private void AddTroopEquip(ESide eSide, EquipDesc kEquip)
     {
         CSVEquipmentEffect.Item kItem = CSVEquipmentEffect.Instance().GetItem(kEquip.csvid);
         if (kItem == null)
@@ -813,7 +816,7 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
     {
         for (int i = 0; i < (int)ESide.SIDE_Count; i++)
         {
-            foreach (sanguoprotocol.WarriorDesc w in m_kBattleWarriors[i])
+            foreach (WarriorDesc w in m_kBattleWarriors[i])
             {
                 if (w.nSkillID == nSkillID && w.is_jianghun_active)
                 {
@@ -829,12 +832,12 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
     /// </summary>
     public CSVPassiveSkill.Item GetCardPassiveItemByCSVID(ESide eSide, int nCSVID, EPassiveSkill ePassive)
     {
-        List<sanguoprotocol.WarriorDesc> kList = GetBattleWarrior(eSide);
+        List<WarriorDesc> kList = GetBattleWarrior(eSide);
         if (kList == null)
         {
             return null;
         }
-        foreach (sanguoprotocol.WarriorDesc w in kList)
+        foreach (WarriorDesc w in kList)
         {
             if (w.csvid != nCSVID || w.passiveskills == null)
             {
@@ -857,7 +860,7 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
         return m_kSideGids[(int)eSide];
     }
 
-    public List<sanguoprotocol.WarriorDesc> GetBattleWarrior(ESide eSide)
+    public List<WarriorDesc> GetBattleWarrior(ESide eSide)
     {
         if ((int)eSide < 0 || (int)eSide >= (int)ESide.SIDE_Count)
         {
@@ -874,7 +877,7 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
     {
         for (int i = 0; i < (int)ESide.SIDE_Count; i++)
         {
-            foreach (sanguoprotocol.WarriorDesc w in m_kBattleWarriors[i])
+            foreach (WarriorDesc w in m_kBattleWarriors[i])
             {
                 if (CSVUtility.GetModelType((EMiliType)w.nMiliType) == CSVUtility.GetModelType(eMiliType))
                 {
