@@ -125,15 +125,22 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
     }
 
     /// <summary>
-    /// A battle scene has loaded for the battle set up here: its battlefield comes into it.
+    /// A scene has loaded: the battlefield of the last battle leaves with its scene, and a battle
+    /// scene loaded for the battle set up here gets its battlefield.
     /// </summary>
     private void OnSceneChanged(ELevel eLevel)
     {
+        Battlefield kOld = Game.Instance().GetBattlefield();
+        if (kOld != null)
+        {
+            Game.Instance().SetBattlefield(null);
+            UnityEngine.Object.Destroy(kOld.gameObject);
+        }
         if (eLevel != ELevel.LVL_BattleField_0 && eLevel != ELevel.LVL_BattleField_1)
         {
             return;
         }
-        if (m_kBattleData == null || Game.Instance().GetBattlefield() != null)
+        if (m_kBattleData == null)
         {
             return;
         }
