@@ -132,7 +132,7 @@ public partial class Game
     /// <summary>
     /// A nation-war fight: its data stays with SYSCupCountrySystem, where the battle scene reads it.
     /// </summary>
-    public void LoadCupCountryBattleScene(CCBattleData kBattleData)
+    public void LoadCupCountryBattleScene(sanguoprotocol.CCBattleData kBattleData)
     {
         Debug.Log("Nation war battle: " + kBattleData.fromCreatures.Count + " against " + kBattleData.tarCreatures.Count);
         LoadScene(ELevel.LVL_CupCountryBattleField, true, false, 0);

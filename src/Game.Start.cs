@@ -262,6 +262,7 @@ public partial class Game
     {
         Singleton<UIManager>.Instance().Init();
         Singleton<UT_TimeSystem>.Instance().Init();
+        Singleton<PlayerData>.Instance().Init();
         SYSServerSystem.Instance();
         SYSNameSystem.Instance();
         SYSInfoSystem.Instance().Init();
@@ -284,6 +285,8 @@ public partial class Game
         TechSystem.Init();
         Singleton<SYSLevelSystem>.Instance().Init();
         Singleton<SYSRepeat>.Instance().Init();
+        Singleton<SYSBattleSystem>.Instance().Init();
+        Singleton<SysTrainingWarrior>.Instance().Init();
         Singleton<SYSChallengeSystem>.Instance().Init();
         Singleton<SYSArenaSystem>.Instance().Init();
         Singleton<SYSCompetitor>.Instance().Init();
@@ -296,8 +299,13 @@ public partial class Game
         Singleton<SysResProduce>.Instance().Init();
         Singleton<SysDispatch>.Instance().Init();
         Singleton<SysAdventureEvent>.Instance().Init();
+        Singleton<SYSAdventureSystem>.Instance().Init();
+        Singleton<SYSAreaPathSystem>.Instance().Init();
         Singleton<SYSCupCountrySystem>.Instance().Init();
         Singleton<SYSGlobalBattleSystem>.Instance().Init();
+        Singleton<SYSGuild>.Instance().Init();
+        Singleton<SYSGuildBattleSystem>.Instance().Init();
+        Singleton<SYSGuildTeamBattleSystem>.Instance().Init();
         Singleton<SYSTeamBattleSystem>.Instance().Init();
         Singleton<SYSPlayerReturn>.Instance().Init();
         Singleton<SYSRemotePlayerSystem>.Instance().Init();
@@ -327,6 +335,7 @@ public partial class Game
         Singleton<SYSActivitySystem>.Instance().Update();
         Singleton<SYSGiftPackageSystem>.Instance().Update();
         Singleton<SYSGlobalBattleSystem>.Instance().Update();
+        Singleton<SYSGuildBattleSystem>.Instance().Update();
         Singleton<SYSTeamBattleSystem>.Instance().Update();
         Singleton<SYSRemotePlayerSystem>.Instance().Update();
         Singleton<SYSDefeatGuideSystem>.Instance().Update();
