@@ -41,14 +41,14 @@ public class SkillFXPool : MonoBehaviour
 	
 	private void loadFxOnSide( ESide side, int nSkillIndex )
 	{
-		List<sanguoprotocol.WarriorDesc> warriors = Singleton<SYSBattleSystem>.Instance().GetBattleWarrior(side);
+		List<WarriorDesc> warriors = Singleton<SYSBattleSystem>.Instance().GetBattleWarrior(side);
 		
 		if( warriors == null )
 		{
 			return;
 		}
 		
-		foreach( sanguoprotocol.WarriorDesc warrior in warriors )
+		foreach( WarriorDesc warrior in warriors )
 		{
 			int nSkillId = warrior.nSkillID;
 			

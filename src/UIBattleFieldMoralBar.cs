@@ -62,14 +62,14 @@ public class UIBattleFieldMoralBar : MonoBehaviour
         // warrior has soul passives.
         m_kMatJianghuFx.material.SetFloat("_Progress", 0.0f);
 
-        System.Collections.Generic.List<sanguoprotocol.WarriorDesc> kList = Singleton<SYSBattleSystem>.Instance().GetBattleWarrior(ESide.SIDE_Red);
+        System.Collections.Generic.List<WarriorDesc> kList = Singleton<SYSBattleSystem>.Instance().GetBattleWarrior(ESide.SIDE_Red);
         if (null == kList)
         {
             return;
         }
         for (int i = 0; i < kList.Count; i++ )
         {
-            sanguoprotocol.WarriorDesc item = kList[i];
+            WarriorDesc item = kList[i];
             CSVSkill.Item kSkillItem = CSVSkill.Instance().GetItem(item.nSkillID);
             if (null == kSkillItem)
             {

@@ -23,10 +23,10 @@ namespace sanguoprotocol {
 	}
 
 
-	// FILE: Battle.cs   CMD: 8 (SC_BATTLE_RESULT)
 	/// <summary>
 	/// A computed battle as the battlefield plays it back: one frame per step, each with the
-	/// warriors' state and the actions of that step.
+	/// warriors' state and the actions of that step. The battle system makes it from the rounds
+	/// the battle library resolves.
 	/// </summary>
 	[TypeIndex(tyindex=69)]
 	[ProtoContract]
@@ -140,6 +140,80 @@ namespace sanguoprotocol {
 
 		[ProtoMember(1, IsRequired = false, Name = "frames", DataFormat = DataFormat.Default)] 
 		public List<Frame> frames = new List<Frame>();
+	}
+
+
+	/// <summary>
+	/// One side of a battle: the player, its warriors and equipment, its level and power (0: the
+	/// battle system adds it up from the warriors).
+	/// </summary>
+	[TypeIndex(tyindex=213)]
+	[ProtoContract]
+	public class BattleSide{
+		[ProtoMember(1, IsRequired = false, Name = "pid", DataFormat = DataFormat.TwosComplement)] 
+		public ulong pid;
+
+		[ProtoMember(2, IsRequired = false, Name = "level", DataFormat = DataFormat.TwosComplement)] 
+		public int level;
+
+		[ProtoMember(3, IsRequired = false, Name = "zhanli", DataFormat = DataFormat.TwosComplement)] 
+		public int zhanli;
+
+		[ProtoMember(4, IsRequired = false, Name = "warriors", DataFormat = DataFormat.Default)] 
+		public List<WarriorDesc> warriors = new List<WarriorDesc>();
+
+		[ProtoMember(5, IsRequired = false, Name = "equipments", DataFormat = DataFormat.Default)] 
+		public List<EquipDesc> equipments = new List<EquipDesc>();
+	}
+
+
+	// FILE: Battle.cs   CMD: 8 (SC_BATTLE_RESULT), and a battle record downloaded to watch
+	/// <summary>
+	/// A battle to fight or to watch again: its record key, kind (an EBattleType) and level or
+	/// activity, the random seed, the attacking, defending and helping sides, the skill casts
+	/// (side's caster pairs: frame, warrior) and whether duels are on.
+	/// </summary>
+	[TypeIndex(tyindex=214)]
+	[ProtoContract]
+	public class BattleData{
+		[ProtoMember(1, IsRequired = false, Name = "id", DataFormat = DataFormat.Default)] 
+		public string id;
+
+		[ProtoMember(2, IsRequired = false, Name = "battleType", DataFormat = DataFormat.TwosComplement)] 
+		public int battleType;
+
+		[ProtoMember(3, IsRequired = false, Name = "battleValue", DataFormat = DataFormat.TwosComplement)] 
+		public int battleValue;
+
+		[ProtoMember(4, IsRequired = false, Name = "seed", DataFormat = DataFormat.TwosComplement)] 
+		public int seed;
+
+		[ProtoMember(5, IsRequired = false, Name = "attack", DataFormat = DataFormat.Default)] 
+		public BattleSide attack;
+
+		[ProtoMember(6, IsRequired = false, Name = "defence", DataFormat = DataFormat.Default)] 
+		public BattleSide defence;
+
+		[ProtoMember(7, IsRequired = false, Name = "assist", DataFormat = DataFormat.Default)] 
+		public BattleSide assist;
+
+		[ProtoMember(8, IsRequired = false, Name = "skillcasts", DataFormat = DataFormat.TwosComplement)] 
+		public List<int> skillcasts = new List<int>();
+
+		[ProtoMember(9, IsRequired = false, Name = "pkOpen", DataFormat = DataFormat.Default)] 
+		public bool pkOpen;
+	}
+
+
+	// FILE: Battle.cs   CMD: 605 (SC_BATTLE_INFO)
+	/// <summary>
+	/// The player-versus-player battle just fought: its time, which names it.
+	/// </summary>
+	[TypeIndex(tyindex=215)]
+	[ProtoContract]
+	public class SCBattleInfo{
+		[ProtoMember(1, IsRequired = false, Name = "time", DataFormat = DataFormat.TwosComplement)] 
+		public int time;
 	}
 
 

@@ -225,6 +225,17 @@ namespace sanguoprotocol {
 		[ProtoMember(1, IsRequired = false, Name = "lieCard", DataFormat = DataFormat.Default)] 
 		public List<OneCard> lieCard = new List<OneCard>();
 	}
+
+
+	// FILE: Card.cs   CMD: 923 (SC_CARD_TRANSFER_TO_BLOOD)
+	/// <summary>
+	/// The answer to turning a card into blood. ScriptMgr finds the protocol classes for the Lua
+	/// scripts through this class's assembly; the C# code reads no field of it.
+	/// </summary>
+	[TypeIndex(tyindex=216)]
+	[ProtoContract]
+	public class SCTransferCardToBlood{
+	}
 }
 #pragma warning restore 108
 #pragma warning restore 649

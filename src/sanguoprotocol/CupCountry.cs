@@ -275,19 +275,22 @@ namespace sanguoprotocol {
 		[ProtoMember(1, IsRequired = false, Name = "guildId", DataFormat = DataFormat.TwosComplement)] 
 		public int guildId;
 
-		[ProtoMember(2, IsRequired = false, Name = "guildName", DataFormat = DataFormat.Default)] 
+		[ProtoMember(2, IsRequired = false, Name = "cityId", DataFormat = DataFormat.TwosComplement)] 
+		public int cityId;
+
+		[ProtoMember(3, IsRequired = false, Name = "guildName", DataFormat = DataFormat.Default)] 
 		public string guildName;
 
-		[ProtoMember(3, IsRequired = false, Name = "serverId", DataFormat = DataFormat.TwosComplement)] 
+		[ProtoMember(4, IsRequired = false, Name = "serverId", DataFormat = DataFormat.TwosComplement)] 
 		public int serverId;
 
-		[ProtoMember(4, IsRequired = false, Name = "creatorName", DataFormat = DataFormat.Default)] 
+		[ProtoMember(5, IsRequired = false, Name = "creatorName", DataFormat = DataFormat.Default)] 
 		public string creatorName;
 
 		/// <summary>
 		/// When the flag is ready, as shown.
 		/// </summary>
-		[ProtoMember(5, IsRequired = false, Name = "readyTime", DataFormat = DataFormat.Default)] 
+		[ProtoMember(6, IsRequired = false, Name = "readyTime", DataFormat = DataFormat.Default)] 
 		public string readyTime;
 	}
 

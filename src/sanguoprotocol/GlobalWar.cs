@@ -154,8 +154,9 @@ namespace sanguoprotocol {
 
 
 	/// <summary>
-	/// A building of the war map (building_id 0: none): who holds it, its state, the players of
-	/// each room in it, and how far its capture has gone.
+	/// A building of the war map (building_id 0: none): who holds it, the rooms holding its red
+	/// and blue slots and their players in it, its state (2: being taken), and how far and how
+	/// fast its capture goes.
 	/// </summary>
 	[TypeIndex(tyindex=123)]
 	[ProtoContract]
@@ -169,11 +170,11 @@ namespace sanguoprotocol {
 		[ProtoMember(3, IsRequired = false, Name = "state", DataFormat = DataFormat.TwosComplement)] 
 		public uint state;
 
-		[ProtoMember(4, IsRequired = false, Name = "room_id_red", DataFormat = DataFormat.TwosComplement)] 
-		public uint room_id_red;
+		[ProtoMember(4, IsRequired = false, Name = "id_red", DataFormat = DataFormat.TwosComplement)] 
+		public uint id_red;
 
-		[ProtoMember(5, IsRequired = false, Name = "room_id_blue", DataFormat = DataFormat.TwosComplement)] 
-		public uint room_id_blue;
+		[ProtoMember(5, IsRequired = false, Name = "id_blue", DataFormat = DataFormat.TwosComplement)] 
+		public uint id_blue;
 
 		[ProtoMember(6, IsRequired = false, Name = "player_count_red", DataFormat = DataFormat.TwosComplement)] 
 		public uint player_count_red;
@@ -181,13 +182,10 @@ namespace sanguoprotocol {
 		[ProtoMember(7, IsRequired = false, Name = "player_count_blue", DataFormat = DataFormat.TwosComplement)] 
 		public uint player_count_blue;
 
-		[ProtoMember(8, IsRequired = false, Name = "conquere_time", DataFormat = DataFormat.TwosComplement)] 
-		public uint conquere_time;
-
-		[ProtoMember(9, IsRequired = false, Name = "conquere_left_percent", DataFormat = DataFormat.FixedSize)] 
+		[ProtoMember(8, IsRequired = false, Name = "conquere_left_percent", DataFormat = DataFormat.FixedSize)] 
 		public float conquere_left_percent;
 
-		[ProtoMember(10, IsRequired = false, Name = "conquere_percent_speed", DataFormat = DataFormat.FixedSize)] 
+		[ProtoMember(9, IsRequired = false, Name = "conquere_percent_speed", DataFormat = DataFormat.FixedSize)] 
 		public float conquere_percent_speed;
 	}
 
@@ -237,8 +235,8 @@ namespace sanguoprotocol {
 		[ProtoMember(8, IsRequired = false, Name = "round_contribution", DataFormat = DataFormat.TwosComplement)] 
 		public uint round_contribution;
 
-		[ProtoMember(9, IsRequired = false, Name = "name", DataFormat = DataFormat.Default)] 
-		public string name;
+		[ProtoMember(9, IsRequired = false, Name = "player_name", DataFormat = DataFormat.Default)] 
+		public string player_name;
 
 		[ProtoMember(10, IsRequired = false, Name = "level", DataFormat = DataFormat.TwosComplement)] 
 		public uint level;
@@ -287,6 +285,20 @@ namespace sanguoprotocol {
 	}
 
 
+	/// <summary>
+	/// A player standing in a building.
+	/// </summary>
+	[TypeIndex(tyindex=212)]
+	[ProtoContract]
+	public class GlobalWarBuildingPlayer{
+		[ProtoMember(1, IsRequired = false, Name = "player_id", DataFormat = DataFormat.TwosComplement)] 
+		public uint player_id;
+
+		[ProtoMember(2, IsRequired = false, Name = "player_name", DataFormat = DataFormat.Default)] 
+		public string player_name;
+	}
+
+
 	// FILE: GlobalWar.cs   one building and the players in it, kept as DTI_GlobalWarBuildingView
 	[TypeIndex(tyindex=127)]
 	[ProtoContract]
@@ -295,7 +307,7 @@ namespace sanguoprotocol {
 		public GlobalWarBuildingState building_state;
 
 		[ProtoMember(2, IsRequired = false, Name = "players", DataFormat = DataFormat.Default)] 
-		public List<GlobalWarPlayerState> players = new List<GlobalWarPlayerState>();
+		public List<GlobalWarBuildingPlayer> players = new List<GlobalWarBuildingPlayer>();
 	}
 
 
@@ -434,6 +446,9 @@ namespace sanguoprotocol {
 
 		[ProtoMember(5, IsRequired = false, Name = "round_win", DataFormat = DataFormat.TwosComplement)] 
 		public uint round_win;
+
+		[ProtoMember(6, IsRequired = false, Name = "room_id", DataFormat = DataFormat.TwosComplement)] 
+		public uint room_id;
 	}
 
 

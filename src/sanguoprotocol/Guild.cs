@@ -208,16 +208,19 @@ namespace sanguoprotocol {
 		[ProtoMember(1, IsRequired = false, Name = "rank", DataFormat = DataFormat.TwosComplement)] 
 		public uint rank;
 
-		[ProtoMember(2, IsRequired = false, Name = "guild_name", DataFormat = DataFormat.Default)] 
+		[ProtoMember(2, IsRequired = false, Name = "guild_id", DataFormat = DataFormat.TwosComplement)] 
+		public uint guild_id;
+
+		[ProtoMember(3, IsRequired = false, Name = "guild_name", DataFormat = DataFormat.Default)] 
 		public string guild_name;
 
-		[ProtoMember(3, IsRequired = false, Name = "win_count", DataFormat = DataFormat.TwosComplement)] 
+		[ProtoMember(4, IsRequired = false, Name = "win_count", DataFormat = DataFormat.TwosComplement)] 
 		public uint win_count;
 
-		[ProtoMember(4, IsRequired = false, Name = "self_score", DataFormat = DataFormat.TwosComplement)] 
+		[ProtoMember(5, IsRequired = false, Name = "self_score", DataFormat = DataFormat.TwosComplement)] 
 		public uint self_score;
 
-		[ProtoMember(5, IsRequired = false, Name = "opponent_score", DataFormat = DataFormat.TwosComplement)] 
+		[ProtoMember(6, IsRequired = false, Name = "opponent_score", DataFormat = DataFormat.TwosComplement)] 
 		public uint opponent_score;
 	}
 
@@ -240,16 +243,19 @@ namespace sanguoprotocol {
 		[ProtoMember(1, IsRequired = false, Name = "rank", DataFormat = DataFormat.TwosComplement)] 
 		public uint rank;
 
-		[ProtoMember(2, IsRequired = false, Name = "player_name", DataFormat = DataFormat.Default)] 
+		[ProtoMember(2, IsRequired = false, Name = "player_id", DataFormat = DataFormat.TwosComplement)] 
+		public uint player_id;
+
+		[ProtoMember(3, IsRequired = false, Name = "player_name", DataFormat = DataFormat.Default)] 
 		public string player_name;
 
-		[ProtoMember(3, IsRequired = false, Name = "server_id", DataFormat = DataFormat.TwosComplement)] 
+		[ProtoMember(4, IsRequired = false, Name = "server_id", DataFormat = DataFormat.TwosComplement)] 
 		public uint server_id;
 
-		[ProtoMember(4, IsRequired = false, Name = "guild_name", DataFormat = DataFormat.Default)] 
+		[ProtoMember(5, IsRequired = false, Name = "guild_name", DataFormat = DataFormat.Default)] 
 		public string guild_name;
 
-		[ProtoMember(5, IsRequired = false, Name = "total_win", DataFormat = DataFormat.TwosComplement)] 
+		[ProtoMember(6, IsRequired = false, Name = "total_win", DataFormat = DataFormat.TwosComplement)] 
 		public uint total_win;
 	}
 

@@ -4,20 +4,6 @@
 using System.Collections.Generic;
 using ProtoBuf;
 
-namespace sanguoprotocol {
-	/// <summary>
-	/// Kinds of a returning player (PlayerReturnMsg.returnType; the others are CSVPlayerReturnType
-	/// rows).
-	/// </summary>
-	[TypeIndex(tyindex=183)]
-	public class ReturnStatus{
-		/// <summary>
-		/// Not a returning player.
-		/// </summary>
-		public const int RSTATUS_NONE = 0;
-	}
-
-
 	/// <summary>
 	/// A task of a returning player (its CSVPlayerReturnQuest row): progress and whether its reward
 	/// was taken.

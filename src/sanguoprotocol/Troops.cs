@@ -132,51 +132,6 @@ namespace sanguoprotocol {
 	}
 
 
-	/// <summary>
-	/// One warrior of a battle as the battle system lists it by side: its card, soldiers, skill,
-	/// formation and start position, and its awakening passives.
-	/// </summary>
-	[TypeIndex(tyindex=31)]
-	[ProtoContract]
-	public class WarriorDesc{
-		/// <summary>
-		/// The commander's card row.
-		/// </summary>
-		[ProtoMember(1, IsRequired = false, Name = "csvid", DataFormat = DataFormat.TwosComplement)] 
-		public int csvid;
-
-		[ProtoMember(2, IsRequired = false, Name = "nAdvLevel", DataFormat = DataFormat.TwosComplement)] 
-		public int nAdvLevel;
-
-		[ProtoMember(3, IsRequired = false, Name = "nMiliType", DataFormat = DataFormat.TwosComplement)] 
-		public int nMiliType;
-
-		[ProtoMember(4, IsRequired = false, Name = "nSoldierLevel", DataFormat = DataFormat.TwosComplement)] 
-		public int nSoldierLevel;
-
-		[ProtoMember(5, IsRequired = false, Name = "nSkillID", DataFormat = DataFormat.TwosComplement)] 
-		public int nSkillID;
-
-		[ProtoMember(6, IsRequired = false, Name = "nSkillPriority", DataFormat = DataFormat.TwosComplement)] 
-		public int nSkillPriority;
-
-		[ProtoMember(7, IsRequired = false, Name = "nZhanfa", DataFormat = DataFormat.TwosComplement)] 
-		public int nZhanfa;
-
-		[ProtoMember(8, IsRequired = false, Name = "fStartPosX", DataFormat = DataFormat.FixedSize)] 
-		public float fStartPosX;
-
-		[ProtoMember(9, IsRequired = false, Name = "fStartPosY", DataFormat = DataFormat.FixedSize)] 
-		public float fStartPosY;
-
-		[ProtoMember(10, IsRequired = false, Name = "is_jianghun_active", DataFormat = DataFormat.Default)] 
-		public bool is_jianghun_active;
-
-		[ProtoMember(11, IsRequired = false, Name = "jianghun_passiveskills", DataFormat = DataFormat.TwosComplement)] 
-		public List<int> jianghun_passiveskills = new List<int>();
-	}
-
-
 	// FILE: Troops.cs   CMD: 688 (CS_BATTLE_TROOPS_LOAD)
 	[TypeIndex(tyindex=36)]
 	[ProtoContract]
