@@ -4,6 +4,7 @@
 using System.Collections.Generic;
 using ProtoBuf;
 
+namespace sanguoprotocol {
 	/// <summary>
 	/// A task of a returning player (its CSVPlayerReturnQuest row): progress and whether its reward
 	/// was taken.
