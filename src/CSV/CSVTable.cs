@@ -129,7 +129,6 @@ public class CSVTable<T, TItem> where T : CSVTable<T, TItem>, new() where TItem 
             }
             m_kItems.Add(nId, kItem);
         }
-        Debug.Log(string.Format("{0} loaded, {1} rows", strName, m_kItems.Count));
     }
 
     /// <summary>
