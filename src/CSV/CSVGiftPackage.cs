@@ -7,8 +7,8 @@ public class CSVGiftPackage : CSVTable<CSVGiftPackage, CSVGiftPackage.Item>
 	{
 		public int id;
 		public int nBuyCountLimit;
-		public int nUIType;
 		public int nDisplayBuyCount;
+		public int nUIType;
 		public int bHide;
 		public string strUITitle;
 		public string strRewardType1;

@@ -5,5 +5,6 @@ public class CSVGlobalWarReward : CSVTable<CSVGlobalWarReward, CSVGlobalWarRewar
 {
 	public class Item
 	{
+		public int nExtraReward;
 	}
 }

@@ -6,5 +6,7 @@ public class CSVGuildWarBuildings : CSVTable<CSVGuildWarBuildings, CSVGuildWarBu
 	public class Item
 	{
 		public int nMemCount;
+		public string strName;
+		public int nScore;
 	}
 }

@@ -5,5 +5,6 @@ public class CSVGuildWarReward : CSVTable<CSVGuildWarReward, CSVGuildWarReward.I
 {
 	public class Item
 	{
+		public int nExtraReward;
 	}
 }

@@ -5,5 +5,8 @@ public class CSVJianghunAccumulate : CSVTable<CSVJianghunAccumulate, CSVJianghun
 {
 	public class Item
 	{
+		public int nType;
+		public int nNormalizedValue;
+		public int nHun;
 	}
 }

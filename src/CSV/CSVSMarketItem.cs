@@ -9,9 +9,9 @@ public class CSVSMarketItem : CSVTable<CSVSMarketItem, CSVSMarketItem.Item>
 		public string nItemType;
 		public int nItemClass;
 		public int nItemCount;
+		public int nPriceCount;
 		public int nPriceClass;
 		public int nPriceType;
-		public int nPriceCount;
 		public int nNeedZhanli;
 		public string strDesc;
 	}
