@@ -1,7 +1,7 @@
 /// <summary>
-/// Text colour codes (NGUI's [rrggbb] markup) the tech screens put before a name.
+/// Colour codes put before label text.
 /// </summary>
-public class COLOR
+public static class COLOR
 {
-    public static string ms_colorBlue = "[3399ff]";
+    public const string ms_colorBlue = "[3399FF]";
 }

@@ -125,15 +125,22 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
     }
 
     /// <summary>
-    /// A battle scene has loaded for the battle set up here: its battlefield comes into it.
+    /// A scene has loaded: the battlefield of the last battle leaves with its scene, and a battle
+    /// scene loaded for the battle set up here gets its battlefield.
     /// </summary>
     private void OnSceneChanged(ELevel eLevel)
     {
+        Battlefield kOld = Game.Instance().GetBattlefield();
+        if (kOld != null)
+        {
+            Game.Instance().SetBattlefield(null);
+            UnityEngine.Object.Destroy(kOld.gameObject);
+        }
         if (eLevel != ELevel.LVL_BattleField_0 && eLevel != ELevel.LVL_BattleField_1)
         {
             return;
         }
-        if (m_kBattleData == null || Game.Instance().GetBattlefield() != null)
+        if (m_kBattleData == null)
         {
             return;
         }
@@ -207,7 +214,6 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
         kData.battleValue = nLevelID;
         kData.seed = nLevelID;
         kData.attack = new BattleSide();
-        kData.attack.pid = (ulong)PlayerData.Instance().GetPlayerID();
         kData.attack.warriors.AddRange(Singleton<SYSBuduiSystem>.Instance().GetTroopWarriorList(EBattleType.EBT_PVE, 0));
         kData.defence = MakeLevelSide(nLevelID);
         m_bDemon = true;
@@ -234,7 +240,10 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
             {
                 continue;
             }
-            WarriorDesc kDesc = new WarriorDesc();
+            EMiliType eMiliType = (EMiliType)kItem.nType;
+            WarriorDesc kDesc = new WarriorDesc(eMiliType, WarriorDesc.GetBossModel(eMiliType), WarriorDesc.GetSoldireModel(eMiliType),
+                kItem.fTroops, Vector3.zero, 0, kItem.id, kItem.nSkillID, kItem.fForce + kItem.fIntelligence, 0, kItem.nLevel,
+                false, 0, false);
             kDesc.csvid = kItem.id;
             kDesc.fForce = kItem.fForce;
             kDesc.fIntelligence = kItem.fIntelligence;
@@ -330,6 +339,18 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
         }
 
         LogicDllInterface.Fight(kData.seed, kData.pkOpen);
+
+        if ((nRunMode & (int)EDllRunMode.RM_VERIFY) != 0)
+        {
+            // a verify run resolves the whole battle at once, without its scene (the library ends
+            // it by its round limit at the latest)
+            while (LogicDllInterface.GetBattleFinished() == 0)
+            {
+                LogicDllInterface.GoNextRound(-1);
+            }
+            UpdateBattleState();
+            return;
+        }
 
         SetCurBattleDialogState(BATTLE_CONVERSATION.BC_BATTLE_BEGIN_CONVERSATION);
         Singleton<GameGlobalData>.Instance().SetPlayerLocation(ELocationType.LT_BattleScene, m_nCurLevelID);
@@ -511,7 +532,19 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
         {
             LogicDllInterface.AddWeather2(kItem);
         }
+        foreach (KeyValuePair<int, CSVJianghunAccumulate.Item> kPair in CSVJianghunAccumulate.Instance().m_kItems)
+        {
+            LogicDllInterface.AddCSVJianghunAccumulate(kPair.Key, kPair.Value.nType, kPair.Value.nNormalizedValue, kPair.Value.nHun);
+        }
         LogicDllInterface.CSVEquipClear();
+        foreach (KeyValuePair<int, CSVEquipmentGolem.Item> kPair in CSVEquipmentGolem.Instance().m_kItems)
+        {
+            CSVEquipmentGolem.Item kGolem = kPair.Value;
+            LogicDllInterface.AddCSVEquipGelom(kPair.Key, kGolem.nSide, kGolem.nMiliType, kGolem.fWuli, kGolem.fZhili,
+                kGolem.fBingli, kGolem.fAttackRange, kGolem.fSpeed, kGolem.nSkillID, kGolem.nAbility, kGolem.nLifeRound,
+                kGolem.nInheritBuff, kGolem.nInheritWu, kGolem.nInheritZhi, kGolem.nInheritBing,
+                kGolem.nPassive1, kGolem.nPassive2, kGolem.nPassive3);
+        }
         foreach (CSVEquipmentEffect.Item kItem in CSVEquipmentEffect.Instance().m_kItems.Values)
         {
             int[] arrTypes = new int[] { kItem.nEffectType1, kItem.nEffectType2, kItem.nEffectType3, kItem.nEffectType4 };
@@ -580,14 +613,14 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
         foreach (int nGid in m_kSideGids[(int)ESide.SIDE_Red])
         {
             kFrame.redhp.Add(LogicDllInterface.GetHP(nGid));
-            kFrame.redForce.Add(LogicDllInterface.GetForce(nGid));
-            kFrame.redIntel.Add(LogicDllInterface.GetIntelligence(nGid));
+            kFrame.redForce.Add((int)LogicDllInterface.GetForce(nGid));
+            kFrame.redIntel.Add((int)LogicDllInterface.GetIntelligence(nGid));
         }
         foreach (int nGid in m_kSideGids[(int)ESide.SIDE_Blue])
         {
             kFrame.bluehp.Add(LogicDllInterface.GetHP(nGid));
-            kFrame.blueForce.Add(LogicDllInterface.GetForce(nGid));
-            kFrame.blueIntel.Add(LogicDllInterface.GetIntelligence(nGid));
+            kFrame.blueForce.Add((int)LogicDllInterface.GetForce(nGid));
+            kFrame.blueIntel.Add((int)LogicDllInterface.GetIntelligence(nGid));
         }
         kFrame.redSideMorale = LogicDllInterface.GetMorale((int)ESide.SIDE_Red);
         kFrame.blueSideMorale = LogicDllInterface.GetMorale((int)ESide.SIDE_Blue);

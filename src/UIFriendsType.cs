@@ -1,8 +1,9 @@
 /// <summary>
-/// Which friends the platform ranking screen lists: the platform's (SDK) friends or the game's.
+/// The two friend lists of the Kakao ranking: the platform's friends and the friends made in the
+/// game.
 /// </summary>
 public enum UIFriendsType
 {
-    UIKK_SDKFriends = 0,
-    UIKK_GameFriends = 1,
+    UIKK_SDKFriends,
+    UIKK_GameFriends,
 }

@@ -73,23 +73,6 @@ namespace sanguoprotocol {
 
 
 	/// <summary>
-	/// Force, intelligence and troops of one source of a card's attributes.
-	/// </summary>
-	[TypeIndex(tyindex=14)]
-	[ProtoContract]
-	public class CardAttr{
-		[ProtoMember(1, IsRequired = false, Name = "iWuli", DataFormat = DataFormat.TwosComplement)] 
-		public int iWuli;
-
-		[ProtoMember(2, IsRequired = false, Name = "iZhili", DataFormat = DataFormat.TwosComplement)] 
-		public int iZhili;
-
-		[ProtoMember(3, IsRequired = false, Name = "iBingli", DataFormat = DataFormat.TwosComplement)] 
-		public int iBingli;
-	}
-
-
-	/// <summary>
 	/// A card as shown to others (a card shown in chat, a card tip): its identity and the
 	/// attributes by source in the order base, tech, troop, stone, weapon, training, awakening,
 	/// with the weapon it carries.
@@ -241,6 +224,17 @@ namespace sanguoprotocol {
 	public class SCLotteryCard{
 		[ProtoMember(1, IsRequired = false, Name = "lieCard", DataFormat = DataFormat.Default)] 
 		public List<OneCard> lieCard = new List<OneCard>();
+	}
+
+
+	// FILE: Card.cs   CMD: 923 (SC_CARD_TRANSFER_TO_BLOOD)
+	/// <summary>
+	/// The answer to turning a card into blood. ScriptMgr finds the protocol classes for the Lua
+	/// scripts through this class's assembly; the C# code reads no field of it.
+	/// </summary>
+	[TypeIndex(tyindex=216)]
+	[ProtoContract]
+	public class SCTransferCardToBlood{
 	}
 }
 #pragma warning restore 108
