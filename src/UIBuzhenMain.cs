@@ -370,7 +370,7 @@ public class UIBuzhenMain : MonoBehaviour
             int nCsvId = 0;
             if(SYSBuduiSystem.IsBattleTroop(m_eBattleType))
             {
-                sanguoprotocol.WarriorDesc kWarriorDesc = SYSBuduiSystem.GetTroopWarrior(i, m_eBattleType, m_nGroupIndex);
+                WarriorDesc kWarriorDesc = SYSBuduiSystem.GetTroopWarrior(i, m_eBattleType, m_nGroupIndex);
                 if(kWarriorDesc != null)
                 {
                     nCsvId = kWarriorDesc.csvid;
