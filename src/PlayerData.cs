@@ -40,6 +40,10 @@ public partial class PlayerData : Singleton<PlayerData>
         }
     }
 
+    /// <summary>
+    /// Reads the data messages (the game's own protobuf model).
+    /// </summary>
+    private static sanguoSerializer ms_kSerializer = new sanguoSerializer();
     private Dictionary<int, DataMsg> m_kDataMsgs = new Dictionary<int, DataMsg>();
     private Dictionary<DataTypeIndex, object> m_kDataObjects = new Dictionary<DataTypeIndex, object>();
     private Dictionary<DataTypeIndex, int> m_kDirtyFlags = new Dictionary<DataTypeIndex, int>();
@@ -163,7 +167,7 @@ public partial class PlayerData : Singleton<PlayerData>
         {
             return;
         }
-        object kData = NetReciever.m_kSerializer.Deserialize(kStream, null, kMsg.m_kType);
+        object kData = ms_kSerializer.Deserialize(kStream, null, kMsg.m_kType);
         if (kData == null)
         {
             return;
@@ -182,7 +186,7 @@ public partial class PlayerData : Singleton<PlayerData>
     /// </summary>
     private void OnRecUser(int iMsgType, MemoryStream kStream)
     {
-        SCDataUser kUser = NetReciever.m_kSerializer.Deserialize(kStream, null, typeof(SCDataUser)) as SCDataUser;
+        SCDataUser kUser = ms_kSerializer.Deserialize(kStream, null, typeof(SCDataUser)) as SCDataUser;
         if (kUser == null)
         {
             return;
@@ -207,7 +211,7 @@ public partial class PlayerData : Singleton<PlayerData>
 
     private void OnRecReservedAsset(int iMsgType, MemoryStream kStream)
     {
-        ReservedAsset kAsset = NetReciever.m_kSerializer.Deserialize(kStream, null, typeof(ReservedAsset)) as ReservedAsset;
+        ReservedAsset kAsset = ms_kSerializer.Deserialize(kStream, null, typeof(ReservedAsset)) as ReservedAsset;
         if (kAsset == null)
         {
             return;
@@ -218,7 +222,7 @@ public partial class PlayerData : Singleton<PlayerData>
 
     private void OnRecGuide(int iMsgType, MemoryStream kStream)
     {
-        SCDataGuide kGuide = NetReciever.m_kSerializer.Deserialize(kStream, null, typeof(SCDataGuide)) as SCDataGuide;
+        SCDataGuide kGuide = ms_kSerializer.Deserialize(kStream, null, typeof(SCDataGuide)) as SCDataGuide;
         if (kGuide == null)
         {
             return;
@@ -232,7 +236,7 @@ public partial class PlayerData : Singleton<PlayerData>
     /// </summary>
     private void OnRecShowCard(int iMsgType, MemoryStream kStream)
     {
-        GameEvent kEvent = NetReciever.m_kSerializer.Deserialize(kStream, null, typeof(GameEvent)) as GameEvent;
+        GameEvent kEvent = ms_kSerializer.Deserialize(kStream, null, typeof(GameEvent)) as GameEvent;
         if (kEvent == null || kEvent.intparam == null || kEvent.intparam.Count < 1)
         {
             return;
@@ -248,7 +252,7 @@ public partial class PlayerData : Singleton<PlayerData>
     /// </summary>
     private void OnRecGameEvent(int iMsgType, MemoryStream kStream)
     {
-        GameEvent kEvent = NetReciever.m_kSerializer.Deserialize(kStream, null, typeof(GameEvent)) as GameEvent;
+        GameEvent kEvent = ms_kSerializer.Deserialize(kStream, null, typeof(GameEvent)) as GameEvent;
         if (kEvent == null)
         {
             return;

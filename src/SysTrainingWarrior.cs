@@ -10,6 +10,10 @@ using sanguoprotocol;
 /// </summary>
 public class SysTrainingWarrior : Singleton<SysTrainingWarrior>
 {
+    /// <summary>
+    /// Reads the data messages (the game's own protobuf model).
+    /// </summary>
+    private static sanguoSerializer ms_kSerializer = new sanguoSerializer();
     private TrainingCardInfo m_kTrainingCardInfo = null;
     private SCTrainingBookInfo m_kBookInfo = null;
     private bool m_bInited = false;
@@ -27,7 +31,7 @@ public class SysTrainingWarrior : Singleton<SysTrainingWarrior>
 
     private void OnRecTrainingCardInfo(int iMsgType, MemoryStream kStream)
     {
-        TrainingCardInfo kInfo = NetReciever.m_kSerializer.Deserialize(kStream, null, typeof(TrainingCardInfo)) as TrainingCardInfo;
+        TrainingCardInfo kInfo = ms_kSerializer.Deserialize(kStream, null, typeof(TrainingCardInfo)) as TrainingCardInfo;
         if (kInfo == null)
         {
             return;
@@ -38,7 +42,7 @@ public class SysTrainingWarrior : Singleton<SysTrainingWarrior>
 
     private void OnRecTrainingBookInfo(int iMsgType, MemoryStream kStream)
     {
-        SCTrainingBookInfo kInfo = NetReciever.m_kSerializer.Deserialize(kStream, null, typeof(SCTrainingBookInfo)) as SCTrainingBookInfo;
+        SCTrainingBookInfo kInfo = ms_kSerializer.Deserialize(kStream, null, typeof(SCTrainingBookInfo)) as SCTrainingBookInfo;
         if (kInfo == null)
         {
             return;
