@@ -47,6 +47,8 @@ public partial class PlayerData : Singleton<PlayerData>
     private Dictionary<int, DataMsg> m_kDataMsgs = new Dictionary<int, DataMsg>();
     private Dictionary<DataTypeIndex, object> m_kDataObjects = new Dictionary<DataTypeIndex, object>();
     private Dictionary<DataTypeIndex, int> m_kDirtyFlags = new Dictionary<DataTypeIndex, int>();
+    private Dictionary<int, Type> m_kTypedMsgs = new Dictionary<int, Type>();
+    private Dictionary<Type, object> m_kTypedObjects = new Dictionary<Type, object>();
     private bool m_bInited = false;
 
     private GameEvent m_kGameEvent = null;
@@ -131,6 +133,9 @@ public partial class PlayerData : Singleton<PlayerData>
         AddDataMsg(ProtocolType.SC_NOTIFY_GLOBAL_WAR_STAGE, typeof(SCGlobalWarNotifyStage), DataTypeIndex.DTI_GlobalWarStage);
         AddDataMsg(ProtocolType.SC_GLOBAL_WAR_MASTER_CMD, typeof(SCGlobalWarMasterCmd), DataTypeIndex.DTI_GlobalWarCmd);
 
+        // gift packages (SYSGiftPackageSystem keeps its own copy too)
+        AddTypedMsg(ProtocolType.SC_GIFT_PACKAGE, typeof(SCGiftPackgeAsset));
+
         AddDataCallbacks();
     }
 
@@ -160,6 +165,33 @@ public partial class PlayerData : Singleton<PlayerData>
     partial void OnPlayerEnter();
     partial void OnShopGoodsUpdate();
 
+    /// <summary>
+    /// A data message the player's data keeps by its class only (no DataTypeIndex of its own),
+    /// for GetDataObject&lt;T&gt;(); the system that handles the message reads it as well.
+    /// </summary>
+    private void AddTypedMsg(ProtocolType eType, Type kType)
+    {
+        m_kTypedMsgs[(int)eType] = kType;
+        MessageDispatcher.Instance().RegeditMsgFunc((int)eType, OnRecTypedData);
+    }
+
+    private void OnRecTypedData(int iMsgType, MemoryStream kStream)
+    {
+        Type kType;
+        if (!m_kTypedMsgs.TryGetValue(iMsgType, out kType))
+        {
+            return;
+        }
+        // Every handler of a message reads the same stream, so it is put back for the next one.
+        long nStart = kStream.Position;
+        object kData = ms_kSerializer.Deserialize(kStream, null, kType);
+        kStream.Position = nStart;
+        if (kData != null)
+        {
+            m_kTypedObjects[kType] = kData;
+        }
+    }
+
     private void OnRecData(int iMsgType, MemoryStream kStream)
     {
         DataMsg kMsg;
@@ -167,7 +199,9 @@ public partial class PlayerData : Singleton<PlayerData>
         {
             return;
         }
+        long nStart = kStream.Position;
         object kData = ms_kSerializer.Deserialize(kStream, null, kMsg.m_kType);
+        kStream.Position = nStart;
         if (kData == null)
         {
             return;
@@ -315,6 +349,27 @@ public partial class PlayerData : Singleton<PlayerData>
     public T GetDataObject<T>(DataTypeIndex eIndex) where T : class
     {
         return GetDataObject(eIndex) as T;
+    }
+
+    /// <summary>
+    /// The player's data of class T, whichever index it is kept under; null when none came.
+    /// </summary>
+    public T GetDataObject<T>() where T : class
+    {
+        object kData;
+        if (m_kTypedObjects.TryGetValue(typeof(T), out kData))
+        {
+            return kData as T;
+        }
+        foreach (object kValue in m_kDataObjects.Values)
+        {
+            T kTyped = kValue as T;
+            if (kTyped != null)
+            {
+                return kTyped;
+            }
+        }
+        return null;
     }
 
     public object GetDataObject(DataTypeIndex eIndex)
