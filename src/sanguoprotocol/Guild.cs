@@ -59,13 +59,19 @@ namespace sanguoprotocol {
 
 
 	/// <summary>
-	/// A member of a guild: its title in the guild (a guild title number).
+	/// A member of a guild: its title in the guild (a guild title number) and its contribution.
 	/// </summary>
 	[TypeIndex(tyindex=99)]
 	[ProtoContract]
 	public class GuildMemberInfo{
 		[ProtoMember(1, IsRequired = false, Name = "title", DataFormat = DataFormat.TwosComplement)] 
 		public uint title;
+
+		/// <summary>
+		/// What the member has given the guild.
+		/// </summary>
+		[ProtoMember(2, IsRequired = false, Name = "contribution", DataFormat = DataFormat.TwosComplement)] 
+		public uint contribution;
 	}
 
 
