@@ -12,7 +12,7 @@ namespace sanguoprotocol {
 	[ProtoContract]
 	public class CompetitorData{
 		[ProtoMember(1, IsRequired = false, Name = "id", DataFormat = DataFormat.TwosComplement)] 
-		public int id;
+		public uint id;
 	}
 
 

@@ -156,7 +156,7 @@ namespace sanguoprotocol {
 	/// <summary>
 	/// A building of the war map (building_id 0: none): who holds it, the rooms holding its red
 	/// and blue slots and their players in it, its state (2: being taken), and how far and how
-	/// fast its capture goes.
+	/// fast its capture goes (since conquere_time).
 	/// </summary>
 	[TypeIndex(tyindex=123)]
 	[ProtoContract]
@@ -170,11 +170,11 @@ namespace sanguoprotocol {
 		[ProtoMember(3, IsRequired = false, Name = "state", DataFormat = DataFormat.TwosComplement)] 
 		public uint state;
 
-		[ProtoMember(4, IsRequired = false, Name = "id_red", DataFormat = DataFormat.TwosComplement)] 
-		public uint id_red;
+		[ProtoMember(4, IsRequired = false, Name = "room_id_red", DataFormat = DataFormat.TwosComplement)] 
+		public uint room_id_red;
 
-		[ProtoMember(5, IsRequired = false, Name = "id_blue", DataFormat = DataFormat.TwosComplement)] 
-		public uint id_blue;
+		[ProtoMember(5, IsRequired = false, Name = "room_id_blue", DataFormat = DataFormat.TwosComplement)] 
+		public uint room_id_blue;
 
 		[ProtoMember(6, IsRequired = false, Name = "player_count_red", DataFormat = DataFormat.TwosComplement)] 
 		public uint player_count_red;
@@ -182,10 +182,13 @@ namespace sanguoprotocol {
 		[ProtoMember(7, IsRequired = false, Name = "player_count_blue", DataFormat = DataFormat.TwosComplement)] 
 		public uint player_count_blue;
 
-		[ProtoMember(8, IsRequired = false, Name = "conquere_left_percent", DataFormat = DataFormat.FixedSize)] 
+		[ProtoMember(8, IsRequired = false, Name = "conquere_time", DataFormat = DataFormat.TwosComplement)] 
+		public uint conquere_time;
+
+		[ProtoMember(9, IsRequired = false, Name = "conquere_left_percent", DataFormat = DataFormat.FixedSize)] 
 		public float conquere_left_percent;
 
-		[ProtoMember(9, IsRequired = false, Name = "conquere_percent_speed", DataFormat = DataFormat.FixedSize)] 
+		[ProtoMember(10, IsRequired = false, Name = "conquere_percent_speed", DataFormat = DataFormat.FixedSize)] 
 		public float conquere_percent_speed;
 	}
 
@@ -235,8 +238,8 @@ namespace sanguoprotocol {
 		[ProtoMember(8, IsRequired = false, Name = "round_contribution", DataFormat = DataFormat.TwosComplement)] 
 		public uint round_contribution;
 
-		[ProtoMember(9, IsRequired = false, Name = "player_name", DataFormat = DataFormat.Default)] 
-		public string player_name;
+		[ProtoMember(9, IsRequired = false, Name = "name", DataFormat = DataFormat.Default)] 
+		public string name;
 
 		[ProtoMember(10, IsRequired = false, Name = "level", DataFormat = DataFormat.TwosComplement)] 
 		public uint level;
@@ -252,6 +255,12 @@ namespace sanguoprotocol {
 
 		[ProtoMember(14, IsRequired = false, Name = "left_time", DataFormat = DataFormat.TwosComplement)] 
 		public uint left_time;
+
+		/// <summary>
+		/// The card rows of the player's warriors.
+		/// </summary>
+		[ProtoMember(15, IsRequired = false, Name = "csv_ids", DataFormat = DataFormat.TwosComplement)] 
+		public List<int> csv_ids = new List<int>();
 	}
 
 
@@ -285,20 +294,6 @@ namespace sanguoprotocol {
 	}
 
 
-	/// <summary>
-	/// A player standing in a building.
-	/// </summary>
-	[TypeIndex(tyindex=212)]
-	[ProtoContract]
-	public class GlobalWarBuildingPlayer{
-		[ProtoMember(1, IsRequired = false, Name = "player_id", DataFormat = DataFormat.TwosComplement)] 
-		public uint player_id;
-
-		[ProtoMember(2, IsRequired = false, Name = "player_name", DataFormat = DataFormat.Default)] 
-		public string player_name;
-	}
-
-
 	// FILE: GlobalWar.cs   one building and the players in it, kept as DTI_GlobalWarBuildingView
 	[TypeIndex(tyindex=127)]
 	[ProtoContract]
@@ -307,7 +302,7 @@ namespace sanguoprotocol {
 		public GlobalWarBuildingState building_state;
 
 		[ProtoMember(2, IsRequired = false, Name = "players", DataFormat = DataFormat.Default)] 
-		public List<GlobalWarBuildingPlayer> players = new List<GlobalWarBuildingPlayer>();
+		public List<GlobalWarPlayerState> players = new List<GlobalWarPlayerState>();
 	}
 
 
