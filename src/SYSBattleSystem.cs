@@ -837,9 +837,9 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
     /// <summary>
     /// The passive of the given kind that the warrior of this card has in this battle, or null.
     /// </summary>
-    public CSVPassiveSkill.Item GetCardPassiveItemByCSVID(ESide eSide, int nCSVID, EPassiveSkill ePassive)
+    public CSVPassiveSkill.Item GetCardPassiveItemByCSVID(int nSide, int nCSVID, EPassiveSkill ePassive)
     {
-        List<WarriorDesc> kList = GetBattleWarrior(eSide);
+        List<WarriorDesc> kList = GetBattleWarrior((ESide)nSide);
         if (kList == null)
         {
             return null;
