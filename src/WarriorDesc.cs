@@ -1,7 +1,7 @@
 using UnityEngine;
 
 //this class warap all the data which should be transformat
-public class WarriorDesc
+public partial class WarriorDesc
 {
     public int m_nZhanfa;
     public string m_strCommanderModel;
