@@ -71,7 +71,7 @@ public class AudioPlayer
         return ms_kAudioPlayer;
     }
 
-    public void PlayExternal(AUDIO_TYPE eAudioType, string clipName, bool bLoop, float fVolume = 1.0f, string defaultAudio = null)
+    public void PlayExternal(AUDIO_TYPE eAudioType, string clipName, bool bLoop = false, float fVolume = 1.0f, string defaultAudio = null)
     {
         Play(eAudioType, clipName, bLoop, fVolume, defaultAudio);
     }
@@ -174,7 +174,7 @@ public class AudioPlayer
     /// Bundled resources are tried first. The external package path runs only when no bundled clip
     /// is found.
     /// </summary>
-    public AudioSource Play(AUDIO_TYPE eAudioType, string clipName, bool bLoop, float fVolume = 1.0f, string defaultAudio = null)
+    public AudioSource Play(AUDIO_TYPE eAudioType, string clipName, bool bLoop = false, float fVolume = 1.0f, string defaultAudio = null)
     {
         if (!_playInternal(eAudioType, clipName, bLoop, fVolume))
         {

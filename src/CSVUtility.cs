@@ -391,9 +391,9 @@ public class CSVUtility
     //Kakao名字不规则
     public static bool IsKakao()
     {
-        // Relies on the SdkSource enum order: the Kakao channels must sit between Android_kakao
-        // (inclusive) and Android_sanguoappstore (exclusive).
-        return Singleton<SdkInterface>.Instance().Data.ChannelType >= SdkSource.Android_kakao && Singleton<SdkInterface>.Instance().Data.ChannelType < SdkSource.Android_sanguoappstore;
+        // Relies on the SdkSource enum order: the Kakao channels must sit between
+        // SelteNor_Kakao_GooglePlay (inclusive) and Android_SelteNor_Kakao_Max (exclusive).
+        return Singleton<SdkInterface>.Instance().Data.ChannelType >= SdkSource.SelteNor_Kakao_GooglePlay && Singleton<SdkInterface>.Instance().Data.ChannelType < SdkSource.Android_SelteNor_Kakao_Max;
 
     }
     //递归查找子节点

@@ -60,8 +60,9 @@ public enum EPassiveSkill
     ES_AttrTrans = 54,
     ES_NormalAttackAoe1 = 55,
     ES_NormalAttackFix1 = 56,
+    ES_DmgReduce = 57,
     /// <summary>
-    /// ES_PassiveMax is 64 and marks the upper bound of the real passives, which go up to 56. It
+    /// ES_PassiveMax is 64 and marks the upper bound of the real passives, which go up to 57. It
     /// fits a 64-bit passive mask.
     /// </summary>
     ES_PassiveMax = 64,

@@ -3414,12 +3414,12 @@ public class SYSCardSystem : Singleton<SYSCardSystem>
             if (bIsLocked)
             {
                 //打造锁定
-                Singleton<SYSInfoSystem>.Instance().AddUIMessageNotice(ConstString.UI_MagicWeapoon06);
+                SYSInfoSystem.Instance().AddUIMessageNotice(ConstString.UI_MagicWeapoon06);
             }
             else
             {
                 //打造解锁
-                Singleton<SYSInfoSystem>.Instance().AddUIMessageNotice(ConstString.UI_MagicWeapoon07);
+                SYSInfoSystem.Instance().AddUIMessageNotice(ConstString.UI_MagicWeapoon07);
             }
         }
     }

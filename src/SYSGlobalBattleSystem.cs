@@ -726,7 +726,7 @@ public class SYSGlobalBattleSystem : Singleton<SYSGlobalBattleSystem> {
         // command from sending the chat message again.
         if (m_iCmdBuilding == msg.cmd.building_id) {
             m_iCmdBuilding = 0;
-            Singleton<SYSChat>.Instance().SendMsg(EChatMsgType.CMT_Group, string.Empty, EChatExtraType.CET_BATTLECMD, strFocus);
+            Singleton<SYSChat>.Instance().SendMsg((int)EChatMsgType.CMT_Group, string.Empty, (int)EChatExtraType.CET_BATTLECMD, strFocus);
         }
     }
 

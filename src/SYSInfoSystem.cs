@@ -2456,8 +2456,8 @@ public class SYSInfoSystem
         SdkSource sdkType = Singleton<SdkInterface>.Instance().Data.SdkType;
         switch (sdkType)
         {
-            case SdkSource.VALSANEX_US_Appstore:
-            case SdkSource.VALSANEX_US_Googleplay:
+            case SdkSource.CAH_America_AppStore:
+            case SdkSource.CAH_America_GooglePlay:
                 bIsCAH = true;
                 break;
             default:

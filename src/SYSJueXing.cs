@@ -207,7 +207,7 @@ public class SYSJueXing : Singleton<SYSJueXing>
         foreach (KeyValuePair<int, CSVCardJuexingTalent.Item> it in CSVCardJuexingTalent.Instance().m_kItems)
         {
             CSVCardJuexingTalent.Item item = it.Value;
-            if (item.nJuexingLevel == nJuexingLevel && nStyle == item.nStyle)
+            if (item.nJuexingLevel == nJueXingLevel && nStyle == item.nStyle)
             {
                 strAddress = item.nSkillIcon;
                 break;

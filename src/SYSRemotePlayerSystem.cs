@@ -335,7 +335,7 @@ public class SYSRemotePlayerSystem : Singleton<SYSRemotePlayerSystem>
 
         strShowMessage = string.Format(ConstString.casual_fight_result, strTarget, strMsg);
         
-        Singleton<SYSInfoSystem>.Instance().AddUIMessageNotice(strShowMessage);
+        SYSInfoSystem.Instance().AddUIMessageNotice(strShowMessage);
     }
 
     //deliver the dirty flag to tell ui to update

@@ -540,7 +540,7 @@ public class SysResProduce : Singleton<SysResProduce>
         }
 
         //等级压制
-        int playerZhanli = Singleton<SYSInfoSystem>.Instance().GetZhanliLevel();
+        int playerZhanli = SYSInfoSystem.Instance().GetZhanliLevel();
         CSVZhanliLevel.Item zhanliItem = CSVZhanliLevel.Instance().GetItem(playerZhanli);
         int resAttack = 0;
         if (zhanliItem != null)
@@ -675,31 +675,31 @@ public class SysResProduce : Singleton<SysResProduce>
         //第1档奖励,现在不是按照职业分了
         if (reward.nRewardCond1 > 0)
         {
-            ResData item1 = Singleton<SYSInfoSystem>.Instance().FillResData(reward.strReward1);
+            ResData item1 = SYSInfoSystem.Instance().FillResData(reward.strReward1);
             arrReward.Add(item1);
         }
         //第2档奖励
         if (reward.nRewardCond2 > 0)
         {
-            ResData item2 = Singleton<SYSInfoSystem>.Instance().FillResData(reward.strReward2);
+            ResData item2 = SYSInfoSystem.Instance().FillResData(reward.strReward2);
             arrReward.Add(item2);
         }
         //第3档奖励
         if (reward.nRewardCond3 > 0)
         {
-            ResData item3 = Singleton<SYSInfoSystem>.Instance().FillResData(reward.strReward3);
+            ResData item3 = SYSInfoSystem.Instance().FillResData(reward.strReward3);
             arrReward.Add(item3);
         }
         //第4档奖励
         if (reward.nRewardCond4 > 0)
         {
-            ResData item4 = Singleton<SYSInfoSystem>.Instance().FillResData(reward.strReward4);
+            ResData item4 = SYSInfoSystem.Instance().FillResData(reward.strReward4);
             arrReward.Add(item4);
         }
         //第5档奖励
         if (reward.nRewardCond5 > 0)
         {
-            ResData item5 = Singleton<SYSInfoSystem>.Instance().FillResData(reward.strReward5);
+            ResData item5 = SYSInfoSystem.Instance().FillResData(reward.strReward5);
             arrReward.Add(item5);
         }
 

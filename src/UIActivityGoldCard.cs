@@ -1,4 +1,5 @@
 using UnityEngine;
+using sanguoprotocol;
 
 /// <summary>
 /// Gold-card challenge: four cards to win, each with its art, description and progress (percent

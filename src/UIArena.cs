@@ -866,7 +866,7 @@ public class UIArena : MonoBehaviour {
         Singleton<SYSEventSystem>.Instance().SendGameEvent((int)GameEventID.ACTIVITY_ARENA_EXCHANGE, 0);
 		// Blocks the screen while waiting for the battle-info reply (a 0.1 and 2 second timing is
 		// passed).
-		Singleton<SYSMsgWaitSystem>.Instance().DisableScreenWaitForMsg((uint)GameEventID.ACTIVITY_GETARENABATTLEINFO, 0.1f, 2f);
+		Singleton<SYSMsgWaitSystem>.Instance().DisableScreenWaitForMsg((int)GameEventID.ACTIVITY_GETARENABATTLEINFO, 0.1f, 2f);
     }
 
 	void OnShowRewardPanel(GameObject go)
@@ -1741,7 +1741,7 @@ public class UIArena : MonoBehaviour {
         }
         
 		Singleton<SYSEventSystem>.Instance().SendGameEvent((int)GameEventID.ACTIVITY_ARENA_COMMAND, 0);
-		Singleton<SYSMsgWaitSystem>.Instance().DisableScreenWaitForMsg((uint)GameEventID.ACTIVITY_GETARENABATTLEINFO, 0.1f, 2f);
+		Singleton<SYSMsgWaitSystem>.Instance().DisableScreenWaitForMsg((int)GameEventID.ACTIVITY_GETARENABATTLEINFO, 0.1f, 2f);
 	}
 	
 	private void OnCompetitorStrong(GameObject go)
@@ -1761,7 +1761,7 @@ public class UIArena : MonoBehaviour {
 		// Argument 0 asks for a normal opponent, 1 for a strong one; both need at least one battle
 		// left.
 		Singleton<SYSEventSystem>.Instance().SendGameEvent((int)GameEventID.ACTIVITY_ARENA_COMMAND, 1);
-		Singleton<SYSMsgWaitSystem>.Instance().DisableScreenWaitForMsg((uint)GameEventID.ACTIVITY_GETARENABATTLEINFO, 0.1f, 2f);
+		Singleton<SYSMsgWaitSystem>.Instance().DisableScreenWaitForMsg((int)GameEventID.ACTIVITY_GETARENABATTLEINFO, 0.1f, 2f);
 	}
 
 	void StopSound()

@@ -1,4 +1,5 @@
 using UnityEngine;
+using sanguoprotocol;
 
 /// <summary>
 /// End of a nation-war battle: the two factions, the city fought over, whether the player's army
@@ -36,7 +37,7 @@ public class UICupCountryBattleFinish : MonoBehaviour
         CupCountryBattlefield kField = Singleton<CupCountryInstance>.Instance().BattleField;
         if (kField != null)
         {
-            bAlive = !kField.IsWarriorDead(PlayerData.Instance().GetPlayerID());
+            bAlive = !kField.IsWarriorDead((int)PlayerData.Instance().GetPlayerID());
         }
         SetText(m_kLabResult, bAlive ? ConstString.ArenaWin : ConstString.ArenaLose);
         SetText(m_kLabZhangong, Singleton<SYSCupCountrySystem>.Instance().GetMySelfZhangong().ToString());

@@ -1,4 +1,5 @@
 using UnityEngine;
+using sanguoprotocol;
 
 /// <summary>
 /// Nation-war screen after the season: the winning faction and the player's results (merit, rank,

@@ -249,7 +249,7 @@ public class UICupCountryMemberList : MonoBehaviour {
         }
 
         // Once the departure time passes, the panel closes on its own; the check runs every frame.
-        long nLeftTime = m_kTeamInfo.goTime - Singleton<UT_TimeSystem>.Instance().GetServerTime();
+        long nLeftTime = (long)(m_kTeamInfo.goTime - Singleton<UT_TimeSystem>.Instance().GetServerTime());
         if (nLeftTime <= 0)
         {
             OnClose(null);

@@ -84,12 +84,12 @@ public class UIGameInit : MonoBehaviour
         Camera.main.farClipPlane = Camera.main.nearClipPlane + 10f;
 
         int KunlunInit = 0;
-        if (CSVUtility.IsKakao() || Singleton<SdkInterface>.Instance().Data.ChannelType == SdkSource.KunLun_LINE_GooglePlay)
+        if (CSVUtility.IsKakao() || Singleton<SdkInterface>.Instance().Data.ChannelType == SdkSource.SelteNor_LINE_GooglePlay)
         {
             KunlunInit = 1;
         }
         if (!Singleton<SdkInterface>.Instance().Data.IsSdkLogined
-            && Singleton<SdkInterface>.Instance().Data.ChannelType != SdkSource.KunLun_Kakao_GooglePlay
+            && Singleton<SdkInterface>.Instance().Data.ChannelType != SdkSource.SelteNor_Kakao_GooglePlay
             && KunlunInit == 0
             && Singleton<SdkInterface>.Instance().Data.ChannelType != SdkSource.iOS_25PP)
         {

@@ -168,7 +168,7 @@ public class UIKakaoFlaunt : MonoBehaviour {
     /// <summary>
     /// Stores the card to flaunt and hides the "no card" prompt label.
     /// </summary>
-    public void Fill(string key, string message, string tempid, byte[] pic)
+    public void Fill(string key, string message, string tempid, byte[] pic = null)
     {
         m_kKey = key;
 

@@ -809,7 +809,7 @@ public class UIManager : Singleton<UIManager>
         return kUiObj;
     }
 
-    public GameObject ShowConfirmAskUI(string strAskDesc, UIMessageBoxConfirm.OnConfirm FuncConfirm, UIMessageBoxConfirm.OnCancel FuncCancel)
+    public GameObject ShowConfirmAskUI(string strAskDesc, UIMessageBoxConfirm.OnConfirm FuncConfirm, UIMessageBoxConfirm.OnCancel FuncCancel = null)
     {
         GameObject kUiObj = ResourceMgr.LoadUIResources("UI/UI_MessageBox_Confirm_Prefab");
         kUiObj.GetComponent<UIMessageBoxConfirm>().Init(strAskDesc, string.Empty, 1);

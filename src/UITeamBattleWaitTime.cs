@@ -38,7 +38,7 @@ public class UITeamBattleWaitTime : MonoBehaviour {
 	/// Handlers are added with +=, so calling this more than once on the same object stacks
 	/// duplicate click handlers.
 	/// </summary>
-	public void SetData(uint time, int nType )
+	public void SetData(uint time, int nType = 0)
 	{
 		switch (nType) 
 		{

@@ -61,40 +61,6 @@ namespace sanguoprotocol {
 	}
 
 
-	/// <summary>
-	/// Numbers of the friend screens' requests (sent as the frame type) and of the friend events
-	/// the server pushes (its eventtype).
-	/// </summary>
-	[TypeIndex(tyindex=2)]
-	public class GameEventType{
-		// requests
-		public const int AddFriend_Req = (int)ProtocolType.CS_FRIEND_REQ;
-		public const int AddFriend_Ok_Req = (int)ProtocolType.CS_FRIEND_CONFIRM;
-		public const int AddFriend_Cancel_Req = (int)ProtocolType.CS_REQ_REFUSE_FRIEND;
-		public const int RemovedFriend_Req = (int)ProtocolType.CS_FRIEND_REMOVE;
-		public const int DonateFriendValue_Req = (int)ProtocolType.CS_FRIEND_ADD_JUNLIN;
-		public const int GetFriendInfo_Req = (int)ProtocolType.CS_FRIEND_REQ_INFO;
-		public const int PlayerSkill_Req = (int)ProtocolType.CS_FRIEND_REQ_SKILL;
-		public const int InviteFriend_Req = (int)ProtocolType.CS_INVITE_FRIEND;
-		public const int CS_G_REMOTE_PLAYER_DETAILED_INFO = (int)ProtocolType.CS_REQ_REMOTEPLAYER_DETAILEDINFO;
-		public const int RFETCH_ARENA_RANK = (int)ProtocolType.CS_ARENA_GET_TOTAL_RANK;
-		public const int CharUIChangeNewName = (int)ProtocolType.CS_CHANGENAME_REQUEST;
-		public const int CharUIChangeChallengeState = (int)ProtocolType.CS_CHALLENGE_TOGGLE;
-
-		// events
-		public const int AddFriend_Push = (int)EGameEvent.GE_FriendReq;
-		public const int AddFriend_Ok_Pull = (int)EGameEvent.GE_FriendAdd;
-		public const int RemoveFriend_Rsp = (int)EGameEvent.GE_FriendRemove;
-		public const int SendFriendGift_Rsp = (int)EGameEvent.GE_FriendSendGift;
-		public const int ReciveFriendGift_Push = (int)EGameEvent.GE_FriendReciveGift;
-		public const int FriendValueAdd_Push = (int)EGameEvent.GE_FriendAddValue;
-		public const int GET_CASUAL_FIGHT_RESULT = (int)EGameEvent.GE_CASUALFIGHTRESULT;
-		public const int Pub_InviteFriend_Rsp = (int)EGameEvent.GE_InviteFriend;
-		/// <summary>
-		/// Sent by the platform ranking: a friend the player picked for a fight, intparam[0] its id.
-		/// </summary>
-		public const int GET_HERO_NOTSENT = 152;
-	}
 
 
 	/// <summary>
@@ -117,6 +83,18 @@ namespace sanguoprotocol {
 		public const int EventType_PlayerReturn_SetCaller_None = 160;
 		public const int EventType_PlayerReturn_SetCaller_AlreadyBind = 161;
 		public const int EventType_PlayerReturn_SetCaller_ReachMaxCount = 162;
+	}
+
+	/// <summary>
+	/// The friend events the server pushes (a GameEvent's eventtype).
+	/// </summary>
+	public class GameEventType{
+		public const int AddFriend_Push = (int)EGameEvent.GE_FriendReq;
+		public const int AddFriend_Ok_Pull = (int)EGameEvent.GE_FriendAdd;
+		public const int RemoveFriend_Rsp = (int)EGameEvent.GE_FriendRemove;
+		public const int SendFriendGift_Rsp = (int)EGameEvent.GE_FriendSendGift;
+		public const int ReciveFriendGift_Push = (int)EGameEvent.GE_FriendReciveGift;
+		public const int FriendValueAdd_Push = (int)EGameEvent.GE_FriendAddValue;
 	}
 }
 #pragma warning restore 108
