@@ -3,12 +3,16 @@ using ProtoBuf;
 /// <summary>
 /// A warrior of a saved battle troop as the server sends it (TroopData): its card table id and
 /// soldier kind, levels, tactic, skill priority, start position on the formation and whether its
-/// general soul (jianghun) is active. These records are read from the server without the
-/// battle constructor.
+/// general soul (jianghun) is active. Such a record is made empty and filled field by field (or
+/// read from the server).
 /// </summary>
-[ProtoContract(SkipConstructor = true)]
+[ProtoContract]
 public partial class WarriorDesc
 {
+    public WarriorDesc()
+    {
+    }
+
     [ProtoMember(1, IsRequired = false, Name = "csvid", DataFormat = DataFormat.TwosComplement)]
     public int csvid;
     [ProtoMember(2, IsRequired = false, Name = "nMiliType", DataFormat = DataFormat.TwosComplement)]
