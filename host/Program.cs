@@ -39,7 +39,7 @@ static class Program
         };
         PlatformSdk.SendToGame = delegate(string strMethod, string strJson)
         {
-            SdkCallback kCallback = (SdkCallback)Object.FindObjectOfType(typeof(SdkCallback));
+            SdkCallback kCallback = (SdkCallback)UnityEngine.Object.FindObjectOfType(typeof(SdkCallback));
             if (kCallback != null)
             {
                 kCallback.gameObject.SendMessage(strMethod, strJson);
