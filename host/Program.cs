@@ -1,7 +1,7 @@
 // The host: does the engine's part for the game and no more. It builds the first scene's object
 // (the one holding GameCreate), runs the engine stand-in's frames until it is stopped (a frame
 // count, a time, Ctrl+C or the game quitting), and hands the game its settings: the web endpoint
-// of the server list (which names the game server's address and port), the data folders, and the
+// of the channel (the server list, which names the game server's address and port, and the others), the data folders, and the
 // device's SDK (the platform SDK stand-in) behind the Android bridge.
 using System;
 using UnityEngine;
@@ -10,10 +10,11 @@ static class Program
 {
     static int Main(string[] args)
     {
-        string strServerList = Setting(args, "--server-list", "GAME_SERVER_LIST_URL", "http://127.0.0.1:8081/info.php");
+        string strWeb = Setting(args, "--web", "GAME_WEB", "http://127.0.0.1:8081");
         string strResources = Setting(args, "--resources", "GAME_RESOURCES", null);
         string strData = Setting(args, "--data", "GAME_DATA", null);
         int nFrames = int.Parse(Setting(args, "--frames", "GAME_FRAMES", "0"));
+        bool bLogin = Setting(args, "--login", "GAME_LOGIN", "1") != "0";
         float fSeconds = float.Parse(Setting(args, "--seconds", "GAME_SECONDS", "0"), System.Globalization.CultureInfo.InvariantCulture);
 
         if (strResources != null)
@@ -27,9 +28,13 @@ static class Program
         bool bStop = false;
         Console.CancelKeyPress += delegate(object sender, ConsoleCancelEventArgs e) { e.Cancel = true; bStop = true; };
 
-        // The channel's server list address is a setting of the player build: here it points at
-        // the game server stand-in on this machine.
-        Singleton<SdkInterface>.Instance().Data.ServerListUrl = strServerList;
+        // The channel's web endpoints are settings of the player build: here they point at the
+        // game server stand-in's web port on this machine.
+        SdkDataBase kData = Singleton<SdkInterface>.Instance().Data;
+        kData.ServerListUrl = strWeb + "/info.php";
+        kData.GetCharList = strWeb + "/view_server_chars/get_char_list.php";
+        kData.TopTeamUrl = strWeb + "/topteam";
+        kData.GBattleRecordUrl = strWeb + "/gbattlerecord.php";
 
         // The device: the publisher's SDK behind the Android activity, answering by messages to
         // the game's SdkCallback object once a frame.
@@ -57,10 +62,40 @@ static class Program
         {
             EngineHost.Run(1);
             PlatformSdk.DeliverReplies();
+            if (bLogin)
+            {
+                bLogin = !PressLogin();
+            }
             nRun++;
         }
         Debug.Log("Host stopped after " + nRun + " frames");
         return 0;
+    }
+
+    /// <summary>
+    /// The login screen is an engine asset (a prefab) and can't be shown here, so the host presses
+    /// its buttons as the player would once the game is ready: the platform's sign-in, then the
+    /// game's login. True once the login request has gone out.
+    /// </summary>
+    static bool PressLogin()
+    {
+        Game kGame = Game.Instance();
+        if (kGame == null || !kGame.IsInitialized)
+        {
+            return false;
+        }
+        if (!Singleton<SdkInterface>.Instance().IsLogined())
+        {
+            if (!Singleton<SdkInterface>.Instance().InSdkView)
+            {
+                Singleton<SdkInterface>.Instance().ShowLoginView();
+            }
+            return false;
+        }
+        // The login screen's server choice: the one the server list names as default.
+        SYSServerSystem.Instance().SetSelectConnectInfo(SYSServerSystem.Instance().DefaultServerId);
+        Singleton<SYSLogin>.Instance().Login();
+        return true;
     }
 
     static string Setting(string[] args, string strName, string strEnv, string strDefault)

@@ -200,7 +200,7 @@ class AssetLoader : Singleton<AssetLoader>
             // An asset shipped under Resources (Resources/<path>) is read from there; the others
             // come from the asset bundles below.
             AssetResource localResource = new AssetResource(assetPathName);
-            if (localResource.Asset != null)
+            if (localResource.Asset is TextAsset)
             {
                 assetResource = localResource;
                 _assets.Add(assetPathName, assetResource);

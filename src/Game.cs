@@ -115,6 +115,7 @@ public partial class Game : MonoBehaviour
         if (IsInitialized)
         {
             UpdateSystems();
+            UpdateLogin();
         }
     }
 

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (not the engine): Resources reads the project's Resources folder
 // (EngineHost.ResourcesPath). A file there, whatever its extension, loads as a TextAsset; art the
 // folder lacks (texture, material, sound, clip, shader, ...) is a blank placeholder of the type
-// asked; a prefab it lacks is null, as in the engine. AssetBundle reads the files beside its own.
+// asked; a prefab it lacks (prefabs are engine assets) is a blank placeholder object. AssetBundle
+// reads the files beside its own.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -82,8 +83,17 @@ namespace UnityEngine
                 asset.name = assetName;
                 return asset;
             }
-            if (systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(TextAsset)) return null;
-            if (typeof(GameObject).IsAssignableFrom(systemTypeInstance) || typeof(Component).IsAssignableFrom(systemTypeInstance)) return null;
+            if ((systemTypeInstance == typeof(Object) && Path.GetExtension(assetName).Length == 0) || systemTypeInstance == typeof(GameObject))
+            {
+                // Prefabs are engine assets and are not here: a missing one is a blank object,
+                // kept outside the scene as a prefab is; an instance of it is a blank object too.
+                // (A name with an extension, like "x.lua", is a data file, never a prefab.)
+                GameObject prefab = new GameObject(assetName);
+                GameObject.s_kAll.Remove(prefab);
+                return prefab;
+            }
+            if (systemTypeInstance == typeof(TextAsset)) return null;
+            if (typeof(Component).IsAssignableFrom(systemTypeInstance)) return null;
             if (systemTypeInstance.IsAbstract || !typeof(Object).IsAssignableFrom(systemTypeInstance)) return null;
             Object placeholder;
             if (systemTypeInstance == typeof(Shader)) placeholder = Shader.Find(assetName);
