@@ -19,6 +19,36 @@ public class FrameServer
     TcpListener m_kListener;
     sanguoSerializer m_kSerializer = new sanguoSerializer();
     int m_nClients = 0;
+    List<NetworkStream> m_kStreams = new List<NetworkStream>();
+    List<KeyValuePair<int, object>> m_kReceived = new List<KeyValuePair<int, object>>();
+
+    /// <summary>
+    /// Every frame received so far: its type and its decoded message (null when it had no body or
+    /// could not be read).
+    /// </summary>
+    public List<KeyValuePair<int, object>> Received()
+    {
+        lock (m_kReceived)
+        {
+            return new List<KeyValuePair<int, object>>(m_kReceived);
+        }
+    }
+
+    /// <summary>
+    /// Sends a message to every connected client, as the server does with what nobody asked for.
+    /// </summary>
+    public void Push(int nType, object kMessage)
+    {
+        List<NetworkStream> kStreams;
+        lock (m_kStreams)
+        {
+            kStreams = new List<NetworkStream>(m_kStreams);
+        }
+        foreach (NetworkStream kStream in kStreams)
+        {
+            Write(kStream, 0, nType, Scenario.ProtocolName(nType), kMessage);
+        }
+    }
 
     public FrameServer(Scenario kScenario, int nPort)
     {
@@ -67,6 +97,10 @@ public class FrameServer
     {
         Log.Write("game", "client " + nClient + " connected from " + kClient.Client.RemoteEndPoint);
         NetworkStream kStream = kClient.GetStream();
+        lock (m_kStreams)
+        {
+            m_kStreams.Add(kStream);
+        }
         try
         {
             foreach (ScenarioReply kReply in m_kScenario.m_kOnConnect)
@@ -92,6 +126,10 @@ public class FrameServer
         }
         catch (ObjectDisposedException)
         {
+        }
+        lock (m_kStreams)
+        {
+            m_kStreams.Remove(kStream);
         }
         kClient.Close();
         Log.Write("game", "client " + nClient + " disconnected");
@@ -133,6 +171,10 @@ public class FrameServer
     void OnFrame(NetworkStream kStream, int nClient, int nType, int nUid, byte[] kBody)
     {
         object kMessage = Decode(nType, kBody);
+        lock (m_kReceived)
+        {
+            m_kReceived.Add(new KeyValuePair<int, object>(nType, kMessage));
+        }
         Log.Write("game", "client " + nClient + " <- " + nType + " " + Scenario.ProtocolName(nType) + " uid " + nUid
             + " (" + kBody.Length + " bytes) " + (kMessage != null ? m_kScenario.Describe(kMessage) : Hex(kBody)));
 
@@ -183,19 +225,24 @@ public class FrameServer
             Log.Write("game", "client " + nClient + " reply " + kReply.m_strType + " (" + kReply.m_kClass.Name + ") could not be made from the scenario: " + e.Message);
             return;
         }
+        Write(kStream, nClient, kReply.m_nType, kReply.m_strType, kMessage);
+    }
+
+    void Write(NetworkStream kStream, int nClient, int nType, string strType, object kMessage)
+    {
         MemoryStream kBody = new MemoryStream();
         m_kSerializer.Serialize(kBody, kMessage);
         int nLength = (int)kBody.Length + HEADER_SIZE;
         if (nLength > MAX_FRAME_SIZE)
         {
-            Log.Write("game", "client " + nClient + " reply " + kReply.m_strType + " is " + nLength + " bytes, more than a frame holds: not sent");
+            Log.Write("game", "client " + nClient + " reply " + strType + " is " + nLength + " bytes, more than a frame holds: not sent");
             return;
         }
         byte[] kFrame = new byte[nLength];
         kFrame[0] = (byte)(nLength >> 8);
         kFrame[1] = (byte)nLength;
-        kFrame[4] = (byte)(kReply.m_nType >> 8);
-        kFrame[5] = (byte)kReply.m_nType;
+        kFrame[4] = (byte)(nType >> 8);
+        kFrame[5] = (byte)nType;
         kFrame[6] = (byte)(m_kScenario.m_nUid >> 24);
         kFrame[7] = (byte)(m_kScenario.m_nUid >> 16);
         kFrame[8] = (byte)(m_kScenario.m_nUid >> 8);
@@ -205,7 +252,7 @@ public class FrameServer
         {
             kStream.Write(kFrame, 0, kFrame.Length);
         }
-        Log.Write("game", "client " + nClient + " -> " + kReply.m_nType + " " + kReply.m_strType + " (" + kBody.Length + " bytes) "
+        Log.Write("game", "client " + nClient + " -> " + nType + " " + strType + " (" + kBody.Length + " bytes) "
             + m_kScenario.Describe(kMessage));
     }
 

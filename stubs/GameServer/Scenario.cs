@@ -62,7 +62,16 @@ public class Scenario
     {
         m_strPath = Path.GetFullPath(strPath);
         m_kValues = kValues;
-        JsonNode kRoot = JsonNode.Parse(File.ReadAllText(m_strPath), null,
+        Add(m_strPath);
+    }
+
+    /// <summary>
+    /// Takes in one more scenario file: its web answers and decodings are added, and its replies
+    /// follow those already there for the same type.
+    /// </summary>
+    public void Add(string strPath)
+    {
+        JsonNode kRoot = JsonNode.Parse(File.ReadAllText(strPath), null,
             new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true });
 
         if (kRoot["uid"] != null)
@@ -89,13 +98,18 @@ public class Scenario
                 m_kDecode[ProtocolNumber(kPair.Key)] = MessageClass(kPair.Value.GetValue<string>());
             }
         }
-        m_kOnConnect = ReadReplies(kRoot["onConnect"] as JsonArray);
+        m_kOnConnect.AddRange(ReadReplies(kRoot["onConnect"] as JsonArray));
         JsonObject kOn = kRoot["on"] as JsonObject;
         if (kOn != null)
         {
             foreach (KeyValuePair<string, JsonNode> kPair in kOn)
             {
-                m_kOn[ProtocolNumber(kPair.Key)] = ReadReplies(kPair.Value as JsonArray);
+                int nType = ProtocolNumber(kPair.Key);
+                if (!m_kOn.ContainsKey(nType))
+                {
+                    m_kOn[nType] = new List<ScenarioReply>();
+                }
+                m_kOn[nType].AddRange(ReadReplies(kPair.Value as JsonArray));
             }
         }
     }
