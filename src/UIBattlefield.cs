@@ -164,7 +164,7 @@ public class UIBattlefield : MonoBehaviour
 	/// A bDestroy of true destroys the popup and forces an asset unload and GC; after that every
 	/// call returns early, because m_kEncourageRoot stays null.
 	/// </summary>
-	public void ShowEncourageRoot(bool bShow, int iAddMoraleValue, bool bDestroy = false)
+	public void ShowEncourageRoot(bool bShow, int iAddMoraleValue = 0, bool bDestroy = false)
 	{
 		// Demon mode hides the morale popup, the morale bar, the warrior buttons and the skill
 		// buttons.
