@@ -60,6 +60,8 @@ public enum EPassiveSkill
     ES_AttrTrans = 54,
     ES_NormalAttackAoe1 = 55,
     ES_NormalAttackFix1 = 56,
+    // the flat damage reduction, which shows no effect of its own
+    ES_DmgReduce = 57,
     /// <summary>
     /// ES_PassiveMax is 64 and marks the upper bound of the real passives, which go up to 56. It
     /// fits a 64-bit passive mask.
