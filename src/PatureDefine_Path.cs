@@ -63,7 +63,7 @@ public enum EPassiveSkill
     // the flat damage reduction, which shows no effect of its own
     ES_DmgReduce = 57,
     /// <summary>
-    /// ES_PassiveMax is 64 and marks the upper bound of the real passives, which go up to 56. It
+    /// ES_PassiveMax is 64 and marks the upper bound of the real passives, which go up to 57. It
     /// fits a 64-bit passive mask.
     /// </summary>
     ES_PassiveMax = 64,
