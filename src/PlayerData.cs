@@ -105,7 +105,7 @@ public partial class PlayerData : Singleton<PlayerData>
         AddDataMsg(ProtocolType.SC_FRIEND_REQ_LIST, typeof(FriendReqList), DataTypeIndex.DTI_FriendReqList);
         AddDataMsg(ProtocolType.SC_STRANGER_SKILL, typeof(FriendReqList), DataTypeIndex.DTI_StrangerSkill);
         AddDataMsg(ProtocolType.SC_INVITE_ASSET_INFO, typeof(InviteAesst), DataTypeIndex.DTI_InviteInfo);
-        AddDataMsg(ProtocolType.CHAT_MSG, typeof(ChatMsg), DataTypeIndex.DTI_ChatMsg);
+        AddDataMsg(ProtocolType.CHAT_MSG, typeof(sanguoprotocol.ChatMsg), DataTypeIndex.DTI_ChatMsg);
 
         // resource production and plunder
         AddDataMsg(ProtocolType.SC_RES_PRODUCE_SYNC_STAT, typeof(SCResourceProduceAsset), DataTypeIndex.DTI_Res);

@@ -83,7 +83,7 @@ public class MailTests
     [Fact]
     public void ReadingAMailAndClaimingItsAttachmentGoThroughTheServer()
     {
-        m_kRun.Login();
+        StartData.Login(m_kRun);
         GiveMailScreen();
         Send(Mail(9001, "Supplies", (int)ERewardType.RT_Money, 500));
 
@@ -120,7 +120,7 @@ public class MailTests
     [Fact]
     public void MailTextComesFromTheServerOrWhollyFromItsTemplate()
     {
-        m_kRun.Login();
+        StartData.Login(m_kRun);
         MailData kTemplate = Mail(9011, string.Empty, 0, 0);
         kTemplate.strFromName = string.Empty;
         kTemplate.strText = string.Empty;
@@ -160,7 +160,7 @@ public class MailTests
     [Fact]
     public void TheMailboxKeepsMailByIdUntilTheServerTakesItAway()
     {
-        m_kRun.Login();
+        StartData.Login(m_kRun);
         SYSMailSystem kMail = Singleton<SYSMailSystem>.Instance();
         Send(Mail(9021, "First", 0, 0), Mail(9022, "Second", 0, 0), Mail(9023, "Third", 0, 0));
         // a list names mail by id: a known id is replaced, mail it leaves out stays
@@ -200,7 +200,7 @@ public class MailTests
     [Fact]
     public void TheListShowsNewestFirstAndWarnsWhenTheBoxFillsUp()
     {
-        m_kRun.Login();
+        StartData.Login(m_kRun);
         GiveMailScreen();
         List<MailData> kMails = new List<MailData>();
         List<int> kIds = new List<int>();
@@ -241,7 +241,7 @@ public class MailTests
     [Fact]
     public void AClaimGoesByTheAttachmentsPlaceAndIsNotRepeatedWithinFiveSeconds()
     {
-        m_kRun.Login();
+        StartData.Login(m_kRun);
         GiveMailScreen();
         MailData kMail = Mail(9002, "Two parcels", 0, 0);
         OneAttachment kEmpty = new OneAttachment();

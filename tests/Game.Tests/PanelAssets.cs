@@ -160,3 +160,22 @@ public static class MessageBoxes
         }
     }
 }
+
+/// <summary>
+/// GameRun.Login returns once the city is entered; the player's data of the start may still be
+/// on its way then. This waits for all of it: the friend list comes last, and the card system
+/// reads its cards on the frame after they came.
+/// </summary>
+public static class StartData
+{
+    public static void Login(GameRun kRun)
+    {
+        kRun.Login();
+        Xunit.Assert.True(kRun.RunUntil(delegate()
+        {
+            return PlayerData.Instance().GetDataObject(DataTypeIndex.DTI_FriendAsset) != null
+                && Singleton<SYSCardSystem>.Instance().FindOneCard(1) != null
+                && SYSInfoSystem.Instance().GetMoney() > 0;
+        }), "the player's data of the start did not all come");
+    }
+}

@@ -57,7 +57,7 @@ public class PlayerTests
     [Fact]
     public void RenameIsAskedOfTheServerAndTheNewNameKept()
     {
-        m_kRun.Login();
+        StartData.Login(m_kRun);
         MessageBoxes.Give();
         int nSent = m_kRun.ReceivedCount(ProtocolType.CS_CHANGENAME_REQUEST);
 
@@ -76,7 +76,7 @@ public class PlayerTests
     [Fact]
     public void ARefusedRenameKeepsTheNameAndSaysWhy()
     {
-        m_kRun.Login();
+        StartData.Login(m_kRun);
         MessageBoxes.Give();
 
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event(EGameEvent.GE_CHANGENAME_STATE, new int[] { 0 }, new string[] { "Taken" }));
@@ -95,10 +95,10 @@ public class PlayerTests
     [Fact]
     public void AnAssetUpdateReachesTheTitleBar()
     {
-        m_kRun.Login();
+        StartData.Login(m_kRun);
         Assert.Equal("Tester", PlayerData.Instance().GetPlayerName());
         Assert.Equal(10001u, PlayerData.Instance().GetPlayerID());
-        Assert.True(m_kRun.RunUntil(delegate() { return SYSInfoSystem.Instance().GetMoney() == 10000; }));
+        Assert.Equal(10000, SYSInfoSystem.Instance().GetMoney());
         Assert.Equal(5000, SYSInfoSystem.Instance().GetCardSoul());
 
         // A screen puts the title bar on itself, as UIPlayerResource does.
@@ -164,7 +164,7 @@ public class PlayerTests
     [Fact]
     public void RewardNoticesShowAtOnceLaterOrNeverByTheirSource()
     {
-        m_kRun.Login();
+        StartData.Login(m_kRun);
         GiveRewardNotice();
         ClearRewardNotices();
         SYSInfoSystem kInfo = SYSInfoSystem.Instance();
@@ -194,7 +194,7 @@ public class PlayerTests
     [Fact]
     public void LimitEventsRaiseTheTroopAndCardLevelLimits()
     {
-        m_kRun.Login();
+        StartData.Login(m_kRun);
         MessageBoxes.Give();
         GiveRewardNotice();
         ClearRewardNotices();
