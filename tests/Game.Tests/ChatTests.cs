@@ -51,9 +51,14 @@ public class ChatTests
     /// </summary>
     List<sanguoprotocol.ChatMsg> Send(EChatMsgType eType, int nTarget, string strText, string strItemName)
     {
+        return Send(eType, nTarget, strText, strItemName, 2f);
+    }
+
+    List<sanguoprotocol.ChatMsg> Send(EChatMsgType eType, int nTarget, string strText, string strItemName, float fWait)
+    {
         int nSent = m_kRun.ReceivedCount(ProtocolType.CHAT_MSG);
         Singleton<SYSChat>.Instance().SendMsg((int)eType, string.Empty, nTarget, strText, new List<ChatItem>(), strItemName);
-        m_kRun.RunUntil(delegate() { return m_kRun.ReceivedCount(ProtocolType.CHAT_MSG) > nSent; }, 2f);
+        m_kRun.RunUntil(delegate() { return m_kRun.ReceivedCount(ProtocolType.CHAT_MSG) > nSent; }, fWait);
         List<sanguoprotocol.ChatMsg> kSent = m_kRun.Received<sanguoprotocol.ChatMsg>(ProtocolType.CHAT_MSG);
         return kSent.GetRange(nSent, kSent.Count - nSent);
     }
@@ -64,7 +69,6 @@ public class ChatTests
         StartData.Login(m_kRun);
         SYSChat kChat = Singleton<SYSChat>.Instance();
         kChat.SetLastWorldChatTime(0);
-        int nWorld = World().msgList.Count;
 
         sanguoprotocol.ChatMsg kSent = Send(EChatMsgType.Chat_World, 0, "Hello all", string.Empty)[0];
 
@@ -74,7 +78,7 @@ public class ChatTests
         Assert.Equal("Hello all", kSent.strContent);
         // the head shown beside it is the card the player shows (guid 1, Zhao Yun)
         Assert.Equal(1, kSent.iHeadCardID);
-        Assert.True(m_kRun.RunUntil(delegate() { return World().msgList.Count == nWorld + 1; }));
+        Assert.True(m_kRun.RunUntil(delegate() { return World().msgList[World().msgList.Count - 1].m_extraInfo.strContent == "Hello all"; }));
         sanguoprotocol.ChatMsg kShown = kChat.GetMainChatMsg()[kChat.GetMainChatMsg().Count - 1].m_extraInfo;
         Assert.Equal("[73ff72][World][-][f3c600]Tester:[-]Hello all", kChat.FormatMsg(kShown));
         // speaking in the world starts the cooldown
@@ -94,5 +98,140 @@ public class ChatTests
 
         Assert.Equal("[Badword Blade]my  beats your *******", kSent.strContent);
         Assert.Equal("all clean", Send(EChatMsgType.Chat_Guild, 0, "all clean", string.Empty)[0].strContent);
+    }
+
+    [Fact]
+    public void TheWorldCooldownHoldsBackOnlyWorldAndCountryMessages()
+    {
+        StartData.Login(m_kRun);
+        SYSChat kChat = Singleton<SYSChat>.Instance();
+        kChat.SetLastWorldChatTime(0);
+
+        Assert.Single(Send(EChatMsgType.Chat_World, 0, "first", string.Empty));
+        m_kRun.Frames(1);
+        Assert.Empty(Send(EChatMsgType.Chat_World, 0, "second", string.Empty, 0.3f));
+        Assert.Empty(Send(EChatMsgType.Chat_CupCountry, 0, "third", string.Empty, 0.3f));
+        Assert.Equal("fourth", Send(EChatMsgType.Chat_Guild, 0, "fourth", string.Empty)[0].strContent);
+
+        // 21 seconds after the last world message the cooldown is over
+        kChat.SetLastWorldChatTime(UT_TimeSystem.Instance().GetServerTime() - 22);
+        m_kRun.Frames(1);
+        Assert.Equal(0, kChat.GetChatCD());
+        Assert.Equal("fifth", Send(EChatMsgType.Chat_World, 0, "fifth", string.Empty)[0].strContent);
+        kChat.SetLastWorldChatTime(0);
+    }
+
+    [Fact]
+    public void WhispersOpenOnePrivateChannelPerPlayerUpToTheChannelLimit()
+    {
+        StartData.Login(m_kRun);
+        SYSChat kChat = Singleton<SYSChat>.Instance();
+
+        // the first whisper from a player opens an unread channel with it
+        m_kRun.Server.Push((int)ProtocolType.CHAT_MSG, Said(EChatMsgType.Chat_Whisper, 20001, "Liu", "psst"));
+        Assert.True(m_kRun.RunUntil(delegate() { return Channel(EChatMsgType.Chat_Whisper, 20001) != null; }));
+        ChatRecords kLiu = Channel(EChatMsgType.Chat_Whisper, 20001);
+        Assert.Equal("Liu", kLiu.channelName);
+        Assert.False(kLiu.beRead);
+        Assert.False(kChat.GetMsgState());
+        Assert.Equal("Liu whispers: psst", kChat.FormatMsg(kLiu.msgList[0].m_extraInfo));
+        // (a channel's first message opens it and is not put on the main screen)
+        Assert.DoesNotContain(kChat.GetMainChatMsg(), delegate(ChatMessage kMsg) { return kMsg.m_extraInfo.strContent == "psst"; });
+
+        // the next goes to the same channel, and to the main screen
+        m_kRun.Server.Push((int)ProtocolType.CHAT_MSG, Said(EChatMsgType.Chat_Whisper, 20001, "Liu", "are you there"));
+        Assert.True(m_kRun.RunUntil(delegate() { return kLiu.msgList.Count == 2; }));
+        Assert.Equal("are you there", kChat.GetMainChatMsg()[kChat.GetMainChatMsg().Count - 1].m_extraInfo.strContent);
+
+        // an answer goes to Liu, and the player's own message leaves the channel read
+        sanguoprotocol.ChatMsg kAnswer = Send(EChatMsgType.Chat_Whisper, 20001, "here", string.Empty)[0];
+        Assert.Equal(20001, kAnswer.iTargetID);
+        Assert.True(m_kRun.RunUntil(delegate() { return kLiu.msgList.Count == 3; }));
+        Assert.True(kLiu.beRead);
+
+        // five fixed channels and at most five private ones
+        for (int i = 2; i <= 6; i++)
+        {
+            m_kRun.Server.Push((int)ProtocolType.CHAT_MSG, Said(EChatMsgType.Chat_Whisper, 20000 + i, "Player" + i, "hello"));
+        }
+        Assert.True(m_kRun.RunUntil(delegate() { return Channel(EChatMsgType.Chat_Whisper, 20005) != null; }));
+        m_kRun.Frames(5);
+        Assert.Equal(kChat.GetMaxChannleCount(), kChat.GetChatRecords().Count);
+        Assert.Null(Channel(EChatMsgType.Chat_Whisper, 20006));
+
+        foreach (ChatRecords kRecord in new List<ChatRecords>(kChat.GetChatRecords()))
+        {
+            kChat.DeletChatRecord(kRecord);
+        }
+        Assert.Equal(5, kChat.GetChatRecords().Count);
+    }
+
+    [Fact]
+    public void AChannelKeepsItsLast30MessagesAndTheMainScreenItsLast10()
+    {
+        StartData.Login(m_kRun);
+        SYSChat kChat = Singleton<SYSChat>.Instance();
+        for (int i = 0; i <= 30; i++)
+        {
+            m_kRun.Server.Push((int)ProtocolType.CHAT_MSG, Said(EChatMsgType.Chat_World, 20010, "Cao", "m" + i));
+        }
+        // an empty message is no message
+        m_kRun.Server.Push((int)ProtocolType.CHAT_MSG, Said(EChatMsgType.Chat_World, 20010, "Cao", string.Empty));
+        m_kRun.Server.Push((int)ProtocolType.CHAT_MSG, Said(EChatMsgType.Chat_Guild, 20010, "Cao", "done"));
+        ChatRecords kGuild = Channel(EChatMsgType.Chat_Guild, (int)EChatMsgType.Chat_Guild);
+        Assert.True(m_kRun.RunUntil(delegate() { return kGuild.msgList.Count > 0 && kGuild.msgList[kGuild.msgList.Count - 1].m_extraInfo.strContent == "done"; }));
+
+        List<ChatMessage> kWorld = World().msgList;
+        Assert.Equal(30, kWorld.Count);
+        Assert.Equal("m1", kWorld[0].m_extraInfo.strContent);
+        Assert.Equal("m30", kWorld[29].m_extraInfo.strContent);
+        List<ChatMessage> kMain = kChat.GetMainChatMsg();
+        Assert.Equal(10, kMain.Count);
+        Assert.Equal("m22", kMain[0].m_extraInfo.strContent);
+        Assert.Equal("done", kMain[9].m_extraInfo.strContent);
+    }
+
+    [Fact]
+    public void ChatRefusalsOfTheServerSayWhy()
+    {
+        StartData.Login(m_kRun);
+        MessageBoxes.Give();
+        MessageBoxes.CloseAll();
+        foreach (int nCode in new int[] { 1, 3, 99 })
+        {
+            GameEvent kRefusal = new GameEvent();
+            kRefusal.eventtype = 35;
+            kRefusal.intparam.Add(nCode);
+            m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, kRefusal);
+        }
+        // a ban names its end (seconds since 1970), whatever the code
+        GameEvent kBan = new GameEvent();
+        kBan.eventtype = 35;
+        kBan.intparam.Add(1);
+        kBan.int64param.Add(86400);
+        m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, kBan);
+        System.DateTime kEnd = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)).AddDays(1);
+        string strBanned = string.Format(ConstString.Chat_Banned, kEnd);
+        Assert.True(m_kRun.RunUntil(delegate() { return MessageBoxes.Texts().Contains(strBanned); }));
+
+        Assert.Equal(new string[] { ConstString.Chat_CD, ConstString.Chat_WorldUsedOut, strBanned }, MessageBoxes.Texts().ToArray());
+        MessageBoxes.CloseAll();
+    }
+
+    [Fact]
+    public void ASystemMessageIsWrittenFromItsTableRow()
+    {
+        StartData.Login(m_kRun);
+        NoticeTicker.Give();
+        sanguoprotocol.ChatMsg kSystem = Said(EChatMsgType.Chat_System, 9401, string.Empty, "Liu|Xuchang");
+        ChatRecords kChannel = Channel(EChatMsgType.Chat_System, (int)EChatMsgType.Chat_System);
+        int nCount = kChannel.msgList.Count;
+
+        m_kRun.Server.Push((int)ProtocolType.CHAT_MSG, kSystem);
+        Assert.True(m_kRun.RunUntil(delegate() { return kChannel.msgList.Count == nCount + 1 || kChannel.msgList.Count == 30; }));
+
+        sanguoprotocol.ChatMsg kShown = kChannel.msgList[kChannel.msgList.Count - 1].m_extraInfo;
+        Assert.Equal("Liu has taken Xuchang.", kShown.strContent);
+        Assert.Equal("[FFFF00][" + ConstString.UI_Chat_Title01 + "][-]Liu has taken Xuchang.", Singleton<SYSChat>.Instance().FormatMsg(kShown));
     }
 }

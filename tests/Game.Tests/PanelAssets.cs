@@ -179,3 +179,27 @@ public static class StartData
         }), "the player's data of the start did not all come");
     }
 }
+
+/// <summary>
+/// The news ticker at the top of the screen (UIManager.ShowNoticeUI), which UIManager makes once.
+/// </summary>
+public static class NoticeTicker
+{
+    public static UINotice Give()
+    {
+        PanelAssets.Give<UINotice>("UI/UI_NOTICE_Prefab");
+        // A ticker made before it had its prefab is a blank object: it goes, and the next notice
+        // makes it again from the prefab.
+        GameObject kBlank = GameObject.Find("UI_NOTICE_Prefab(Clone)");
+        if (kBlank != null && kBlank.GetComponent<UINotice>() == null)
+        {
+            UnityEngine.Object.DestroyImmediate(kBlank);
+        }
+        return Shown();
+    }
+
+    public static UINotice Shown()
+    {
+        return (UINotice)UnityEngine.Object.FindObjectOfType(typeof(UINotice));
+    }
+}
