@@ -269,6 +269,7 @@ public partial class Game
         SYSServerMessage.Instance().Init();
         Singleton<SYSOther>.Instance().Init();
         Singleton<SYSBroadcastSystem>.Instance().Init();
+        Singleton<SYSBroadcastSystem>.Instance().RegisterRobotParse();
         Singleton<SYSNoticeSystem>.Instance().Init();
         Singleton<SYSSensitiveWord>.Instance().Init();
         Singleton<SYSChat>.Instance().Init();
