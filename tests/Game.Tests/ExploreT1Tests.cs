@@ -15,11 +15,19 @@ public class ExploreT1Tests
     [Fact]
     public void Explore()
     {
-        foreach (string n in new string[]{"GE_FriendReq","GE_FriendAdd","GE_FriendRemove","GE_FriendSendGift","GE_FriendReciveGift","GE_FriendAddValue","GE_InviteFriend","GE_CASUALFIGHTRESULT","GE_ServerPrompt","GE_ZhanliLevelChange"})
-            m_kOut.WriteLine("EV " + n + " " + (int)Enum.Parse(typeof(EGameEvent), n));
-        foreach (int v in new int[]{13,32,35,72,103,150,151,152}) m_kOut.WriteLine("EVN " + v + " " + Enum.GetName(typeof(EGameEvent), v));
-        m_kRun.Login();
-        m_kRun.Frames(10);
-        m_kOut.WriteLine("card1: " + (Singleton<SYSCardSystem>.Instance().FindOneCard(1) == null) + " count " + Singleton<SYSCardSystem>.Instance().GetAllCardGuid().Count + " dirty " + PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_Card) + " show " + PlayerData.Instance().GetShowCardID());
+        StartData.Login(m_kRun);
+        GameObject kAvatar = (GameObject)Resources.Load("Char/City_Avatar1");
+        PanelAssets.Give<UIPlayerNameBarMgr>("UI/UI_PlayerNameBar_Prefab", delegate(UIPlayerNameBarMgr k) { PanelAssets.Fill(k.m_kItem.AddComponent<UIPlayerNameBarItem>()); });
+        Animation kAnim = PanelAssets.Give<CityAvatarStandIn>("Char/City_Avatar1").gameObject.AddComponent<Animation>();
+        kAnim.AddClip(new AnimationClip(), "idle0");
+        kAnim.AddClip(new AnimationClip(), "run");
+        m_kOut.WriteLine("start city");
+        GameObject kCity = new GameObject("City");
+        kCity.AddComponent<City>();
+        m_kRun.Frames(60);
+        m_kOut.WriteLine("remote: " + UnityEngine.Object.FindObjectsOfType(typeof(RemoteCityPlayer)).Length + " me " + UnityEngine.Object.FindObjectsOfType(typeof(CityPlayer)).Length);
+        UnityEngine.Object.Destroy(kCity);
     }
 }
+
+public class CityAvatarStandIn : MonoBehaviour { }

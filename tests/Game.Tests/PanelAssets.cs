@@ -25,14 +25,12 @@ public static class PanelAssets
     /// </summary>
     public static T Give<T>(string strPath, Action<T> kSetup) where T : MonoBehaviour
     {
-        // loaded as the game's loaders load it (the same cached asset)
-        GameObject kPrefab = (GameObject)Resources.Load(strPath);
+        GameObject kPrefab = Prefab(strPath);
         T kPanel = kPrefab.GetComponent<T>();
         if (kPanel != null)
         {
             return kPanel;
         }
-        kPrefab.transform.parent = Shelf().transform;
         kPanel = kPrefab.AddComponent<T>();
         Fill(kPanel);
         if (kSetup != null)
@@ -43,8 +41,22 @@ public static class PanelAssets
     }
 
     /// <summary>
+    /// The prefab at strPath, as the game's loaders load it (the same cached asset), put away
+    /// outside the scene.
+    /// </summary>
+    public static GameObject Prefab(string strPath)
+    {
+        GameObject kPrefab = (GameObject)Resources.Load(strPath);
+        if (kPrefab.transform.parent == null)
+        {
+            kPrefab.transform.parent = Shelf().transform;
+        }
+        return kPrefab;
+    }
+
+    /// <summary>
     /// Gives each object and widget field of kComponent that has none an object of its own under
-    /// it (arrays element by element).
+    /// it (arrays element by element; an array the prefab leaves empty is an empty one).
     /// </summary>
     public static void Fill(Component kComponent)
     {
@@ -56,7 +68,13 @@ public static class PanelAssets
                 {
                     Array kArray = kField.GetValue(kComponent) as Array;
                     Type kElement = kField.FieldType.GetElementType();
-                    if (kArray == null || !IsPart(kElement))
+                    if (kArray == null)
+                    {
+                        // a serialized array is never null: an empty one, as the engine gives
+                        kField.SetValue(kComponent, Array.CreateInstance(kElement, 0));
+                        continue;
+                    }
+                    if (!IsPart(kElement))
                     {
                         continue;
                     }
