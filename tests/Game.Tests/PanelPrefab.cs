@@ -1,0 +1,44 @@
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// A panel's prefab as a test makes it (prefabs are engine assets and are not here): the blank
+/// object Resources gives for the path, with the panel's script on it and, for each public object
+/// field of the script, a child object (with the widget the field asks for), so that the game's
+/// own code can load the panel, fill it and press its buttons. Drop gives the blank object back.
+/// </summary>
+public static class PanelPrefab
+{
+    public static GameObject Make<T>(string strPath) where T : MonoBehaviour
+    {
+        GameObject kPrefab = (GameObject)Resources.Load(strPath);
+        if (kPrefab.GetComponent<T>() != null)
+        {
+            return kPrefab;
+        }
+        // Built inactive, so nothing of it runs before it is whole.
+        kPrefab.SetActive(false);
+        T kPanel = kPrefab.AddComponent<T>();
+        foreach (FieldInfo kField in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
+        {
+            bool bObject = kField.FieldType == typeof(GameObject);
+            bool bWidget = typeof(Component).IsAssignableFrom(kField.FieldType) && !kField.FieldType.IsAbstract;
+            if (!bObject && !bWidget)
+            {
+                continue;
+            }
+            GameObject kChild = new GameObject(kField.Name);
+            kChild.transform.parent = kPrefab.transform;
+            kField.SetValue(kPanel, bObject ? (object)kChild : kChild.AddComponent(kField.FieldType));
+        }
+        kPrefab.SetActive(true);
+        return kPrefab;
+    }
+
+    public static void Drop(string strPath)
+    {
+        GameObject kPrefab = (GameObject)Resources.Load(strPath);
+        Resources.UnloadAsset(kPrefab);
+        Object.Destroy(kPrefab);
+    }
+}
