@@ -42,3 +42,45 @@ public static class PanelPrefab
         Object.Destroy(kPrefab);
     }
 }
+
+/// <summary>
+/// The notices the game tells the player while it lives (SYSInfoSystem queues them and shows
+/// them one at a time in the message box, whose prefab it makes): told now or waiting their turn.
+/// Disposing closes the boxes, forgets the notices still waiting and drops the prefab.
+/// </summary>
+public class ShownNotices : System.IDisposable
+{
+    const string MessageBox = "UI/UI_MessageBox_Prefab";
+
+    public ShownNotices()
+    {
+        PanelPrefab.Make<UIMessageBox>(MessageBox);
+    }
+
+    public bool Told(string strText)
+    {
+        if (SYSInfoSystem.Instance().m_kMessageBoxStringList.Contains(strText))
+        {
+            return true;
+        }
+        foreach (UIMessageBox kBox in Object.FindObjectsOfType<UIMessageBox>())
+        {
+            if (kBox.m_mainMessage.text == strText)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    public void Dispose()
+    {
+        SYSInfoSystem.Instance().m_kMessageBoxStringList.Clear();
+        foreach (UIMessageBox kBox in Object.FindObjectsOfType<UIMessageBox>())
+        {
+            Object.Destroy(kBox.gameObject);
+        }
+        SYSInfoSystem.Instance().SetShowUIManage(false);
+        PanelPrefab.Drop(MessageBox);
+    }
+}
