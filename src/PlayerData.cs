@@ -230,6 +230,8 @@ public partial class PlayerData : Singleton<PlayerData>
         m_strPlayerName = kUser.name;
         m_nCharAvatarID = kUser.avatarid;
         m_nServerID = kUser.serverid;
+        // The server the character is on: the real server id the systems read once in the game.
+        SYSServerSystem.Instance().SetRealServerID(kUser.serverid);
         m_nShowCardID = kUser.showcardid;
         m_kIndexLimits = new List<int>(kUser.indexlimit);
         m_iRepeatBattleCount = kUser.repeatbattlecount;
