@@ -106,7 +106,18 @@ public class GlobalWarTests
         SCGlobalWarBattleFeed kMsg = new SCGlobalWarBattleFeed();
         kMsg.feeds.Add(kFeed);
         m_kRun.Server.Push((int)ProtocolType.SC_NOTIFY_GLOBAL_WAR_FEED, kMsg);
-        m_kRun.Frames(10);
+        Handled();
+    }
+
+    /// <summary>
+    /// Waits until what was pushed before has been handled: the server's messages arrive in
+    /// order, and an empty building update, pushed last, moves the battle's counter.
+    /// </summary>
+    void Handled()
+    {
+        int nDirty = War().m_nBattleDirty;
+        m_kRun.Server.Push((int)ProtocolType.SC_NOTIFY_GLOBAL_WAR_BUILDING_STATE, new SCGlobalWarNotifyBuildingState());
+        Assert.True(m_kRun.RunUntil(() => War().m_nBattleDirty != nDirty));
     }
 
     /// <summary>
@@ -211,11 +222,9 @@ public class GlobalWarTests
             SCGlobalWarNotifyBattleRlt kOther = new SCGlobalWarNotifyBattleRlt();
             kOther.room_id_winner = 30;
             kOther.room_id_loser = 31;
-            int nDirty = War().m_nBattleDirty;
             m_kRun.Server.Push((int)ProtocolType.SC_NOTIFY_GLOBAL_WAR_BATTLE_RLT, kOther);
-            m_kRun.Frames(10);
+            Handled();
             Assert.Equal(0u, War().m_iTeamIDWin);
-            Assert.Equal(nDirty, War().m_nBattleDirty);
 
             // A spectator (no room of its own) hears of every capture.
             SCGlobalWarInfo kWatch = WarState(EStageType.EST_Fight, 10);

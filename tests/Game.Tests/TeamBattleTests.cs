@@ -104,7 +104,6 @@ public class TeamBattleTests
         kEvent.eventtype = 15;
         kEvent.intparam.Add(ActivityId);
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, kEvent);
-        m_kRun.Frames(10);
     }
 
     [Fact]
@@ -118,7 +117,7 @@ public class TeamBattleTests
         {
             // No team yet: the activity opens the team screen, which asks for the player's room.
             JoinActivity();
-            Assert.True(kUI.GetTeamBattleFlag());
+            Assert.True(m_kRun.RunUntil(() => kUI.GetTeamBattleFlag()));
             int nAsked = m_kRun.ReceivedCount(ProtocolType.CS_REQ_GLOBAL_WAR_ROOM_INFO);
             Team().OnReqTeamBattleWarInfo();
             Assert.True(m_kRun.RunUntil(() => m_kRun.ReceivedCount(ProtocolType.CS_REQ_GLOBAL_WAR_ROOM_INFO) > nAsked));
@@ -140,7 +139,7 @@ public class TeamBattleTests
 
             // Back through the activity while queuing: the waiting screen.
             JoinActivity();
-            Assert.True(kUI.GetTeamBattleWaitingFlag());
+            Assert.True(m_kRun.RunUntil(() => kUI.GetTeamBattleWaitingFlag()));
             Assert.False(kUI.GetTeamBattleFlag());
             kUI.CloseTeamBattleWaitingUI();
 
