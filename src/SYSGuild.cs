@@ -123,6 +123,8 @@ public class SYSGuild : Singleton<SYSGuild>
     {
         if (bFromWar)
         {
+            // The war's scene closes with the guild war still the one on it.
+            Singleton<SYSGuildAndGlobleInterface>.Instance().SetInBattleFlag(false);
             Singleton<SYSGuildAndGlobleInterface>.Instance().isInGuildBattle = false;
             Singleton<SYSGuildAndGlobleInterface>.Instance().m_bFighting = false;
         }

@@ -444,6 +444,8 @@ public class SYSGuildBattleSystem : Singleton<SYSGuildBattleSystem>
         {
             warriorData.SetData(rData);
         }
+        // The side is this war's, not the cross-server war's.
+        warriorData.m_eGroup = GetSide(rData.room_id);
     }
 
     private void _UpdateMyState(GlobalWarPlayerState rData)
