@@ -160,11 +160,31 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
         }
 
         int nMode = (int)EDllRunMode.RM_MANUAL;
-        if (m_bAutoInBuzhen)
+        if (m_bAutoInBuzhen || IsAutoBattleType(kData.battleType))
         {
             nMode |= (int)EDllRunMode.RM_AUTO;
         }
         StartBattle(kData, nMode);
+    }
+
+    /// <summary>
+    /// The kinds of battle that fight by their own rules: their skills are cast by themselves (the
+    /// formation screen offers no auto switch for them).
+    /// </summary>
+    private static bool IsAutoBattleType(int nBattleType)
+    {
+        switch ((EBattleType)nBattleType)
+        {
+            case EBattleType.EBT_Competitor:
+            case EBattleType.EBT_CupTeam:
+            case EBattleType.EBT_Guild:
+            case EBattleType.EBT_Global:
+            case EBattleType.EBT_PVP_CASUALFIGHT_AUTO:
+            case EBattleType.EBT_TopTeam:
+                return true;
+            default:
+                return false;
+        }
     }
 
     // S->C: the PVP battle's info (its time names the battle)
