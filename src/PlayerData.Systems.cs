@@ -9,6 +9,7 @@ public partial class PlayerData
         SetDataCallback(ProtocolType.SC_PLAN_TROOPS, delegate() { Singleton<SYSBuduiSystem>.Instance().OnSCPlanTroop(); });
         SetDataCallback(ProtocolType.SC_DATA_MYTASKS, delegate() { Singleton<SYSTaskSystem>.Instance().OnTaskDataUpdate(); });
         SetDataCallback(ProtocolType.SC_DATA_MYASSETS, delegate() { SYSInfoSystem.Instance().OnMyAssetDataUpdate(); });
+        SetDataCallback(ProtocolType.SC_RSP_SHOP_BUY, delegate() { Singleton<SYSShopSystem>.Instance().OnBuyGameGoodsUpdate(); });
         SetDataCallback(ProtocolType.SC_REMOTEPLAYER_DETAILEDINFO, delegate() { Singleton<SYSRemotePlayerSystem>.Instance().OnReceiveRemotePlayerDetailedInfo(); });
         SetDataCallback(ProtocolType.SC_FRIEND_ASSET, delegate() { Singleton<SYSFriendSystem>.Instance().OnFriendAessetUpdate(); });
         SetDataCallback(ProtocolType.SC_FRIEND_REQ_LIST, delegate() { Singleton<SYSFriendSystem>.Instance().OnFriendReqListUpdate(); });
@@ -36,10 +37,5 @@ public partial class PlayerData
     {
         Singleton<SYSMailSystem>.Instance().OnPlayerEnter();
         Singleton<SYSTaskSystem>.Instance().OnPlayerEnter();
-    }
-
-    partial void OnShopGoodsUpdate()
-    {
-        Singleton<SYSShopSystem>.Instance().OnBuyGameGoodsUpdate();
     }
 }

@@ -99,6 +99,8 @@ public partial class PlayerData : Singleton<PlayerData>
         AddDataMsg(ProtocolType.SC_Equipment_Activity_Asset, typeof(EquipmentActivityAsset), DataTypeIndex.DTI_EquipmentActivity);
         AddDataMsg(ProtocolType.SC_RLT_REPEAT_BATTLE, typeof(RepeatBattleResultList), DataTypeIndex.DTI_BattleResultAsset);
         AddDataMsg(ProtocolType.SC_REMOTEPLAYER_DETAILEDINFO, typeof(SCRemotePlayerDetailedInfo), DataTypeIndex.DTI_RemotePlayerDetailedInfo);
+        // the goods bought so far, by shop index (game event 23 then tells of one more bought)
+        AddDataMsg(ProtocolType.SC_RSP_SHOP_BUY, typeof(GameEvent), DataTypeIndex.DTI_ShopGameGoods);
 
         // friends and chat
         AddDataMsg(ProtocolType.SC_FRIEND_ASSET, typeof(FriendAesst), DataTypeIndex.DTI_FriendAsset);
@@ -158,12 +160,11 @@ public partial class PlayerData : Singleton<PlayerData>
     }
 
     /// <summary>
-    /// The systems' callbacks (PlayerData.Systems.cs): which system hears of which data, what the
-    /// player's entering starts over, and who keeps the list of goods bought.
+    /// The systems' callbacks (PlayerData.Systems.cs): which system hears of which data and what
+    /// the player's entering starts over.
     /// </summary>
     partial void AddDataCallbacks();
     partial void OnPlayerEnter();
-    partial void OnShopGoodsUpdate();
 
     /// <summary>
     /// A data message the player's data keeps by its class only (no DataTypeIndex of its own),
@@ -281,8 +282,8 @@ public partial class PlayerData : Singleton<PlayerData>
 
     /// <summary>
     /// A game event becomes the current event, then goes to every handler registered for its
-    /// type. The events that change the player's own values (limits, repeat battle counts, the
-    /// list of goods bought) are applied here first.
+    /// type. The events that change the player's own values (limits, repeat battle counts) are
+    /// applied here first.
     /// </summary>
     private void OnRecGameEvent(int iMsgType, MemoryStream kStream)
     {
@@ -326,12 +327,6 @@ public partial class PlayerData : Singleton<PlayerData>
                         m_iRepeatBattleBuyNum = kParams[1];
                     }
                 }
-                break;
-            case (int)EGameEvent.GE_ShopGameGoods:
-                // the goods bought so far, by shop index
-                SetDataObject(DataTypeIndex.DTI_ShopGameGoods, kEvent);
-                IncreaseDirtyFlag(DataTypeIndex.DTI_ShopGameGoods);
-                OnShopGoodsUpdate();
                 break;
         }
     }
