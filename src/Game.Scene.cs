@@ -95,6 +95,8 @@ public partial class Game
         }
         m_bLoadingScene = false;
         MessageDispatcher.Instance().FireSceneChanged(eLevel);
+        // The scripts hear of the new scene as the engine's OnLevelWasLoaded would tell them.
+        Singleton<ScriptMgr>.Instance().OnLevelWasLoadedCall((int)eLevel);
         if (m_kLoadingObject == null)
         {
             MessageHelper.Broadcast<float>(MessageName.MN_LevelLoadedPercent, 1.0f);

@@ -50,6 +50,7 @@ public partial class Game
         {
             yield break;
         }
+        LoadIniConfigs();
 
         SetInitializationDesc(ConstString.InitializationDescLoadingCsv, 0f);
         IEnumerator kPreload = CsvManager.PreloadAssets();
@@ -226,6 +227,23 @@ public partial class Game
             yield break;
         }
         kDone(true);
+    }
+
+    /// <summary>
+    /// The settings files come as the INI packages of the essential list: each is read into
+    /// UT_IniConfigSystem, which the systems ask for their tuning values (nothing else loads them).
+    /// </summary>
+    void LoadIniConfigs()
+    {
+        UabInfoList kList = new UabInfoList();
+        kList.LoadFromLocal(Singleton<UabManager>.Instance().LocalUabInfoListPaths[(int)UabInfoListType.Essential]);
+        foreach (string strName in kList.UABs.Keys)
+        {
+            if (strName.StartsWith(UabManager.UAB_INI_DIRECTORY + "/"))
+            {
+                Singleton<UT_IniConfigSystem>.Instance().Load(strName);
+            }
+        }
     }
 
     /// <summary>

@@ -64,7 +64,7 @@ public class ScriptMgr : Singleton<ScriptMgr>
         // The CSV class must expose a static Instance and a GetItem taking the id; an unknown name
         // gives a null type and throws here.
         Type type = m_dllCsv.GetType(csvName);
-        object csvIns = type.GetMethod("Instance").Invoke(null, null);
+        object csvIns = type.GetMethod("Instance", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy).Invoke(null, null);
         if (csvIns == null)
         {
             return null;
@@ -75,7 +75,7 @@ public class ScriptMgr : Singleton<ScriptMgr>
     public object FindCsvList(string csvName)
     {
         Type type = m_dllCsv.GetType(csvName);
-        object csvIns = type.GetMethod("Instance").Invoke(null, null);
+        object csvIns = type.GetMethod("Instance", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy).Invoke(null, null);
         if (csvIns == null)
         {
             return null;

@@ -93,6 +93,9 @@ namespace UnityEngine
                 return prefab;
             }
             if (systemTypeInstance == typeof(TextAsset)) return null;
+            // A data file the folder lacks (a name with an extension) is missing: null, as the
+            // engine answers for any asset it can't find.
+            if (systemTypeInstance == typeof(Object) && Path.GetExtension(assetName).Length > 0) return null;
             if (typeof(Component).IsAssignableFrom(systemTypeInstance)) return null;
             if (systemTypeInstance.IsAbstract || !typeof(Object).IsAssignableFrom(systemTypeInstance)) return null;
             Object placeholder;
