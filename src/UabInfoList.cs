@@ -18,6 +18,11 @@ public class UabInfoList
 
     UabInfoListType m_eType = UabInfoListType.Critical;
 
+    /// <summary>
+    /// The device's file of this list, once read from it.
+    /// </summary>
+    string m_strLocalPath = null;
+
     public Dictionary<string, UabVersionInfo> UABs { get; private set; }
 
     public Dictionary<string, UabVersionInfo> UABCaches { get; private set; }
@@ -69,6 +74,7 @@ public class UabInfoList
 
     public void LoadFromLocal(string strPath)
     {
+        m_strLocalPath = strPath;
         if (!File.Exists(strPath))
         {
             return;
@@ -93,9 +99,17 @@ public class UabInfoList
         File.WriteAllText(strPath, kText.ToString());
     }
 
+    /// <summary>
+    /// A package fetched ahead is written to the device's list at once, so that a run that stops
+    /// half way still knows on the next start what it already has (UabManager.GetDeferredCacheSize).
+    /// </summary>
     public void AddCacheUAB(KeyValuePair<string, UabVersionInfo> kUab)
     {
         UABCaches[kUab.Key] = kUab.Value;
+        if (m_strLocalPath != null)
+        {
+            Save(m_strLocalPath);
+        }
     }
 
     void Parse(string strText)

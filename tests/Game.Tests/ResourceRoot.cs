@@ -24,6 +24,9 @@ public class ResourceRoot : IDisposable
     {
         m_kRun = kRun;
         m_strPath = strPath;
+        // The start's own list downloads (the deferred one runs on after the start) are through
+        // once the player is in the city: two downloads of one list at once would share its slot.
+        kRun.Login();
         SdkDataBase kData = Singleton<SdkInterface>.Instance().Data;
         m_strOldRoot = kData.ResourceRootUrl;
         kData.ResetUrlInfo(Web + strPath, string.Empty);
