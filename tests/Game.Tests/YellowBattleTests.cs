@@ -265,16 +265,16 @@ public class YellowBattleTests
 
                 // Too few military orders: the level stays as it was.
                 Answer((int)EActivityYellowBattleMsgType.YBMT_Level, -1, 0);
-                Assert.True(m_kRun.RunUntil(() => kNotices.Told("Not enough military orders.")));
+                Assert.True(m_kRun.RunUntil(() => kNotices.Told(ConstString.MilitaryOrdersNotEnough)));
                 Assert.Equal(0, Battle().GetBattleLevel());
 
                 // Buying strength: the server's result is told.
                 Battle().SendBuyReq();
                 Assert.True(m_kRun.RunUntil(() => Sent(nFrom, EActivityYellowBattleMsgType.YBMT_Buy, 0)));
                 Answer((int)EActivityYellowBattleMsgType.YBMT_Buy, 2);
-                Assert.True(m_kRun.RunUntil(() => kNotices.Told("The purchase failed.")));
+                Assert.True(m_kRun.RunUntil(() => kNotices.Told(ConstString.BuyFail)));
                 Answer((int)EActivityYellowBattleMsgType.YBMT_Buy, 0);
-                Assert.True(m_kRun.RunUntil(() => kNotices.Told("Bought.")));
+                Assert.True(m_kRun.RunUntil(() => kNotices.Told(ConstString.BuySuccess)));
 
                 // Fatigue gained in a fight is kept for the screen; a zero is not.
                 Answer((int)EActivityYellowBattleMsgType.YBMT_Fatigue, 15);
