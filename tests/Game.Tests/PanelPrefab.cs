@@ -16,6 +16,20 @@ public static class PanelPrefab
         {
             return kPrefab;
         }
+        Fill<T>(kPrefab);
+        return kPrefab;
+    }
+
+    /// <summary>
+    /// A part of a panel that is no prefab of its own (a button on a screen), in the scene.
+    /// </summary>
+    public static T Build<T>() where T : MonoBehaviour
+    {
+        return Fill<T>(new GameObject(typeof(T).Name));
+    }
+
+    static T Fill<T>(GameObject kPrefab) where T : MonoBehaviour
+    {
         // Built inactive, so nothing of it runs before it is whole.
         kPrefab.SetActive(false);
         T kPanel = kPrefab.AddComponent<T>();
@@ -32,7 +46,7 @@ public static class PanelPrefab
             kField.SetValue(kPanel, bObject ? (object)kChild : kChild.AddComponent(kField.FieldType));
         }
         kPrefab.SetActive(true);
-        return kPrefab;
+        return kPanel;
     }
 
     public static void Drop(string strPath)
