@@ -211,6 +211,77 @@ public class NationWarTests
     }
 
     [Fact]
+    public void AnAttackTeamGathersForAnEnemyCityAndDisbandsAfterTheFight()
+    {
+        m_kRun.Login();
+        try
+        {
+            EnterMap();
+            War().m_kPrebattleData = null;
+
+            // Joining a new team (team 0) with the ladder to attack Wancheng.
+            int nJoins = m_kRun.ReceivedCount(ProtocolType.CC_JOIN_TEAM);
+            War().ReqJoinTeam(1, 0, 3);
+            Assert.True(m_kRun.RunUntil(() => m_kRun.ReceivedCount(ProtocolType.CC_JOIN_TEAM) > nJoins));
+            List<GameEvent> kJoins = m_kRun.Received<GameEvent>(ProtocolType.CC_JOIN_TEAM);
+            Assert.Equal(new List<int> { 1, 0, 3 }, kJoins[kJoins.Count - 1].intparam);
+
+            // The team the server made: the attack is prepared against Shu with the siege
+            // engines of the cities Wei holds (Luoyang's ladder, Xuchang's catapult).
+            CCMoveTeam kTeam = new CCMoveTeam();
+            kTeam.teamId = 31;
+            kTeam.creatorID = Me;
+            kTeam.faction = 1;
+            kTeam.fromCity = 2;
+            kTeam.tarCity = 3;
+            kTeam.players.Add(TeamPlayer(Me));
+            kTeam.players.Add(TeamPlayer(20002));
+            m_kRun.Server.Push(Answer(ProtocolType.CC_JOIN_TEAM), kTeam);
+            Assert.True(m_kRun.RunUntil(() => War().m_kPrebattleData != null));
+            Assert.Equal(3, War().m_kPrebattleData.m_kCityID);
+            Assert.Equal(2, War().m_kPrebattleData.m_kPreFaction);
+            Assert.Equal(new int[] { 1, 1, 0, 0 }, War().m_kPrebattleData.m_kOwnBuff);
+            Assert.Equal(31, War().findSelfTeam().teamId);
+            Assert.Equal(2, War().getMyselfCityID());
+
+            // The leader puts a member out.
+            int nKicks = m_kRun.ReceivedCount(ProtocolType.CC_KICK_TEAM_MEMBER);
+            War().OnReqKickMember(20002);
+            Assert.True(m_kRun.RunUntil(() => m_kRun.ReceivedCount(ProtocolType.CC_KICK_TEAM_MEMBER) > nKicks));
+            Assert.Equal(new List<int> { 20002 }, m_kRun.Received<GameEvent>(ProtocolType.CC_KICK_TEAM_MEMBER)[nKicks].intparam);
+            m_kRun.Server.Push(Answer(ProtocolType.CC_KICK_TEAM_MEMBER), Ints(31, 20002));
+            Assert.True(m_kRun.RunUntil(() => War().findMoveTeamByTeamID(31).players.Count == 1));
+
+            // The fight is over and Wancheng held: the team is gone and the city is as the
+            // server says.
+            CCDisbandTeam kOver = new CCDisbandTeam();
+            kOver.teamId = 31;
+            kOver.city = new CCCity();
+            kOver.city.csvID = 3;
+            kOver.city.faction = 2;
+            kOver.city.chengfang = 12;
+            m_kRun.Server.Push(Answer(ProtocolType.CC_DISBAND_TEAM), kOver);
+            Assert.True(m_kRun.RunUntil(() => War().findMoveTeamByTeamID(31) == null));
+            Assert.Equal(12, War().findCityByCityID(3).chengfang);
+            Assert.False(War().m_bBattleWin);
+            Assert.Null(War().findSelfTeam());
+        }
+        finally
+        {
+            LeaveMap();
+        }
+    }
+
+    static CCPlayer TeamPlayer(int nPlayer)
+    {
+        CCPlayer kPlayer = new CCPlayer();
+        kPlayer.playerID = nPlayer;
+        kPlayer.faction = 1;
+        kPlayer.city = 2;
+        return kPlayer;
+    }
+
+    [Fact]
     public void RankFollowsMeritThroughTheRankTable()
     {
         Assert.Equal("Soldier", War().getJunjie(50));
