@@ -164,6 +164,7 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
         {
             nMode |= (int)EDllRunMode.RM_AUTO;
         }
+        m_bDemon = false;
         StartBattle(kData, nMode);
     }
 
@@ -219,6 +220,7 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
         {
             return;
         }
+        m_bDemon = false;
         StartBattle(kData, (int)EDllRunMode.RM_REPLAY);
     }
 
@@ -298,10 +300,6 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
         m_strEquipLog = string.Empty;
         m_strPassiveLog = string.Empty;
         m_bAutoInBattle = (nRunMode & (int)EDllRunMode.RM_AUTO) != 0;
-        if ((nRunMode & (int)EDllRunMode.RM_REPLAY) == 0 && kData.battleType != (int)EBattleType.EBT_None)
-        {
-            m_bDemon = false;
-        }
 
         if (kData.defence == null || kData.defence.warriors.Count == 0)
         {
