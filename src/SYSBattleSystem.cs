@@ -235,11 +235,80 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
         kData.battleType = (int)EBattleType.EBT_PVE;
         kData.battleValue = nLevelID;
         kData.seed = nLevelID;
-        kData.attack = new BattleSide();
-        kData.attack.warriors.AddRange(Singleton<SYSBuduiSystem>.Instance().GetTroopWarriorList(EBattleType.EBT_PVE, 0));
+        kData.attack = MakeOwnSide(EBattleType.EBT_PVE);
         kData.defence = MakeLevelSide(nLevelID);
         m_bDemon = true;
         StartBattle(kData, (int)EDllRunMode.RM_AUTO);
+    }
+
+    /// <summary>
+    /// The player's own troop for a battle of this kind: the stored battle troop of its kind, or
+    /// else the commanders of the troop in use, each with the force, intelligence and troops its
+    /// card and helpers give it, its soldiers, tactic, skill and passives, at its place on the
+    /// formation.
+    /// </summary>
+    public BattleSide MakeOwnSide(EBattleType eBattleType)
+    {
+        BattleSide kSide = new BattleSide();
+        if (SYSBuduiSystem.IsBattleTroop(eBattleType))
+        {
+            kSide.warriors.AddRange(Singleton<SYSBuduiSystem>.Instance().GetTroopWarriorList(eBattleType, 0));
+            kSide.equipments.AddRange(Singleton<SYSBuduiSystem>.Instance().GetTroopEquipmentList(eBattleType, 0));
+            return kSide;
+        }
+        SCDataTroops kTroops = PlayerData.Instance().GetDataObject<SCDataTroops>(DataTypeIndex.DTI_Troops);
+        if (kTroops == null)
+        {
+            return kSide;
+        }
+        bool bBattlefieldRow = CSVBattlefield.Instance().GetItem(0) != null;
+        for (int i = 0; i < kTroops.troops.Count; i++)
+        {
+            SCDataTroops.OneTroop kTroop = kTroops.troops[i];
+            if (kTroop == null || kTroop.commandercardguid == SanguoDef.INVALID_CARD_GUID)
+            {
+                continue;
+            }
+            Card kCard = Singleton<SYSCardSystem>.Instance().FindOneCard(kTroop.commandercardguid);
+            if (kCard == null)
+            {
+                continue;
+            }
+            int nGuid = kTroop.commandercardguid;
+            EMiliType eMiliType = kCard.Militype();
+            float fForce = SYSBuduiSystem.GetWarriorAbility(nGuid, ECardAbility.CA_Wuli);
+            float fIntelligence = SYSBuduiSystem.GetWarriorAbility(nGuid, ECardAbility.CA_Zhili);
+            float fTroops = SYSBuduiSystem.GetWarriorAbility(nGuid, ECardAbility.CA_Bingli);
+            UnityEngine.Vector2 vPos = new UnityEngine.Vector2(kTroop.fx, kTroop.fy);
+            if (bBattlefieldRow)
+            {
+                vPos = SYSBuduiSystem.RelativePos2BattlePos(vPos);
+            }
+
+            WarriorDesc kDesc = new WarriorDesc(eMiliType, WarriorDesc.GetBossModel(eMiliType), WarriorDesc.GetSoldireModel(eMiliType),
+                fTroops, Vector3.zero, kTroop.zhanfa, kCard.GetCsvId(), kCard.SkillId(), fForce + fIntelligence,
+                kCard.GetAdvancedLevel(), kCard.GetLevel(), false, 0, false);
+            kDesc.csvid = kCard.GetCsvId();
+            kDesc.nMiliType = (int)eMiliType;
+            kDesc.nAdvLevel = kCard.GetAdvancedLevel();
+            kDesc.nZhanfa = kTroop.zhanfa;
+            kDesc.nSkillPriority = kTroop.SkillPriority;
+            kDesc.fStartPosX = vPos.x;
+            kDesc.fStartPosY = vPos.y;
+            kDesc.is_jianghun_active = kTroops.jianghunCard != 0 && kTroops.jianghunCard == (uint)nGuid;
+            kDesc.nSkillID = kCard.SkillId();
+            kDesc.fForce = fForce;
+            kDesc.fIntelligence = fIntelligence;
+            kDesc.fTroops = fTroops;
+            kDesc.fMorale = kCard.BattleMoraleBonus();
+            kDesc.nNation = kCard.Country();
+            kDesc.nLevel = kCard.GetLevel();
+            kDesc.passiveskills = new List<int>();
+            kCard.PassiveSkillIDS(kDesc.passiveskills);
+            kSide.warriors.Add(kDesc);
+            kSide.zhanli += (int)(fForce + fIntelligence + fTroops) * 2;
+        }
+        return kSide;
     }
 
     /// <summary>
@@ -309,14 +378,14 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
                 kData.defence = MakeLevelSide(kData.battleValue);
             }
         }
+        if ((kData.attack == null || kData.attack.warriors.Count == 0) && (nRunMode & (int)EDllRunMode.RM_REPLAY) == 0)
+        {
+            // the player's own troop of this kind of battle
+            kData.attack = MakeOwnSide((EBattleType)kData.battleType);
+        }
         if (kData.attack == null)
         {
             kData.attack = new BattleSide();
-        }
-        if (kData.attack.warriors.Count == 0 && (nRunMode & (int)EDllRunMode.RM_REPLAY) == 0)
-        {
-            // the player's own troop of this kind of battle
-            kData.attack.warriors.AddRange(Singleton<SYSBuduiSystem>.Instance().GetTroopWarriorList((EBattleType)kData.battleType, 0));
         }
 
         LoadDllTables();
