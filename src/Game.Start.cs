@@ -8,6 +8,8 @@ using UnityEngine;
 /// </summary>
 public partial class Game
 {
+    Action[] m_kSystemUpdates = null;
+
     IEnumerator Initialise()
     {
         Singleton<SdkInterface>.Instance().InitSdk();
@@ -332,34 +334,56 @@ public partial class Game
         Singleton<ScriptMgr>.Instance().Init();
     }
 
+    /// <summary>
+    /// The systems that update every frame, each on its own: one that fails (a panel it opens is
+    /// an engine asset that isn't here, say) is logged and doesn't hold up the others, as the
+    /// engine does with its behaviours.
+    /// </summary>
     void UpdateSystems()
     {
-        SYSInfoSystem.Instance().Update();
-        Singleton<SYSOther>.Instance().Update();
-        Singleton<SYSBroadcastSystem>.Instance().Update();
-        Singleton<SYSChat>.Instance().Update();
-        Singleton<SYSFriendSystem>.Instance().Update();
-        Singleton<SYSFriendSystemKK>.Instance().Update();
-        Singleton<SYSFriendSystem_Line>.Instance().Update();
-        Singleton<SYSCardSystem>.Instance().Update();
-        Singleton<SYSLotteryCard>.Instance().Update();
-        Singleton<SYSBuduiSystem>.Instance().Update();
-        Singleton<SYSLevelSystem>.Instance().Update();
-        Singleton<SYSChallengeSystem>.Instance().Update();
-        Singleton<SYSArenaSystem>.Instance().Update();
-        Singleton<SYSCompetitor>.Instance().Update();
-        Singleton<SYSRankingSystem>.Instance().Update();
-        Singleton<SYSTaskSystem>.Instance().Update();
-        Singleton<SYSActivitySystem>.Instance().Update();
-        Singleton<SYSGiftPackageSystem>.Instance().Update();
-        Singleton<SYSGlobalBattleSystem>.Instance().Update();
-        Singleton<SYSGuildBattleSystem>.Instance().Update();
-        Singleton<SYSTeamBattleSystem>.Instance().Update();
-        Singleton<SYSRemotePlayerSystem>.Instance().Update();
-        Singleton<SYSDefeatGuideSystem>.Instance().Update();
-        Singleton<ScriptMgr>.Instance().Update();
-        Singleton<QualityManager>.Instance().Update();
-        Singleton<UT_IniConfigSystem>.Instance().Update();
-        Singleton<DebugOutput>.Instance().Update();
+        if (m_kSystemUpdates == null)
+        {
+            m_kSystemUpdates = new Action[]
+            {
+                SYSInfoSystem.Instance().Update,
+                Singleton<SYSOther>.Instance().Update,
+                Singleton<SYSBroadcastSystem>.Instance().Update,
+                Singleton<SYSChat>.Instance().Update,
+                Singleton<SYSFriendSystem>.Instance().Update,
+                Singleton<SYSFriendSystemKK>.Instance().Update,
+                Singleton<SYSFriendSystem_Line>.Instance().Update,
+                Singleton<SYSCardSystem>.Instance().Update,
+                Singleton<SYSLotteryCard>.Instance().Update,
+                Singleton<SYSBuduiSystem>.Instance().Update,
+                Singleton<SYSLevelSystem>.Instance().Update,
+                Singleton<SYSChallengeSystem>.Instance().Update,
+                Singleton<SYSArenaSystem>.Instance().Update,
+                Singleton<SYSCompetitor>.Instance().Update,
+                Singleton<SYSRankingSystem>.Instance().Update,
+                Singleton<SYSTaskSystem>.Instance().Update,
+                Singleton<SYSActivitySystem>.Instance().Update,
+                Singleton<SYSGiftPackageSystem>.Instance().Update,
+                Singleton<SYSGlobalBattleSystem>.Instance().Update,
+                Singleton<SYSGuildBattleSystem>.Instance().Update,
+                Singleton<SYSTeamBattleSystem>.Instance().Update,
+                Singleton<SYSRemotePlayerSystem>.Instance().Update,
+                Singleton<SYSDefeatGuideSystem>.Instance().Update,
+                Singleton<ScriptMgr>.Instance().Update,
+                Singleton<QualityManager>.Instance().Update,
+                Singleton<UT_IniConfigSystem>.Instance().Update,
+                Singleton<DebugOutput>.Instance().Update,
+            };
+        }
+        foreach (Action kUpdate in m_kSystemUpdates)
+        {
+            try
+            {
+                kUpdate();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+        }
     }
 }
