@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using sanguoprotocol;
 using UnityEngine;
@@ -7,13 +8,19 @@ using Xunit;
 /// Job 4: chat, its channels and the sensitive-word filter (SYSChat, SYSSensitiveWord).
 /// </summary>
 [Collection("Game")]
-public class ChatTests
+public class ChatTests : IDisposable
 {
     GameRun m_kRun;
+    PanelAssets m_kAssets = new PanelAssets();
 
     public ChatTests(GameRun kRun)
     {
         m_kRun = kRun;
+    }
+
+    public void Dispose()
+    {
+        m_kAssets.Dispose();
     }
 
     static ChatRecords Channel(EChatMsgType eType, int nId)
@@ -195,8 +202,8 @@ public class ChatTests
     public void ChatRefusalsOfTheServerSayWhy()
     {
         StartData.Login(m_kRun);
-        MessageBoxes.Give();
-        MessageBoxes.CloseAll();
+        m_kAssets.GiveMessageBoxes();
+        PanelAssets.CloseMessages();
         foreach (int nCode in new int[] { 1, 3, 99 })
         {
             GameEvent kRefusal = new GameEvent();
@@ -212,17 +219,17 @@ public class ChatTests
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, kBan);
         System.DateTime kEnd = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)).AddDays(1);
         string strBanned = string.Format(ConstString.Chat_Banned, kEnd);
-        Assert.True(m_kRun.RunUntil(delegate() { return MessageBoxes.Texts().Contains(strBanned); }));
+        Assert.True(m_kRun.RunUntil(delegate() { return PanelAssets.Messages().Contains(strBanned); }));
 
-        Assert.Equal(new string[] { ConstString.Chat_CD, ConstString.Chat_WorldUsedOut, strBanned }, MessageBoxes.Texts().ToArray());
-        MessageBoxes.CloseAll();
+        Assert.Equal(new string[] { ConstString.Chat_CD, ConstString.Chat_WorldUsedOut, strBanned }, PanelAssets.Messages().ToArray());
+        PanelAssets.CloseMessages();
     }
 
     [Fact]
     public void ASystemMessageIsWrittenFromItsTableRow()
     {
         StartData.Login(m_kRun);
-        NoticeTicker.Give();
+        m_kAssets.GiveTicker();
         sanguoprotocol.ChatMsg kSystem = Said(EChatMsgType.Chat_System, 9401, string.Empty, "Liu|Xuchang");
         ChatRecords kChannel = Channel(EChatMsgType.Chat_System, (int)EChatMsgType.Chat_System);
         int nCount = kChannel.msgList.Count;

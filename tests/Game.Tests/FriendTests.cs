@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using sanguoprotocol;
 using UnityEngine;
@@ -8,13 +9,19 @@ using Xunit;
 /// (SYSFriendSystemKK, SYSFriendSystem_Line, answered through SdkCallback as the SDK answers).
 /// </summary>
 [Collection("Game")]
-public class FriendTests
+public class FriendTests : IDisposable
 {
     GameRun m_kRun;
+    PanelAssets m_kAssets = new PanelAssets();
 
     public FriendTests(GameRun kRun)
     {
         m_kRun = kRun;
+    }
+
+    public void Dispose()
+    {
+        m_kAssets.Dispose();
     }
 
     static GameEvent Event(int nType, int[] kInts, string[] kStrings)
@@ -57,8 +64,8 @@ public class FriendTests
     public void AFriendIsAddedAndRemovedThroughTheServer()
     {
         StartData.Login(m_kRun);
-        MessageBoxes.Give();
-        MessageBoxes.CloseAll();
+        m_kAssets.GiveMessageBoxes();
+        PanelAssets.CloseMessages();
         SYSFriendSystem kFriends = Singleton<SYSFriendSystem>.Instance();
         int nAsked = m_kRun.ReceivedCount(ProtocolType.CS_FRIEND_REQ);
 
@@ -68,24 +75,24 @@ public class FriendTests
         Assert.True(m_kRun.RunUntil(delegate() { return kFriends.IsFriend(20001); }));
         Assert.Equal(new int[] { 20001 }, m_kRun.Received<GameEvent>(ProtocolType.CS_FRIEND_REQ)[nAsked].intparam.ToArray());
         Assert.Equal("Liu", kFriends.GetFriend(20001).strName);
-        Assert.True(m_kRun.RunUntil(delegate() { return MessageBoxes.Texts().Contains(string.Format(ConstString.FriendAddSuccess, "Liu")); }));
-        Assert.Equal(new string[] { ConstString.SendFriendReq, "Liu is now your friend." }, MessageBoxes.Texts().ToArray());
-        MessageBoxes.CloseAll();
+        Assert.True(m_kRun.RunUntil(delegate() { return PanelAssets.Messages().Contains(string.Format(ConstString.FriendAddSuccess, "Liu")); }));
+        Assert.Equal(new string[] { ConstString.SendFriendReq, "Liu is now your friend." }, PanelAssets.Messages().ToArray());
+        PanelAssets.CloseMessages();
 
         int nRemoved = m_kRun.ReceivedCount(ProtocolType.CS_FRIEND_REMOVE);
         kFriends.ReqDeleteFriend(20001);
         Assert.True(m_kRun.RunUntil(delegate() { return !kFriends.IsFriend(20001); }));
         Assert.Equal(new int[] { 20001 }, m_kRun.Received<GameEvent>(ProtocolType.CS_FRIEND_REMOVE)[nRemoved].intparam.ToArray());
-        Assert.True(m_kRun.RunUntil(delegate() { return MessageBoxes.Texts().Contains(ConstString.FriendDelete); }));
-        MessageBoxes.CloseAll();
+        Assert.True(m_kRun.RunUntil(delegate() { return PanelAssets.Messages().Contains(ConstString.FriendDelete); }));
+        PanelAssets.CloseMessages();
     }
 
     [Fact]
     public void AGiftToAFriendTakesItsPointsOrSaysWhyNot()
     {
         StartData.Login(m_kRun);
-        MessageBoxes.Give();
-        MessageBoxes.CloseAll();
+        m_kAssets.GiveMessageBoxes();
+        PanelAssets.CloseMessages();
         SendFriends(20, Friend(20001, "Liu", 2));
 
         // result, own friend points, the friend, the friend's gifts received
@@ -95,19 +102,19 @@ public class FriendTests
         }
         // an answer short of its four values is no answer
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event(sanguoprotocol.GameEventType.SendFriendGift_Rsp, new int[] { 1, 999 }, new string[0]));
-        Assert.True(m_kRun.RunUntil(delegate() { return MessageBoxes.Texts().Count == 4; }));
+        Assert.True(m_kRun.RunUntil(delegate() { return PanelAssets.Messages().Count == 4; }));
         m_kRun.Frames(5);
-        Assert.Equal(new string[] { ConstString.FriendGiftSendFail, ConstString.UI_Friend_NotOnLine, ConstString.UI_Friend_NotFriend, ConstString.UI_Friend_NoFriendValue }, MessageBoxes.Texts().ToArray());
+        Assert.Equal(new string[] { ConstString.FriendGiftSendFail, ConstString.UI_Friend_NotOnLine, ConstString.UI_Friend_NotFriend, ConstString.UI_Friend_NoFriendValue }, PanelAssets.Messages().ToArray());
         Assert.Equal(0, Friends().iFriendValue);
-        MessageBoxes.CloseAll();
+        PanelAssets.CloseMessages();
 
         // the friends screen's gift button
         Singleton<SYSFriendSystem>.Instance().ReqGiveJunLin(20001);
         Assert.True(m_kRun.RunUntil(delegate() { return Friends().iFriendValue == 140; }));
         Assert.Equal(1, Singleton<SYSFriendSystem>.Instance().GetFriend(20001).iReciveGiftCount);
-        Assert.True(m_kRun.RunUntil(delegate() { return MessageBoxes.Texts().Contains(ConstString.FriendGiftSendSuccess); }));
+        Assert.True(m_kRun.RunUntil(delegate() { return PanelAssets.Messages().Contains(ConstString.FriendGiftSendSuccess); }));
 
-        MessageBoxes.CloseAll();
+        PanelAssets.CloseMessages();
         SendFriends(20);
     }
 
@@ -115,8 +122,8 @@ public class FriendTests
     public void AnAddThatFailsSaysWhy()
     {
         StartData.Login(m_kRun);
-        MessageBoxes.Give();
-        MessageBoxes.CloseAll();
+        m_kAssets.GiveMessageBoxes();
+        PanelAssets.CloseMessages();
 
         foreach (int nResult in new int[] { 1, 2, 3 })
         {
@@ -125,10 +132,10 @@ public class FriendTests
         // added, but the name is missing: nothing to say
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event(sanguoprotocol.GameEventType.AddFriend_Ok_Pull, new int[] { 0 }, new string[0]));
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event(sanguoprotocol.GameEventType.RemoveFriend_Rsp, new int[0], new string[0]));
-        Assert.True(m_kRun.RunUntil(delegate() { return MessageBoxes.Texts().Contains(ConstString.FriendDelete); }));
+        Assert.True(m_kRun.RunUntil(delegate() { return PanelAssets.Messages().Contains(ConstString.FriendDelete); }));
 
-        Assert.Equal(new string[] { ConstString.UI_Friend_IsFriend, ConstString.UI_Friend_TargetFriendFull, ConstString.UI_FRIEND_MyFriendFull, ConstString.FriendDelete }, MessageBoxes.Texts().ToArray());
-        MessageBoxes.CloseAll();
+        Assert.Equal(new string[] { ConstString.UI_Friend_IsFriend, ConstString.UI_Friend_TargetFriendFull, ConstString.UI_FRIEND_MyFriendFull, ConstString.FriendDelete }, PanelAssets.Messages().ToArray());
+        PanelAssets.CloseMessages();
     }
 
     [Fact]
@@ -154,8 +161,8 @@ public class FriendTests
     public void WhatOtherPlayersDoReachThePlayer()
     {
         StartData.Login(m_kRun);
-        MessageBoxes.Give();
-        MessageBoxes.CloseAll();
+        m_kAssets.GiveMessageBoxes();
+        PanelAssets.CloseMessages();
         SYSFriendSystem kFriends = Singleton<SYSFriendSystem>.Instance();
         SendFriends(20, Friend(20001, "Liu", 2));
 
@@ -167,16 +174,16 @@ public class FriendTests
         // a gift is told each time, the same one twice too
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event(sanguoprotocol.GameEventType.ReciveFriendGift_Push, new int[] { 20001 }, new string[] { "Liu" }));
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event(sanguoprotocol.GameEventType.ReciveFriendGift_Push, new int[] { 20001 }, new string[] { "Liu" }));
-        Assert.True(m_kRun.RunUntil(delegate() { return MessageBoxes.Texts().Count == 4; }));
+        Assert.True(m_kRun.RunUntil(delegate() { return PanelAssets.Messages().Count == 4; }));
 
         ReqFriendNoticData kRequest = kFriends.m_kReqNoticeList[kFriends.m_kReqNoticeList.Count - 1];
         Assert.Equal(20004, kRequest.m_iPlayerID);
         Assert.Equal("Sun", kRequest.m_strName);
         string strGift = string.Format(ConstString.FriendReciveGift, "Liu", 20001);
-        Assert.Equal(new string[] { string.Format(ConstString.FriendAddValue, "Liu", 5), string.Format(ConstString.UI_GetFriendValue, 7), strGift, strGift }, MessageBoxes.Texts().ToArray());
+        Assert.Equal(new string[] { string.Format(ConstString.FriendAddValue, "Liu", 5), string.Format(ConstString.UI_GetFriendValue, 7), strGift, strGift }, PanelAssets.Messages().ToArray());
 
         kFriends.m_kReqNoticeList.Clear();
-        MessageBoxes.CloseAll();
+        PanelAssets.CloseMessages();
         SendFriends(20);
     }
 
@@ -245,8 +252,8 @@ public class FriendTests
     public void OnTheLineChannelTheSdksAnswersFillTheFriendLists()
     {
         StartData.Login(m_kRun);
-        MessageBoxes.Give();
-        MessageBoxes.CloseAll();
+        m_kAssets.GiveMessageBoxes();
+        PanelAssets.CloseMessages();
         SYSFriendSystem_Line kLine = Singleton<SYSFriendSystem_Line>.Instance();
         // what Init finds on the LINE channel
         kLine.m_bIsLine = true;
@@ -273,15 +280,15 @@ public class FriendTests
             SdkAnswers("OnSdkGetAppFriends", 7, "{\"msg\":\"refused\"}");
             Assert.Equal(2, kLine.GetFriend().friends.Count);
             m_kRun.Frames(1);
-            Assert.Contains(ConstString.UI_KAKAOPROMPT_SENDGIFTSUCC, MessageBoxes.Texts());
-            Assert.Contains("Error:7", MessageBoxes.Texts());
+            Assert.Contains(ConstString.UI_KAKAOPROMPT_SENDGIFTSUCC, PanelAssets.Messages());
+            Assert.Contains("Error:7", PanelAssets.Messages());
         }
         finally
         {
             SdkAnswers("OnSdkGetAppFriends", 0, "{\"msg\":\"\",\"day_receive_rate_description\":\"\",\"day_received_num\":0,\"day_total_receive_num\":0,\"has_more_data\":false,\"app_friends\":[]}");
             SdkAnswers("OnSdkGetInvitableFriends", 0, "{\"msg\":\"\",\"has_more_data\":false,\"invitable_friends\":[]}");
             kLine.m_bIsLine = false;
-            MessageBoxes.CloseAll();
+            PanelAssets.CloseMessages();
         }
     }
 
@@ -289,7 +296,7 @@ public class FriendTests
     public void TheInviteScreenShowsTheInviteDoneOnceTheServerSaysSo()
     {
         StartData.Login(m_kRun);
-        PanelAssets.Give<UIInvite>("UI/UI_Invite_Prefab", delegate(UIInvite kInvite)
+        m_kAssets.Give<UIInvite>("UI/UI_Invite_Prefab", delegate(UIInvite kInvite)
         {
             kInvite.m_kBtnInvite.AddComponent<BoxCollider>();
             kInvite.m_kBtnShare.AddComponent<BoxCollider>();

@@ -1,19 +1,27 @@
+using System;
 using System.Collections.Generic;
 using sanguoprotocol;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 /// <summary>
 /// Job 3: mail and attachments (SYSMailSystem, UIMail).
 /// </summary>
 [Collection("Game")]
-public class MailTests
+public class MailTests : IDisposable
 {
     GameRun m_kRun;
+    PanelAssets m_kAssets = new PanelAssets();
 
     public MailTests(GameRun kRun)
     {
         m_kRun = kRun;
+    }
+
+    public void Dispose()
+    {
+        m_kAssets.Dispose();
     }
 
     static MailData Mail(uint nId, string strTitle, int nAttachmentType, int nCount)
@@ -61,10 +69,10 @@ public class MailTests
         Assert.True(m_kRun.RunUntil(delegate() { return Singleton<SYSMailSystem>.Instance().GetDirty() != nDirty; }));
     }
 
-    static void GiveMailScreen()
+    void GiveMailScreen()
     {
-        PanelAssets.Give<UIResIcon>("UI/UIResIcon_Prefab");
-        PanelAssets.Give<UIMail>("UI/UI_Mail_Prefab", delegate(UIMail kMail)
+        m_kAssets.Give<UIResIcon>("UI/UIResIcon_Prefab");
+        m_kAssets.Give<UIMail>("UI/UI_Mail_Prefab", delegate(UIMail kMail)
         {
             PanelAssets.Fill(kMail.m_kBtnMailItemBase.AddComponent<UIMailItem>());
             foreach (GameObject kAffix in kMail.m_kBtnMailAffix)

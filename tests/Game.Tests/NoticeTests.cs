@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using sanguoprotocol;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 /// <summary>
@@ -8,13 +10,19 @@ using Xunit;
 /// its banner), the server's prompts (SYSServerMessage) and the login announcement (UIAnn).
 /// </summary>
 [Collection("Game")]
-public class NoticeTests
+public class NoticeTests : IDisposable
 {
     GameRun m_kRun;
+    PanelAssets m_kAssets = new PanelAssets();
 
     public NoticeTests(GameRun kRun)
     {
         m_kRun = kRun;
+    }
+
+    public void Dispose()
+    {
+        m_kAssets.Dispose();
     }
 
     static GameEvent Event(int nType, int[] kInts, string[] kStrings)
@@ -30,18 +38,18 @@ public class NoticeTests
     public void ANoticeOfTheServerRunsInTheTickerOnOneLine()
     {
         StartData.Login(m_kRun);
-        NoticeTicker.Give();
+        m_kAssets.GiveTicker();
 
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event((int)EGameEvent.GE_Notice, new int[0], new string[] { "The gates\nopen at dawn." }));
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event((int)EGameEvent.GE_Notice, new int[0], new string[] { "Market day." }));
 
-        Assert.True(m_kRun.RunUntil(delegate() { return NoticeTicker.Shown() != null && NoticeTicker.Shown().m_kContent.text == "The gates open at dawn."; }));
+        Assert.True(m_kRun.RunUntil(delegate() { return m_kAssets.Ticker() != null && m_kAssets.Ticker().m_kContent.text == "The gates open at dawn."; }));
         // the next waits until this one has left the ticker
         m_kRun.Frames(2);
-        Assert.Equal("The gates open at dawn.", NoticeTicker.Shown().m_kContent.text);
-        Assert.True(m_kRun.RunUntil(delegate() { return NoticeTicker.Shown().m_kContent.text == "Market day."; }));
+        Assert.Equal("The gates open at dawn.", m_kAssets.Ticker().m_kContent.text);
+        Assert.True(m_kRun.RunUntil(delegate() { return m_kAssets.Ticker().m_kContent.text == "Market day."; }));
         // and once the last has left, the ticker hides
-        Assert.True(m_kRun.RunUntil(delegate() { return NoticeTicker.Shown() == null; }));
+        Assert.True(m_kRun.RunUntil(delegate() { return m_kAssets.Ticker() == null; }));
     }
 
     [Fact]
@@ -86,15 +94,15 @@ public class NoticeTests
     public void AServerPromptShowsItsTableText()
     {
         StartData.Login(m_kRun);
-        MessageBoxes.Give();
-        MessageBoxes.CloseAll();
+        m_kAssets.GiveMessageBoxes();
+        PanelAssets.CloseMessages();
 
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event(sanguoprotocol.EventType.EVENTTYPE_PROMPT, new int[] { 9999 }, new string[0]));
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event(sanguoprotocol.EventType.EVENTTYPE_PROMPT, new int[] { 9501 }, new string[0]));
-        Assert.True(m_kRun.RunUntil(delegate() { return MessageBoxes.Texts().Count > 0; }));
+        Assert.True(m_kRun.RunUntil(delegate() { return PanelAssets.Messages().Count > 0; }));
 
-        Assert.Equal(new string[] { "The city gates close at midnight." }, MessageBoxes.Texts().ToArray());
-        MessageBoxes.CloseAll();
+        Assert.Equal(new string[] { "The city gates close at midnight." }, PanelAssets.Messages().ToArray());
+        PanelAssets.CloseMessages();
     }
 
     [Fact]
@@ -102,7 +110,7 @@ public class NoticeTests
     {
         StartData.Login(m_kRun);
         Assert.Equal("Local game server stand-in.", Game.Instance().AnnouncementContent);
-        PanelAssets.Give<UIAnn>("UI/UI_ANN_Prefab");
+        m_kAssets.Give<UIAnn>("UI/UI_ANN_Prefab");
 
         // the login screen shows it; in the city its button has no login screen to go back to
         UIAnn kAnn = Singleton<UIManager>.Instance().ShowUI(FULLSCREENUI.UI_Ann).GetComponent<UIAnn>();

@@ -4,17 +4,23 @@ using System.Reflection;
 using UnityEngine;
 
 /// <summary>
-/// The prefabs some of the tests need, standing in for the engine assets that are not here: the
-/// blank object Resources gives for a missing prefab gets the panel's component, and every widget
-/// and object field of it that the prefab would have filled gets a child of its own (a GameObject,
-/// or one with the field's component). The prefab is kept under an inactive object, as an asset
-/// outside the scene is, so only its instances wake and run.
+/// The prefabs a test of the player's, mail, chat, friend, notice and city jobs needs, standing
+/// in for the engine assets that are not here: the blank object Resources gives for a missing
+/// prefab gets the panel's component, and every widget and object field of it that the prefab
+/// would have filled gets a child of its own (a GameObject, or one with the field's component).
+/// The prefab is kept under an inactive object, as an asset outside the scene is, so only its
+/// instances wake and run. Disposing gives the blank objects back and takes away what the test
+/// left of the notices, so that the next test finds the game as the start left it.
 /// </summary>
-public static class PanelAssets
+public class PanelAssets : IDisposable
 {
     static GameObject ms_kShelf;
 
-    public static T Give<T>(string strPath) where T : MonoBehaviour
+    List<string> m_kGiven = new List<string>();
+    List<GameObject> m_kLeftOver = new List<GameObject>();
+    bool m_bMessageBoxes = false;
+
+    public T Give<T>(string strPath) where T : MonoBehaviour
     {
         return Give<T>(strPath, null);
     }
@@ -23,7 +29,7 @@ public static class PanelAssets
     /// The prefab at strPath with a T on it; kSetup fills what the plain children don't (its items
     /// and their widgets). A prefab already given is kept as it is.
     /// </summary>
-    public static T Give<T>(string strPath, Action<T> kSetup) where T : MonoBehaviour
+    public T Give<T>(string strPath, Action<T> kSetup) where T : MonoBehaviour
     {
         GameObject kPrefab = Prefab(strPath);
         T kPanel = kPrefab.GetComponent<T>();
@@ -44,14 +50,96 @@ public static class PanelAssets
     /// The prefab at strPath, as the game's loaders load it (the same cached asset), put away
     /// outside the scene.
     /// </summary>
-    public static GameObject Prefab(string strPath)
+    public GameObject Prefab(string strPath)
     {
         GameObject kPrefab = (GameObject)Resources.Load(strPath);
         if (kPrefab.transform.parent == null)
         {
             kPrefab.transform.parent = Shelf().transform;
         }
+        if (!m_kGiven.Contains(strPath))
+        {
+            m_kGiven.Add(strPath);
+        }
         return kPrefab;
+    }
+
+    /// <summary>
+    /// Something the game made from a given prefab and keeps (a ticker, a pop-up), taken away
+    /// with the prefabs.
+    /// </summary>
+    public void LeftOver(GameObject kObject)
+    {
+        if (kObject != null && !m_kLeftOver.Contains(kObject))
+        {
+            m_kLeftOver.Add(kObject);
+        }
+    }
+
+    /// <summary>
+    /// The info system's message boxes (SYSInfoSystem.AddUIMessageNotice): one shows at a time,
+    /// the others wait their turn.
+    /// </summary>
+    public void GiveMessageBoxes()
+    {
+        Give<UIMessageBox>("UI/UI_MessageBox_Prefab");
+        m_bMessageBoxes = true;
+    }
+
+    /// <summary>
+    /// The texts of the message boxes open now, then of those waiting.
+    /// </summary>
+    public static List<string> Messages()
+    {
+        List<string> kTexts = new List<string>();
+        foreach (UIMessageBox kBox in UnityEngine.Object.FindObjectsOfType(typeof(UIMessageBox)))
+        {
+            kTexts.Add(kBox.m_mainMessage.text);
+        }
+        kTexts.AddRange(SYSInfoSystem.Instance().m_kMessageBoxStringList);
+        return kTexts;
+    }
+
+    /// <summary>
+    /// No message box open or waiting.
+    /// </summary>
+    public static void CloseMessages()
+    {
+        SYSInfoSystem.Instance().m_kMessageBoxStringList.Clear();
+        foreach (UIMessageBox kBox in UnityEngine.Object.FindObjectsOfType(typeof(UIMessageBox)))
+        {
+            UnityEngine.Object.DestroyImmediate(kBox.gameObject);
+        }
+        Singleton<UIManager>.Instance().OnCloseMessageUI();
+        SYSInfoSystem.Instance().SetShowUIManage(false);
+    }
+
+    /// <summary>
+    /// The news ticker at the top of the screen (UIManager.ShowNoticeUI), which UIManager makes
+    /// once: a ticker made before it had its prefab is a blank object, and goes, so that the next
+    /// notice makes it again from the prefab.
+    /// </summary>
+    public void GiveTicker()
+    {
+        Give<UINotice>("UI/UI_NOTICE_Prefab");
+        GameObject kBlank = GameObject.Find("UI_NOTICE_Prefab(Clone)");
+        if (kBlank != null && kBlank.GetComponent<UINotice>() == null)
+        {
+            UnityEngine.Object.DestroyImmediate(kBlank);
+        }
+    }
+
+    /// <summary>
+    /// The ticker while it shows something (it hides itself when it has nothing left).
+    /// </summary>
+    public UINotice Ticker()
+    {
+        UINotice kTicker = (UINotice)UnityEngine.Object.FindObjectOfType(typeof(UINotice));
+        if (kTicker != null)
+        {
+            LeftOver(kTicker.gameObject);
+        }
+        return kTicker;
     }
 
     /// <summary>
@@ -102,6 +190,27 @@ public static class PanelAssets
         return (T)Part(kParent, strName, typeof(T));
     }
 
+    public void Dispose()
+    {
+        if (m_bMessageBoxes)
+        {
+            CloseMessages();
+        }
+        foreach (GameObject kObject in m_kLeftOver)
+        {
+            if (kObject != null)
+            {
+                UnityEngine.Object.DestroyImmediate(kObject);
+            }
+        }
+        foreach (string strPath in m_kGiven)
+        {
+            GameObject kPrefab = (GameObject)Resources.Load(strPath);
+            Resources.UnloadAsset(kPrefab);
+            UnityEngine.Object.DestroyImmediate(kPrefab);
+        }
+    }
+
     static bool IsPart(Type kType)
     {
         return kType == typeof(GameObject) || (typeof(Component).IsAssignableFrom(kType) && !kType.IsAbstract && kType != typeof(Transform));
@@ -142,44 +251,6 @@ public static class PanelAssets
 }
 
 /// <summary>
-/// The info system's message boxes (SYSInfoSystem.AddUIMessageNotice): one shows at a time, the
-/// others wait their turn.
-/// </summary>
-public static class MessageBoxes
-{
-    public static void Give()
-    {
-        PanelAssets.Give<UIMessageBox>("UI/UI_MessageBox_Prefab");
-    }
-
-    /// <summary>
-    /// The texts of the boxes open now, then of those waiting.
-    /// </summary>
-    public static List<string> Texts()
-    {
-        List<string> kTexts = new List<string>();
-        foreach (UIMessageBox kBox in UnityEngine.Object.FindObjectsOfType(typeof(UIMessageBox)))
-        {
-            kTexts.Add(kBox.m_mainMessage.text);
-        }
-        kTexts.AddRange(SYSInfoSystem.Instance().m_kMessageBoxStringList);
-        return kTexts;
-    }
-
-    /// <summary>
-    /// Closes the open boxes (as their button does) and drops the waiting ones.
-    /// </summary>
-    public static void CloseAll()
-    {
-        SYSInfoSystem.Instance().m_kMessageBoxStringList.Clear();
-        foreach (UIMessageBox kBox in UnityEngine.Object.FindObjectsOfType(typeof(UIMessageBox)))
-        {
-            kBox.SendMessage("OnReturn");
-        }
-    }
-}
-
-/// <summary>
 /// GameRun.Login returns once the city is entered; the player's data of the start may still be
 /// on its way then. This waits for all of it: the friend list comes last, and the card system
 /// reads its cards on the frame after they came.
@@ -195,29 +266,5 @@ public static class StartData
                 && Singleton<SYSCardSystem>.Instance().FindOneCard(1) != null
                 && SYSInfoSystem.Instance().GetMoney() > 0;
         }), "the player's data of the start did not all come");
-    }
-}
-
-/// <summary>
-/// The news ticker at the top of the screen (UIManager.ShowNoticeUI), which UIManager makes once.
-/// </summary>
-public static class NoticeTicker
-{
-    public static UINotice Give()
-    {
-        PanelAssets.Give<UINotice>("UI/UI_NOTICE_Prefab");
-        // A ticker made before it had its prefab is a blank object: it goes, and the next notice
-        // makes it again from the prefab.
-        GameObject kBlank = GameObject.Find("UI_NOTICE_Prefab(Clone)");
-        if (kBlank != null && kBlank.GetComponent<UINotice>() == null)
-        {
-            UnityEngine.Object.DestroyImmediate(kBlank);
-        }
-        return Shown();
-    }
-
-    public static UINotice Shown()
-    {
-        return (UINotice)UnityEngine.Object.FindObjectOfType(typeof(UINotice));
     }
 }

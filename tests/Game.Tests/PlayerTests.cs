@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using sanguoprotocol;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 /// <summary>
@@ -8,13 +10,19 @@ using Xunit;
 /// (UITitle, the info system's message and reward queues).
 /// </summary>
 [Collection("Game")]
-public class PlayerTests
+public class PlayerTests : IDisposable
 {
     GameRun m_kRun;
+    PanelAssets m_kAssets = new PanelAssets();
 
     public PlayerTests(GameRun kRun)
     {
         m_kRun = kRun;
+    }
+
+    public void Dispose()
+    {
+        m_kAssets.Dispose();
     }
 
     /// <summary>
@@ -58,7 +66,7 @@ public class PlayerTests
     public void RenameIsAskedOfTheServerAndTheNewNameKept()
     {
         StartData.Login(m_kRun);
-        MessageBoxes.Give();
+        m_kAssets.GiveMessageBoxes();
         int nSent = m_kRun.ReceivedCount(ProtocolType.CS_CHANGENAME_REQUEST);
 
         Rename("Hero");
@@ -66,30 +74,30 @@ public class PlayerTests
         Assert.True(m_kRun.RunUntil(delegate() { return PlayerData.Instance().GetPlayerName() == "Hero"; }));
         GameEvent kAsked = m_kRun.Received<GameEvent>(ProtocolType.CS_CHANGENAME_REQUEST)[nSent];
         Assert.Equal(new string[] { "Hero" }, kAsked.strparam.ToArray());
-        Assert.Contains(ConstString.UI_Char_Info_DoSuccess, MessageBoxes.Texts());
+        Assert.Contains(ConstString.UI_Char_Info_DoSuccess, PanelAssets.Messages());
 
         Rename("Tester");
         Assert.True(m_kRun.RunUntil(delegate() { return PlayerData.Instance().GetPlayerName() == "Tester"; }));
-        MessageBoxes.CloseAll();
+        PanelAssets.CloseMessages();
     }
 
     [Fact]
     public void ARefusedRenameKeepsTheNameAndSaysWhy()
     {
         StartData.Login(m_kRun);
-        MessageBoxes.Give();
+        m_kAssets.GiveMessageBoxes();
 
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event(EGameEvent.GE_CHANGENAME_STATE, new int[] { 0 }, new string[] { "Taken" }));
-        Assert.True(m_kRun.RunUntil(delegate() { return MessageBoxes.Texts().Contains(ConstString.PlayerNameExsit); }));
+        Assert.True(m_kRun.RunUntil(delegate() { return PanelAssets.Messages().Contains(ConstString.PlayerNameExsit); }));
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event(EGameEvent.GE_CHANGENAME_STATE, new int[] { 1 }, new string[] { "Bad" }));
-        Assert.True(m_kRun.RunUntil(delegate() { return MessageBoxes.Texts().Contains(ConstString.InvalidName); }));
+        Assert.True(m_kRun.RunUntil(delegate() { return PanelAssets.Messages().Contains(ConstString.InvalidName); }));
         // A success without the name is not a rename.
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event(EGameEvent.GE_CHANGENAME_STATE, new int[] { 2 }, new string[0]));
         m_kRun.Frames(10);
 
-        Assert.DoesNotContain(ConstString.UI_Char_Info_DoSuccess, MessageBoxes.Texts());
+        Assert.DoesNotContain(ConstString.UI_Char_Info_DoSuccess, PanelAssets.Messages());
         Assert.Equal("Tester", PlayerData.Instance().GetPlayerName());
-        MessageBoxes.CloseAll();
+        PanelAssets.CloseMessages();
     }
 
     [Fact]
@@ -102,7 +110,7 @@ public class PlayerTests
         Assert.Equal(5000, SYSInfoSystem.Instance().GetCardSoul());
 
         // A screen puts the title bar on itself, as UIPlayerResource does.
-        PanelAssets.Give<UITitle>("UI/UI_TITLE_Prefab");
+        m_kAssets.Give<UITitle>("UI/UI_TITLE_Prefab");
         GameObject kScreen = new GameObject("Screen");
         Singleton<UIManager>.Instance().AddTitleToPanel(kScreen, 0);
         UITitle kTitle = kScreen.GetComponentInChildren<UITitle>();
@@ -124,16 +132,16 @@ public class PlayerTests
         Assert.True(m_kRun.RunUntil(delegate() { return SYSInfoSystem.Instance().GetMoney() == 10000; }));
     }
 
-    static void GiveRewardNotice()
+    void GiveRewardNotice()
     {
-        PanelAssets.Give<UIResIcon>("UI/UIResIcon_Prefab");
-        PanelAssets.Give<UIRewardMsg>("UI/UI_REWARD_MSG_Prefab");
+        m_kAssets.Give<UIResIcon>("UI/UIResIcon_Prefab");
+        m_kAssets.Give<UIRewardMsg>("UI/UI_REWARD_MSG_Prefab");
     }
 
     /// <summary>
     /// No reward notice shown or waiting.
     /// </summary>
-    static void ClearRewardNotices()
+    void ClearRewardNotices()
     {
         SYSInfoSystem.Instance().m_kImmediateNoticeList.Clear();
         SYSInfoSystem.Instance().m_kDelaryNoticeList.Clear();
@@ -143,10 +151,19 @@ public class PlayerTests
         }
     }
 
-    static UIRewardMsg ShownReward()
+    /// <summary>
+    /// The reward pop-up while it shows (the info system makes it once and keeps it; it goes with
+    /// the test's prefabs).
+    /// </summary>
+    UIRewardMsg ShownReward()
     {
         UIRewardMsg[] kShown = (UIRewardMsg[])Object.FindObjectsOfType(typeof(UIRewardMsg));
-        return kShown.Length > 0 ? kShown[0] : null;
+        if (kShown.Length == 0)
+        {
+            return null;
+        }
+        m_kAssets.LeftOver(kShown[0].gameObject);
+        return kShown[0];
     }
 
     static bool Waits(List<NoticeInfo> kList, int nValue, int nSource)
@@ -195,7 +212,7 @@ public class PlayerTests
     public void LimitEventsRaiseTheTroopAndCardLevelLimits()
     {
         StartData.Login(m_kRun);
-        MessageBoxes.Give();
+        m_kAssets.GiveMessageBoxes();
         GiveRewardNotice();
         ClearRewardNotices();
         PlayerData kPlayer = PlayerData.Instance();
@@ -208,7 +225,7 @@ public class PlayerTests
         Assert.True(m_kRun.RunUntil(delegate() { return kPlayer.GetIndexLimitValue((int)EIndexLimitType.ILT_CardMaxLevel) == nLevel + 10; }));
 
         Assert.Equal(nTroops + 1, kPlayer.GetIndexLimitValue((int)EIndexLimitType.ILT_BUDUI));
-        Assert.Contains(string.Format(ConstString.AssetAddTextFormat9, nLevel + 10), MessageBoxes.Texts());
+        Assert.Contains(string.Format(ConstString.AssetAddTextFormat9, nLevel + 10), PanelAssets.Messages());
         bool bTroopNotice = false;
         foreach (NoticeInfo kNotice in SYSInfoSystem.Instance().m_kImmediateNoticeList)
         {
@@ -222,6 +239,6 @@ public class PlayerTests
         Assert.True(m_kRun.RunUntil(delegate() { return kPlayer.GetIndexLimitValue((int)EIndexLimitType.ILT_CardMaxLevel) == nLevel; }));
         Assert.Equal(nTroops, kPlayer.GetIndexLimitValue((int)EIndexLimitType.ILT_BUDUI));
         ClearRewardNotices();
-        MessageBoxes.CloseAll();
+        PanelAssets.CloseMessages();
     }
 }

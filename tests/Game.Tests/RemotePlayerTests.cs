@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using sanguoprotocol;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 /// <summary>
@@ -8,13 +10,19 @@ using Xunit;
 /// RemoteCityPlayer avatars; the list UIRemotePlayers).
 /// </summary>
 [Collection("Game")]
-public class RemotePlayerTests
+public class RemotePlayerTests : IDisposable
 {
     GameRun m_kRun;
+    PanelAssets m_kAssets = new PanelAssets();
 
     public RemotePlayerTests(GameRun kRun)
     {
         m_kRun = kRun;
+    }
+
+    public void Dispose()
+    {
+        m_kAssets.Dispose();
     }
 
     static SYSRemotePlayerSystem Remote()
@@ -78,16 +86,16 @@ public class RemotePlayerTests
     /// What the town scene brings: the avatars' model (with its idle and run clips) and the name
     /// bars over them.
     /// </summary>
-    static void GiveCityAssets()
+    void GiveCityAssets()
     {
-        GameObject kAvatar = PanelAssets.Prefab("Char/City_Avatar1");
+        GameObject kAvatar = m_kAssets.Prefab("Char/City_Avatar1");
         if (kAvatar.GetComponent<Animation>() == null)
         {
             Animation kAnimation = kAvatar.AddComponent<Animation>();
             kAnimation.AddClip(new AnimationClip(), "idle0");
             kAnimation.AddClip(new AnimationClip(), "run");
         }
-        PanelAssets.Give<UIPlayerNameBarMgr>("UI/UI_PlayerNameBar_Prefab", delegate(UIPlayerNameBarMgr kBars)
+        m_kAssets.Give<UIPlayerNameBarMgr>("UI/UI_PlayerNameBar_Prefab", delegate(UIPlayerNameBarMgr kBars)
         {
             PanelAssets.Fill(kBars.m_kItem.AddComponent<UIPlayerNameBarItem>());
         });
@@ -126,8 +134,8 @@ public class RemotePlayerTests
         Assert.True(m_kRun.RunUntil(delegate() { return AvatarNamed("Liu").GetComponent<NavMeshAgent>().destination == new Vector3(10f, 0f, 20f); }));
 
         // the main screen's list of other players, and a look at Liu
-        PanelAssets.Give<UIPortraitById>("UI/UIPortrait_Prefab", delegate(UIPortraitById kPortrait) { PanelAssets.Fill(kPortrait.m_kUIPortrait); });
-        PanelAssets.Give<UIRemotePlayers>("UI/UI_REMOTEPLAYERINFO_Prefab", delegate(UIRemotePlayers kList)
+        m_kAssets.Give<UIPortraitById>("UI/UIPortrait_Prefab", delegate(UIPortraitById kPortrait) { PanelAssets.Fill(kPortrait.m_kUIPortrait); });
+        m_kAssets.Give<UIRemotePlayers>("UI/UI_REMOTEPLAYERINFO_Prefab", delegate(UIRemotePlayers kList)
         {
             UIRemotePlayerBaseItem kRow = kList.m_kRemotePlayerBaseItem.AddComponent<UIRemotePlayerBaseItem>();
             kRow.m_kPanelBase = kList;
@@ -152,5 +160,12 @@ public class RemotePlayerTests
         Assert.True(m_kRun.RunUntil(delegate() { return AvatarNamed("Liu") == null; }));
         Assert.Equal(nPlaces, Remote().GetPlayersInfo().Count);
         Object.Destroy(kCity);
+        // what the town scene's leaving takes with it
+        foreach (Component kLeft in Object.FindObjectsOfType(typeof(RemoteCityPlayer)))
+        {
+            m_kAssets.LeftOver(kLeft.gameObject);
+        }
+        m_kAssets.LeftOver(((Component)Object.FindObjectOfType(typeof(CityPlayer))).gameObject);
+        m_kAssets.LeftOver(UIPlayerNameBarMgr.Instance.gameObject);
     }
 }
