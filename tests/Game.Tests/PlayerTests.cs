@@ -241,4 +241,43 @@ public class PlayerTests : IDisposable
         ClearRewardNotices();
         PanelAssets.CloseMessages();
     }
+
+    void Record(int nBest)
+    {
+        ReservedAsset kReserved = new ReservedAsset();
+        kReserved.reservedint32.Add(nBest);
+        m_kRun.Server.Push((int)ProtocolType.SC_RESERVED_ASSET, kReserved);
+        Assert.True(m_kRun.RunUntil(delegate() { return PlayerData.Instance().GetReservedInt32Value(0) == nBest; }));
+        m_kRun.Frames(2);
+    }
+
+    [Fact]
+    public void CombatPowerAboveTheRecordedBestIsToldToTheServer()
+    {
+        StartData.Login(m_kRun);
+        SYSInfoSystem kInfo = SYSInfoSystem.Instance();
+        // the start's troops are stronger than the best the server has recorded (1)
+        Assert.True(m_kRun.RunUntil(delegate() { return kInfo.m_iCurZhanli > 1 && m_kRun.ReceivedCount(ProtocolType.CS_ZHANLI_CHANGE) > 0; }));
+        int nPower = kInfo.m_iCurZhanli;
+        Assert.Equal(nPower > 1000 ? 2 : 1, kInfo.m_iUnsureZhanliLevel);
+
+        // a recorded best above it: nothing to tell, and the title and the order limit follow the
+        // recorded best, not the troops
+        int nSent = m_kRun.ReceivedCount(ProtocolType.CS_ZHANLI_CHANGE);
+        Record(nPower + 1000);
+        Assert.Equal("Captain", kInfo.m_strTitleName);
+        Assert.Equal(100, kInfo.m_iMaxJunLinLimit);
+        Assert.Equal(nPower, kInfo.m_iCurZhanli);
+        Assert.Equal(nSent, m_kRun.ReceivedCount(ProtocolType.CS_ZHANLI_CHANGE));
+
+        // a best exactly on a threshold has not reached its title here, though the level counts it
+        Record(1000);
+        Assert.Equal("Recruit", kInfo.m_strTitleName);
+        Assert.Equal(2, kInfo.GetZhanliLevel());
+
+        // back to the start's record, below the troops: told again
+        nSent = m_kRun.ReceivedCount(ProtocolType.CS_ZHANLI_CHANGE);
+        Record(1);
+        Assert.True(m_kRun.RunUntil(delegate() { return m_kRun.ReceivedCount(ProtocolType.CS_ZHANLI_CHANGE) > nSent; }));
+    }
 }

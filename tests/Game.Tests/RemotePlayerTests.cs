@@ -133,7 +133,8 @@ public class RemotePlayerTests : IDisposable
         Assert.Equal(new Vector3(10f, 0f, 20f), Remote().GetPlayersInfo()[20001].position);
         Assert.True(m_kRun.RunUntil(delegate() { return AvatarNamed("Liu").GetComponent<NavMeshAgent>().destination == new Vector3(10f, 0f, 20f); }));
 
-        // the main screen's list of other players, and a look at Liu
+        // the main screen's list of other players, and a look at Liu (behind the wait overlay)
+        PrefabStandIn.AddWaitOverlay();
         m_kAssets.Give<UIPortraitById>("UI/UIPortrait_Prefab", delegate(UIPortraitById kPortrait) { PanelAssets.Fill(kPortrait.m_kUIPortrait); });
         m_kAssets.Give<UIRemotePlayers>("UI/UI_REMOTEPLAYERINFO_Prefab", delegate(UIRemotePlayers kList)
         {
