@@ -280,4 +280,55 @@ public class PlayerTests : IDisposable
         Record(1);
         Assert.True(m_kRun.RunUntil(delegate() { return m_kRun.ReceivedCount(ProtocolType.CS_ZHANLI_CHANGE) > nSent; }));
     }
+
+    static List<ERewardType> Listed(UT_UIDragPanel kList)
+    {
+        List<ERewardType> kTypes = new List<ERewardType>();
+        foreach (object kItem in kList.GetData())
+        {
+            kTypes.Add(((UIPlayerResNormalItem.ResourceItemData)kItem).rewardType);
+        }
+        return kTypes;
+    }
+
+    [Fact]
+    public void TheResourceScreenListsATabsResourcesInTheirOrder()
+    {
+        StartData.Login(m_kRun);
+        m_kAssets.Give<UITitle>("UI/UI_TITLE_Prefab");
+        m_kAssets.Give<UIResIcon>("UI/UIResIcon_Prefab");
+        m_kAssets.Give<UIPlayerResource>("UI/UI_PLAYER_RESOURCE_Prefab", delegate(UIPlayerResource kScreen)
+        {
+            foreach (UT_UIDragPanel kList in new UT_UIDragPanel[] { kScreen.m_kUIDragPanel1, kScreen.m_kUIDragPanel2 })
+            {
+                PanelAssets.Fill(kList);
+                kList.m_kCloneItem = PanelAssets.Child<UIPlayerResNormalItem>(kList.gameObject, "Item");
+                PanelAssets.Fill(kList.m_kCloneItem);
+            }
+        });
+
+        // the character screen's resource button; the first tab shows at once
+        UIPlayerResource kResources = Singleton<UIManager>.Instance().ShowUI(FULLSCREENUI.UI_PLAYER_RESOURCE, true).GetComponent<UIPlayerResource>();
+        m_kRun.Frames(2);
+        Assert.NotNull(kResources.m_kAnchor.GetComponentInChildren<UITitle>());
+        List<ERewardType> kBase = Listed(kResources.m_kUIDragPanel1);
+        Assert.True(kBase.IndexOf(ERewardType.RT_CardSoul) >= 0 && kBase.IndexOf(ERewardType.RT_CardSoul) < kBase.IndexOf(ERewardType.RT_Money));
+        Assert.Equal(string.Empty, kResources.m_kLabEmptyTip.text);
+        string strMoney = null;
+        foreach (UIPlayerResNormalItem kRow in kResources.m_kUIDragPanel1.m_kGrid.GetComponentsInChildren<UIPlayerResNormalItem>())
+        {
+            if (((UIPlayerResNormalItem.ResourceItemData)kRow.Data).rewardType == ERewardType.RT_Money)
+            {
+                strMoney = kRow.m_kResCount.text;
+            }
+        }
+        Assert.Equal("x" + StringHelper.NumberShorthand(10000), strMoney);
+
+        // the weapon materials' tab: the player has none
+        UIEventListener.Get(kResources.m_kBtnTabs[3]).onClick(kResources.m_kBtnTabs[3]);
+        Assert.Empty(kResources.m_kUIDragPanel1.GetData());
+        Assert.Equal(string.Format(ConstString.UI_PlayerResource_Tip01, ConstString.UI_DispatchRewardTitle), kResources.m_kLabEmptyTip.text);
+
+        Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_PLAYER_RESOURCE);
+    }
 }
