@@ -205,6 +205,18 @@ public class PlayerTests : IDisposable
         Assert.Single(kInfo.m_kDelaryNoticeList);
         Assert.False(Waits(kInfo.m_kImmediateNoticeList, 500, 0) || Waits(kInfo.m_kImmediateNoticeList, 500, 5) || Waits(kInfo.m_kImmediateNoticeList, 500, 99));
 
+        // the main screen (the town scene's, here without its parts) open: the waiting one shows
+        Assert.True(m_kRun.RunUntil(delegate() { return kInfo.m_kImmediateNoticeList.Count == 0 && ShownReward() == null; }, 10f));
+        Singleton<UIManager>.Instance().ShowUI(FULLSCREENUI.UI_MAIN);
+        try
+        {
+            Assert.True(m_kRun.RunUntil(delegate() { return ShownReward() != null && ShownReward().m_kLabContent.text.EndsWith(" x500"); }));
+            Assert.Empty(kInfo.m_kDelaryNoticeList);
+        }
+        finally
+        {
+            Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_MAIN);
+        }
         ClearRewardNotices();
     }
 
