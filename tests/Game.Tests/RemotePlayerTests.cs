@@ -69,7 +69,7 @@ public class RemotePlayerTests : IDisposable
         kMove.zhanLevel = nLevel;
         int nDirty = Remote().GetDirtyFlag();
         m_kRun.Server.Push((int)ProtocolType.SC_POSITON_DIFFDATA, kMove);
-        m_kRun.RunUntil(delegate() { return Remote().GetDirtyFlag() != nDirty; }, 2f);
+        m_kRun.RunUntil(delegate() { return Remote().GetDirtyFlag() != nDirty; }, 0.5f);
     }
 
     static int Humans()
@@ -168,5 +168,91 @@ public class RemotePlayerTests : IDisposable
         }
         m_kAssets.LeftOver(((Component)Object.FindObjectOfType(typeof(CityPlayer))).gameObject);
         m_kAssets.LeftOver(UIPlayerNameBarMgr.Instance.gameObject);
+    }
+
+    [Fact]
+    public void TheViewKeepsItsPlacesFilledWithRobots()
+    {
+        StartData.Login(m_kRun);
+        int nPlaces = Remote().GetPlayersInfo().Count;
+        int nHumans = Humans();
+
+        Comes(Player(20011, "Ma", 1, 0));
+        Assert.Equal(nPlaces, Remote().GetPlayersInfo().Count);
+        Assert.Equal(nHumans + 1, Humans());
+
+        // the same player sent again is taken as he now is, and takes no second place
+        Comes(Player(20011, "Ma Chao", 2, 0));
+        Assert.Equal("Ma Chao", Remote().GetPlayersInfo()[20011].playername);
+        Assert.Equal(nHumans + 1, Humans());
+
+        // a player the view doesn't hold leaves nothing and moves nowhere
+        SCViewPlayerRemoveList kUnknown = new SCViewPlayerRemoveList();
+        kUnknown.playerid.Add(404);
+        m_kRun.Server.Push((int)ProtocolType.SC_PLAYERVIEW_REMOVE, kUnknown);
+        Moves(405, 1f, 1f, 1);
+        Comes(Player(20012, "Pang", 1, 0));
+        Assert.False(Remote().GetPlayersInfo().ContainsKey(405));
+        Assert.Equal(nPlaces, Remote().GetPlayersInfo().Count);
+        Assert.Equal(nHumans + 2, Humans());
+
+        // a move keeps the ground's x and z
+        Moves(20012, 3.5f, -2f, 5);
+        Assert.Equal(new Vector3(3.5f, 0f, -2f), Remote().GetPlayersInfo()[20012].position);
+        Assert.Equal(5, Remote().GetPlayersInfo()[20012].zhanLevel);
+
+        Leaves(20011, 20012);
+        Assert.False(Remote().GetPlayersInfo().ContainsKey(20012));
+        Assert.Equal(nPlaces, Remote().GetPlayersInfo().Count);
+        Assert.Equal(nHumans, Humans());
+    }
+
+    [Fact]
+    public void AnotherPlayersDetailIsRefilledInPlace()
+    {
+        StartData.Login(m_kRun);
+        SCRemotePlayerDetailedInfo kInfo = new SCRemotePlayerDetailedInfo();
+        kInfo.iRemotePlayerID = 20021;
+        kInfo.strRemotePlayerName = "Xu";
+        kInfo.iZhanValue = 800;
+        kInfo.kTroopInfo.Add(PlayerStart.OneCard(1, 1, 3, 0));
+        kInfo.kTroopInfo.Add(PlayerStart.OneCard(2, 3, 4, 0));
+        int nDirty = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_RemotePlayerDetailedInfo);
+        m_kRun.Server.Push((int)ProtocolType.SC_REMOTEPLAYER_DETAILEDINFO, kInfo);
+        Assert.True(m_kRun.RunUntil(delegate() { return PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_RemotePlayerDetailedInfo) != nDirty; }));
+        SYSRemotePlayerSystem.RemotePlayerDetailedInfo kXu = Remote().GetRemotePlayerDetailedInfo(20021);
+        Assert.Equal(2, kXu.m_nWarriorsOnBattle);
+        Assert.Equal(3, kXu.m_kWarriorCards[1].GetCsvId());
+        Assert.Equal(4, kXu.m_kWarriorCards[1].GetLevel());
+
+        kInfo.iZhanValue = 900;
+        kInfo.kTroopInfo.RemoveAt(1);
+        nDirty = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_RemotePlayerDetailedInfo);
+        m_kRun.Server.Push((int)ProtocolType.SC_REMOTEPLAYER_DETAILEDINFO, kInfo);
+        Assert.True(m_kRun.RunUntil(delegate() { return PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_RemotePlayerDetailedInfo) != nDirty; }));
+
+        Assert.Same(kXu, Remote().GetRemotePlayerDetailedInfo(20021));
+        Assert.Equal(900, kXu.m_iZhanValue);
+        Assert.Equal(1, kXu.m_nWarriorsOnBattle);
+        Assert.Null(Remote().GetRemotePlayerDetailedInfo(20022));
+    }
+
+    [Fact]
+    public void ACasualFightsResultIsTold()
+    {
+        StartData.Login(m_kRun);
+        m_kAssets.GiveMessageBoxes();
+        PanelAssets.CloseMessages();
+        foreach (int nResult in new int[] { 1, 0 })
+        {
+            GameEvent kResult = new GameEvent();
+            kResult.eventtype = GameEventType.GET_CASUAL_FIGHT_RESULT;
+            kResult.intparam.Add(nResult);
+            kResult.strparam.Add("Liu");
+            m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, kResult);
+        }
+        Assert.True(m_kRun.RunUntil(delegate() { return PanelAssets.Messages().Count == 2; }));
+
+        Assert.Equal(new string[] { "Against Liu: you lost.", "Against Liu: you won." }, PanelAssets.Messages().ToArray());
     }
 }
