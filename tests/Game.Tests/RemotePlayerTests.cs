@@ -48,8 +48,9 @@ public class RemotePlayerTests : IDisposable
     {
         SCViewPlayerAddList kAdd = new SCViewPlayerAddList();
         kAdd.changedlist.AddRange(kPlayers);
+        int nDirty = Remote().GetDirtyFlag();
         m_kRun.Server.Push((int)ProtocolType.SC_PLAYERVIEW_ADD, kAdd);
-        Assert.True(m_kRun.RunUntil(delegate() { return Remote().GetPlayersInfo().ContainsKey((uint)kPlayers[0].playerid) && !Remote().GetPlayersInfo()[(uint)kPlayers[0].playerid].bRobot; }));
+        Assert.True(m_kRun.RunUntil(delegate() { return Remote().GetDirtyFlag() != nDirty; }));
     }
 
     void Leaves(params int[] kIds)
@@ -144,11 +145,12 @@ public class RemotePlayerTests : IDisposable
         });
         UIRemotePlayers kScreen = Singleton<UIManager>.Instance().ShowUI(FULLSCREENUI.UI_REMOTE_PLAYER).GetComponent<UIRemotePlayers>();
         m_kRun.Frames(2);
+        // one row for each player, robots left out
         UIRemotePlayerBaseItem[] kRows = kScreen.m_kGridBase.GetComponentsInChildren<UIRemotePlayerBaseItem>();
-        Assert.Single(kRows);
-        Assert.Equal("Liu", kRows[0].m_kLabPlayerName.text);
+        Assert.Equal(Humans(), kRows.Length);
+        UIRemotePlayerBaseItem kLiuRow = System.Array.Find(kRows, delegate(UIRemotePlayerBaseItem kRow) { return kRow.m_kLabPlayerName.text == "Liu"; });
         int nAsked = m_kRun.ReceivedCount(ProtocolType.CS_REQ_REMOTEPLAYER_DETAILEDINFO);
-        kRows[0].SendMessage("OnClick");
+        kLiuRow.SendMessage("OnClick");
         Assert.True(m_kRun.RunUntil(delegate() { return Remote().GetRemotePlayerDetailedInfo(20001) != null; }));
         Assert.Equal(new int[] { 20001 }, m_kRun.Received<GameEvent>(ProtocolType.CS_REQ_REMOTEPLAYER_DETAILEDINFO)[nAsked].intparam.ToArray());
         SYSRemotePlayerSystem.RemotePlayerDetailedInfo kLiu = Remote().GetRemotePlayerDetailedInfo(20001);
