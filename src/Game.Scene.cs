@@ -95,6 +95,8 @@ public partial class Game
         }
         m_bLoadingScene = false;
         MessageDispatcher.Instance().FireSceneChanged(eLevel);
+        // The quality settings of the scene (fog, water) follow it (QualityManager).
+        MessageHelper.Broadcast<ELevel>(MessageName.MN_SceneChanged, eLevel);
         // The scripts hear of the new scene as the engine's OnLevelWasLoaded would tell them.
         Singleton<ScriptMgr>.Instance().OnLevelWasLoadedCall((int)eLevel);
         if (m_kLoadingObject == null)
