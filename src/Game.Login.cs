@@ -24,6 +24,11 @@ public partial class Game
         {
             return;
         }
+        // Data that was still on its way when the link was closed (a logout) takes no one anywhere.
+        if (!m_kConnector.IsConnected())
+        {
+            return;
+        }
         if (string.IsNullOrEmpty(PlayerData.Instance().GetPlayerName()))
         {
             if (m_eCurScene != ELevel.LVL_CharCreate)
