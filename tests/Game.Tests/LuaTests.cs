@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using sanguoprotocol;
 using UnityEngine;
 using LuaTable = NLua.LuaTable;
@@ -150,5 +151,38 @@ public class LuaTests
         kHello.CallMethod("Ask", Mgr, strWeb + "/t6/lua/ask.php");
         Assert.True(m_kRun.RunUntil(delegate() { return kTable["answer"] != null; }), "the script got no web answer");
         Assert.Equal("pong", kTable["answer"]);
+    }
+
+    [Fact]
+    public void SampleScriptsRunInTheirOwnLuaStates()
+    {
+        List<string> kLog = new List<string>();
+        Action<LogType, string> kHook = delegate(LogType eType, string strText) { kLog.Add(strText); };
+        EngineHost.LogReceived += kHook;
+        GameObject kGo = new GameObject("T6LuaSamples");
+        try
+        {
+            kGo.AddComponent<CallLuaFunction>();
+            kGo.AddComponent<CreateGameObject>();
+            kGo.AddComponent<LuaCoroutines>();
+            m_kRun.Frames(1);
+
+            // A Lua function's return value, printed by the game.
+            Assert.Contains("42", kLog);
+            // A script that makes an engine object through luanet.
+            GameObject kMade = GameObject.Find("NewObj");
+            Assert.NotNull(kMade);
+            Assert.NotNull(kMade.GetComponent<ParticleSystem>());
+            UnityEngine.Object.Destroy(kMade);
+            // A Lua coroutine resumed once a frame, waiting a second of game time between its
+            // eleven numbers.
+            Assert.True(m_kRun.RunUntil(delegate() { return kLog.Contains("Coroutine has exited."); }, 30f), "the coroutine did not end");
+            Assert.True(Time.time >= 11f);
+        }
+        finally
+        {
+            EngineHost.LogReceived -= kHook;
+            UnityEngine.Object.Destroy(kGo);
+        }
     }
 }
