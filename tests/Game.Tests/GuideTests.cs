@@ -12,6 +12,7 @@ using Xunit;
 public class GuideTests
 {
     const int GUIDE = (int)GUIDE_TYPE.GT_TrainingBookStore;
+    const string GUIDE_PREFAB = "UI/UI_PublicGuide_Prefab";
 
     GameRun m_kRun;
 
@@ -30,7 +31,7 @@ public class GuideTests
     /// </summary>
     static void GiveGuidePanel()
     {
-        PanelAssets.Give<UIPublicGuide>("UI/UI_PublicGuide_Prefab", delegate(UIPublicGuide kGuide)
+        PanelAssets.Give<UIPublicGuide>(GUIDE_PREFAB, delegate(UIPublicGuide kGuide)
         {
             kGuide.kList = new List<GameObject>();
             for (int i = 0; i < 3; i++)
@@ -102,6 +103,8 @@ public class GuideTests
             Game.Instance().GetGuide().m_kFinishGuide -= kDone;
             Object.Destroy(kPanel);
             ForgetGuide();
+            // Other panels' guides finish at once again, as without the prefab.
+            PanelPrefab.Drop(GUIDE_PREFAB);
         }
     }
 
@@ -131,6 +134,8 @@ public class GuideTests
         {
             Object.Destroy(kPanel);
             ForgetGuide();
+            // Other panels' guides finish at once again, as without the prefab.
+            PanelPrefab.Drop(GUIDE_PREFAB);
         }
     }
 
@@ -228,6 +233,7 @@ public class GuideTests
         {
             m_kRun.Server.Push((int)ProtocolType.SC_DATALEVELS, kLevels);
             m_kRun.RunUntil(delegate() { return !Defeat.IsSystemOpend(); });
+            PanelPrefab.Drop(Singleton<UIManager>.Instance().m_strPrefabName[FULLSCREENUI.UI_DEFEAT_GUIDE]);
         }
     }
 
@@ -302,6 +308,7 @@ public class GuideTests
             kUI.CloseUI(FULLSCREENUI.UI_MAIN);
             m_kRun.Server.Push((int)ProtocolType.SC_DATALEVELS, kLevels);
             m_kRun.RunUntil(delegate() { return !Defeat.IsSystemOpend(); });
+            PanelPrefab.Drop(Singleton<UIManager>.Instance().m_strPrefabName[FULLSCREENUI.UI_DEFEAT_GUIDE]);
         }
     }
 
@@ -319,40 +326,51 @@ public class GuideTests
     public void HelpShowsItsTopicAndItsArrowsFollowTheScrolling()
     {
         m_kRun.Login();
-        PanelAssets.Give<UIHelp>(Singleton<UIManager>.Instance().m_strPrefabName[FULLSCREENUI.UI_HELP], delegate(UIHelp kHelp)
+        string strPrefab = Singleton<UIManager>.Instance().m_strPrefabName[FULLSCREENUI.UI_HELP];
+        PanelAssets.Give<UIHelp>(strPrefab, delegate(UIHelp kHelp)
         {
             // A clip 300 high over a text whose lines are 200 high.
             kHelp.m_kPanelDrag.clipRange = new Vector4(0f, 0f, 400f, 300f);
             kHelp.m_kLabelContent.transform.localScale = new Vector3(200f, 200f, 1f);
         });
+        try
+        {
+            // As the card shop's help button asks for its topic.
+            GameObject kGo = Singleton<UIManager>.Instance().ShowUI(FULLSCREENUI.UI_HELP, false, (int)UIHelp.HelpItem.HI_Chouka);
+            UIHelp kHelpUI = kGo.GetComponent<UIHelp>();
+            m_kRun.Frames(1);
+            Assert.Equal("Drawing cards", kHelpUI.m_kLabelTitle.text);
+            Assert.Equal("Cards are drawn with gold.\nTen draws at once give one more.", kHelpUI.m_kLabelContent.text);
 
-        // As the card shop's help button asks for its topic.
-        GameObject kGo = Singleton<UIManager>.Instance().ShowUI(FULLSCREENUI.UI_HELP, false, (int)UIHelp.HelpItem.HI_Chouka);
-        UIHelp kHelpUI = kGo.GetComponent<UIHelp>();
-        m_kRun.Frames(1);
-        Assert.Equal("Drawing cards", kHelpUI.m_kLabelTitle.text);
-        Assert.Equal("Cards are drawn with gold.\nTen draws at once give one more.", kHelpUI.m_kLabelContent.text);
+            // Two lines of 200 in a clip of 300 scroll 100 down: at the top only the down arrow.
+            Assert.False(kHelpUI.m_kPictureUp.activeSelf);
+            Assert.True(kHelpUI.m_kPictureDown.activeSelf);
+            kHelpUI.m_kPanelDrag.clipRange = new Vector4(0f, -60f, 400f, 300f);
+            m_kRun.Frames(1);
+            Assert.True(kHelpUI.m_kPictureUp.activeSelf);
+            Assert.True(kHelpUI.m_kPictureDown.activeSelf);
+            kHelpUI.m_kPanelDrag.clipRange = new Vector4(0f, -150f, 400f, 300f);
+            m_kRun.Frames(1);
+            Assert.True(kHelpUI.m_kPictureUp.activeSelf);
+            Assert.False(kHelpUI.m_kPictureDown.activeSelf);
 
-        // Two lines of 200 in a clip of 300 scroll 100 down: at the top only the down arrow.
-        Assert.False(kHelpUI.m_kPictureUp.activeSelf);
-        Assert.True(kHelpUI.m_kPictureDown.activeSelf);
-        kHelpUI.m_kPanelDrag.clipRange = new Vector4(0f, -60f, 400f, 300f);
-        m_kRun.Frames(1);
-        Assert.True(kHelpUI.m_kPictureUp.activeSelf);
-        Assert.True(kHelpUI.m_kPictureDown.activeSelf);
-        kHelpUI.m_kPanelDrag.clipRange = new Vector4(0f, -150f, 400f, 300f);
-        m_kRun.Frames(1);
-        Assert.True(kHelpUI.m_kPictureUp.activeSelf);
-        Assert.False(kHelpUI.m_kPictureDown.activeSelf);
+            // A topic the table lacks leaves the texts as they were.
+            kHelpUI.ReceiveHelpItem(UIHelp.HelpItem.HI_Count);
+            Assert.Equal("Drawing cards", kHelpUI.m_kLabelTitle.text);
 
-        // A topic the table lacks leaves the texts as they were.
-        kHelpUI.ReceiveHelpItem(UIHelp.HelpItem.HI_Count);
-        Assert.Equal("Drawing cards", kHelpUI.m_kLabelTitle.text);
-
-        // Closing plays the panel's animation back first.
-        Click(kHelpUI.m_kButtonExit);
-        Assert.True(Singleton<UIManager>.Instance().IsUIOpen(FULLSCREENUI.UI_HELP));
-        Assert.True(m_kRun.RunUntil(delegate() { return !Singleton<UIManager>.Instance().IsUIOpen(FULLSCREENUI.UI_HELP); }, 5f));
+            // Closing plays the panel's animation back first.
+            Click(kHelpUI.m_kButtonExit);
+            Assert.True(Singleton<UIManager>.Instance().IsUIOpen(FULLSCREENUI.UI_HELP));
+            Assert.True(m_kRun.RunUntil(delegate() { return !Singleton<UIManager>.Instance().IsUIOpen(FULLSCREENUI.UI_HELP); }, 5f));
+        }
+        finally
+        {
+            if (Singleton<UIManager>.Instance().IsUIOpened(FULLSCREENUI.UI_HELP))
+            {
+                Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_HELP);
+            }
+            PanelPrefab.Drop(strPrefab);
+        }
     }
 
     [Fact]

@@ -97,7 +97,8 @@ public class LuaTests
     public void PanelScriptFollowsItsObjectsLifecycleInItsOwnCopy()
     {
         LoadScripts();
-        object kDestroyedBefore = Mgr.CallStaticFunc("t6_hello.lua", "Global", "t6PanelDestroyed")[0];
+        ScriptAdapter kHello = Mgr.RegisterFile("Lua/", "t6_hello.lua");
+        object kDestroyedBefore = kHello.CallStaticMethod("Global", "t6PanelDestroyed")[0];
         int nDestroyedBefore = kDestroyedBefore == null ? 0 : Convert.ToInt32(kDestroyedBefore);
 
         // As the panel's prefab has it: a spawned script, its parameters set before Start.
@@ -117,7 +118,7 @@ public class LuaTests
         UnityEngine.Object.Destroy(kSecond.gameObject);
         m_kRun.Frames(2);
 
-        Assert.Equal(nDestroyedBefore + 2, Convert.ToInt32(Mgr.CallStaticFunc("t6_hello.lua", "Global", "t6PanelDestroyed")[0]));
+        Assert.Equal(nDestroyedBefore + 2, Convert.ToInt32(kHello.CallStaticMethod("Global", "t6PanelDestroyed")[0]));
         // The last copy gone, the shared script is let go.
         Assert.Null(Mgr.CallFunc("t6_panel.lua", "Start"));
     }
