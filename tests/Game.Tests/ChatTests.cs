@@ -11,7 +11,7 @@ using Xunit;
 public class ChatTests : IDisposable
 {
     GameRun m_kRun;
-    PanelAssets m_kAssets = new PanelAssets();
+    GivenAssets m_kAssets = new GivenAssets();
 
     public ChatTests(GameRun kRun)
     {

@@ -12,7 +12,7 @@ using Xunit;
 public class FriendTests : IDisposable
 {
     GameRun m_kRun;
-    PanelAssets m_kAssets = new PanelAssets();
+    GivenAssets m_kAssets = new GivenAssets();
 
     public FriendTests(GameRun kRun)
     {

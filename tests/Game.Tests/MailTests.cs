@@ -12,7 +12,7 @@ using Xunit;
 public class MailTests : IDisposable
 {
     GameRun m_kRun;
-    PanelAssets m_kAssets = new PanelAssets();
+    GivenAssets m_kAssets = new GivenAssets();
 
     public MailTests(GameRun kRun)
     {

@@ -13,7 +13,7 @@ using Xunit;
 public class NoticeTests : IDisposable
 {
     GameRun m_kRun;
-    PanelAssets m_kAssets = new PanelAssets();
+    GivenAssets m_kAssets = new GivenAssets();
 
     public NoticeTests(GameRun kRun)
     {

@@ -4,23 +4,18 @@ using System.Reflection;
 using UnityEngine;
 
 /// <summary>
-/// The prefabs a test of the player's, mail, chat, friend, notice and city jobs needs, standing
-/// in for the engine assets that are not here: the blank object Resources gives for a missing
-/// prefab gets the panel's component, and every widget and object field of it that the prefab
-/// would have filled gets a child of its own (a GameObject, or one with the field's component).
-/// The prefab is kept under an inactive object, as an asset outside the scene is, so only its
-/// instances wake and run. Disposing gives the blank objects back and takes away what the test
-/// left of the notices, so that the next test finds the game as the start left it.
+/// The prefabs the tests need, standing in for the engine assets that are not here: the blank
+/// object Resources gives for a missing prefab gets the panel's component, and every widget and
+/// object field of it that the prefab would have filled gets a child of its own (a GameObject, or
+/// one with the field's component). The prefab is kept under an inactive object, as an asset
+/// outside the scene is, so only its instances wake and run. A prefab given here stays; one given
+/// through GivenAssets goes with the test.
 /// </summary>
-public class PanelAssets : IDisposable
+public static class PanelAssets
 {
     static GameObject ms_kShelf;
 
-    List<string> m_kGiven = new List<string>();
-    List<GameObject> m_kLeftOver = new List<GameObject>();
-    bool m_bMessageBoxes = false;
-
-    public T Give<T>(string strPath) where T : MonoBehaviour
+    public static T Give<T>(string strPath) where T : MonoBehaviour
     {
         return Give<T>(strPath, null);
     }
@@ -29,7 +24,7 @@ public class PanelAssets : IDisposable
     /// The prefab at strPath with a T on it; kSetup fills what the plain children don't (its items
     /// and their widgets). A prefab already given is kept as it is.
     /// </summary>
-    public T Give<T>(string strPath, Action<T> kSetup) where T : MonoBehaviour
+    public static T Give<T>(string strPath, Action<T> kSetup) where T : MonoBehaviour
     {
         GameObject kPrefab = Prefab(strPath);
         T kPanel = kPrefab.GetComponent<T>();
@@ -50,44 +45,29 @@ public class PanelAssets : IDisposable
     /// The prefab at strPath, as the game's loaders load it (the same cached asset), put away
     /// outside the scene.
     /// </summary>
-    public GameObject Prefab(string strPath)
+    public static GameObject Prefab(string strPath)
     {
         GameObject kPrefab = (GameObject)Resources.Load(strPath);
         if (kPrefab.transform.parent == null)
         {
             kPrefab.transform.parent = Shelf().transform;
         }
-        if (!m_kGiven.Contains(strPath))
-        {
-            m_kGiven.Add(strPath);
-        }
         return kPrefab;
     }
 
     /// <summary>
-    /// Something the game made from a given prefab and keeps (a ticker, a pop-up), taken away
-    /// with the prefabs.
+    /// Gives the blank object back: the next load of strPath is a new blank one.
     /// </summary>
-    public void LeftOver(GameObject kObject)
+    public static void Drop(string strPath)
     {
-        if (kObject != null && !m_kLeftOver.Contains(kObject))
-        {
-            m_kLeftOver.Add(kObject);
-        }
+        GameObject kPrefab = (GameObject)Resources.Load(strPath);
+        Resources.UnloadAsset(kPrefab);
+        UnityEngine.Object.DestroyImmediate(kPrefab);
     }
 
     /// <summary>
-    /// The info system's message boxes (SYSInfoSystem.AddUIMessageNotice): one shows at a time,
-    /// the others wait their turn.
-    /// </summary>
-    public void GiveMessageBoxes()
-    {
-        Give<UIMessageBox>("UI/UI_MessageBox_Prefab");
-        m_bMessageBoxes = true;
-    }
-
-    /// <summary>
-    /// The texts of the message boxes open now, then of those waiting.
+    /// The texts of the info system's message boxes (SYSInfoSystem.AddUIMessageNotice) open now,
+    /// then of those waiting their turn.
     /// </summary>
     public static List<string> Messages()
     {
@@ -112,34 +92,6 @@ public class PanelAssets : IDisposable
         }
         Singleton<UIManager>.Instance().OnCloseMessageUI();
         SYSInfoSystem.Instance().SetShowUIManage(false);
-    }
-
-    /// <summary>
-    /// The news ticker at the top of the screen (UIManager.ShowNoticeUI), which UIManager makes
-    /// once: a ticker made before it had its prefab is a blank object, and goes, so that the next
-    /// notice makes it again from the prefab.
-    /// </summary>
-    public void GiveTicker()
-    {
-        Give<UINotice>("UI/UI_NOTICE_Prefab");
-        GameObject kBlank = GameObject.Find("UI_NOTICE_Prefab(Clone)");
-        if (kBlank != null && kBlank.GetComponent<UINotice>() == null)
-        {
-            UnityEngine.Object.DestroyImmediate(kBlank);
-        }
-    }
-
-    /// <summary>
-    /// The ticker while it shows something (it hides itself when it has nothing left).
-    /// </summary>
-    public UINotice Ticker()
-    {
-        UINotice kTicker = (UINotice)UnityEngine.Object.FindObjectOfType(typeof(UINotice));
-        if (kTicker != null)
-        {
-            LeftOver(kTicker.gameObject);
-        }
-        return kTicker;
     }
 
     /// <summary>
@@ -190,27 +142,6 @@ public class PanelAssets : IDisposable
         return (T)Part(kParent, strName, typeof(T));
     }
 
-    public void Dispose()
-    {
-        if (m_bMessageBoxes)
-        {
-            CloseMessages();
-        }
-        foreach (GameObject kObject in m_kLeftOver)
-        {
-            if (kObject != null)
-            {
-                UnityEngine.Object.DestroyImmediate(kObject);
-            }
-        }
-        foreach (string strPath in m_kGiven)
-        {
-            GameObject kPrefab = (GameObject)Resources.Load(strPath);
-            Resources.UnloadAsset(kPrefab);
-            UnityEngine.Object.DestroyImmediate(kPrefab);
-        }
-    }
-
     static bool IsPart(Type kType)
     {
         return kType == typeof(GameObject) || (typeof(Component).IsAssignableFrom(kType) && !kType.IsAbstract && kType != typeof(Transform));
@@ -247,6 +178,106 @@ public class PanelAssets : IDisposable
             UnityEngine.Object.DontDestroyOnLoad(ms_kShelf);
         }
         return ms_kShelf;
+    }
+}
+
+/// <summary>
+/// The prefabs one test gives (PanelAssets), taken away with what the test left of them when it
+/// is disposed: message boxes closed and forgotten, the ticker and pop-ups the game made from them
+/// gone, the blank objects given back, so that the next test finds the game as the start left it.
+/// </summary>
+public class GivenAssets : IDisposable
+{
+    List<string> m_kGiven = new List<string>();
+    List<GameObject> m_kLeftOver = new List<GameObject>();
+    bool m_bMessageBoxes = false;
+
+    public T Give<T>(string strPath) where T : MonoBehaviour
+    {
+        return Give<T>(strPath, null);
+    }
+
+    public T Give<T>(string strPath, Action<T> kSetup) where T : MonoBehaviour
+    {
+        Prefab(strPath);
+        return PanelAssets.Give<T>(strPath, kSetup);
+    }
+
+    public GameObject Prefab(string strPath)
+    {
+        if (!m_kGiven.Contains(strPath))
+        {
+            m_kGiven.Add(strPath);
+        }
+        return PanelAssets.Prefab(strPath);
+    }
+
+    /// <summary>
+    /// Something the game made from a given prefab and keeps (a ticker, a pop-up), taken away
+    /// with the prefabs.
+    /// </summary>
+    public void LeftOver(GameObject kObject)
+    {
+        if (kObject != null && !m_kLeftOver.Contains(kObject))
+        {
+            m_kLeftOver.Add(kObject);
+        }
+    }
+
+    /// <summary>
+    /// The info system's message boxes: one shows at a time, the others wait their turn.
+    /// </summary>
+    public void GiveMessageBoxes()
+    {
+        Give<UIMessageBox>("UI/UI_MessageBox_Prefab");
+        m_bMessageBoxes = true;
+    }
+
+    /// <summary>
+    /// The news ticker at the top of the screen (UIManager.ShowNoticeUI), which UIManager makes
+    /// once: a ticker made before it had its prefab is a blank object, and goes, so that the next
+    /// notice makes it again from the prefab.
+    /// </summary>
+    public void GiveTicker()
+    {
+        Give<UINotice>("UI/UI_NOTICE_Prefab");
+        GameObject kBlank = GameObject.Find("UI_NOTICE_Prefab(Clone)");
+        if (kBlank != null && kBlank.GetComponent<UINotice>() == null)
+        {
+            UnityEngine.Object.DestroyImmediate(kBlank);
+        }
+    }
+
+    /// <summary>
+    /// The ticker while it shows something (it hides itself when it has nothing left).
+    /// </summary>
+    public UINotice Ticker()
+    {
+        UINotice kTicker = (UINotice)UnityEngine.Object.FindObjectOfType(typeof(UINotice));
+        if (kTicker != null)
+        {
+            LeftOver(kTicker.gameObject);
+        }
+        return kTicker;
+    }
+
+    public void Dispose()
+    {
+        if (m_bMessageBoxes)
+        {
+            PanelAssets.CloseMessages();
+        }
+        foreach (GameObject kObject in m_kLeftOver)
+        {
+            if (kObject != null)
+            {
+                UnityEngine.Object.DestroyImmediate(kObject);
+            }
+        }
+        foreach (string strPath in m_kGiven)
+        {
+            PanelAssets.Drop(strPath);
+        }
     }
 }
 

@@ -13,7 +13,7 @@ using Xunit;
 public class PlayerTests : IDisposable
 {
     GameRun m_kRun;
-    PanelAssets m_kAssets = new PanelAssets();
+    GivenAssets m_kAssets = new GivenAssets();
 
     public PlayerTests(GameRun kRun)
     {
