@@ -241,4 +241,68 @@ public class ChatTests : IDisposable
         Assert.Equal("Liu has taken Xuchang.", kShown.strContent);
         Assert.Equal("[FFFF00][" + ConstString.UI_Chat_Title01 + "][-]Liu has taken Xuchang.", Singleton<SYSChat>.Instance().FormatMsg(kShown));
     }
+
+    void RecordBest(int nBest)
+    {
+        ReservedAsset kReserved = new ReservedAsset();
+        kReserved.reservedint32.Add(nBest);
+        m_kRun.Server.Push((int)ProtocolType.SC_RESERVED_ASSET, kReserved);
+        Assert.True(m_kRun.RunUntil(delegate() { return PlayerData.Instance().GetReservedInt32Value(0) == nBest; }));
+    }
+
+    /// <summary>
+    /// Types the text into the chat screen and presses its send button; tells whether a message
+    /// went to the server.
+    /// </summary>
+    bool Press(UIChat kScreen, string strText)
+    {
+        int nSent = m_kRun.ReceivedCount(ProtocolType.CHAT_MSG);
+        kScreen.m_kWordInput.text = strText;
+        m_kRun.Frames(1);
+        UIEventListener.Get(kScreen.m_kBtnSendTextMsg).onClick(kScreen.m_kBtnSendTextMsg);
+        return m_kRun.RunUntil(delegate() { return m_kRun.ReceivedCount(ProtocolType.CHAT_MSG) > nSent; }, 0.5f);
+    }
+
+    [Fact]
+    public void TheChatScreensSendButtonKeepsTheWorldForTheStrongAndAsksForAFewWords()
+    {
+        StartData.Login(m_kRun);
+        m_kAssets.GiveMessageBoxes();
+        PanelAssets.CloseMessages();
+        m_kAssets.Give<UIChat>("UI/UI_Chat_Prefab", delegate(UIChat kChat)
+        {
+            PanelAssets.Fill(kChat.m_kChannelItem.AddComponent<UIChatChannelItem>());
+            PanelAssets.Fill(kChat.m_kChatMsgPanel.AddComponent<UIChatContentPanel>());
+        });
+        Singleton<SYSChat>.Instance().SetLastWorldChatTime(0);
+
+        // the main screen's chat button
+        UIChat kScreen = Singleton<UIManager>.Instance().ShowUI(FULLSCREENUI.UI_CHAT, false).GetComponent<UIChat>();
+        kScreen.SetDefaultChannel(EChatMsgType.CMT_World, 0);
+        m_kRun.Frames(2);
+        try
+        {
+            // the world is for a recorded power of 4900 and more; the start's player has 1
+            Assert.False(Press(kScreen, "hello"));
+            Assert.Equal(new string[] { ConstString.Chat_DisableWorld }, PanelAssets.Messages().ToArray());
+            PanelAssets.CloseMessages();
+
+            RecordBest(5000);
+            Assert.False(Press(kScreen, "   "));
+            Assert.False(Press(kScreen, new string('a', 101)));
+            Assert.Equal(new string[] { ConstString.Chat_EmptyInput, ConstString.Chat_WordNumLimit }, PanelAssets.Messages().ToArray());
+            Assert.True(Press(kScreen, "hello\nall"));
+            Assert.Equal("helloall", m_kRun.Received<sanguoprotocol.ChatMsg>(ProtocolType.CHAT_MSG)[m_kRun.ReceivedCount(ProtocolType.CHAT_MSG) - 1].strContent);
+            // and the cooldown holds the next back, without a word
+            m_kRun.Frames(1);
+            Assert.False(Press(kScreen, "again"));
+            Assert.Equal(2, PanelAssets.Messages().Count);
+        }
+        finally
+        {
+            Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_CHAT);
+            Singleton<SYSChat>.Instance().SetLastWorldChatTime(0);
+            RecordBest(1);
+        }
+    }
 }

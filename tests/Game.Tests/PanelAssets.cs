@@ -66,13 +66,14 @@ public static class PanelAssets
     }
 
     /// <summary>
-    /// The texts of the info system's message boxes (SYSInfoSystem.AddUIMessageNotice) open now,
-    /// then of those waiting their turn.
+    /// The texts of the info system's message boxes (SYSInfoSystem.AddUIMessageNotice) shown since
+    /// the last CloseMessages (a simple one closes itself after two seconds), then of those
+    /// waiting their turn.
     /// </summary>
     public static List<string> Messages()
     {
         List<string> kTexts = new List<string>();
-        foreach (UIMessageBox kBox in UnityEngine.Object.FindObjectsOfType(typeof(UIMessageBox)))
+        foreach (UIMessageBox kBox in MessageBoxRecorder.ms_kShown)
         {
             kTexts.Add(kBox.m_mainMessage.text);
         }
@@ -81,7 +82,7 @@ public static class PanelAssets
     }
 
     /// <summary>
-    /// No message box open or waiting.
+    /// No message box open or waiting, and none shown so far.
     /// </summary>
     public static void CloseMessages()
     {
@@ -90,6 +91,7 @@ public static class PanelAssets
         {
             UnityEngine.Object.DestroyImmediate(kBox.gameObject);
         }
+        MessageBoxRecorder.ms_kShown.Clear();
         Singleton<UIManager>.Instance().OnCloseMessageUI();
         SYSInfoSystem.Instance().SetShowUIManage(false);
     }
@@ -229,7 +231,11 @@ public class GivenAssets : IDisposable
     /// </summary>
     public void GiveMessageBoxes()
     {
-        Give<UIMessageBox>("UI/UI_MessageBox_Prefab");
+        GameObject kPrefab = Give<UIMessageBox>("UI/UI_MessageBox_Prefab").gameObject;
+        if (kPrefab.GetComponent<MessageBoxRecorder>() == null)
+        {
+            kPrefab.AddComponent<MessageBoxRecorder>();
+        }
         m_bMessageBoxes = true;
     }
 
@@ -278,6 +284,20 @@ public class GivenAssets : IDisposable
         {
             PanelAssets.Drop(strPath);
         }
+    }
+}
+
+/// <summary>
+/// Put on the message box's prefab by the tests: each box made from it is noted as it is made,
+/// so that its text can be read after it has closed.
+/// </summary>
+public class MessageBoxRecorder : MonoBehaviour
+{
+    public static List<UIMessageBox> ms_kShown = new List<UIMessageBox>();
+
+    void Awake()
+    {
+        ms_kShown.Add(GetComponent<UIMessageBox>());
     }
 }
 
