@@ -13,7 +13,8 @@ public class UILabel : UIWidget
         Outline,
     }
 
-    UIFont mFont;
+    // kept when the label is copied (Instantiate, NGUITools.AddChild), as a prefab's label keeps its font
+    [SerializeField] UIFont mFont;
     string mText = string.Empty;
     int mMaxLineWidth = 0;
     int mMaxLineCount = 0;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using sanguoprotocol;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 /// <summary>
@@ -303,6 +304,43 @@ public class ChatTests : IDisposable
             Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_CHAT);
             Singleton<SYSChat>.Instance().SetLastWorldChatTime(0);
             RecordBest(1);
+        }
+    }
+
+    [Fact]
+    public void TheMainScreensChatStripShowsTheNewestMessages()
+    {
+        StartData.Login(m_kRun);
+        // the strip is a part of the main screen, as the town scene has it, with its font
+        GameObject kStrip = new GameObject("MainChat");
+        kStrip.SetActive(false);
+        UIMainChatPanel kPanel = kStrip.AddComponent<UIMainChatPanel>();
+        PanelAssets.Fill(kPanel);
+        kPanel.m_kChatItem.m_kPanelChat = kPanel;
+        PanelAssets.Fill(kPanel.m_kChatItem);
+        kPanel.m_kChatItem.m_kLabContent.font = PanelAssets.Child<UIFont>(kStrip, "Font");
+        kPanel.m_kPanelConfig.m_kMainPanel = kPanel;
+        PanelAssets.Fill(kPanel.m_kPanelConfig);
+        kStrip.SetActive(true);
+        try
+        {
+            m_kRun.Server.Push((int)ProtocolType.CHAT_MSG, Said(EChatMsgType.Chat_World, 20030, "Cao", "to the strip"));
+            UIMainChatContentItem kNewest = null;
+            Assert.True(m_kRun.RunUntil(delegate()
+            {
+                kNewest = null;
+                foreach (UIMainChatContentItem kItem in kPanel.m_kMainChatContentList)
+                {
+                    kNewest = kItem.gameObject.activeSelf ? kItem : kNewest;
+                }
+                return kNewest != null && kNewest.m_kLabContent.text.EndsWith("to the strip");
+            }));
+            Assert.Equal("[73ff72][World][-][f3c600]Cao:[-]to the strip", kNewest.m_kLabContent.text);
+            Assert.Equal(Singleton<SYSChat>.Instance().GetMainChatMsg().Count, System.Array.FindAll(kPanel.m_kMainChatContentList.ToArray(), delegate(UIMainChatContentItem kItem) { return kItem.gameObject.activeSelf; }).Length);
+        }
+        finally
+        {
+            Object.Destroy(kStrip);
         }
     }
 }
