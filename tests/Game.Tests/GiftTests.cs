@@ -62,8 +62,9 @@ public class GiftTests : IDisposable
     {
         SCGiftPackgeAsset kAsset = new SCGiftPackgeAsset();
         kAsset.giftItems = new List<SCGiftPackageItem>(arrItems);
+        SCGiftPackgeAsset kOld = Gifts.GetGiftAsset();
         m_kRun.Server.Push((int)ProtocolType.SC_GIFT_PACKAGE, kAsset);
-        Assert.True(m_kRun.RunUntil(delegate() { return Gifts.GetGiftAsset() != null && Gifts.GetGiftAsset().giftItems.Count == arrItems.Length; }));
+        Assert.True(m_kRun.RunUntil(delegate() { return Gifts.GetGiftAsset() != kOld; }));
     }
 
     static SCGiftPackageItem Item(int nID, uint nBought, bool bOffered)
