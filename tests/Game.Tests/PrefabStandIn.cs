@@ -5,8 +5,9 @@ using UnityEngine;
 /// A prefab the game loads, as a test makes it (prefabs are engine assets and are not here): the
 /// blank object Resources gives for the path, with the script the game looks for on it and a child
 /// object (with the widget asked for) for each public object field of the script. The wait overlay
-/// (UIBaffle), which the systems load before they send a request, is one. Drop gives the blank
-/// object back.
+/// (UIBaffle), which the systems load before they send a request, is one. A prefab's scripts do
+/// not run, only its instances': it is kept under an inactive holder. Drop gives the blank object
+/// back.
 /// </summary>
 public static class PrefabStandIn
 {
@@ -19,7 +20,9 @@ public static class PrefabStandIn
         {
             return kPrefab;
         }
-        kPrefab.SetActive(false);
+        GameObject kHolder = new GameObject("Prefab " + strPath);
+        kHolder.SetActive(false);
+        kPrefab.transform.parent = kHolder.transform;
         T kScript = kPrefab.AddComponent<T>();
         foreach (FieldInfo kField in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
         {
@@ -33,7 +36,6 @@ public static class PrefabStandIn
             kChild.transform.parent = kPrefab.transform;
             kField.SetValue(kScript, bObject ? (object)kChild : kChild.AddComponent(kField.FieldType));
         }
-        kPrefab.SetActive(true);
         return kPrefab;
     }
 
@@ -46,6 +48,10 @@ public static class PrefabStandIn
     {
         GameObject kPrefab = (GameObject)Resources.Load(strPath);
         Resources.UnloadAsset(kPrefab);
+        if (kPrefab.transform.parent != null)
+        {
+            Object.Destroy(kPrefab.transform.parent.gameObject);
+        }
         Object.Destroy(kPrefab);
     }
 }
