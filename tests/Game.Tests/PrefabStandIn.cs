@@ -1,13 +1,15 @@
+using System;
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
 /// <summary>
 /// A prefab the game loads, as a test makes it (prefabs are engine assets and are not here): the
 /// blank object Resources gives for the path, with the script the game looks for on it and a child
-/// object (with the widget asked for) for each public object field of the script. The wait overlay
-/// (UIBaffle), which the systems load before they send a request, is one. A prefab's scripts do
-/// not run, only its instances': it is kept under an inactive holder. Drop gives the blank object
-/// back.
+/// object (with the widget or page asked for) for each public object field of the script. The
+/// wait overlay (UIBaffle), which the systems load before they send a request, is one. A prefab's
+/// scripts do not run, only its instances': it is kept under an inactive holder. Drop gives the
+/// blank object back.
 /// </summary>
 public static class PrefabStandIn
 {
@@ -22,21 +24,57 @@ public static class PrefabStandIn
         }
         GameObject kHolder = new GameObject("Prefab " + strPath);
         kHolder.SetActive(false);
+        UnityEngine.Object.DontDestroyOnLoad(kHolder);
         kPrefab.transform.parent = kHolder.transform;
         T kScript = kPrefab.AddComponent<T>();
-        foreach (FieldInfo kField in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
+        Fill(kScript, new List<MonoBehaviour>(), 0);
+        return kPrefab;
+    }
+
+    /// <summary>
+    /// A child object for each public object field of the script; the game's own scripts among
+    /// them get theirs too, and a field that names a script above them is that script (a page's
+    /// link back to its screen).
+    /// </summary>
+    static void Fill(MonoBehaviour kScript, List<MonoBehaviour> kAbove, int nDepth)
+    {
+        kAbove.Add(kScript);
+        foreach (FieldInfo kField in kScript.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
         {
-            bool bObject = kField.FieldType == typeof(GameObject);
-            bool bWidget = typeof(Component).IsAssignableFrom(kField.FieldType) && !kField.FieldType.IsAbstract;
+            Type kType = kField.FieldType;
+            bool bObject = kType == typeof(GameObject);
+            bool bWidget = typeof(Component).IsAssignableFrom(kType) && !kType.IsAbstract;
             if (!bObject && !bWidget)
             {
                 continue;
             }
+            MonoBehaviour kLink = null;
+            foreach (MonoBehaviour kUp in kAbove)
+            {
+                if (kType.IsAssignableFrom(kUp.GetType()))
+                {
+                    kLink = kUp;
+                }
+            }
+            if (kLink != null)
+            {
+                kField.SetValue(kScript, kLink);
+                continue;
+            }
             GameObject kChild = new GameObject(kField.Name);
-            kChild.transform.parent = kPrefab.transform;
-            kField.SetValue(kScript, bObject ? (object)kChild : kChild.AddComponent(kField.FieldType));
+            kChild.transform.parent = kScript.transform;
+            if (bObject)
+            {
+                kField.SetValue(kScript, kChild);
+                continue;
+            }
+            Component kPart = kChild.AddComponent(kType);
+            kField.SetValue(kScript, kPart);
+            if (kPart is MonoBehaviour && kType.Assembly == typeof(UIBaffle).Assembly && nDepth < 2)
+            {
+                Fill((MonoBehaviour)kPart, new List<MonoBehaviour>(kAbove), nDepth + 1);
+            }
         }
-        return kPrefab;
     }
 
     public static void AddWaitOverlay()
@@ -50,8 +88,8 @@ public static class PrefabStandIn
         Resources.UnloadAsset(kPrefab);
         if (kPrefab.transform.parent != null)
         {
-            Object.Destroy(kPrefab.transform.parent.gameObject);
+            UnityEngine.Object.Destroy(kPrefab.transform.parent.gameObject);
         }
-        Object.Destroy(kPrefab);
+        UnityEngine.Object.Destroy(kPrefab);
     }
 }
