@@ -206,4 +206,69 @@ public class DispatchTests : IDisposable
         Dispatch.OnReqDispatchEventRecord();
         Assert.True(m_kRun.RunUntil(delegate() { return Dispatch.GetDispatchEventRecord() != null; }));
     }
+
+    /// <summary>
+    /// A dispatched general walking on the dispatch map (DispatchNPCAI, as the map's prefab has it:
+    /// five models by kind, a name, a speech bubble, an event flag and a sleep mark).
+    /// </summary>
+    DispatchNPCAI MakeGeneralOnMap(GameObject kMap)
+    {
+        GameObject kObj = new GameObject("General");
+        kObj.transform.parent = kMap.transform;
+        DispatchNPCAI kGeneral = kObj.AddComponent<DispatchNPCAI>();
+        kGeneral.m_kLabName = new GameObject("Name").AddComponent<UILabel>();
+        kGeneral.m_kEventFlag = new GameObject("EventFlag");
+        kGeneral.m_kSleep = new GameObject("Sleep");
+        GameObject kDialog = new GameObject("Dialog");
+        NPCDialog kBubble = kDialog.AddComponent<NPCDialog>();
+        kBubble.m_kLabDialog = new GameObject("Text").AddComponent<UILabel>();
+        kBubble.m_kBg = new GameObject("Bg").AddComponent<UISprite>();
+        kGeneral.m_kDialog = kDialog;
+        for (int i = 0; i < kGeneral.m_kCardType.Length; i++)
+        {
+            GameObject kModel = new GameObject("Model" + i);
+            kModel.AddComponent<Animation>();
+            kModel.transform.parent = kMap.transform;
+            kModel.SetActive(false);
+            kGeneral.m_kCardType[i] = kModel;
+        }
+        return kGeneral;
+    }
+
+    [Fact]
+    public void AGeneralOnTheMapTalksWhenTappedAndOnceHeldAtHisEventOpensTheEventScreen()
+    {
+        LoginWithGenerals();
+        GameObject kMap = new GameObject("DispatchMap");
+        try
+        {
+            DispatchNPCAI kGeneral = MakeGeneralOnMap(kMap);
+            kGeneral.SetData(2, 2, 2401);
+            Assert.Equal("Guan Yu", kGeneral.m_kLabName.text);
+            Assert.NotNull(kGeneral.m_kNpc);
+            Vector3 kAt = kGeneral.transform.localPosition;
+            Assert.InRange(kAt.x, -450f, 450f);
+            Assert.InRange(kAt.y, -260f, 180f);
+            Assert.Equal(-50f, kAt.z);
+
+            // walking about, he says one of his kind's lines (Guan Yu is of the first kind)
+            kGeneral.gameObject.SendMessage("OnClick");
+            Assert.True(kGeneral.m_kDialog.activeSelf);
+            Assert.Equal("A wise ruler sends them.", kGeneral.m_kDialog.GetComponent<NPCDialog>().m_kLabDialog.text);
+
+            // held at the event's place, he turns to the event and faces the player
+            kGeneral.SetFrozen(new Vector3(100f, 50f, 0f));
+            Assert.Equal(new Vector3(117f, 33f, -50f), kGeneral.transform.localPosition);
+            Assert.True(m_kRun.RunUntil(delegate() { return kGeneral.m_kNpc.transform.localRotation.w == 0f; }), "the general did not turn to his event");
+            kGeneral.gameObject.SendMessage("OnClick");
+            UIEvent kScreen = UnityEngine.Object.FindObjectOfType<UIEvent>();
+            Assert.NotNull(kScreen);
+            Assert.Equal(2, kScreen.GetDispatchGuid());
+            Assert.Equal("Bandits on the road", kScreen.GetEventName());
+        }
+        finally
+        {
+            UnityEngine.Object.Destroy(kMap);
+        }
+    }
 }
