@@ -32,6 +32,20 @@ public static class PrefabStandIn
     }
 
     /// <summary>
+    /// An object of the scene with the script and its parts, as a panel's template item is (a
+    /// store item, say, which the panel clones).
+    /// </summary>
+    public static T Make<T>(string strName) where T : MonoBehaviour
+    {
+        GameObject kObj = new GameObject(strName);
+        kObj.SetActive(false);
+        T kScript = kObj.AddComponent<T>();
+        Fill(kScript, new List<MonoBehaviour>(), 0);
+        kObj.SetActive(true);
+        return kScript;
+    }
+
+    /// <summary>
     /// A child object for each public object field of the script; the game's own scripts among
     /// them get theirs too, and a field that names a script above them is that script (a page's
     /// link back to its screen).

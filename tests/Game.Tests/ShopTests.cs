@@ -7,9 +7,10 @@ using Xunit;
 /// <summary>
 /// Shops, store and purchases (SYSShopSystem, SdkInterface): a real-money offer is ordered on the
 /// game server (MG_CG_REQ_BUY), whose order (MG_CG_RLT_BUY) goes to the platform SDK, which
-/// answers unpaid; in-game offers are bought with game event 23 answering. Goods 2101-2104 of
-/// CSVShopMoney are this test's: 2101 and 2102 sell on this platform (6 and 30), 2103 on another,
-/// 2104 for nothing.
+/// answers unpaid; in-game offers are bought with game event 23 answering. A store item (UIStoreItem)
+/// asks to confirm, then buys. Goods 2101-2104 of CSVShopMoney are this test's: 2101 and 2102 sell
+/// on this platform (6 and 30), 2103 on another, 2104 for nothing; and offer 2101 of CSVShop (10
+/// military orders for 500 money).
 /// </summary>
 [Collection("Game")]
 public class ShopTests : IDisposable
@@ -22,10 +23,13 @@ public class ShopTests : IDisposable
     List<object[]> m_kOrders = new List<object[]>();
     Func<string, string, object[], object> m_kDevice;
 
+    const string ConfirmBox = "UI/UI_MessageBox_Confirm_Prefab";
+
     public ShopTests(GameRun kRun)
     {
         m_kRun = kRun;
         PrefabStandIn.AddWaitOverlay();
+        PrefabStandIn.Add<UIMessageBoxConfirm>(ConfirmBox);
         m_kDevice = AndroidJavaObject.Device;
         AndroidJavaObject.Device = delegate(string strClass, string strMethod, object[] kArgs)
         {
@@ -40,12 +44,44 @@ public class ShopTests : IDisposable
     public void Dispose()
     {
         AndroidJavaObject.Device = m_kDevice;
+        foreach (UIStoreItem kItem in UnityEngine.Object.FindObjectsOfType<UIStoreItem>())
+        {
+            UnityEngine.Object.Destroy(kItem.gameObject);
+        }
+        PrefabStandIn.Drop(ConfirmBox);
         PrefabStandIn.Drop(PrefabStandIn.WaitOverlay);
     }
 
     SYSShopSystem Shop
     {
         get { return Singleton<SYSShopSystem>.Instance(); }
+    }
+
+    /// <summary>
+    /// A store's item showing one offer (the store fills its items so; its prefab gives the item its
+    /// store type).
+    /// </summary>
+    UIStoreItem StoreItem(EStoreType eStore, int nIndex)
+    {
+        UIStoreItem kItem = PrefabStandIn.Make<UIStoreItem>("StoreItem" + nIndex);
+        kItem.m_nType = (int)eStore;
+        kItem.m_kTextureNumberTitle.m_kNumSprite.spriteName = "0";
+        kItem.SetData(eStore, nIndex);
+        return kItem;
+    }
+
+    /// <summary>
+    /// Taps the item and confirms in the box it asks with.
+    /// </summary>
+    void TapAndConfirm(UIStoreItem kItem)
+    {
+        kItem.gameObject.SendMessage("OnClick");
+        UIMessageBoxConfirm kBox = UnityEngine.Object.FindObjectOfType<UIMessageBoxConfirm>();
+        Assert.NotNull(kBox);
+        Assert.Equal(ConstString.UI_Store_Comfirm, kBox.m_message.text);
+        m_kRun.Frames(1);
+        kBox.m_confirmBtn.SendMessage("OnClick");
+        m_kRun.Frames(1);
     }
 
     CSReqBuyGoods LastBuy()
@@ -73,8 +109,8 @@ public class ShopTests : IDisposable
         int nGold = SYSInfoSystem.Instance().GetGoldCoin();
         int nSent = m_kRun.ReceivedCount(ProtocolType.MG_CG_REQ_BUY);
 
-        // what the store's real-money offer sends when confirmed
-        Shop.SendBuyMoneyReq(2102, 1, " ");
+        // the store's real-money offer, tapped and confirmed
+        TapAndConfirm(StoreItem(EStoreType.EST_Money, 2102));
         Assert.True(m_kRun.RunUntil(delegate() { return m_kRun.ReceivedCount(ProtocolType.MG_CG_REQ_BUY) > nSent; }));
         CSReqBuyGoods kBuy = LastBuy();
         Assert.Equal(2102, kBuy.iGoodsId);
@@ -138,6 +174,31 @@ public class ShopTests : IDisposable
     }
 
     [Fact]
+    public void AnInGameOfferIsBoughtOnceConfirmedAndNotAgain()
+    {
+        m_kRun.Login();
+        try
+        {
+            PushBought();
+            UIStoreItem kItem = StoreItem(EStoreType.EST_Order, 2101);
+            int nSent = m_kRun.ReceivedCount(ProtocolType.CS_REQ_SHOP_BUY);
+            TapAndConfirm(kItem);
+            Assert.True(m_kRun.RunUntil(delegate() { return Shop.GetUsedGoods().Contains(2101); }), "the offer was not bought");
+            Assert.Equal(new List<int> { 2101, (int)EStoreType.EST_Order }, m_kRun.Received<GameEvent>(ProtocolType.CS_REQ_SHOP_BUY)[nSent].intparam);
+
+            // bought: the item refuses and asks nothing of the server
+            TapAndConfirm(kItem);
+            Assert.True(ServerEvents.TakeNotice(ConstString.BoughtAlready));
+            m_kRun.Frames(5);
+            Assert.Equal(nSent + 1, m_kRun.ReceivedCount(ProtocolType.CS_REQ_SHOP_BUY));
+        }
+        finally
+        {
+            PushBought();
+        }
+    }
+
+    [Fact]
     public void GoodsBoughtInTheGameAreKeptExceptHeroOffers()
     {
         m_kRun.Login();
@@ -151,7 +212,7 @@ public class ShopTests : IDisposable
             Assert.True(m_kRun.RunUntil(delegate() { return Shop.GetUsedGoods().Contains(5); }));
             BuyInGame(5, EStoreType.EST_Order);
             BuyInGame(7, EStoreType.EST_Hero);
-            Assert.True(m_kRun.RunUntil(delegate() { return m_kRun.ReceivedCount(ProtocolType.CS_REQ_SHOP_BUY) > 0 && PlayerData.Instance().GetDataObject<GameEvent>(DataTypeIndex.DTI_ShopGameGoods).intparam.Contains(7); }));
+            Assert.True(m_kRun.RunUntil(delegate() { return PlayerData.Instance().GetDataObject<GameEvent>(DataTypeIndex.DTI_ShopGameGoods).intparam.Contains(7); }));
             Assert.Equal(new List<int> { 3, 5 }, Shop.GetUsedGoods());
         }
         finally
