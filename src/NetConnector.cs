@@ -92,7 +92,7 @@ public class NetConnector
         m_bConnect = true;
         m_bPDisconnect = false;
         // Starts the read loop; each DoRead schedules the next read.
-        m_kSocket.GetStream().BeginRead(m_kReadBuffer.m_bytes, 0, NetworkDef.ms_nBufferSize, new AsyncCallback(DoRead), null);
+        m_kSocket.GetStream().BeginRead(m_kReadBuffer.m_bytes, 0, NetworkDef.ms_nBufferSize, new AsyncCallback(DoRead), m_kSocket);
         return true;
     }
 
@@ -164,6 +164,12 @@ public class NetConnector
     /// </summary>
     void DoRead(IAsyncResult ar)
     {
+        // A read begun on a link since closed (Disconnect, then a new ConnectHost) is not this
+        // link's: taking it as this link's end would drop the new link.
+        if (ar.AsyncState != m_kSocket)
+        {
+            return;
+        }
 
         try
         {
@@ -189,7 +195,7 @@ public class NetConnector
             // this buffer.
             m_kReciever.CopyBuffer(m_kReadBuffer);
             
-            m_kSocket.GetStream().BeginRead(m_kReadBuffer.m_bytes, 0, NetworkDef.ms_nBufferSize, new AsyncCallback(DoRead), null);
+            m_kSocket.GetStream().BeginRead(m_kReadBuffer.m_bytes, 0, NetworkDef.ms_nBufferSize, new AsyncCallback(DoRead), m_kSocket);
         }
         catch
         {
