@@ -134,7 +134,8 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
         if (kOld != null)
         {
             Game.Instance().SetBattlefield(null);
-            UnityEngine.Object.Destroy(kOld.gameObject);
+            // at once: it must not play another frame in the new scene
+            UnityEngine.Object.DestroyImmediate(kOld.gameObject);
         }
         if (eLevel != ELevel.LVL_BattleField_0 && eLevel != ELevel.LVL_BattleField_1)
         {

@@ -44,6 +44,9 @@ public class Scenario
     public static readonly JsonSerializerOptions ms_kJson = new JsonSerializerOptions
     {
         IncludeFields = true,
+        // messages are their fields; a read-only property (Vector3.normalized in a WarriorDesc)
+        // would recurse without end
+        IgnoreReadOnlyProperties = true,
         NumberHandling = JsonNumberHandling.AllowReadingFromString,
         ReadCommentHandling = JsonCommentHandling.Skip,
         AllowTrailingCommas = true,

@@ -1,0 +1,114 @@
+using System.Collections.Generic;
+using sanguoprotocol;
+using UnityEngine;
+using Xunit;
+
+[Collection("Game")]
+public class BattleTests
+{
+    GameRun m_kRun;
+
+    public BattleTests(GameRun kRun)
+    {
+        m_kRun = kRun;
+    }
+
+    /// <summary>
+    /// What the formation screen's fight button sends for a campaign level (UIBuzhenMain.Fight;
+    /// the screen is a prefab): the battle request. The battle then plays on its battlefield until
+    /// the result screen is up.
+    /// </summary>
+    UIBattleResult FightLevel(int nLevel)
+    {
+        m_kRun.Login();
+        BattleScene.Prepare();
+        CSBattle kMsg = new CSBattle();
+        kMsg.prototype = 7;
+        kMsg.battleType = (int)EBattleType.EBT_PVE;
+        kMsg.battleValue = nLevel;
+        Game.Instance().GetNetMsgSender().Send(kMsg, ProtocolType.CS_BATTLE);
+        Assert.True(m_kRun.RunUntil(delegate() { return Game.Instance().GetBattlefield() != null; }), "the battle scene did not load");
+        UIBattleResult kResult = null;
+        Assert.True(m_kRun.RunUntil(delegate()
+        {
+            kResult = (UIBattleResult)Object.FindObjectOfType(typeof(UIBattleResult));
+            return kResult != null;
+        }, 60), "the battle did not end with its result screen");
+        return kResult;
+    }
+
+    /// <summary>
+    /// The result screen's OK button, then the way back to the city the battle started from.
+    /// </summary>
+    void CloseResult()
+    {
+        MessageHelper.Broadcast(MessageName.MN_BattleResultUIClose);
+        Assert.True(m_kRun.RunUntil(delegate() { return Game.Instance().GetCurScene() == ELevel.LVL_Town && !Game.Instance().IsLoadingScene(); }), "the battle did not return to the city");
+        Assert.Null(Game.Instance().GetBattlefield());
+    }
+
+    static int ShownStars(UIBattleResult kResult)
+    {
+        int nStars = 0;
+        foreach (UISprite kStar in kResult.m_kWinStars)
+        {
+            if (kStar.gameObject.activeSelf)
+            {
+                nStars++;
+            }
+        }
+        return nStars;
+    }
+
+    [Fact]
+    public void LevelBattleIsSetUpFromTheAnswerFoughtToAWinnerAndReported()
+    {
+        int nReports = m_kRun.ReceivedCount(ProtocolType.CS_REAL_BATTLE_INFO);
+        UIBattleResult kResult = FightLevel(0);
+
+        // The player's side came with the answer, the enemy from the level's table row.
+        SYSBattleSystem kBattle = Singleton<SYSBattleSystem>.Instance();
+        Assert.Equal("pve-battle", kBattle.m_kBattleData.id);
+        Assert.Equal(90f, kBattle.GetBattleWarrior(ESide.SIDE_Red)[0].fForce);
+        Assert.Equal(10001, kBattle.GetBattleWarrior(ESide.SIDE_Blue)[0].csvid);
+        Assert.Equal(0, kBattle.GetCurLevelID());
+
+        // The stronger red side won, the result screen shows the win and its stars.
+        int nStars = 0, nTroopScore = 0, nMiliScore = 0;
+        LogicDllInterface.GetBattleStars(ref nStars, ref nTroopScore, ref nMiliScore);
+        Assert.Equal(1, LogicDllInterface.GetBattleFinished());
+        Assert.True(kBattle.m_bWin);
+        Assert.True(kResult.m_kPanelWin.activeSelf);
+        Assert.False(kResult.m_kPanelLose.activeSelf);
+        Assert.InRange(nStars, 1, 5);
+        Assert.Equal(nStars, ShownStars(kResult));
+
+        // The played battle is reported once: key, level, win, stars, scores, rounds.
+        Assert.True(m_kRun.RunUntil(delegate() { return m_kRun.ReceivedCount(ProtocolType.CS_REAL_BATTLE_INFO) > nReports; }));
+        GameEvent kReport = m_kRun.Received<GameEvent>(ProtocolType.CS_REAL_BATTLE_INFO)[nReports];
+        Assert.Equal((int)EBattleType.EBT_PVE, kReport.eventtype);
+        Assert.Equal("pve-battle", kReport.strparam[0]);
+        Assert.Equal(new int[] { 0, 1, nStars, nTroopScore, nMiliScore, LogicDllInterface.GetCurResolvedRound() }, kReport.intparam.GetRange(0, 6).ToArray());
+
+        CloseResult();
+        Assert.Equal(nReports + 1, m_kRun.ReceivedCount(ProtocolType.CS_REAL_BATTLE_INFO));
+    }
+
+    [Fact]
+    public void AStrongerEnemyWinsTheSameAttack()
+    {
+        UIBattleResult kResult = FightLevel(3001);
+
+        Assert.Equal(2, Singleton<SYSBattleSystem>.Instance().GetBattleWarrior(ESide.SIDE_Blue).Count);
+        Assert.Equal(0, LogicDllInterface.GetRedSideWin());
+        Assert.False(Singleton<SYSBattleSystem>.Instance().m_bWin);
+        Assert.False(kResult.m_kPanelWin.activeSelf);
+        Assert.True(kResult.m_kPanelLose.activeSelf);
+        Assert.Equal(0, ShownStars(kResult));
+        GameEvent kReport = m_kRun.Received<GameEvent>(ProtocolType.CS_REAL_BATTLE_INFO)[m_kRun.ReceivedCount(ProtocolType.CS_REAL_BATTLE_INFO) - 1];
+        Assert.Equal(3001, kReport.intparam[0]);
+        Assert.Equal(0, kReport.intparam[1]);
+
+        CloseResult();
+    }
+}
