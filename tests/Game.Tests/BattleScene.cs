@@ -51,6 +51,15 @@ public static class BattleScene
         Wire(kComponent, kPrefab.transform, 2);
     }
 
+    // A referenced object of a UI prefab: the panels animate them.
+    static GameObject ChildObject(Transform kParent, string strName)
+    {
+        GameObject kChild = new GameObject(strName);
+        kChild.transform.parent = kParent;
+        kChild.AddComponent<Animation>();
+        return kChild;
+    }
+
     static Component Child(Transform kParent, string strName, Type kType, int nDepth)
     {
         GameObject kChild = new GameObject(strName);
@@ -78,7 +87,17 @@ public static class BattleScene
                 if (kOld != null)
                 {
                     Array kArray = kOld as Array;
-                    if (kArray != null && typeof(Component).IsAssignableFrom(kType.GetElementType()))
+                    if (kArray != null && kType.GetElementType() == typeof(GameObject))
+                    {
+                        for (int i = 0; i < kArray.Length; i++)
+                        {
+                            if (kArray.GetValue(i) == null)
+                            {
+                                kArray.SetValue(ChildObject(kParent, kField.Name + i), i);
+                            }
+                        }
+                    }
+                    else if (kArray != null && typeof(Component).IsAssignableFrom(kType.GetElementType()))
                     {
                         for (int i = 0; i < kArray.Length; i++)
                         {
@@ -92,9 +111,7 @@ public static class BattleScene
                 }
                 if (kType == typeof(GameObject))
                 {
-                    GameObject kChild = new GameObject(kField.Name);
-                    kChild.transform.parent = kParent;
-                    kField.SetValue(kComponent, kChild);
+                    kField.SetValue(kComponent, ChildObject(kParent, kField.Name));
                 }
                 else if (typeof(Component).IsAssignableFrom(kType) && !kType.IsAbstract)
                 {

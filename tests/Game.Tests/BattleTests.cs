@@ -20,6 +20,12 @@ public class BattleTests
     /// </summary>
     UIBattleResult FightLevel(int nLevel)
     {
+        StartLevel(nLevel);
+        return WaitForResult();
+    }
+
+    void StartLevel(int nLevel)
+    {
         m_kRun.Login();
         BattleScene.Prepare();
         CSBattle kMsg = new CSBattle();
@@ -28,6 +34,10 @@ public class BattleTests
         kMsg.battleValue = nLevel;
         Game.Instance().GetNetMsgSender().Send(kMsg, ProtocolType.CS_BATTLE);
         Assert.True(m_kRun.RunUntil(delegate() { return Game.Instance().GetBattlefield() != null; }), "the battle scene did not load");
+    }
+
+    UIBattleResult WaitForResult()
+    {
         UIBattleResult kResult = null;
         Assert.True(m_kRun.RunUntil(delegate()
         {
@@ -110,5 +120,57 @@ public class BattleTests
         Assert.Equal(0, kReport.intparam[1]);
 
         CloseResult();
+    }
+
+    [Fact]
+    public void ThePlayersSkillCastIsReportedAndItsReplayEndsAlike()
+    {
+        int nReports = m_kRun.ReceivedCount(ProtocolType.CS_REAL_BATTLE_INFO);
+        StartLevel(0);
+        // The skill button of the selected warrior (UIBattlefield), once the fight is on.
+        Assert.True(m_kRun.RunUntil(delegate() { return LogicDllInterface.GetCurResolvedRound() >= 2; }));
+        MessageHelper.Broadcast(MessageName.MN_RequestSkillCast, 1);
+        WaitForResult();
+        int nRounds = LogicDllInterface.GetCurResolvedRound();
+        Assert.True(m_kRun.RunUntil(delegate() { return m_kRun.ReceivedCount(ProtocolType.CS_REAL_BATTLE_INFO) > nReports; }));
+        GameEvent kReport = m_kRun.Received<GameEvent>(ProtocolType.CS_REAL_BATTLE_INFO)[nReports];
+        // after the six result values: the cast as a frame and caster pair
+        Assert.Equal(8, kReport.intparam.Count);
+        Assert.InRange(kReport.intparam[6], 3, nRounds);
+        Assert.Equal(1, kReport.intparam[7]);
+        BattleData kRecord = Singleton<SYSBattleSystem>.Instance().m_kBattleData;
+        CloseResult();
+
+        // The record watched again: the same cast at the same frame, the same end, no report.
+        BattleData kReplay = new BattleData();
+        kReplay.id = kRecord.id;
+        kReplay.battleType = kRecord.battleType;
+        kReplay.battleValue = kRecord.battleValue;
+        kReplay.seed = kRecord.seed;
+        kReplay.attack = kRecord.attack;
+        kReplay.defence = kRecord.defence;
+        kReplay.skillcasts.AddRange(kReport.intparam.GetRange(6, 2));
+        Singleton<SYSBattleSystem>.Instance().WatchRecord(kReplay);
+        UIBattleResult kResult = WaitForResult();
+        Assert.True(Singleton<SYSBattleSystem>.Instance().GetModeRunning(EDllRunMode.RM_REPLAY));
+        Assert.True(kResult.m_kPanelWin.activeSelf);
+        Assert.Equal(nRounds, LogicDllInterface.GetCurResolvedRound());
+        Assert.Equal(1, LogicDllInterface.GetSkillCastCount((int)ESide.SIDE_Red));
+        CloseResult();
+        Assert.Equal(nReports + 1, m_kRun.ReceivedCount(ProtocolType.CS_REAL_BATTLE_INFO));
+    }
+
+    [Fact]
+    public void AWonLevelWithACardDrawShowsTheDrawBeforeLeaving()
+    {
+        FightLevel(3002);
+        Assert.True(Singleton<SYSBattleSystem>.Instance().m_bWin);
+        MessageHelper.Broadcast(MessageName.MN_BattleResultUIClose);
+        // the draw is up and holds the battle until it is closed
+        Assert.True(m_kRun.RunUntil(delegate() { return Object.FindObjectOfType(typeof(UIBattleResult)) != null && GameObject.Find("UI_BATTLEFIELD_LOTTERY_Prefab(Clone)") != null; }));
+        m_kRun.Frames(30);
+        Assert.Equal(ELevel.LVL_BattleField_0, Game.Instance().GetCurScene());
+        MessageHelper.Broadcast(MessageName.MN_BattleLotteryUIClose);
+        Assert.True(m_kRun.RunUntil(delegate() { return Game.Instance().GetCurScene() == ELevel.LVL_Town && !Game.Instance().IsLoadingScene(); }));
     }
 }
