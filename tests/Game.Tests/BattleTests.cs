@@ -13,6 +13,37 @@ public class BattleTests
         m_kRun = kRun;
     }
 
+    static bool ms_bScenePrepared = false;
+
+    /// <summary>
+    /// What the battle scene's engine assets hold for the battle to play here: the scene's main
+    /// camera (with its opening-show animation), and the battle's UI prefabs, inactive (the battle
+    /// calls them; their inner layout is not made here).
+    /// </summary>
+    static void PrepareBattleScene()
+    {
+        if (ms_bScenePrepared)
+        {
+            return;
+        }
+        ms_bScenePrepared = true;
+        MessageDispatcher.Instance().m_kSceneChanged += delegate(ELevel eLevel)
+        {
+            if (eLevel == ELevel.LVL_BattleField_0 || eLevel == ELevel.LVL_BattleField_1)
+            {
+                GameObject kCamera = new GameObject("Main Camera");
+                kCamera.tag = "MainCamera";
+                kCamera.AddComponent<Camera>();
+                kCamera.AddComponent<Animation>();
+            }
+        };
+        Prefabs.Asset("UI/UI_BATTLEFIELD_Prefab", typeof(UIBattlefield), false);
+        Prefabs.Asset("UI/UI_HP_BAR_Prefab", typeof(UIHPBarMgr), false);
+        Prefabs.Asset("UI/UI_SKILL_CAST_Prefab", typeof(UISkillCast), false);
+        Prefabs.Asset("UI/UI_DEATH_Prefab", typeof(UIDeath), false);
+        Prefabs.Asset("UI/UI_BATTLE_RESULT_Prefab", typeof(UIBattleResult), false);
+    }
+
     /// <summary>
     /// What the formation screen's fight button sends for a campaign level (UIBuzhenMain.Fight;
     /// the screen is a prefab): the battle request. The battle then plays on its battlefield until
@@ -27,7 +58,7 @@ public class BattleTests
     void StartLevel(int nLevel)
     {
         m_kRun.Login();
-        BattleScene.Prepare();
+        PrepareBattleScene();
         CSBattle kMsg = new CSBattle();
         kMsg.prototype = 7;
         kMsg.battleType = (int)EBattleType.EBT_PVE;

@@ -1,57 +1,61 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
 /// <summary>
-/// What the battle scene's engine assets hold for the battle to play here: the scene's main
-/// camera, and the battle's UI prefabs with their script and the widgets it references (children
-/// made for each reference the prefab would wire). The prefabs stay inactive as assets do.
+/// What the engine assets would hold for a panel to run here (prefabs are engine assets and are
+/// not in the tree): the panel's script on an object, each object, widget and script it references
+/// (its public and serialized fields) made as a child, as the prefab wires them. Assets are kept
+/// under an inactive holder, as an asset's scripts don't run; their instances do.
 /// </summary>
-public static class BattleScene
+public static class Prefabs
 {
-    static bool ms_bPrepared = false;
+    static GameObject ms_kHolder = null;
 
-    public static void Prepare()
+    static Transform Holder()
     {
-        if (ms_bPrepared)
+        if (ms_kHolder == null)
         {
-            return;
+            ms_kHolder = new GameObject("TestPrefabs");
+            ms_kHolder.SetActive(false);
+            UnityEngine.Object.DontDestroyOnLoad(ms_kHolder);
         }
-        ms_bPrepared = true;
-        MessageDispatcher.Instance().m_kSceneChanged += delegate(ELevel eLevel)
-        {
-            if (eLevel == ELevel.LVL_BattleField_0 || eLevel == ELevel.LVL_BattleField_1)
-            {
-                GameObject kCamera = new GameObject("Main Camera");
-                kCamera.tag = "MainCamera";
-                kCamera.AddComponent<Camera>();
-                kCamera.AddComponent<Animation>();
-            }
-        };
-        Prefab("UI/UI_BATTLEFIELD_Prefab", typeof(UIBattlefield));
-        Prefab("UI/UI_HP_BAR_Prefab", typeof(UIHPBarMgr));
-        Prefab("UI/UI_SKILL_CAST_Prefab", typeof(UISkillCast));
-        Prefab("UI/UI_DEATH_Prefab", typeof(UIDeath));
-        Prefab("UI/UI_BATTLE_RESULT_Prefab", typeof(UIBattleResult));
+        return ms_kHolder.transform;
     }
 
-    static void Prefab(string strPath, Type kScript)
+    /// <summary>
+    /// The prefab Resources.Load gives for strPath, with its script. An inactive prefab's
+    /// instances stay inactive: the game calls their methods, their own frames don't run.
+    /// </summary>
+    public static GameObject Asset(string strPath, Type kScript, bool bActive)
     {
         GameObject kPrefab = (GameObject)Resources.Load(strPath);
         if (kPrefab.GetComponent(kScript) != null)
         {
-            return;
+            return kPrefab;
         }
-        // Inactive: neither the asset's script nor its instances' run by themselves (their
-        // inner layout is not made here); the battle calls them.
-        kPrefab.SetActive(false);
-        Component kComponent = kPrefab.AddComponent(kScript);
-        Wire(kComponent, kPrefab.transform, 2);
+        kPrefab.transform.parent = Holder();
+        Wire(kPrefab.AddComponent(kScript), kPrefab.transform, 2);
+        kPrefab.SetActive(bActive);
+        return kPrefab;
     }
 
-    // A referenced object of a UI prefab: the panels animate them.
+    /// <summary>
+    /// A panel as its prefab would put it in the scene: wired, then active (Awake, OnEnable; Start
+    /// on the next frame).
+    /// </summary>
+    public static T Open<T>() where T : Component
+    {
+        GameObject kPanel = new GameObject(typeof(T).Name);
+        kPanel.transform.parent = Holder();
+        T kScript = kPanel.AddComponent<T>();
+        Wire(kScript, kPanel.transform, 2);
+        kPanel.transform.parent = null;
+        return kScript;
+    }
+
+    // A referenced object of a panel: the panels animate them.
     static GameObject ChildObject(Transform kParent, string strName)
     {
         GameObject kChild = new GameObject(strName);
@@ -87,24 +91,24 @@ public static class BattleScene
                 if (kOld != null)
                 {
                     Array kArray = kOld as Array;
-                    if (kArray != null && kType.GetElementType() == typeof(GameObject))
+                    if (kArray == null)
                     {
-                        for (int i = 0; i < kArray.Length; i++)
-                        {
-                            if (kArray.GetValue(i) == null)
-                            {
-                                kArray.SetValue(ChildObject(kParent, kField.Name + i), i);
-                            }
-                        }
+                        continue;
                     }
-                    else if (kArray != null && typeof(Component).IsAssignableFrom(kType.GetElementType()))
+                    Type kElement = kType.GetElementType();
+                    for (int i = 0; i < kArray.Length; i++)
                     {
-                        for (int i = 0; i < kArray.Length; i++)
+                        if (kArray.GetValue(i) != null)
                         {
-                            if (kArray.GetValue(i) == null)
-                            {
-                                kArray.SetValue(Child(kParent, kField.Name + i, kType.GetElementType(), nDepth), i);
-                            }
+                            continue;
+                        }
+                        if (kElement == typeof(GameObject))
+                        {
+                            kArray.SetValue(ChildObject(kParent, kField.Name + i), i);
+                        }
+                        else if (typeof(Component).IsAssignableFrom(kElement) && !kElement.IsAbstract)
+                        {
+                            kArray.SetValue(Child(kParent, kField.Name + i, kElement, nDepth), i);
                         }
                     }
                     continue;
