@@ -57,7 +57,7 @@ public class BattleTests
 
     void StartLevel(int nLevel)
     {
-        m_kRun.Login();
+        Ready.InTheCity(m_kRun);
         PrepareBattleScene();
         CSBattle kMsg = new CSBattle();
         kMsg.prototype = 7;
