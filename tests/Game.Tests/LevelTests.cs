@@ -110,6 +110,9 @@ public class LevelTests
         Assert.Contains(ConstString.MilitaryOrdersNotEnough, kNotices);
         Assert.True(kPanel.gameObject.activeSelf);
 
+        // the notices go (their box is a prefab, which can't show here)
+        kNotices.Remove(string.Format(ConstString.RepeatBattleCountNotEnough, 5));
+        kNotices.Remove(ConstString.MilitaryOrdersNotEnough);
         m_kRun.Frames(5);
         Assert.Equal(nRequests, m_kRun.ReceivedCount(ProtocolType.CS_REQ_REPEAT_BATTLE));
         Object.Destroy(kPanel.gameObject);
