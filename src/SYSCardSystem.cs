@@ -2130,8 +2130,12 @@ public class SYSCardSystem : Singleton<SYSCardSystem>
             CSVStone.Item csv = Singleton<SYSCardSystem>.Instance().GetStoneCSV(nStoneType, i);
             rStoneCount += csv.nUseStone * csv.nUpgradeTimes;
         }
-        // With nStoneLevel 0, GetStoneCSV returns null and this dereference throws. Callers such
-        // as CurrentLight pass every stone slot, empty ones included.
+        // An empty slot (level 0, which has no table row) holds no stone; CurrentLight passes
+        // every slot, empty ones included.
+        if (nStoneLevel == 0)
+        {
+            return true;
+        }
         CSVStone.Item csv1 = Singleton<SYSCardSystem>.Instance().GetStoneCSV(nStoneType, nStoneLevel);
         rStoneCount += csv1.nUseStone * nStoneStar;
         return true;

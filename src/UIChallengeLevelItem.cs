@@ -187,7 +187,7 @@ public class UIChallengeLevelItem : MonoBehaviour {
 
         // 扫荡条件
         RepeatConditionInfo kRepeatCondition = new RepeatConditionInfo();
-        kRepeatCondition.m_nRepeatTypeParam1 = (int)EBattleType.EBT_Challenge;
+        kRepeatCondition.m_nRepeatTypeParam1 = 3; // UILevelInfo's condition 3: the series' best stage
         // The repeat condition records which challenge series and fragment slot this stage belongs
         // to.
         kRepeatCondition.m_nRepeatTypeParam2 = m_nChallengeIndex;

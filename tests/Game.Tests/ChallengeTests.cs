@@ -1,0 +1,119 @@
+using System.Collections.Generic;
+using sanguoprotocol;
+using UnityEngine;
+using Xunit;
+
+[Collection("Game")]
+public class ChallengeTests
+{
+    GameRun m_kRun;
+
+    public ChallengeTests(GameRun kRun)
+    {
+        m_kRun = kRun;
+    }
+
+    /// <summary>
+    /// The panels the challenge screens open, as their prefabs would hold them.
+    /// </summary>
+    static void ChallengePrefabs()
+    {
+        Prefabs.Asset("UI/UI_BAFFLE_Prefab", typeof(UIBaffle), true);
+        Prefabs.Asset("UI/UI_LevelInfo_Prefab", typeof(UILevelInfo), true);
+        Prefabs.Asset("UI/UI_ItemIcon_Prefab", typeof(UIItemIcon), false);
+        Prefabs.Asset("UI/UI_RepeatResult_Prefab", typeof(UIRepeatResult), true);
+        Prefabs.Asset("UI/UIResIcon_Prefab", typeof(UIResIcon), false);
+        Prefabs.Asset("UI/UIPortrait_Prefab", typeof(UIPortraitById), false);
+    }
+
+    static ChallengeIndexValue Value(int nIndex, int nValue)
+    {
+        ChallengeIndexValue kValue = new ChallengeIndexValue();
+        kValue.iIndex = nIndex;
+        kValue.iValue = nValue;
+        return kValue;
+    }
+
+    /// <summary>
+    /// The server's challenge data: series 1 at stage nStage (its best nBest), with nShards shards,
+    /// and nCount challenges left today.
+    /// </summary>
+    void PushChallenges(int nCount, int nStage, int nBest, int nShards)
+    {
+        ChallengeDataAsset kData = new ChallengeDataAsset();
+        kData.iChallengeCount = nCount;
+        kData.ChallengeLevels.Add(Value(1, nStage));
+        kData.ChallengeMaxLevelRecords.Add(Value(1, nBest));
+        kData.ChallengeItems.Add(Value(1, nShards));
+        int nDirty = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_Challenge);
+        m_kRun.Server.Push((int)ProtocolType.SC_CHALLENGE_ASSET, kData);
+        Assert.True(m_kRun.RunUntil(delegate() { return PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_Challenge) != nDirty; }));
+    }
+
+    static void Click(GameObject kButton)
+    {
+        UIEventListener.Get(kButton).onClick(kButton);
+    }
+
+    /// <summary>
+    /// The stage button of series 1 on the challenge screen, set as the screen sets it.
+    /// </summary>
+    UIChallengeLevelItem SeriesButton()
+    {
+        UIChallengeLevelItem kItem = Prefabs.Open<UIChallengeLevelItem>();
+        m_kRun.Frames(2);
+        kItem.SetLevelItem(1, "Bravery", 0);
+        return kItem;
+    }
+
+    [Fact]
+    public void ASweepOfTheStageReachedShowsItsRewardsAndTakesAChallenge()
+    {
+        Ready.InTheCity(m_kRun);
+        ChallengePrefabs();
+        PushChallenges(3, 2, 5, 4);
+        int nRequests = m_kRun.ReceivedCount(ProtocolType.CS_Challenge_RepeatLevel);
+        int nRepeats = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_ChallengeRepeat);
+
+        UIChallengeLevelItem kItem = SeriesButton();
+        Assert.Equal("Stage 2", kItem.m_labLevelCount.text);
+        Assert.Equal("x 6", kItem.m_labNeedOrder.text);
+
+        // the stage's level info: its name, strength, cost and the series' best stage
+        Click(kItem.gameObject);
+        UILevelInfo kInfo = (UILevelInfo)Object.FindObjectOfType(typeof(UILevelInfo));
+        Assert.NotNull(kInfo);
+        Assert.EndsWith(" - Stage 2", kInfo.m_kLabLevelName.text);
+        Assert.EndsWith("360", kInfo.m_kLabEnemyZhanli.text);
+        Assert.Equal("x 6", kInfo.m_kLabNeedOrderRepeat.text);
+        Assert.Equal("Best: [FFFFFF]Stage 5", kInfo.m_kLabRepeatCondition.text);
+        m_kRun.Frames(2);
+
+        Click(kInfo.m_kBtnRepeat);
+        Assert.True(m_kRun.RunUntil(delegate() { return PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_ChallengeRepeat) != nRepeats; }));
+        Assert.Equal(new int[] { 1 }, m_kRun.Received<GameEvent>(ProtocolType.CS_Challenge_RepeatLevel)[nRequests].intparam.ToArray());
+        Assert.True(m_kRun.RunUntil(delegate() { return Singleton<SYSChallengeSystem>.Instance().GetChallengeCount() == 2; }));
+        Assert.Equal(6, Singleton<SYSChallengeSystem>.Instance().GetChallengeItems(1));
+
+        // the result screen: the stage's reward, its shard, the card won
+        UIRepeatResult kResult = (UIRepeatResult)Object.FindObjectOfType(typeof(UIRepeatResult));
+        Assert.NotNull(kResult);
+        UIRepeatResultGetItem[] kLines = kResult.GetComponentsInChildren<UIRepeatResultGetItem>();
+        List<string> kTexts = new List<string>();
+        foreach (UIRepeatResultGetItem kLine in kLines)
+        {
+            if (kLine.gameObject.activeSelf)
+            {
+                kTexts.Add(kLine.m_kLabCount.text + "|" + kLine.m_kLabName.text);
+            }
+        }
+        Assert.Equal(3, kTexts.Count);
+        Assert.StartsWith("x 300|", kTexts[0]);
+        Assert.StartsWith("x 2|", kTexts[1]);
+        Assert.EndsWith("|Guan Yu", kTexts[2]);
+
+        Click(kResult.m_kBtnClose);
+        Object.Destroy(kItem.gameObject);
+        m_kRun.Frames(2);
+    }
+}
