@@ -19,7 +19,7 @@ public class ChallengeTests
     static void ChallengePrefabs()
     {
         Prefabs.Asset("UI/UI_BAFFLE_Prefab", typeof(UIBaffle), true);
-        Prefabs.Asset("UI/UI_LevelInfo_Prefab", typeof(UILevelInfo), true);
+        Prefabs.Asset("UI/UI_LevelInfo_Prefab", typeof(UILevelInfo), true, "m_kParant");
         Prefabs.Asset("UI/UI_ItemIcon_Prefab", typeof(UIItemIcon), false);
         Prefabs.Asset("UI/UI_RepeatResult_Prefab", typeof(UIRepeatResult), true);
         Prefabs.Asset("UI/UIResIcon_Prefab", typeof(UIResIcon), false);
@@ -115,5 +115,80 @@ public class ChallengeTests
         Click(kResult.m_kBtnClose);
         Object.Destroy(kItem.gameObject);
         m_kRun.Frames(2);
+        Assert.Null(Object.FindObjectOfType(typeof(UILevelInfo)));
+        Assert.Null(Object.FindObjectOfType(typeof(UIRepeatResult)));
+    }
+
+    [Fact]
+    public void AStageIsRefusedWhenClearedOrOutOfChallengesAndASweepWaitsForTheBestStage()
+    {
+        Ready.InTheCity(m_kRun);
+        ChallengePrefabs();
+        List<string> kNotices = SYSInfoSystem.Instance().m_kMessageBoxStringList;
+        int nRequests = m_kRun.ReceivedCount(ProtocolType.CS_Challenge_RepeatLevel);
+
+        // the series cleared (stage 16): finished, no level info
+        PushChallenges(3, 16, 15, 4);
+        UIChallengeLevelItem kItem = SeriesButton();
+        Assert.Equal("Cleared", kItem.m_labLevelCount.text);
+        Click(kItem.gameObject);
+        Assert.Contains(ConstString.UI_Challenge_YouFinished, kNotices);
+        Assert.Null(Object.FindObjectOfType(typeof(UILevelInfo)));
+
+        // no challenge left today
+        PushChallenges(0, 2, 5, 4);
+        kItem.SetLevelItem(1, "Bravery", 0);
+        Click(kItem.gameObject);
+        Assert.Contains(ConstString.ChallengeCountOut, kNotices);
+        Assert.Null(Object.FindObjectOfType(typeof(UILevelInfo)));
+
+        // stage 2 with only stage 1 beaten: the level info opens, its sweep is refused
+        PushChallenges(3, 2, 1, 4);
+        Click(kItem.gameObject);
+        UILevelInfo kInfo = (UILevelInfo)Object.FindObjectOfType(typeof(UILevelInfo));
+        Assert.Equal("Best: [FFFFFF]Stage 1", kInfo.m_kLabRepeatCondition.text);
+        m_kRun.Frames(2);
+        Click(kInfo.m_kBtnRepeat);
+        Assert.Contains(ConstString.UI_Challenge_CannotRepeat, kNotices);
+        m_kRun.Frames(5);
+        Assert.Equal(nRequests, m_kRun.ReceivedCount(ProtocolType.CS_Challenge_RepeatLevel));
+
+        Click(kInfo.m_kBtnClose);
+        Object.Destroy(kItem.gameObject);
+        kNotices.Remove(ConstString.UI_Challenge_YouFinished);
+        kNotices.Remove(ConstString.ChallengeCountOut);
+        kNotices.Remove(ConstString.UI_Challenge_CannotRepeat);
+        m_kRun.Frames(2);
+        Assert.Null(Object.FindObjectOfType(typeof(UILevelInfo)));
+    }
+
+    [Fact]
+    public void ChallengeDataGivesTheStageFromItsLowBitsAndOrdersCardsByTheirShards()
+    {
+        Ready.InTheCity(m_kRun);
+        SYSChallengeSystem kChallenges = Singleton<SYSChallengeSystem>.Instance();
+        ChallengeDataAsset kData = new ChallengeDataAsset();
+        kData.iChallengeCount = 3;
+        // series 1 at stage 5 (the bits above the fifth are not the stage), series 2 unplayed
+        kData.ChallengeLevels.Add(Value(1, 0x25));
+        kData.ChallengeItems.Add(Value(1, 3));
+        kData.ChallengeItems.Add(Value(2, 8));
+        int nDirty = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_Challenge);
+        m_kRun.Server.Push((int)ProtocolType.SC_CHALLENGE_ASSET, kData);
+        Assert.True(m_kRun.RunUntil(delegate() { return PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_Challenge) != nDirty; }));
+
+        Assert.Equal(5, kChallenges.GetChallengeLevel(1));
+        Assert.Equal(1, kChallenges.GetChallengeLevel(2));
+        Assert.Equal(1, kChallenges.GetChallengeLevel(SYSChallengeSystem.MAX_LEVEL_COUNT));
+        Assert.Equal(0, kChallenges.GetChallengeMaxLevelIndex(1));
+        Assert.Equal("Cleared", kChallenges.GetMaxLevelIndexName(15));
+        Assert.Equal("Stage 7", kChallenges.GetMaxLevelIndexName(7));
+
+        // the cards of the challenges, most shards first
+        List<KeyValuePair<int, Dictionary<int, int>>> kCards = kChallenges.GetSortedListCardId2Dict();
+        Assert.Equal(2, kCards.Count);
+        Assert.Equal(3002, kCards[0].Key);
+        Assert.Equal(8, kCards[0].Value[2]);
+        Assert.Equal(3001, kCards[1].Key);
     }
 }

@@ -26,9 +26,11 @@ public static class Prefabs
 
     /// <summary>
     /// The prefab Resources.Load gives for strPath, with its script. An inactive prefab's
-    /// instances stay inactive: the game calls their methods, their own frames don't run.
+    /// instances stay inactive: the game calls their methods, their own frames don't run. The
+    /// fields named in arrLeftEmpty stay empty, as the prefab leaves them (set only where the
+    /// panel is used inside another).
     /// </summary>
-    public static GameObject Asset(string strPath, Type kScript, bool bActive)
+    public static GameObject Asset(string strPath, Type kScript, bool bActive, params string[] arrLeftEmpty)
     {
         GameObject kPrefab = (GameObject)Resources.Load(strPath);
         if (kPrefab.GetComponent(kScript) != null)
@@ -36,7 +38,12 @@ public static class Prefabs
             return kPrefab;
         }
         kPrefab.transform.parent = Holder();
-        Wire(kPrefab.AddComponent(kScript), kPrefab.transform, 2);
+        Component kComponent = kPrefab.AddComponent(kScript);
+        Wire(kComponent, kPrefab.transform, 2);
+        foreach (string strField in arrLeftEmpty)
+        {
+            kScript.GetField(strField).SetValue(kComponent, null);
+        }
         kPrefab.SetActive(bActive);
         return kPrefab;
     }
