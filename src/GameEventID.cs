@@ -7,7 +7,8 @@ public class GameEventID
 {
     // sent
     public const int ACTIVITY_ARENA_COMMAND = (int)ProtocolType.CS_ARENA_FIND_TARGET;
-    public const int ACTIVITY_ARENA_EXCHANGE = (int)ProtocolType.CS_ARENA_DO_BATTLE;
+    // another opponent: the arena's change button waits for the opponent's info, as after a search
+    public const int ACTIVITY_ARENA_EXCHANGE = (int)ProtocolType.CS_ARENA_FIND_TARGET;
     public const int ACTIVITY_ARENA_BATTLECOUNT = (int)ProtocolType.CS_ARENA_ADD_BATTLE_COUNT;
     public const int ACTIVITY_ARENA_BATTLELOG = (int)ProtocolType.SC_ARENA_BATTLE_RECORD;
     public const int EVENT_SC_GLOBAL_WAR_INFO = (int)ProtocolType.CS_REQ_GLOBAL_WAR_INFO;

@@ -13,37 +13,6 @@ public class BattleTests
         m_kRun = kRun;
     }
 
-    static bool ms_bScenePrepared = false;
-
-    /// <summary>
-    /// What the battle scene's engine assets hold for the battle to play here: the scene's main
-    /// camera (with its opening-show animation), and the battle's UI prefabs, inactive (the battle
-    /// calls them; their inner layout is not made here).
-    /// </summary>
-    static void PrepareBattleScene()
-    {
-        if (ms_bScenePrepared)
-        {
-            return;
-        }
-        ms_bScenePrepared = true;
-        MessageDispatcher.Instance().m_kSceneChanged += delegate(ELevel eLevel)
-        {
-            if (eLevel == ELevel.LVL_BattleField_0 || eLevel == ELevel.LVL_BattleField_1)
-            {
-                GameObject kCamera = new GameObject("Main Camera");
-                kCamera.tag = "MainCamera";
-                kCamera.AddComponent<Camera>();
-                kCamera.AddComponent<Animation>();
-            }
-        };
-        Prefabs.Asset("UI/UI_BATTLEFIELD_Prefab", typeof(UIBattlefield), false);
-        Prefabs.Asset("UI/UI_HP_BAR_Prefab", typeof(UIHPBarMgr), false);
-        Prefabs.Asset("UI/UI_SKILL_CAST_Prefab", typeof(UISkillCast), false);
-        Prefabs.Asset("UI/UI_DEATH_Prefab", typeof(UIDeath), false);
-        Prefabs.Asset("UI/UI_BATTLE_RESULT_Prefab", typeof(UIBattleResult), false);
-    }
-
     /// <summary>
     /// What the formation screen's fight button sends for a campaign level (UIBuzhenMain.Fight;
     /// the screen is a prefab): the battle request. The battle then plays on its battlefield until
@@ -52,40 +21,19 @@ public class BattleTests
     UIBattleResult FightLevel(int nLevel)
     {
         StartLevel(nLevel);
-        return WaitForResult();
+        return Battles.WaitForResult(m_kRun);
     }
 
     void StartLevel(int nLevel)
     {
         Ready.InTheCity(m_kRun);
-        PrepareBattleScene();
+        Battles.PrepareScene();
         CSBattle kMsg = new CSBattle();
         kMsg.prototype = 7;
         kMsg.battleType = (int)EBattleType.EBT_PVE;
         kMsg.battleValue = nLevel;
         Game.Instance().GetNetMsgSender().Send(kMsg, ProtocolType.CS_BATTLE);
-        Assert.True(m_kRun.RunUntil(delegate() { return Game.Instance().GetBattlefield() != null; }), "the battle scene did not load");
-    }
-
-    UIBattleResult WaitForResult()
-    {
-        UIBattleResult kResult = null;
-        Assert.True(m_kRun.RunUntil(delegate()
-        {
-            kResult = (UIBattleResult)Object.FindObjectOfType(typeof(UIBattleResult));
-            return kResult != null;
-        }, 60), "the battle did not end with its result screen");
-        return kResult;
-    }
-
-    /// <summary>
-    /// The result screen's OK button, then the way back to the city the battle started from.
-    /// </summary>
-    void CloseResult()
-    {
-        MessageHelper.Broadcast(MessageName.MN_BattleResultUIClose);
-        Assert.True(m_kRun.RunUntil(delegate() { return Game.Instance().GetCurScene() == ELevel.LVL_Town && !Game.Instance().IsLoadingScene(); }), "the battle did not return to the city");
-        Assert.Null(Game.Instance().GetBattlefield());
+        Battles.WaitForBattlefield(m_kRun);
     }
 
     static int ShownStars(UIBattleResult kResult)
@@ -131,7 +79,7 @@ public class BattleTests
         Assert.Equal("pve-battle", kReport.strparam[0]);
         Assert.Equal(new int[] { 0, 1, nStars, nTroopScore, nMiliScore, LogicDllInterface.GetCurResolvedRound() }, kReport.intparam.GetRange(0, 6).ToArray());
 
-        CloseResult();
+        Battles.CloseResult(m_kRun);
         Assert.Equal(nReports + 1, m_kRun.ReceivedCount(ProtocolType.CS_REAL_BATTLE_INFO));
     }
 
@@ -150,7 +98,7 @@ public class BattleTests
         Assert.Equal(3001, kReport.intparam[0]);
         Assert.Equal(0, kReport.intparam[1]);
 
-        CloseResult();
+        Battles.CloseResult(m_kRun);
     }
 
     [Fact]
@@ -161,7 +109,7 @@ public class BattleTests
         // The skill button of the selected warrior (UIBattlefield), once the fight is on.
         Assert.True(m_kRun.RunUntil(delegate() { return LogicDllInterface.GetCurResolvedRound() >= 2; }));
         MessageHelper.Broadcast(MessageName.MN_RequestSkillCast, 1);
-        WaitForResult();
+        Battles.WaitForResult(m_kRun);
         int nRounds = LogicDllInterface.GetCurResolvedRound();
         Assert.True(m_kRun.RunUntil(delegate() { return m_kRun.ReceivedCount(ProtocolType.CS_REAL_BATTLE_INFO) > nReports; }));
         GameEvent kReport = m_kRun.Received<GameEvent>(ProtocolType.CS_REAL_BATTLE_INFO)[nReports];
@@ -170,7 +118,7 @@ public class BattleTests
         Assert.InRange(kReport.intparam[6], 3, nRounds);
         Assert.Equal(1, kReport.intparam[7]);
         BattleData kRecord = Singleton<SYSBattleSystem>.Instance().m_kBattleData;
-        CloseResult();
+        Battles.CloseResult(m_kRun);
 
         // The record watched again: the same cast at the same frame, the same end, no report.
         BattleData kReplay = new BattleData();
@@ -182,12 +130,12 @@ public class BattleTests
         kReplay.defence = kRecord.defence;
         kReplay.skillcasts.AddRange(kReport.intparam.GetRange(6, 2));
         Singleton<SYSBattleSystem>.Instance().WatchRecord(kReplay);
-        UIBattleResult kResult = WaitForResult();
+        UIBattleResult kResult = Battles.WaitForResult(m_kRun);
         Assert.True(Singleton<SYSBattleSystem>.Instance().GetModeRunning(EDllRunMode.RM_REPLAY));
         Assert.True(kResult.m_kPanelWin.activeSelf);
         Assert.Equal(nRounds, LogicDllInterface.GetCurResolvedRound());
         Assert.Equal(1, LogicDllInterface.GetSkillCastCount((int)ESide.SIDE_Red));
-        CloseResult();
+        Battles.CloseResult(m_kRun);
         Assert.Equal(nReports + 1, m_kRun.ReceivedCount(ProtocolType.CS_REAL_BATTLE_INFO));
     }
 
@@ -203,5 +151,75 @@ public class BattleTests
         Assert.Equal(ELevel.LVL_BattleField_0, Game.Instance().GetCurScene());
         MessageHelper.Broadcast(MessageName.MN_BattleLotteryUIClose);
         Assert.True(m_kRun.RunUntil(delegate() { return Game.Instance().GetCurScene() == ELevel.LVL_Town && !Game.Instance().IsLoadingScene(); }));
+    }
+}
+
+/// <summary>
+/// A battle as the tests play it: its scene's engine assets, the wait for its result screen, the
+/// way back to the city.
+/// </summary>
+public static class Battles
+{
+    static bool ms_bScenePrepared = false;
+
+    /// <summary>
+    /// What the battle scene's engine assets hold for the battle to play here: the scene's main
+    /// camera (with its opening-show animation), and the battle's UI prefabs, inactive (the battle
+    /// calls them; their inner layout is not made here).
+    /// </summary>
+    public static void PrepareScene()
+    {
+        if (ms_bScenePrepared)
+        {
+            return;
+        }
+        ms_bScenePrepared = true;
+        MessageDispatcher.Instance().m_kSceneChanged += delegate(ELevel eLevel)
+        {
+            if (eLevel == ELevel.LVL_BattleField_0 || eLevel == ELevel.LVL_BattleField_1)
+            {
+                GameObject kCamera = new GameObject("Main Camera");
+                kCamera.tag = "MainCamera";
+                kCamera.AddComponent<Camera>();
+                kCamera.AddComponent<Animation>();
+            }
+        };
+        Prefabs.Asset("UI/UI_BATTLEFIELD_Prefab", typeof(UIBattlefield), false);
+        Prefabs.Asset("UI/UI_HP_BAR_Prefab", typeof(UIHPBarMgr), false);
+        Prefabs.Asset("UI/UI_SKILL_CAST_Prefab", typeof(UISkillCast), false);
+        Prefabs.Asset("UI/UI_DEATH_Prefab", typeof(UIDeath), false);
+        Prefabs.Asset("UI/UI_BATTLE_RESULT_Prefab", typeof(UIBattleResult), false);
+    }
+
+    /// <summary>
+    /// The battle scene loaded for the battle the server's answer set up.
+    /// </summary>
+    public static void WaitForBattlefield(GameRun kRun)
+    {
+        Assert.True(kRun.RunUntil(delegate() { return Game.Instance().GetBattlefield() != null; }), "the battle scene did not load");
+    }
+
+    /// <summary>
+    /// The battle plays on its battlefield until the result screen is up.
+    /// </summary>
+    public static UIBattleResult WaitForResult(GameRun kRun)
+    {
+        UIBattleResult kResult = null;
+        Assert.True(kRun.RunUntil(delegate()
+        {
+            kResult = (UIBattleResult)Object.FindObjectOfType(typeof(UIBattleResult));
+            return kResult != null;
+        }, 60), "the battle did not end with its result screen");
+        return kResult;
+    }
+
+    /// <summary>
+    /// The result screen's OK button, then the way back to the city the battle started from.
+    /// </summary>
+    public static void CloseResult(GameRun kRun)
+    {
+        MessageHelper.Broadcast(MessageName.MN_BattleResultUIClose);
+        Assert.True(kRun.RunUntil(delegate() { return Game.Instance().GetCurScene() == ELevel.LVL_Town && !Game.Instance().IsLoadingScene(); }), "the battle did not return to the city");
+        Assert.Null(Game.Instance().GetBattlefield());
     }
 }

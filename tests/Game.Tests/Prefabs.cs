@@ -54,12 +54,37 @@ public static class Prefabs
     /// </summary>
     public static T Open<T>() where T : Component
     {
+        return Open<T>(null);
+    }
+
+    /// <summary>
+    /// kSetup fills what the plain children don't (the length of an array the prefab sizes).
+    /// </summary>
+    public static T Open<T>(Action<T> kSetup) where T : Component
+    {
         GameObject kPanel = new GameObject(typeof(T).Name);
         kPanel.transform.parent = Holder();
         T kScript = kPanel.AddComponent<T>();
         Wire(kScript, kPanel.transform, 2);
+        if (kSetup != null)
+        {
+            kSetup(kScript);
+        }
         kPanel.transform.parent = null;
         return kScript;
+    }
+
+    /// <summary>
+    /// nCount children of kOwner, each with a T: the entries of an array field.
+    /// </summary>
+    public static T[] Children<T>(Component kOwner, int nCount) where T : Component
+    {
+        T[] arrChildren = new T[nCount];
+        for (int i = 0; i < nCount; i++)
+        {
+            arrChildren[i] = (T)Child(kOwner.transform, typeof(T).Name + i, typeof(T), 0);
+        }
+        return arrChildren;
     }
 
     // A referenced object of a panel: the panels animate them.
