@@ -2130,8 +2130,10 @@ public class SYSCardSystem : Singleton<SYSCardSystem>
             CSVStone.Item csv = Singleton<SYSCardSystem>.Instance().GetStoneCSV(nStoneType, i);
             rStoneCount += csv.nUseStone * csv.nUpgradeTimes;
         }
-        // With nStoneLevel 0, GetStoneCSV returns null and this dereference throws. Callers such
-        // as CurrentLight pass every stone slot, empty ones included.
+        // An empty slot (level 0, no table row) holds no stones; CurrentLight and the smriti
+        // preview pass every slot.
+        if (nStoneLevel <= 0)
+            return true;
         CSVStone.Item csv1 = Singleton<SYSCardSystem>.Instance().GetStoneCSV(nStoneType, nStoneLevel);
         rStoneCount += csv1.nUseStone * nStoneStar;
         return true;

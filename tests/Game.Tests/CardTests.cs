@@ -29,6 +29,31 @@ public class CardTests
         return nAbility;
     }
 
+    /// <summary>
+    /// The login's three cards (commanders of troops 1-3) and two more, free: guid 4 a Guan Yu
+    /// (bow, table id 2) at level 5 with a dragon stone of level 2 and 1 star, guid 5 a Huang Zhong
+    /// (horse, table id 3) at level 5 advanced once.
+    /// </summary>
+    void PushFiveCards()
+    {
+        SCDataCards kCards = new SCDataCards();
+        kCards.cards.Add(PlayerStart.OneCard(1, 1, 1, 0));
+        kCards.cards.Add(PlayerStart.OneCard(2, 2, 1, 0));
+        kCards.cards.Add(PlayerStart.OneCard(3, 3, 1, 0));
+        OneCard kFour = PlayerStart.OneCard(4, 2, 5, 0);
+        kFour.arrStoneLevel[0] = 2;
+        kFour.arrStoneStar[0] = 1;
+        kCards.cards.Add(kFour);
+        kCards.cards.Add(PlayerStart.OneCard(5, 3, 5, 1));
+        PlayerStart.Push(m_kRun, ProtocolType.SC_MYCARDS, kCards);
+        Assert.NotNull(Cards.FindOneCard(5));
+    }
+
+    void PushCardEvent(ECardOperation eOperation, int nGuid, int nCsvId, int nLevel, int nAdvLevel, int nIndex, int nValue)
+    {
+        m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, PlayerStart.CardEvent(eOperation, nGuid, nCsvId, nLevel, nAdvLevel, nIndex, nValue));
+    }
+
     [Fact]
     public void UpgradeSendsTheCardAndLevelsAndTakesTheLevelTheServerGives()
     {
@@ -48,5 +73,305 @@ public class CardTests
 
         PlayerStart.Restore(m_kRun, ProtocolType.SC_MYCARDS);
         Assert.Equal(1, Cards.FindOneCard(1).GetLevel());
+    }
+
+    [Fact]
+    public void AbilityAddsAdvanceThenLevelThenTechThenStonesAndCombatPowerDoublesTheSum()
+    {
+        PlayerStart.Enter(m_kRun);
+        // Zhao Yun (quality 3, style 1, spearman) at level 10, advanced twice, dragon stone 2 with 3 stars
+        Card kCard = new Card(1, 10, 2, new int[] { 2, 0, 0, 0 }, new int[] { 3, 0, 0, 0 }, false);
+        Dictionary<ECardBonusType, int> kBonus = new Dictionary<ECardBonusType, int>();
+        int nWuli, nZhili, nBingli, nZhanli, nBase;
+
+        Cards.GetCardAbility(0, kCard, ECardAbility.CA_Wuli, out nWuli, null, ref kBonus);
+
+        // 90, +27 for advance 2 (30% of 90), +27 for 9 levels, +7 tech (5% of 144), +20 stones (4*2 + 3*4)
+        Assert.Equal(171, nWuli);
+        Assert.Equal(27, kBonus[ECardBonusType.CBT_Advanced]);
+        Assert.Equal(27, kBonus[ECardBonusType.CBT_Level]);
+        Assert.Equal(7, kBonus[ECardBonusType.CBT_Tech]);
+        Assert.Equal(20, kBonus[ECardBonusType.CBT_Stone]);
+        Assert.False(kBonus.ContainsKey(ECardBonusType.CBT_Juexing) && kBonus[ECardBonusType.CBT_Juexing] != 0);
+        Cards.GetCardAbility(0, kCard, ECardAbility.CA_Zhili, out nZhili);
+        Cards.GetCardAbility(0, kCard, ECardAbility.CA_Bingli, out nBingli);
+        Assert.Equal(105, nZhili);
+        Assert.Equal(128, nBingli);
+        Cards.GetCardAbility(0, kCard, ECardAbility.CA_Zhanli, out nZhanli);
+        Assert.Equal((171 + 105 + 128) * 2, nZhanli);
+        // only the level and the advance count for the base value
+        Cards.GetCardAbility(0, kCard, ECardAbility.CA_Wuli, out nBase, SYSCardSystem.OnlyBaseDataAbilityBonusType);
+        Assert.Equal(144, nBase);
+        // no card: no ability
+        Assert.False(Cards.GetCardAbility(999, null, ECardAbility.CA_Wuli, out nWuli));
+        // the three commanders together: 502 + 512 + 460
+        Assert.Equal(1474, SYSBuduiSystem.GetTotalBattleWarriorZhanli());
+    }
+
+    [Fact]
+    public void UpgradeCostIsTheDifferenceOfTheLevelsTotalsAndNothingPastTheTable()
+    {
+        PlayerStart.Enter(m_kRun);
+
+        Assert.Equal(1000, Cards.UpgradeNeedSoul(1, 4));
+        Assert.Equal(4500, Cards.UpgradeNeedSoul(1, 9));
+        Assert.Equal(0, Cards.UpgradeNeedSoul(1, 10));
+        Assert.Equal(0, Cards.UpgradeNeedSoul(999, 1));
+        Assert.Equal(2000, Cards.FiveStarUpgradeNeedSoul(1, 4));
+        Assert.Equal(100, Cards.UpgradeNeedBlood(1, 4));
+        // the level limit the server gives (indexlimit[1])
+        Assert.Equal(30, Cards.UpgradeMaxLevel());
+        // 1000 souls reach level 5 and not 6; any amount stops at the table's last level
+        Assert.Equal(5, SYSCardSystem.GetCardSoulMaxLevel(1000));
+        Assert.Equal(10, SYSCardSystem.GetCardSoulMaxLevel(100000));
+    }
+
+    [Fact]
+    public void FiltersKeepTheCardsAskedForAndTheSorterPutsTheStrongestFirst()
+    {
+        PlayerStart.Enter(m_kRun);
+        PushFiveCards();
+        try
+        {
+            CardFilterController kFree = new CardFilterController();
+            CardUsingFilter kUsing = new CardUsingFilter(CardUsingFilter.USING_FILTER_TYPE.UFT_KEEP);
+            kUsing.AddUsingState(ECardUsingState.CUS_Free);
+            kFree.AddFilter(kUsing);
+            CardListGenerator kList = new CardListGenerator();
+            kList.SetFitlerController(kFree);
+            Assert.Equal(new List<int> { 4, 5 }, kList.Run());
+            Assert.Equal(ECardUsingState.CUS_Commander, Cards.CardUsingState(1));
+
+            CardFilterController kBows = new CardFilterController();
+            kBows.AddMiliTypeFilter(new List<int> { (int)EMiliType.MT_GongBing });
+            kBows.AddQualityFilter(new List<int> { 3 });
+            // an empty selection filters nothing
+            kBows.AddCountryFilter(new List<int>());
+            kList.SetFitlerController(kBows);
+            Assert.Equal(new List<int> { 2, 4 }, kList.Run());
+
+            CardFilterController kNone = new CardFilterController();
+            kNone.AddQualityFilter(new List<int> { 5 });
+            kList.SetFitlerController(kNone);
+            Assert.Empty(kList.Run());
+
+            // combat power: 4 (586 with its stone's 12 wuli), 5 (576), 2 (512), 1 (502), 3 (460)
+            CardSorter kSorter = new CardSorter();
+            kSorter.AddComparer(new CardAbilityComparer(ECardAbility.CA_Zhanli, CardAbilityComparer.ABILITY_SORT_TYPE.ZST_BIG_IN_FRONT));
+            kList.SetFitlerController(null);
+            kList.SetSorter(kSorter);
+            Assert.Equal(new List<int> { 4, 5, 2, 1, 3 }, kList.Run());
+            Assert.Equal(586, Ability(4, ECardAbility.CA_Zhanli));
+
+            // by level first (smallest first), then by combat power
+            CardSorter kByLevel = new CardSorter();
+            kByLevel.AddComparer(new CardLevelComparer(CardLevelComparer.LEVEL_SORT_TYPE.LST_SML_IN_FRONT));
+            kByLevel.AddComparer(new CardAbilityComparer(ECardAbility.CA_Zhanli, CardAbilityComparer.ABILITY_SORT_TYPE.ZST_BIG_IN_FRONT));
+            kList.SetSorter(kByLevel);
+            Assert.Equal(new List<int> { 2, 1, 3, 4, 5 }, kList.Run());
+        }
+        finally
+        {
+            PlayerStart.Restore(m_kRun, ProtocolType.SC_MYCARDS);
+        }
+    }
+    [Fact]
+    public void DecomposeRefundsAFixedAmountAndHalfTheSoulsSpentAndTheServerDeletesTheCards()
+    {
+        PlayerStart.Enter(m_kRun);
+        PushFiveCards();
+        try
+        {
+            // card 5: 200 fixed (its decompose row 3) + 1000/2 for level 5 + 300/2 for advance 1
+            Assert.Equal(850, Cards.DecomposeCardSoul(5));
+            // card 4: 150 fixed + 1000/2
+            Assert.Equal(650, Cards.DecomposeCardSoul(4));
+            // blood: only the fixed amount for quality 3
+            Assert.Equal(7, Cards.DecomposeBlood(5));
+            Assert.Equal(0, Cards.DecomposeCardSoul(999));
+
+            int nSent = m_kRun.ReceivedCount(ProtocolType.CS_CARD_DECOMPOSE);
+            Cards.Decompose(new List<int> { 4, 5 });
+            Assert.True(m_kRun.RunUntil(() => m_kRun.ReceivedCount(ProtocolType.CS_CARD_DECOMPOSE) == nSent + 1));
+            List<CSCardDecompose> kSent = m_kRun.Received<CSCardDecompose>(ProtocolType.CS_CARD_DECOMPOSE);
+            Assert.Equal(new List<int> { 4, 5 }, kSent[kSent.Count - 1].cardguid);
+
+            PushCardEvent(ECardOperation.CO_Delete, 4, 2, 5, 0, 0, 0);
+            PushCardEvent(ECardOperation.CO_Delete, 5, 3, 5, 1, 0, 0);
+            Assert.True(m_kRun.RunUntil(() => Cards.FindOneCard(5) == null));
+            Assert.Null(Cards.FindOneCard(4));
+            Assert.Equal(new List<int> { 1, 2, 3 }, Cards.GetAllCardGuid());
+            // a second delete of the same card changes nothing
+            int nDirty = Cards.GetDirtyFlag();
+            PushCardEvent(ECardOperation.CO_Delete, 5, 3, 5, 1, 0, 0);
+            PushCardEvent(ECardOperation.CO_New, 6, 2, 1, 0, 0, 0);
+            Assert.True(m_kRun.RunUntil(() => Cards.FindOneCard(6) != null));
+            Assert.Equal(nDirty + 1, Cards.GetDirtyFlag());
+        }
+        finally
+        {
+            PlayerStart.Restore(m_kRun, ProtocolType.SC_MYCARDS);
+        }
+    }
+
+    [Fact]
+    public void AdvanceNeedsExactlyThreeSacrificesAndThirtyLevelsAStep()
+    {
+        PlayerStart.Enter(m_kRun);
+        PushFiveCards();
+        try
+        {
+            int nSent = m_kRun.ReceivedCount(ProtocolType.CS_CARD_ADVANCED);
+            Assert.True(Cards.AdvancedLevelEnough(4));
+            Assert.Equal(300, Cards.AdvancedNeedSoul(4));
+            // advance 2 asks for 600 of a quality 3 card
+            Assert.Equal(600, Cards.AdvancedNeedSoul(5));
+            Assert.False(Cards.AdvancedLevelEnough(5));
+
+            Cards.AdvancedCard(4, new List<int> { 5 });
+            m_kRun.Frames(5);
+            Assert.Equal(nSent, m_kRun.ReceivedCount(ProtocolType.CS_CARD_ADVANCED));
+
+            int nAnswers = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_AdvanceSuccess);
+            Cards.AdvancedCard(4, new List<int> { 5, 2, 3 });
+            Assert.True(m_kRun.RunUntil(() => m_kRun.ReceivedCount(ProtocolType.CS_CARD_ADVANCED) == nSent + 1));
+            List<CSCardAdvanced> kSent = m_kRun.Received<CSCardAdvanced>(ProtocolType.CS_CARD_ADVANCED);
+            Assert.Equal(4, kSent[kSent.Count - 1].advcardguid);
+            Assert.Equal(new List<int> { 5, 2, 3 }, kSent[kSent.Count - 1].sacrificeCardList);
+
+            PushCardEvent(ECardOperation.CO_Update, 4, 2, 5, 1, 0, 0);
+            m_kRun.Server.Push((int)ProtocolType.SC_CARD_ADV_RESPONSE, new GameEvent());
+            Assert.True(m_kRun.RunUntil(() => PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_AdvanceSuccess) == nAnswers + 1));
+            Assert.Equal(1, Cards.FindOneCard(4).GetAdvancedLevel());
+            Assert.Equal("Fine Guan Yu", Cards.FindOneCard(4).Name());
+            Assert.False(Cards.AdvancedLevelEnough(4));
+        }
+        finally
+        {
+            PlayerStart.Restore(m_kRun, ProtocolType.SC_MYCARDS);
+        }
+    }
+
+    [Fact]
+    public void StonesCountFourStarsForEachLevelBelowAndTheServersStoneEventsSetThem()
+    {
+        PlayerStart.Enter(m_kRun);
+        try
+        {
+            // dragon stones: level 1 takes 5 a star, level 2 10 a star, four stars a level
+            int nCount;
+            Assert.True(SYSCardSystem.GetStoneCountByStoneLevel(0, 2, 1, out nCount));
+            Assert.Equal(30, nCount);
+            Assert.True(SYSCardSystem.GetStoneCountByStoneLevel(0, 0, 0, out nCount));
+            Assert.Equal(0, nCount);
+            int nLevel, nStar;
+            Assert.True(SYSCardSystem.GetMaxStoneLevelByStoneCount(0, 35, out nLevel, out nStar));
+            Assert.Equal(2, nLevel);
+            Assert.Equal(1, nStar);
+            // 20 fills level 1 to its fourth star, which is level 2 with none
+            Assert.True(SYSCardSystem.GetMaxStoneLevelByStoneCount(0, 20, out nLevel, out nStar));
+            Assert.Equal(2, nLevel);
+            Assert.Equal(0, nStar);
+            Assert.Equal(0, SYSCardSystem.CurrentLight(Cards.FindOneCard(1)));
+
+            int nSent = m_kRun.ReceivedCount(ProtocolType.CS_CARDSTONE_UPGRADE);
+            Cards.SendStoneUpgrade(1, (int)ECardStoneType.CST_Dragon);
+            Assert.True(m_kRun.RunUntil(() => m_kRun.ReceivedCount(ProtocolType.CS_CARDSTONE_UPGRADE) == nSent + 1));
+            List<GameEvent> kSent = m_kRun.Received<GameEvent>(ProtocolType.CS_CARDSTONE_UPGRADE);
+            Assert.Equal(new List<int> { 1, 0 }, kSent[kSent.Count - 1].intparam);
+
+            PushCardEvent(ECardOperation.CO_StoneLevelUpgrade, 1, 1, 1, 0, 0, 2);
+            PushCardEvent(ECardOperation.CO_StoneStarUpgrade, 1, 1, 1, 0, 0, 1);
+            Assert.True(m_kRun.RunUntil(() => Cards.GetStoneStar(1, 0) == 1));
+            Assert.Equal(2, Cards.GetStoneLevel(1, 0));
+            // 4 stars of level 1 (2 each) and 1 of level 2 (4): 94 + 12
+            Assert.Equal(106, Ability(1, ECardAbility.CA_Wuli));
+            Assert.Equal(30, SYSCardSystem.CurrentLight(Cards.FindOneCard(1)));
+            Assert.Equal(0, SYSCardSystem.LightLevel(Cards.FindOneCard(1)));
+        }
+        finally
+        {
+            PlayerStart.Restore(m_kRun, ProtocolType.SC_MYCARDS);
+        }
+    }
+
+    [Fact]
+    public void SmritiPreviewKeepsTheHigherOfBothCardsAndTheRequestNeedsBothCards()
+    {
+        PlayerStart.Enter(m_kRun);
+        PushFiveCards();
+        try
+        {
+            int nSent = m_kRun.ReceivedCount(ProtocolType.CS_CARD_SMRITI_REQUEST);
+            Assert.False(Cards.SmritiCard(1, SYSCardSystem.INVALID_GUID, 1));
+            Assert.True(m_kRun.ReceivedCount(ProtocolType.CS_CARD_SMRITI_REQUEST) == nSent);
+
+            // card 1 (level 1) takes card 4's level 5 and its dragon stone
+            Card kFinal;
+            Assert.True(SYSCardSystem.GetSmritiCard(1, 4, 1, out kFinal));
+            Assert.Equal(1, kFinal.GetCsvId());
+            Assert.Equal(5, kFinal.GetLevel());
+            Assert.Equal(2, kFinal.GetStoneLevel(0));
+            Assert.Equal(1, kFinal.GetStoneStar(0));
+            // and card 4 keeps what card 1 had
+            Card kLeft;
+            Assert.True(SYSCardSystem.GetAssCard(1, 4, 1, out kLeft));
+            Assert.Equal(2, kLeft.GetCsvId());
+            Assert.Equal(1, kLeft.GetLevel());
+            Assert.Equal(0, kLeft.GetStoneLevel(0));
+            int nDiamond;
+            Assert.True(SYSCardSystem.GetSmritiNeedDiamond(Cards.FindOneCard(5), 1, out nDiamond));
+            Assert.Equal(80, nDiamond);
+            Assert.True(SYSCardSystem.GetSmritiNeedDiamond(Cards.FindOneCard(4), 2, out nDiamond));
+            Assert.Equal(100, nDiamond);
+
+            int nAnswers = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_SmritiCard);
+            Assert.True(Cards.SmritiCard(1, 4, 1));
+            Assert.True(m_kRun.RunUntil(() => m_kRun.ReceivedCount(ProtocolType.CS_CARD_SMRITI_REQUEST) == nSent + 1));
+            List<CSCardSmritiRequest> kSent = m_kRun.Received<CSCardSmritiRequest>(ProtocolType.CS_CARD_SMRITI_REQUEST);
+            CSCardSmritiRequest kRequest = kSent[kSent.Count - 1];
+            Assert.Equal(1, kRequest.nInCardGuid);
+            Assert.Equal(4, kRequest.nOutCardGuid);
+            Assert.Equal((int)ECardSmritiType.CST_NORMAL, kRequest.nSmritiType);
+            m_kRun.Server.Push((int)ProtocolType.SC_CARD_SMRITI_RESPONSE, new GameEvent());
+            Assert.True(m_kRun.RunUntil(() => PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_SmritiCard) == nAnswers + 1));
+        }
+        finally
+        {
+            PlayerStart.Restore(m_kRun, ProtocolType.SC_MYCARDS);
+        }
+    }
+
+    [Fact]
+    public void LockFollowsTheServersAnswerAndLockedCardsLeaveTheDecomposeList()
+    {
+        PlayerStart.Enter(m_kRun);
+        PushFiveCards();
+        try
+        {
+            Cards.OnReqLockCard(4);
+            Assert.True(m_kRun.RunUntil(() => m_kRun.ReceivedCount(ProtocolType.CS_CARD_LOCK) > 0));
+            List<GameEvent> kSent = m_kRun.Received<GameEvent>(ProtocolType.CS_CARD_LOCK);
+            Assert.Equal(new List<int> { 4 }, kSent[kSent.Count - 1].intparam);
+
+            GameEvent kAnswer = new GameEvent();
+            kAnswer.intparam = new List<int> { 4, 1 };
+            m_kRun.Server.Push((int)ProtocolType.SC_CARD_LOCK, kAnswer);
+            Assert.True(m_kRun.RunUntil(() => Cards.FindOneCard(4).GetLock()));
+
+            CardFilterController kUnlocked = new CardFilterController();
+            kUnlocked.AddFilter(new CardLockedFilter(CardLockedFilter.LOCK_FILTER_TYPE.CFT_REMOVE));
+            CardListGenerator kList = new CardListGenerator();
+            kList.SetFitlerController(kUnlocked);
+            Assert.Equal(new List<int> { 1, 2, 3, 5 }, kList.Run());
+
+            kAnswer.intparam = new List<int> { 4, 0 };
+            m_kRun.Server.Push((int)ProtocolType.SC_CARD_LOCK, kAnswer);
+            Assert.True(m_kRun.RunUntil(() => !Cards.FindOneCard(4).GetLock()));
+        }
+        finally
+        {
+            PlayerStart.Restore(m_kRun, ProtocolType.SC_MYCARDS);
+        }
     }
 }

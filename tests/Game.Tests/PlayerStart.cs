@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using sanguoprotocol;
 using UnityEngine;
 
@@ -15,7 +16,8 @@ public static class PlayerStart
     /// </summary>
     public static void Enter(GameRun kRun)
     {
-        WaitOverlay();
+        Prefab<UIBaffle>("UI/UI_BAFFLE_Prefab");
+        Prefab<UIMessageBox>("UI/UI_MessageBox_Prefab");
         kRun.Login();
         kRun.RunUntil(delegate()
         {
@@ -26,22 +28,35 @@ public static class PlayerStart
     }
 
     /// <summary>
-    /// The overlay that blocks the screen while a request waits for its answer
-    /// (SYSMsgWaitSystem): its prefab, an engine asset, as a test makes it, the blank object
-    /// Resources gives with the overlay's script and its button.
+    /// A prefab the systems of these jobs load themselves, as a test makes it (prefabs are engine
+    /// assets and are not here): the blank object Resources gives for the path, with the script on
+    /// it and, for each of its public object fields, a child object with the widget the field asks
+    /// for. The systems show the wait overlay (UIBaffle) while a request waits for its answer, and
+    /// the player's notices in the message box (UIMessageBox).
     /// </summary>
-    static void WaitOverlay()
+    public static GameObject Prefab<T>(string strPath) where T : MonoBehaviour
     {
-        GameObject kPrefab = (GameObject)Resources.Load("UI/UI_BAFFLE_Prefab");
-        if (kPrefab.GetComponent<UIBaffle>() != null)
+        GameObject kPrefab = (GameObject)Resources.Load(strPath);
+        if (kPrefab.GetComponent<T>() != null)
         {
-            return;
+            return kPrefab;
         }
         kPrefab.SetActive(false);
-        UIBaffle kBaffle = kPrefab.AddComponent<UIBaffle>();
-        kBaffle.m_kBtn = new GameObject("m_kBtn");
-        kBaffle.m_kBtn.transform.parent = kPrefab.transform;
+        T kScript = kPrefab.AddComponent<T>();
+        foreach (FieldInfo kField in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
+        {
+            bool bObject = kField.FieldType == typeof(GameObject);
+            bool bWidget = typeof(Component).IsAssignableFrom(kField.FieldType) && !kField.FieldType.IsAbstract;
+            if (!bObject && !bWidget)
+            {
+                continue;
+            }
+            GameObject kChild = new GameObject(kField.Name);
+            kChild.transform.parent = kPrefab.transform;
+            kField.SetValue(kScript, bObject ? (object)kChild : kChild.AddComponent(kField.FieldType));
+        }
         kPrefab.SetActive(true);
+        return kPrefab;
     }
 
     /// <summary>
@@ -54,11 +69,20 @@ public static class PlayerStart
         {
             if (kReply.m_nType == (int)eType)
             {
-                kRun.Server.Push(kReply.m_nType, kRun.Scenario.Build(kReply, null));
+                Push(kRun, eType, kRun.Scenario.Build(kReply, null));
             }
         }
+    }
+
+    /// <summary>
+    /// The server sends the player's data of this type (cards, troops, tech or assets), and the
+    /// frames run until the client has taken it in.
+    /// </summary>
+    public static void Push(GameRun kRun, ProtocolType eType, object kMessage)
+    {
         DataTypeIndex eIndex = DataIndex(eType);
         int nFlag = PlayerData.Instance().GetDataDirtyFlag(eIndex);
+        kRun.Server.Push((int)eType, kMessage);
         kRun.RunUntil(delegate() { return PlayerData.Instance().GetDataDirtyFlag(eIndex) != nFlag; });
         // the card and troop systems copy the data on their next update
         kRun.Frames(2);
