@@ -22,7 +22,7 @@ public class CSVCard : CSVTable<CSVCard, CSVCard.Item>
 		public int nUncommon;
 		public int nTroopID;
 		public int[] arrCoopID;
-		public int[] arrCoopBonus;
+		public float[] arrCoopBonus;
 		public string[] arrCoopName;
 		public int nFriendSkill;
 		public int fForce;
