@@ -356,8 +356,12 @@ public class CardTests
 
             GameEvent kAnswer = new GameEvent();
             kAnswer.intparam = new List<int> { 4, 1 };
-            m_kRun.Server.Push((int)ProtocolType.SC_CARD_LOCK, kAnswer);
-            Assert.True(m_kRun.RunUntil(() => Cards.FindOneCard(4).GetLock()));
+            using (ShownNotices kNotices = new ShownNotices())
+            {
+                m_kRun.Server.Push((int)ProtocolType.SC_CARD_LOCK, kAnswer);
+                Assert.True(m_kRun.RunUntil(() => Cards.FindOneCard(4).GetLock()));
+                Assert.True(kNotices.Told(ConstString.UI_MagicWeapoon06));
+            }
 
             CardFilterController kUnlocked = new CardFilterController();
             kUnlocked.AddFilter(new CardLockedFilter(CardLockedFilter.LOCK_FILTER_TYPE.CFT_REMOVE));
@@ -366,8 +370,12 @@ public class CardTests
             Assert.Equal(new List<int> { 1, 2, 3, 5 }, kList.Run());
 
             kAnswer.intparam = new List<int> { 4, 0 };
-            m_kRun.Server.Push((int)ProtocolType.SC_CARD_LOCK, kAnswer);
-            Assert.True(m_kRun.RunUntil(() => !Cards.FindOneCard(4).GetLock()));
+            using (ShownNotices kNotices = new ShownNotices())
+            {
+                m_kRun.Server.Push((int)ProtocolType.SC_CARD_LOCK, kAnswer);
+                Assert.True(m_kRun.RunUntil(() => !Cards.FindOneCard(4).GetLock()));
+                Assert.True(kNotices.Told(ConstString.UI_MagicWeapoon07));
+            }
         }
         finally
         {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using System.Reflection;
 using sanguoprotocol;
-using UnityEngine;
 
 /// <summary>
 /// The player's data as the start's login sends it (stubs/GameServer/scenarios/start.json): the
@@ -16,8 +14,8 @@ public static class PlayerStart
     /// </summary>
     public static void Enter(GameRun kRun)
     {
-        Prefab<UIBaffle>("UI/UI_BAFFLE_Prefab");
-        Prefab<UIMessageBox>("UI/UI_MessageBox_Prefab");
+        // the overlay the systems show while a request waits for its answer
+        PrefabStandIn.AddWaitOverlay();
         kRun.Login();
         kRun.RunUntil(delegate()
         {
@@ -25,38 +23,6 @@ public static class PlayerStart
                 && SYSBuduiSystem.Instance().GetTroopData(SYSBuduiSystem.Instance().GetUsingPlan()) != null
                 && PlayerData.Instance().GetDataObject<SCDataSoldiresTech>(DataTypeIndex.DTI_Tech) != null;
         });
-    }
-
-    /// <summary>
-    /// A prefab the systems of these jobs load themselves, as a test makes it (prefabs are engine
-    /// assets and are not here): the blank object Resources gives for the path, with the script on
-    /// it and, for each of its public object fields, a child object with the widget the field asks
-    /// for. The systems show the wait overlay (UIBaffle) while a request waits for its answer, and
-    /// the player's notices in the message box (UIMessageBox).
-    /// </summary>
-    public static GameObject Prefab<T>(string strPath) where T : MonoBehaviour
-    {
-        GameObject kPrefab = (GameObject)Resources.Load(strPath);
-        if (kPrefab.GetComponent<T>() != null)
-        {
-            return kPrefab;
-        }
-        kPrefab.SetActive(false);
-        T kScript = kPrefab.AddComponent<T>();
-        foreach (FieldInfo kField in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
-        {
-            bool bObject = kField.FieldType == typeof(GameObject);
-            bool bWidget = typeof(Component).IsAssignableFrom(kField.FieldType) && !kField.FieldType.IsAbstract;
-            if (!bObject && !bWidget)
-            {
-                continue;
-            }
-            GameObject kChild = new GameObject(kField.Name);
-            kChild.transform.parent = kPrefab.transform;
-            kField.SetValue(kScript, bObject ? (object)kChild : kChild.AddComponent(kField.FieldType));
-        }
-        kPrefab.SetActive(true);
-        return kPrefab;
     }
 
     /// <summary>
