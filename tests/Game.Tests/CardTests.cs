@@ -382,4 +382,46 @@ public class CardTests
             PlayerStart.Restore(m_kRun, ProtocolType.SC_MYCARDS);
         }
     }
+    [Fact]
+    public void StarUpTurnsTheCardIntoItsGoldFormAndTakesTheMaterialCard()
+    {
+        PlayerStart.Enter(m_kRun);
+        int nStarred = 0;
+        MessageHandler kOnStar = delegate() { nStarred++; };
+        MessageHelper.AddListener(MessageName.MN_AdvanceStarSucess, kOnStar);
+        try
+        {
+            // the gold Zhao Yun (4) comes from the silver one (1) and takes a Huang Zhong (3)
+            Assert.Equal(new List<int> { 4 }, Cards.GetAdvStarCardListByQuality(ECardQuality.CQ_Gold));
+            Assert.Equal(4, Cards.GetCardAdvStarCSVID(1));
+            Assert.Equal(SYSCardSystem.INVALID_GUID, Cards.GetCardAdvStarCSVID(2));
+            int nMaterial = Cards.GetCardByCSVID(CSVCard.Instance().GetItem(4).nMaterialID);
+            Assert.Equal(3, nMaterial);
+            int nSent = m_kRun.ReceivedCount(ProtocolType.CS_CARD_ADVSTAR_REQUEST);
+            int nAnswers = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_AdvStarSuccess);
+
+            Assert.True(Cards.AdvStar(1, nMaterial, 4));
+
+            Assert.True(m_kRun.RunUntil(() => m_kRun.ReceivedCount(ProtocolType.CS_CARD_ADVSTAR_REQUEST) == nSent + 1));
+            List<CSCardAdvStarRequest> kSent = m_kRun.Received<CSCardAdvStarRequest>(ProtocolType.CS_CARD_ADVSTAR_REQUEST);
+            Assert.Equal(1, kSent[kSent.Count - 1].nparentCardGuid);
+            Assert.Equal(3, kSent[kSent.Count - 1].nextraCardGuid);
+            Assert.Equal(4, kSent[kSent.Count - 1].targetCardCsvId);
+            PushCardEvent(ECardOperation.CO_AdvStar, 1, 4, 1, 0, 0, 0);
+            PushCardEvent(ECardOperation.CO_Delete, 3, 3, 1, 0, 0, 0);
+            m_kRun.Server.Push((int)ProtocolType.SC_CARD_ADVSTAR_RESPONSE, new GameEvent());
+            Assert.True(m_kRun.RunUntil(() => PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_AdvStarSuccess) == nAnswers + 1
+                && Cards.FindOneCard(3) == null));
+            Assert.Equal(1, nStarred);
+            Assert.Equal(4, Cards.FindOneCard(1).GetCsvId());
+            Assert.Equal(4, Cards.FindOneCard(1).Quality());
+            // 110 and the spearmen's 5%
+            Assert.Equal(115, Ability(1, ECardAbility.CA_Wuli));
+        }
+        finally
+        {
+            MessageHelper.RemoveListener(MessageName.MN_AdvanceStarSucess, kOnStar);
+            PlayerStart.Restore(m_kRun, ProtocolType.SC_MYCARDS);
+        }
+    }
 }
