@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using sanguoprotocol;
-using UnityEngine;
 
 /// <summary>
 /// The player's data as the start's login sends it (stubs/GameServer/scenarios/start.json): the
@@ -15,7 +14,8 @@ public static class PlayerStart
     /// </summary>
     public static void Enter(GameRun kRun)
     {
-        WaitOverlay();
+        // the overlay the systems show while a request waits for its answer
+        PrefabStandIn.AddWaitOverlay();
         kRun.Login();
         kRun.RunUntil(delegate()
         {
@@ -23,25 +23,6 @@ public static class PlayerStart
                 && SYSBuduiSystem.Instance().GetTroopData(SYSBuduiSystem.Instance().GetUsingPlan()) != null
                 && PlayerData.Instance().GetDataObject<SCDataSoldiresTech>(DataTypeIndex.DTI_Tech) != null;
         });
-    }
-
-    /// <summary>
-    /// The overlay that blocks the screen while a request waits for its answer
-    /// (SYSMsgWaitSystem): its prefab, an engine asset, as a test makes it, the blank object
-    /// Resources gives with the overlay's script and its button.
-    /// </summary>
-    static void WaitOverlay()
-    {
-        GameObject kPrefab = (GameObject)Resources.Load("UI/UI_BAFFLE_Prefab");
-        if (kPrefab.GetComponent<UIBaffle>() != null)
-        {
-            return;
-        }
-        kPrefab.SetActive(false);
-        UIBaffle kBaffle = kPrefab.AddComponent<UIBaffle>();
-        kBaffle.m_kBtn = new GameObject("m_kBtn");
-        kBaffle.m_kBtn.transform.parent = kPrefab.transform;
-        kPrefab.SetActive(true);
     }
 
     /// <summary>
@@ -54,11 +35,20 @@ public static class PlayerStart
         {
             if (kReply.m_nType == (int)eType)
             {
-                kRun.Server.Push(kReply.m_nType, kRun.Scenario.Build(kReply, null));
+                Push(kRun, eType, kRun.Scenario.Build(kReply, null));
             }
         }
+    }
+
+    /// <summary>
+    /// The server sends the player's data of this type (cards, troops, tech or assets), and the
+    /// frames run until the client has taken it in.
+    /// </summary>
+    public static void Push(GameRun kRun, ProtocolType eType, object kMessage)
+    {
         DataTypeIndex eIndex = DataIndex(eType);
         int nFlag = PlayerData.Instance().GetDataDirtyFlag(eIndex);
+        kRun.Server.Push((int)eType, kMessage);
         kRun.RunUntil(delegate() { return PlayerData.Instance().GetDataDirtyFlag(eIndex) != nFlag; });
         // the card and troop systems copy the data on their next update
         kRun.Frames(2);
