@@ -5,25 +5,10 @@ using UnityEngine;
 /// battle). It keeps its shader, the ramp that maps brightness to colour and the ramp offset; its
 /// material is made from the shader on first use.
 /// </summary>
-public class GrayscaleEffect : MonoBehaviour
+public class GrayscaleEffect : CameraScreenEffect
 {
-    public Shader shader;
     public Texture textureRamp;
     public float rampOffset = 0f;
-
-    private Material m_kMaterial;
-
-    public Material material
-    {
-        get
-        {
-            if (m_kMaterial == null && shader != null)
-            {
-                m_kMaterial = new Material(shader);
-            }
-            return m_kMaterial;
-        }
-    }
 
     void Start()
     {
@@ -31,15 +16,6 @@ public class GrayscaleEffect : MonoBehaviour
         if (shader == null)
         {
             enabled = false;
-        }
-    }
-
-    void OnDisable()
-    {
-        if (m_kMaterial != null)
-        {
-            Destroy(m_kMaterial);
-            m_kMaterial = null;
         }
     }
 }
