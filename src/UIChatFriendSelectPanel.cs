@@ -57,8 +57,8 @@ public class UIChatFriendSelectPanel : MonoBehaviour
             {
                 GameObject kItem = NGUITools.AddChild(m_kGrid.gameObject, m_kItemTemplate);
                 kItem.SetActive(true);
-                SetChildText(kItem, "Name", kFriend.strName);
-                SetChildText(kItem, "Online", (kFriend.bOnLine > 0) ? "[00BB00]" + ConstString.UI_Friend_LastLogin01 + "[-]" : ConstString.UI_Friend_NotOnLine);
+                UT_UIHelper.SetChildText(kItem, "Name", kFriend.strName);
+                UT_UIHelper.SetChildText(kItem, "Online", (kFriend.bOnLine > 0) ? "[00BB00]" + ConstString.UI_Friend_LastLogin01 + "[-]" : ConstString.UI_Friend_NotOnLine);
                 UIEventListener.Get(kItem).onClick += OnFriendClick;
                 m_kItems.Add(kItem);
             }
@@ -67,16 +67,6 @@ public class UIChatFriendSelectPanel : MonoBehaviour
         if (m_kEmpty != null)
         {
             m_kEmpty.SetActive(m_kFriends.Count == 0);
-        }
-    }
-
-    private static void SetChildText(GameObject kItem, string strName, string strText)
-    {
-        Transform kChild = kItem.transform.Find(strName);
-        UILabel kLabel = (kChild != null) ? kChild.GetComponent<UILabel>() : null;
-        if (kLabel != null)
-        {
-            kLabel.text = strText;
         }
     }
 

@@ -63,10 +63,10 @@ public class UICupCountryTeamList : MonoBehaviour
             }
             GameObject kItem = NGUITools.AddChild(m_kGrid, m_kItemTemplate);
             kItem.SetActive(true);
-            SetChildText(kItem, "Leader", kTeam.creatorName);
+            UT_UIHelper.SetChildText(kItem, "Leader", kTeam.creatorName);
             CSVCupCountryCitys.Item kTarget = CSVCupCountryCitys.Instance().GetItem(kTeam.tarCity);
-            SetChildText(kItem, "Target", (kTarget != null) ? kTarget.strName : string.Empty);
-            SetChildText(kItem, "Count", (kTeam.players != null) ? kTeam.players.Count.ToString() : "0");
+            UT_UIHelper.SetChildText(kItem, "Target", (kTarget != null) ? kTarget.strName : string.Empty);
+            UT_UIHelper.SetChildText(kItem, "Count", (kTeam.players != null) ? kTeam.players.Count.ToString() : "0");
             Transform kJoin = kItem.transform.Find("Join");
             UIEventListener.Get((kJoin != null) ? kJoin.gameObject : kItem).onClick += OnJoin;
             m_kItems.Add(kItem);
@@ -84,25 +84,12 @@ public class UICupCountryTeamList : MonoBehaviour
         }
     }
 
-    private static void SetChildText(GameObject kItem, string strName, string strText)
-    {
-        Transform kChild = kItem.transform.Find(strName);
-        UILabel kLabel = (kChild != null) ? kChild.GetComponent<UILabel>() : null;
-        if (kLabel != null)
-        {
-            kLabel.text = strText;
-        }
-    }
-
     private void OnJoin(GameObject kGo)
     {
-        for (int i = 0; i < m_kItems.Count; ++i)
+        int nIndex = UT_UIHelper.IndexOfItem(m_kItems, kGo);
+        if (nIndex >= 0)
         {
-            if (kGo == m_kItems[i] || kGo.transform.parent == m_kItems[i].transform)
-            {
-                Singleton<SYSCupCountrySystem>.Instance().ReqJoinTeam(Singleton<SYSCupCountrySystem>.Instance().myselfOwnQixie(), m_kTeamIDs[i], m_nCityID);
-                return;
-            }
+            Singleton<SYSCupCountrySystem>.Instance().ReqJoinTeam(Singleton<SYSCupCountrySystem>.Instance().myselfOwnQixie(), m_kTeamIDs[nIndex], m_nCityID);
         }
     }
 

@@ -103,7 +103,7 @@ public class UIDefeatGuide : MonoBehaviour
             }
             GameObject kItem = NGUITools.AddChild(m_kResGrid, m_kResItemTemplate);
             kItem.SetActive(true);
-            SetChildText(kItem, "Name", eType.ToString());
+            UT_UIHelper.SetChildText(kItem, "Name", eType.ToString());
             Transform kGo = kItem.transform.Find("Go");
             UIEventListener.Get((kGo != null) ? kGo.gameObject : kItem).onClick += OnResGo;
             m_kResItems.Add(kItem);
@@ -142,7 +142,7 @@ public class UIDefeatGuide : MonoBehaviour
         {
             GameObject kItem = NGUITools.AddChild(m_kGrid, m_kItemTemplate);
             kItem.SetActive(true);
-            SetChildText(kItem, "Desc", Singleton<SYSDefeatGuideSystem>.Instance().GetDesc(eType));
+            UT_UIHelper.SetChildText(kItem, "Desc", Singleton<SYSDefeatGuideSystem>.Instance().GetDesc(eType));
             Transform kGo = kItem.transform.Find("Go");
             UIEventListener.Get((kGo != null) ? kGo.gameObject : kItem).onClick += OnGuideGo;
             m_kItems.Add(kItem);
@@ -159,31 +159,9 @@ public class UIDefeatGuide : MonoBehaviour
         }
     }
 
-    private static void SetChildText(GameObject kItem, string strName, string strText)
-    {
-        Transform kChild = kItem.transform.Find(strName);
-        UILabel kLabel = (kChild != null) ? kChild.GetComponent<UILabel>() : null;
-        if (kLabel != null)
-        {
-            kLabel.text = strText;
-        }
-    }
-
-    private static int IndexOfItem(List<GameObject> kItems, GameObject kGo)
-    {
-        for (int i = 0; i < kItems.Count; ++i)
-        {
-            if (kItems[i] == kGo || kGo.transform.parent == kItems[i].transform)
-            {
-                return i;
-            }
-        }
-        return -1;
-    }
-
     private void OnGuideGo(GameObject kGo)
     {
-        int nIndex = IndexOfItem(m_kItems, kGo);
+        int nIndex = UT_UIHelper.IndexOfItem(m_kItems, kGo);
         if (nIndex < 0)
         {
             return;
@@ -216,7 +194,7 @@ public class UIDefeatGuide : MonoBehaviour
 
     private void OnResGo(GameObject kGo)
     {
-        int nIndex = IndexOfItem(m_kResItems, kGo);
+        int nIndex = UT_UIHelper.IndexOfItem(m_kResItems, kGo);
         if (nIndex < 0)
         {
             return;

@@ -79,11 +79,11 @@ public class UIGuildList : MonoBehaviour
                 }
                 GameObject kItem = NGUITools.AddChild(m_kGrid.gameObject, m_kItemTemplate);
                 kItem.SetActive(true);
-                SetChildText(kItem, "Rank", kGuild.ranking.ToString());
-                SetChildText(kItem, "Name", kGuild.name);
-                SetChildText(kItem, "Level", kGuild.level.ToString());
-                SetChildText(kItem, "Members", kGuild.mem_count.ToString());
-                SetChildText(kItem, "Power", kGuild.total_fighting.ToString());
+                UT_UIHelper.SetChildText(kItem, "Rank", kGuild.ranking.ToString());
+                UT_UIHelper.SetChildText(kItem, "Name", kGuild.name);
+                UT_UIHelper.SetChildText(kItem, "Level", kGuild.level.ToString());
+                UT_UIHelper.SetChildText(kItem, "Members", kGuild.mem_count.ToString());
+                UT_UIHelper.SetChildText(kItem, "Power", kGuild.total_fighting.ToString());
                 m_kItems.Add(kItem);
             }
             m_kGrid.repositionNow = true;
@@ -91,16 +91,6 @@ public class UIGuildList : MonoBehaviour
         if (m_kEmpty != null)
         {
             m_kEmpty.SetActive(m_kItems.Count == 0);
-        }
-    }
-
-    private static void SetChildText(GameObject kItem, string strName, string strText)
-    {
-        Transform kChild = kItem.transform.Find(strName);
-        UILabel kLabel = (kChild != null) ? kChild.GetComponent<UILabel>() : null;
-        if (kLabel != null)
-        {
-            kLabel.text = strText;
         }
     }
 

@@ -81,21 +81,12 @@ public class UIResProduceTask : MonoBehaviour
             {
                 RenderUtility.LoadUITexture(kFrame, kSys.GetTexNameByTaskQuality(kCsv.nQuality), RenderUtility.MATERIALTYPE.MT_UNLIT_TRANSPARENT_COLORED, null);
             }
-            Hook(kItem, "Start", OnStart);
-            Hook(kItem, "Reward", OnReward);
+            UT_UIHelper.HookChildClick(kItem, "Start", OnStart);
+            UT_UIHelper.HookChildClick(kItem, "Reward", OnReward);
             m_kItems.Add(kItem);
         }
         m_kGrid.Reposition();
         RefreshTimes();
-    }
-
-    private static void Hook(GameObject kItem, string strName, UIEventListener.VoidDelegate kFunc)
-    {
-        Transform kChild = kItem.transform.Find(strName);
-        if (kChild != null)
-        {
-            UIEventListener.Get(kChild.gameObject).onClick += kFunc;
-        }
     }
 
     private void RefreshTimes()
@@ -118,46 +109,15 @@ public class UIResProduceTask : MonoBehaviour
             {
                 strTime = string.Format("{0:D2}:{1:D2}:{2:D2}", nLeft / 3600, (nLeft / 60) % 60, nLeft % 60);
             }
-            SetChildText(m_kItems[i], "Time", strTime);
-            SetChildActive(m_kItems[i], "Start", !bStarted);
-            SetChildActive(m_kItems[i], "Reward", bDone);
+            UT_UIHelper.SetChildText(m_kItems[i], "Time", strTime);
+            UT_UIHelper.SetChildActive(m_kItems[i], "Start", !bStarted);
+            UT_UIHelper.SetChildActive(m_kItems[i], "Reward", bDone);
         }
-    }
-
-    private static void SetChildText(GameObject kItem, string strName, string strText)
-    {
-        Transform kChild = kItem.transform.Find(strName);
-        UILabel kLabel = (kChild != null) ? kChild.GetComponent<UILabel>() : null;
-        if (kLabel != null)
-        {
-            kLabel.text = strText;
-        }
-    }
-
-    private static void SetChildActive(GameObject kItem, string strName, bool bActive)
-    {
-        Transform kChild = kItem.transform.Find(strName);
-        if (kChild != null)
-        {
-            kChild.gameObject.SetActive(bActive);
-        }
-    }
-
-    private int IndexOf(GameObject kGo)
-    {
-        for (int i = 0; i < m_kItems.Count; ++i)
-        {
-            if (kGo.transform.parent == m_kItems[i].transform)
-            {
-                return i;
-            }
-        }
-        return -1;
     }
 
     private void OnStart(GameObject kGo)
     {
-        int nIndex = IndexOf(kGo);
+        int nIndex = UT_UIHelper.IndexOfItem(m_kItems, kGo);
         if (nIndex < 0 || nIndex >= m_kTasks.Count)
         {
             return;
@@ -176,7 +136,7 @@ public class UIResProduceTask : MonoBehaviour
 
     private void OnReward(GameObject kGo)
     {
-        int nIndex = IndexOf(kGo);
+        int nIndex = UT_UIHelper.IndexOfItem(m_kItems, kGo);
         if (nIndex >= 0 && nIndex < m_kTasks.Count)
         {
             Singleton<SysResProduce>.Instance().OnReqTaskReward(m_kTasks[nIndex].iCsvTaskId);

@@ -65,8 +65,8 @@ public class UITrainingBookStore : MonoBehaviour
         while (m_kItems.Count < kMarket.m_iItemCount)
         {
             GameObject kGo = NGUITools.AddChild(m_kGrid.gameObject, m_kItemTemplate);
-            Hook(kGo, "Buy", OnBuy);
-            Hook(kGo, "Lock", OnLock);
+            UT_UIHelper.HookChildClick(kGo, "Buy", OnBuy);
+            UT_UIHelper.HookChildClick(kGo, "Lock", OnLock);
             m_kItems.Add(kGo);
         }
         for (int i = 0; i < m_kItems.Count; ++i)
@@ -84,64 +84,24 @@ public class UITrainingBookStore : MonoBehaviour
                 continue;
             }
             ResData kRes = SYSInfoSystem.Instance().FillResData(kItem.nItemType);
-            SetChildText(kGo, "Name", SYSInfoSystem.Instance().GetResourceName((ERewardType)kRes.nType, kRes.nParam1, 0) + " x" + kItem.nItemCount);
-            SetChildText(kGo, "Price", ((int)(kItem.nPriceCount * kMarket.m_fDiscount)).ToString());
+            UT_UIHelper.SetChildText(kGo, "Name", SYSInfoSystem.Instance().GetResourceName((ERewardType)kRes.nType, kRes.nParam1, 0) + " x" + kItem.nItemCount);
+            UT_UIHelper.SetChildText(kGo, "Price", ((int)(kItem.nPriceCount * kMarket.m_fDiscount)).ToString());
             UITexture kIcon = kGo.GetComponentInChildren<UITexture>();
             if (kIcon != null)
             {
                 RenderUtility.LoadUITexture(kIcon, SYSInfoSystem.Instance().GetResourceTextureName((ERewardType)kRes.nType, 0, kRes.nParam1, 0), RenderUtility.MATERIALTYPE.MT_UNLIT_TRANSPARENT_COLORED, null);
             }
             bool bSold = kMarket.m_arrBuyCount[i] > 0;
-            SetChildActive(kGo, "Sold", bSold);
-            SetChildActive(kGo, "Buy", !bSold);
-            SetChildActive(kGo, "Locked", kMarket.m_arrLock[i]);
+            UT_UIHelper.SetChildActive(kGo, "Sold", bSold);
+            UT_UIHelper.SetChildActive(kGo, "Buy", !bSold);
+            UT_UIHelper.SetChildActive(kGo, "Locked", kMarket.m_arrLock[i]);
         }
         m_kGrid.repositionNow = true;
     }
 
-    private static void Hook(GameObject kItem, string strName, UIEventListener.VoidDelegate kFunc)
-    {
-        Transform kChild = kItem.transform.Find(strName);
-        if (kChild != null)
-        {
-            UIEventListener.Get(kChild.gameObject).onClick += kFunc;
-        }
-    }
-
-    private static void SetChildText(GameObject kItem, string strName, string strText)
-    {
-        Transform kChild = kItem.transform.Find(strName);
-        UILabel kLabel = (kChild != null) ? kChild.GetComponent<UILabel>() : null;
-        if (kLabel != null)
-        {
-            kLabel.text = strText;
-        }
-    }
-
-    private static void SetChildActive(GameObject kItem, string strName, bool bActive)
-    {
-        Transform kChild = kItem.transform.Find(strName);
-        if (kChild != null)
-        {
-            kChild.gameObject.SetActive(bActive);
-        }
-    }
-
-    private int IndexOf(GameObject kGo)
-    {
-        for (int i = 0; i < m_kItems.Count; ++i)
-        {
-            if (kGo.transform.parent == m_kItems[i].transform)
-            {
-                return i;
-            }
-        }
-        return -1;
-    }
-
     private void OnBuy(GameObject kGo)
     {
-        int nIndex = IndexOf(kGo);
+        int nIndex = UT_UIHelper.IndexOfItem(m_kItems, kGo);
         if (nIndex >= 0)
         {
             SYSSMarket.Instance().BuyItem(m_nMarketID, nIndex);
@@ -150,7 +110,7 @@ public class UITrainingBookStore : MonoBehaviour
 
     private void OnLock(GameObject kGo)
     {
-        int nIndex = IndexOf(kGo);
+        int nIndex = UT_UIHelper.IndexOfItem(m_kItems, kGo);
         SYSSMarket.stOneMarket kMarket = SYSSMarket.Instance().GetSMarket();
         if (nIndex < 0 || kMarket == null)
         {
