@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -14,5 +15,34 @@ public class BattlePair
     {
         defence = kDefence;
         attack = kAttack;
+    }
+
+    /// <summary>
+    /// The spot of kList for one id (a player id keeps the same spot); null when there is none.
+    /// </summary>
+    public static BattlePair PickFor(List<BattlePair> kList, int iID)
+    {
+        if (kList.Count == 0)
+        {
+            return null;
+        }
+        int iIndex = iID % kList.Count;
+        if (iIndex < 0)
+        {
+            iIndex += kList.Count;
+        }
+        return kList[iIndex];
+    }
+
+    /// <summary>
+    /// A spot of kList taken at random; null when there is none.
+    /// </summary>
+    public static BattlePair PickRandom(List<BattlePair> kList)
+    {
+        if (kList.Count == 0)
+        {
+            return null;
+        }
+        return kList[Random.Range(0, kList.Count)];
     }
 }

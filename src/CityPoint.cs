@@ -21,24 +21,11 @@ public class CityPoint
     /// </summary>
     public BattlePair GetBattlePos(int iID)
     {
-        if (m_kBattleList.Count == 0)
-        {
-            return null;
-        }
-        int iIndex = iID % m_kBattleList.Count;
-        if (iIndex < 0)
-        {
-            iIndex += m_kBattleList.Count;
-        }
-        return m_kBattleList[iIndex];
+        return BattlePair.PickFor(m_kBattleList, iID);
     }
 
     public BattlePair GetRandomPos()
     {
-        if (m_kBattleList.Count == 0)
-        {
-            return null;
-        }
-        return m_kBattleList[Random.Range(0, m_kBattleList.Count)];
+        return BattlePair.PickRandom(m_kBattleList);
     }
 }
