@@ -21,14 +21,8 @@ public class CSVCupCountryCitys : CSVTable<CSVCupCountryCitys, CSVCupCountryCity
 	/// </summary>
 	public bool GetName(int id, out string strName)
 	{
-		Item kItem = GetItem(id);
-		if (kItem == null)
-		{
-			strName = string.Empty;
-			return false;
-		}
-		strName = kItem.strName;
-		return true;
+		strName = string.Empty;
+		return ReadItem(id, kItem => kItem.strName, ref strName);
 	}
 
 	/// <summary>
@@ -36,13 +30,7 @@ public class CSVCupCountryCitys : CSVTable<CSVCupCountryCitys, CSVCupCountryCity
 	/// </summary>
 	public bool GetQixieType(int id, ref int nType)
 	{
-		Item kItem = GetItem(id);
-		if (kItem == null)
-		{
-			return false;
-		}
-		nType = kItem.nQixieType;
-		return true;
+		return ReadItem(id, kItem => kItem.nQixieType, ref nType);
 	}
 
 	/// <summary>
@@ -50,12 +38,6 @@ public class CSVCupCountryCitys : CSVTable<CSVCupCountryCitys, CSVCupCountryCity
 	/// </summary>
 	public bool GetShanzeiPos(int id, ref string strPos)
 	{
-		Item kItem = GetItem(id);
-		if (kItem == null)
-		{
-			return false;
-		}
-		strPos = kItem.strShanzeiPos;
-		return true;
+		return ReadItem(id, kItem => kItem.strShanzeiPos, ref strPos);
 	}
 }

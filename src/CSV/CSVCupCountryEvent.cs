@@ -19,13 +19,7 @@ public class CSVCupCountryEvent : CSVTable<CSVCupCountryEvent, CSVCupCountryEven
 	/// </summary>
 	public bool GetEventType(int id, out int nType)
 	{
-		Item kItem = GetItem(id);
-		if (kItem == null)
-		{
-			nType = 0;
-			return false;
-		}
-		nType = kItem.nEventType;
-		return true;
+		nType = 0;
+		return ReadItem(id, kItem => kItem.nEventType, ref nType);
 	}
 }

@@ -13,13 +13,7 @@ public class CSVCupCountryQixie : CSVTable<CSVCupCountryQixie, CSVCupCountryQixi
 	/// </summary>
 	public bool GetName(int id, out string strName)
 	{
-		Item kItem = GetItem(id);
-		if (kItem == null)
-		{
-			strName = string.Empty;
-			return false;
-		}
-		strName = kItem.strName;
-		return true;
+		strName = string.Empty;
+		return ReadItem(id, kItem => kItem.strName, ref strName);
 	}
 }

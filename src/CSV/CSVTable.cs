@@ -60,6 +60,21 @@ public class CSVTable<T, TItem> where T : CSVTable<T, TItem>, new() where TItem 
         return kItem;
     }
 
+    /// <summary>
+    /// What kRead takes from the row with this id, put in value; false when no row has this id,
+    /// and value is left as it was.
+    /// </summary>
+    protected bool ReadItem<TValue>(int id, Func<TItem, TValue> kRead, ref TValue value)
+    {
+        TItem kItem = GetItem(id);
+        if (kItem == null)
+        {
+            return false;
+        }
+        value = kRead(kItem);
+        return true;
+    }
+
     void Load(TextAsset kAsset)
     {
         string strName = typeof(T).Name;

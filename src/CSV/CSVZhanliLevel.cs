@@ -26,13 +26,7 @@ public class CSVZhanliLevel : CSVTable<CSVZhanliLevel, CSVZhanliLevel.Item>
 	/// </summary>
 	public bool GetCityText(int id, ref string strText)
 	{
-		Item kItem = GetItem(id);
-		if (kItem == null)
-		{
-			return false;
-		}
-		strText = kItem.strCityText;
-		return true;
+		return ReadItem(id, kItem => kItem.strCityText, ref strText);
 	}
 
 	/// <summary>
@@ -40,12 +34,6 @@ public class CSVZhanliLevel : CSVTable<CSVZhanliLevel, CSVZhanliLevel.Item>
 	/// </summary>
 	public bool GetCityNumber(int id, ref string strNumber)
 	{
-		Item kItem = GetItem(id);
-		if (kItem == null)
-		{
-			return false;
-		}
-		strNumber = kItem.strCityNumber;
-		return true;
+		return ReadItem(id, kItem => kItem.strCityNumber, ref strNumber);
 	}
 }
