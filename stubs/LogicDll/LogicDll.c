@@ -600,6 +600,21 @@ static int select_skill_targets(const Warrior *caster, int skillId, int idx, con
     return count;
 }
 
+/* A new living equipment of a side at (x, y), born this round, with the next equipment id. */
+static Equipment new_equipment(int lifeRound, int side, float x, float y)
+{
+    Equipment q;
+    memset(&q, 0, sizeof(q));
+    q.gid = g_nextEquipGid++;
+    q.alive = 1;
+    q.lifeRound = lifeRound;
+    q.bornRound = g_round;
+    q.side = side;
+    q.x = x;
+    q.y = y;
+    return q;
+}
+
 /* An equipment laid by a skill, with the effects its table rows (AddCSVEquipEffect) give it;
    it belongs to the caster's side. Returns its id, or -1 when the tables know no such effect. */
 static int create_skill_equipment(int csvid, int side, float x, float y)
@@ -608,14 +623,7 @@ static int create_skill_equipment(int csvid, int side, float x, float y)
     for (int i = 0; i < g_csvEffects.count; i++)
         if (g_csvEffects.items[i].csvid == csvid) found = 1;
     if (!found) return -1;
-    Equipment q;
-    memset(&q, 0, sizeof(q));
-    q.gid = g_nextEquipGid++;
-    q.alive = 1;
-    q.bornRound = g_round;
-    q.side = side;
-    q.x = x;
-    q.y = y;
+    Equipment q = new_equipment(0, side, x, y);
     for (int i = 0; i < g_csvEffects.count; i++) {
         EquipEffectDesc *d = &g_csvEffects.items[i];
         if (d->csvid != csvid) continue;
@@ -1101,13 +1109,8 @@ LD_API void AddPassSkills(int nID, int ePassiveSkill, int nTeam, int nCondition,
     float fGongResist, float fTroopBuffs, float fSpeed, float fCritChance, float fShieldChance,
     float fHujia, float fPojia, float fKangxing, float fPofa, float fTiebi, float fChuantou)
 {
+    AddPassiveSkill(nID, ePassiveSkill, nTeam, nCondition, nRenewRound, nKeepRound, nTarget);
     PassiveDesc *p = add_or_find_passive(nID);
-    p->type = ePassiveSkill;
-    p->team = nTeam;
-    p->condition = nCondition;
-    p->renewRound = nRenewRound;
-    p->keepRound = nKeepRound;
-    p->target = nTarget;
     p->pkChance = fPKChance;
     p->pkKilled = nPKKilled;
     p->resistDebuff = fResistDebuff;
@@ -1466,15 +1469,7 @@ LD_API void GetSkillCastItem(int nSide, int nIndex, int *pnFrame, int *pnCasterI
 
 LD_API int CreateEquipment(int lifeRound, float posx, float posy)
 {
-    Equipment q;
-    memset(&q, 0, sizeof(q));
-    q.gid = g_nextEquipGid++;
-    q.alive = 1;
-    q.lifeRound = lifeRound;
-    q.bornRound = g_round;
-    q.side = posx < 0.0f ? SIDE_RED : SIDE_BLUE;
-    q.x = posx;
-    q.y = posy;
+    Equipment q = new_equipment(lifeRound, posx < 0.0f ? SIDE_RED : SIDE_BLUE, posx, posy);
     VEC_PUSH(g_equipments, q);
     return q.gid;
 }
