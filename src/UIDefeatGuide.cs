@@ -103,7 +103,7 @@ public class UIDefeatGuide : MonoBehaviour
             }
             GameObject kItem = NGUITools.AddChild(m_kResGrid, m_kResItemTemplate);
             kItem.SetActive(true);
-            UT_UIHelper.SetChildText(kItem, "Name", eType.ToString());
+            UT_UIHelper.SetChildText(kItem, "Name", UTF8String.GetItemDesc(eType));
             Transform kGo = kItem.transform.Find("Go");
             UIEventListener.Get((kGo != null) ? kGo.gameObject : kItem).onClick += OnResGo;
             m_kResItems.Add(kItem);
