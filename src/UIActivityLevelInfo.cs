@@ -46,9 +46,9 @@ public class UIActivityLevelInfo : MonoBehaviour
             return;
         }
         LevelInfo kInfo = kList[0];
-        SetText(m_kLabLevelName, kInfo.m_strLevelName);
-        SetText(m_kLabLevelDesc, kInfo.m_strLevelDesc);
-        SetText(m_kLabDropDesc, kInfo.m_strDropDesc);
+        UT_UIHelper.SetText(m_kLabLevelName, kInfo.m_strLevelName);
+        UT_UIHelper.SetText(m_kLabLevelDesc, kInfo.m_strLevelDesc);
+        UT_UIHelper.SetText(m_kLabDropDesc, kInfo.m_strDropDesc);
 
         if (m_kGrid == null)
         {
@@ -100,13 +100,5 @@ public class UIActivityLevelInfo : MonoBehaviour
     private void OnClose(GameObject kGo)
     {
         Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_Activity_RichCardInfo);
-    }
-
-    private static void SetText(UILabel kLabel, string strText)
-    {
-        if (kLabel != null)
-        {
-            kLabel.text = strText;
-        }
     }
 }

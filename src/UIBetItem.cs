@@ -18,21 +18,13 @@ public class UIBetItem : MonoBehaviour
         {
             return;
         }
-        SetText(m_kLabTeam, Singleton<SYSTeamBattleSystem>.Instance().GetTeamName(kBet.teamid));
-        SetText(m_kLabRound, kBet.round.ToString());
-        SetText(m_kLabPrice, (kBet.price * 10000).ToString());
-        SetText(m_kLabReward, kBet.reward.ToString());
+        UT_UIHelper.SetText(m_kLabTeam, Singleton<SYSTeamBattleSystem>.Instance().GetTeamName(kBet.teamid));
+        UT_UIHelper.SetText(m_kLabRound, kBet.round.ToString());
+        UT_UIHelper.SetText(m_kLabPrice, (kBet.price * 10000).ToString());
+        UT_UIHelper.SetText(m_kLabReward, kBet.reward.ToString());
         if (m_kObjGot != null)
         {
             m_kObjGot.SetActive(kBet.got);
-        }
-    }
-
-    private static void SetText(UILabel kLabel, string strText)
-    {
-        if (kLabel != null)
-        {
-            kLabel.text = strText;
         }
     }
 }

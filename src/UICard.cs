@@ -63,9 +63,9 @@ public class UICard : MonoBehaviour
             return;
         }
 
-        SetText(m_kPrefixName, kCard.PrefixName());
-        SetText(m_kName, kCard.Name());
-        SetText(m_kLabLevel, kCard.GetLevel().ToString());
+        UT_UIHelper.SetText(m_kPrefixName, kCard.PrefixName());
+        UT_UIHelper.SetText(m_kName, kCard.Name());
+        UT_UIHelper.SetText(m_kLabLevel, kCard.GetLevel().ToString());
 
         if (m_kSprQuality != null)
         {
@@ -106,14 +106,14 @@ public class UICard : MonoBehaviour
                 kBonusList.Remove(eRemove);
             }
         }
-        SetText(m_kLabWuli, GetAbility(kCard, ECardAbility.CA_Wuli, kBonusList));
-        SetText(m_kLabZhili, GetAbility(kCard, ECardAbility.CA_Zhili, kBonusList));
-        SetText(m_kLabBingli, GetAbility(kCard, ECardAbility.CA_Bingli, kBonusList));
-        SetText(m_kLabZhanli, GetAbility(kCard, ECardAbility.CA_Zhanli, kBonusList));
+        UT_UIHelper.SetText(m_kLabWuli, GetAbility(kCard, ECardAbility.CA_Wuli, kBonusList));
+        UT_UIHelper.SetText(m_kLabZhili, GetAbility(kCard, ECardAbility.CA_Zhili, kBonusList));
+        UT_UIHelper.SetText(m_kLabBingli, GetAbility(kCard, ECardAbility.CA_Bingli, kBonusList));
+        UT_UIHelper.SetText(m_kLabZhanli, GetAbility(kCard, ECardAbility.CA_Zhanli, kBonusList));
 
         SYSBattleSystem.CSVSkillItem kSkill = Singleton<SYSBattleSystem>.Instance().GetCSVSkill(kCard.SkillId());
-        SetText(m_kLabSkill, (kSkill != null) ? kSkill.strName : string.Empty);
-        SetText(m_kLabWeapon, (kFakeWeapon != null) ? kFakeWeapon.GetName() : string.Empty);
+        UT_UIHelper.SetText(m_kLabSkill, (kSkill != null) ? kSkill.strName : string.Empty);
+        UT_UIHelper.SetText(m_kLabWeapon, (kFakeWeapon != null) ? kFakeWeapon.GetName() : string.Empty);
 
         // A small card shows no abilities; a simple card shows no information panel at all.
         if (m_kAbilityRoot != null)
@@ -142,13 +142,5 @@ public class UICard : MonoBehaviour
         int nValue = 0;
         Singleton<SYSCardSystem>.Instance().GetCardAbility(m_nGuid, kCard, eAbility, out nValue, kBonusList);
         return nValue.ToString();
-    }
-
-    private static void SetText(UILabel kLabel, string strText)
-    {
-        if (kLabel != null)
-        {
-            kLabel.text = strText;
-        }
     }
 }

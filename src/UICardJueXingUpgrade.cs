@@ -41,10 +41,10 @@ public class UICardJueXingUpgrade : MonoBehaviour
         int nMax = Singleton<SYSJueXing>.Instance().GetJueXingMaxLv(kCard);
         int nNext = Mathf.Min(nMax, Singleton<SYSJueXing>.Instance().GetJueXingLevelByExp(nExp + nAddExp));
 
-        SetText(m_kLabLevel, kCard.GetJueXingLevel().ToString());
-        SetText(m_kLabExp, nExp.ToString());
-        SetText(m_kLabAddExp, "+" + nAddExp);
-        SetText(m_kLabNextLevel, nNext.ToString());
+        UT_UIHelper.SetText(m_kLabLevel, kCard.GetJueXingLevel().ToString());
+        UT_UIHelper.SetText(m_kLabExp, nExp.ToString());
+        UT_UIHelper.SetText(m_kLabAddExp, "+" + nAddExp);
+        UT_UIHelper.SetText(m_kLabNextLevel, nNext.ToString());
 
         for (int i = 0; i < m_kPortraits.Length; ++i)
         {
@@ -74,13 +74,5 @@ public class UICardJueXingUpgrade : MonoBehaviour
             return;
         }
         Singleton<SYSJueXing>.Instance().OnReqUpgradeCard(m_nGuid, m_kSelected);
-    }
-
-    private static void SetText(UILabel kLabel, string strText)
-    {
-        if (kLabel != null)
-        {
-            kLabel.text = strText;
-        }
     }
 }

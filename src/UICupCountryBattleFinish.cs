@@ -27,10 +27,10 @@ public class UICupCountryBattleFinish : MonoBehaviour
         CCBattleData kData = Singleton<SYSCupCountrySystem>.Instance().GetBattleData();
         if (kData != null)
         {
-            SetText(m_kLabAttacker, FactionName(kData.fromFaction));
-            SetText(m_kLabDefender, FactionName(kData.tarFaction));
+            UT_UIHelper.SetText(m_kLabAttacker, FactionName(kData.fromFaction));
+            UT_UIHelper.SetText(m_kLabDefender, FactionName(kData.tarFaction));
             CSVCupCountryCitys.Item kCity = CSVCupCountryCitys.Instance().GetItem(kData.tarCityId);
-            SetText(m_kLabCity, (kCity != null) ? kCity.strName : string.Empty);
+            UT_UIHelper.SetText(m_kLabCity, (kCity != null) ? kCity.strName : string.Empty);
         }
 
         bool bAlive = true;
@@ -39,8 +39,8 @@ public class UICupCountryBattleFinish : MonoBehaviour
         {
             bAlive = !kField.IsWarriorDead((int)PlayerData.Instance().GetPlayerID());
         }
-        SetText(m_kLabResult, bAlive ? ConstString.ArenaWin : ConstString.ArenaLose);
-        SetText(m_kLabZhangong, Singleton<SYSCupCountrySystem>.Instance().GetMySelfZhangong().ToString());
+        UT_UIHelper.SetText(m_kLabResult, bAlive ? ConstString.ArenaWin : ConstString.ArenaLose);
+        UT_UIHelper.SetText(m_kLabZhangong, Singleton<SYSCupCountrySystem>.Instance().GetMySelfZhangong().ToString());
     }
 
     private static string FactionName(int nFaction)
@@ -52,13 +52,5 @@ public class UICupCountryBattleFinish : MonoBehaviour
     private void OnConfirm(GameObject kGo)
     {
         Destroy(gameObject);
-    }
-
-    private static void SetText(UILabel kLabel, string strText)
-    {
-        if (kLabel != null)
-        {
-            kLabel.text = strText;
-        }
     }
 }

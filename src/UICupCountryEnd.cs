@@ -43,17 +43,17 @@ public class UICupCountryEnd : MonoBehaviour
     private void Refresh()
     {
         CSVCupCountryFaction.Item kFaction = CSVCupCountryFaction.Instance().GetItem(Singleton<SYSCupCountrySystem>.Instance().getWinFaction());
-        SetText(m_kLabWinFaction, (kFaction != null) ? kFaction.strName : string.Empty);
+        UT_UIHelper.SetText(m_kLabWinFaction, (kFaction != null) ? kFaction.strName : string.Empty);
 
         CCFinalRewardInfo kInfo = Singleton<SYSCupCountrySystem>.Instance().m_rewardInfo;
         if (kInfo == null)
         {
             return;
         }
-        SetText(m_kLabZhangong, kInfo.selfZhangong.ToString());
-        SetText(m_kLabRank, kInfo.selfTopRank.ToString());
-        SetText(m_kLabJunjie, Singleton<SYSCupCountrySystem>.Instance().getJunjie(kInfo.selfZhangong));
-        SetText(m_kLabCityCnt, kInfo.selfCityCnt.ToString());
+        UT_UIHelper.SetText(m_kLabZhangong, kInfo.selfZhangong.ToString());
+        UT_UIHelper.SetText(m_kLabRank, kInfo.selfTopRank.ToString());
+        UT_UIHelper.SetText(m_kLabJunjie, Singleton<SYSCupCountrySystem>.Instance().getJunjie(kInfo.selfZhangong));
+        UT_UIHelper.SetText(m_kLabCityCnt, kInfo.selfCityCnt.ToString());
     }
 
     private void OnReward(GameObject kGo)
@@ -64,13 +64,5 @@ public class UICupCountryEnd : MonoBehaviour
     private void OnClose(GameObject kGo)
     {
         Singleton<SYSCupCountrySystem>.Instance().ReqCloseUI();
-    }
-
-    private static void SetText(UILabel kLabel, string strText)
-    {
-        if (kLabel != null)
-        {
-            kLabel.text = strText;
-        }
     }
 }

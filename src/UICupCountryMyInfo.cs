@@ -38,12 +38,12 @@ public class UICupCountryMyInfo : MonoBehaviour
         }
 
         int nZhangong = Singleton<SYSCupCountrySystem>.Instance().GetMySelfZhangong();
-        SetText(m_kLabBingli, kMe.bingli.ToString());
-        SetText(m_kLabZhangong, nZhangong.ToString());
-        SetText(m_kLabJunjie, Singleton<SYSCupCountrySystem>.Instance().getJunjie(nZhangong));
+        UT_UIHelper.SetText(m_kLabBingli, kMe.bingli.ToString());
+        UT_UIHelper.SetText(m_kLabZhangong, nZhangong.ToString());
+        UT_UIHelper.SetText(m_kLabJunjie, Singleton<SYSCupCountrySystem>.Instance().getJunjie(nZhangong));
 
         CSVCupCountryCitys.Item kCity = CSVCupCountryCitys.Instance().GetItem(Singleton<SYSCupCountrySystem>.Instance().getMyselfCityID());
-        SetText(m_kLabCity, (kCity != null) ? kCity.strName : string.Empty);
+        UT_UIHelper.SetText(m_kLabCity, (kCity != null) ? kCity.strName : string.Empty);
 
         if (m_kExpBar != null)
         {
@@ -59,14 +59,6 @@ public class UICupCountryMyInfo : MonoBehaviour
         if (m_kPanel != null)
         {
             m_kPanel.SetActive(false);
-        }
-    }
-
-    private static void SetText(UILabel kLabel, string strText)
-    {
-        if (kLabel != null)
-        {
-            kLabel.text = strText;
         }
     }
 }

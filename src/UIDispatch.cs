@@ -65,10 +65,10 @@ public class UIDispatch : MonoBehaviour
         }
         m_fTick = 0f;
         SysDispatch kSys = Singleton<SysDispatch>.Instance();
-        SetText(m_kLabCardCount, string.Format("{0}/{1}", kSys.GetAccreditCardNum(), kSys.GetMaxCardCount()));
-        SetText(m_kLabEventCount, kSys.GetFinishEventNum().ToString());
-        SetText(m_kLabActionPoint, kSys.OnGetActionPoint().ToString());
-        SetText(m_kLabRenown, kSys.GetRenown().ToString());
+        UT_UIHelper.SetText(m_kLabCardCount, string.Format("{0}/{1}", kSys.GetAccreditCardNum(), kSys.GetMaxCardCount()));
+        UT_UIHelper.SetText(m_kLabEventCount, kSys.GetFinishEventNum().ToString());
+        UT_UIHelper.SetText(m_kLabActionPoint, kSys.OnGetActionPoint().ToString());
+        UT_UIHelper.SetText(m_kLabRenown, kSys.GetRenown().ToString());
         if (m_kBtnQuick != null)
         {
             m_kBtnQuick.SetActive(kSys.HasAutoEvent());
@@ -123,13 +123,5 @@ public class UIDispatch : MonoBehaviour
     private void OnClose(GameObject kGo)
     {
         Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_Dispatch);
-    }
-
-    private static void SetText(UILabel kLabel, string strText)
-    {
-        if (kLabel != null)
-        {
-            kLabel.text = strText;
-        }
     }
 }

@@ -70,7 +70,7 @@ public class UIGuildWarNormal : MonoBehaviour
             return;
         }
 
-        SetText(m_kLabCity, nCityID.ToString());
+        UT_UIHelper.SetText(m_kLabCity, nCityID.ToString());
         List<int> kRoute = FindRoute((int)Singleton<SYSGuildAndGlobleInterface>.Instance().GetMyCityID(), nCityID);
         if (kPath != null)
         {
@@ -80,7 +80,7 @@ public class UIGuildWarNormal : MonoBehaviour
                 kPath.Add((uint)(nID - 1));
             }
         }
-        SetText(m_kLabRoute, (kRoute.Count > 0) ? (kRoute.Count - 1).ToString() : string.Empty);
+        UT_UIHelper.SetText(m_kLabRoute, (kRoute.Count > 0) ? (kRoute.Count - 1).ToString() : string.Empty);
     }
 
     /// <summary>
@@ -168,14 +168,6 @@ public class UIGuildWarNormal : MonoBehaviour
         if (m_kCoolDown != null)
         {
             m_kCoolDown.SetActive(true);
-        }
-    }
-
-    private static void SetText(UILabel kLabel, string strText)
-    {
-        if (kLabel != null)
-        {
-            kLabel.text = strText;
         }
     }
 }

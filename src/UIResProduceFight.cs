@@ -32,10 +32,10 @@ public class UIResProduceFight : MonoBehaviour
         {
             return;
         }
-        SetText(m_kLabName, kInfo.strName);
-        SetText(m_kLabForce, kInfo.force.ToString());
-        SetText(m_kLabIntelligence, kInfo.intelligence.ToString());
-        SetText(m_kLabTroops, kInfo.troops.ToString());
+        UT_UIHelper.SetText(m_kLabName, kInfo.strName);
+        UT_UIHelper.SetText(m_kLabForce, kInfo.force.ToString());
+        UT_UIHelper.SetText(m_kLabIntelligence, kInfo.intelligence.ToString());
+        UT_UIHelper.SetText(m_kLabTroops, kInfo.troops.ToString());
 
         int nShown = 0;
         if (kInfo.kWarriorInfo != null)
@@ -80,13 +80,5 @@ public class UIResProduceFight : MonoBehaviour
     private void OnClose(GameObject kGo)
     {
         gameObject.SetActive(false);
-    }
-
-    private static void SetText(UILabel kLabel, string strText)
-    {
-        if (kLabel != null)
-        {
-            kLabel.text = strText;
-        }
     }
 }

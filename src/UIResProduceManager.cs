@@ -63,16 +63,16 @@ public class UIResProduceManager : MonoBehaviour
     {
         int nLevel = GetLevel();
         SysResProduce kSys = Singleton<SysResProduce>.Instance();
-        SetText(m_kLabName, kSys.GetCityName(m_nIndex));
-        SetText(m_kLabLevel, nLevel.ToString());
-        SetText(m_kLabRateNow, (kSys.GetLevelResProduceRate(m_nIndex, nLevel) * 60).ToString());
+        UT_UIHelper.SetText(m_kLabName, kSys.GetCityName(m_nIndex));
+        UT_UIHelper.SetText(m_kLabLevel, nLevel.ToString());
+        UT_UIHelper.SetText(m_kLabRateNow, (kSys.GetLevelResProduceRate(m_nIndex, nLevel) * 60).ToString());
 
         int nMoney;
         int nCardSoul;
         bool bHasNext = kSys.GetUnitUpgradePayInfo(m_nIndex, nLevel + 1, out nMoney, out nCardSoul);
-        SetText(m_kLabRateNext, bHasNext ? (kSys.GetLevelResProduceRate(m_nIndex, nLevel + 1) * 60).ToString() : string.Empty);
-        SetText(m_kLabCostMoney, bHasNext ? nMoney.ToString() : string.Empty);
-        SetText(m_kLabCostCardSoul, bHasNext ? nCardSoul.ToString() : string.Empty);
+        UT_UIHelper.SetText(m_kLabRateNext, bHasNext ? (kSys.GetLevelResProduceRate(m_nIndex, nLevel + 1) * 60).ToString() : string.Empty);
+        UT_UIHelper.SetText(m_kLabCostMoney, bHasNext ? nMoney.ToString() : string.Empty);
+        UT_UIHelper.SetText(m_kLabCostCardSoul, bHasNext ? nCardSoul.ToString() : string.Empty);
         if (m_kBtnUpgradeMoney != null) m_kBtnUpgradeMoney.SetActive(bHasNext);
         if (m_kBtnUpgradeCardSoul != null) m_kBtnUpgradeCardSoul.SetActive(bHasNext);
         if (m_kObjMaxLevel != null) m_kObjMaxLevel.SetActive(!bHasNext);
@@ -109,13 +109,5 @@ public class UIResProduceManager : MonoBehaviour
     private void OnClose(GameObject kGo)
     {
         gameObject.SetActive(false);
-    }
-
-    private static void SetText(UILabel kLabel, string strText)
-    {
-        if (kLabel != null)
-        {
-            kLabel.text = strText;
-        }
     }
 }

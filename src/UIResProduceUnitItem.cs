@@ -44,9 +44,9 @@ public class UIResProduceUnitItem : MonoBehaviour
         m_nIndex = nIndex;
         bool bOpen = kUnit != null && kUnit.iLevel > 0;
 
-        SetText(m_kLabName, Singleton<SysResProduce>.Instance().GetCityName(nIndex));
-        SetText(m_kLabLevel, bOpen ? kUnit.iLevel.ToString() : string.Empty);
-        SetText(m_kLabRate, bOpen ? (Singleton<SysResProduce>.Instance().GetResProduceRate(nIndex, false) * 60) + ConstString.UI_RES_PRODUCE_Time : string.Empty);
+        UT_UIHelper.SetText(m_kLabName, Singleton<SysResProduce>.Instance().GetCityName(nIndex));
+        UT_UIHelper.SetText(m_kLabLevel, bOpen ? kUnit.iLevel.ToString() : string.Empty);
+        UT_UIHelper.SetText(m_kLabRate, bOpen ? (Singleton<SysResProduce>.Instance().GetResProduceRate(nIndex, false) * 60) + ConstString.UI_RES_PRODUCE_Time : string.Empty);
         if (m_kObjLocked != null)
         {
             m_kObjLocked.SetActive(!bOpen);
@@ -101,14 +101,6 @@ public class UIResProduceUnitItem : MonoBehaviour
         if (kMain != null && m_nIndex >= 0)
         {
             kMain.ShowManageUI(m_nIndex);
-        }
-    }
-
-    private static void SetText(UILabel kLabel, string strText)
-    {
-        if (kLabel != null)
-        {
-            kLabel.text = strText;
         }
     }
 }

@@ -35,9 +35,9 @@ public class UIRewardMsg : MonoBehaviour
     /// </summary>
     public void SetRewardInfo(string strTitle, int nRewardType, int nValue, int nSubType)
     {
-        SetText(m_kLabTitle, strTitle);
+        UT_UIHelper.SetText(m_kLabTitle, strTitle);
         string strName = SYSInfoSystem.Instance().GetResourceName((ERewardType)nRewardType, nSubType, 0);
-        SetText(m_kLabContent, strName + " x" + nValue);
+        UT_UIHelper.SetText(m_kLabContent, strName + " x" + nValue);
 
         if (m_kIconPos != null)
         {
@@ -54,8 +54,8 @@ public class UIRewardMsg : MonoBehaviour
 
     public void SetRewardText(string strTitle, string strContent)
     {
-        SetText(m_kLabTitle, strTitle);
-        SetText(m_kLabContent, strContent);
+        UT_UIHelper.SetText(m_kLabTitle, strTitle);
+        UT_UIHelper.SetText(m_kLabContent, strContent);
         if (m_kIcon != null)
         {
             m_kIcon.gameObject.SetActive(false);
@@ -72,13 +72,5 @@ public class UIRewardMsg : MonoBehaviour
     private void OnHide(GameObject kGo)
     {
         gameObject.SetActive(false);
-    }
-
-    private static void SetText(UILabel kLabel, string strText)
-    {
-        if (kLabel != null)
-        {
-            kLabel.text = strText;
-        }
     }
 }

@@ -28,14 +28,14 @@ public class UITopRankItem : MonoBehaviour
         {
             m_kContent.SetActive(true);
         }
-        SetText(m_kLabRank, kItem.rank.ToString());
-        SetText(m_kLabName, kItem.playername);
-        SetText(m_kLabGuild, kItem.guildName);
-        SetText(m_kLabZhanli, kItem.maxZhanli.ToString());
+        UT_UIHelper.SetText(m_kLabRank, kItem.rank.ToString());
+        UT_UIHelper.SetText(m_kLabName, kItem.playername);
+        UT_UIHelper.SetText(m_kLabGuild, kItem.guildName);
+        UT_UIHelper.SetText(m_kLabZhanli, kItem.maxZhanli.ToString());
         string[] arrParams = new string[] { kItem.param1, kItem.param2, kItem.param3 };
         for (int i = 0; i < m_kLabParams.Length && i < arrParams.Length; ++i)
         {
-            SetText(m_kLabParams[i], arrParams[i] ?? string.Empty);
+            UT_UIHelper.SetText(m_kLabParams[i], arrParams[i] ?? string.Empty);
         }
         if (m_kObjSelf != null)
         {
@@ -51,13 +51,13 @@ public class UITopRankItem : MonoBehaviour
         {
             m_kContent.SetActive(false);
         }
-        SetText(m_kLabRank, string.Empty);
-        SetText(m_kLabName, string.Empty);
-        SetText(m_kLabGuild, string.Empty);
-        SetText(m_kLabZhanli, string.Empty);
+        UT_UIHelper.SetText(m_kLabRank, string.Empty);
+        UT_UIHelper.SetText(m_kLabName, string.Empty);
+        UT_UIHelper.SetText(m_kLabGuild, string.Empty);
+        UT_UIHelper.SetText(m_kLabZhanli, string.Empty);
         for (int i = 0; i < m_kLabParams.Length; ++i)
         {
-            SetText(m_kLabParams[i], string.Empty);
+            UT_UIHelper.SetText(m_kLabParams[i], string.Empty);
         }
         if (m_kObjSelf != null)
         {
@@ -68,13 +68,5 @@ public class UITopRankItem : MonoBehaviour
     public SYSRankingSystem.TopListItem GetData()
     {
         return m_kData;
-    }
-
-    private static void SetText(UILabel kLabel, string strText)
-    {
-        if (kLabel != null)
-        {
-            kLabel.text = strText;
-        }
     }
 }

@@ -67,15 +67,15 @@ public class UIWeaponUpgrade : MonoBehaviour
             return;
         }
         int nLevel = m_kWeapon.GetEnhanceLev();
-        SetText(m_kLabName, m_kWeapon.GetName());
-        SetText(m_kLabCurLevel, nLevel.ToString());
-        SetText(m_kLabNextLevel, (nLevel + 1).ToString());
+        UT_UIHelper.SetText(m_kLabName, m_kWeapon.GetName());
+        UT_UIHelper.SetText(m_kLabCurLevel, nLevel.ToString());
+        UT_UIHelper.SetText(m_kLabNextLevel, (nLevel + 1).ToString());
 
         CSVMagicWeaponEnhance.Item kNext = CSVMagicWeaponEnhance.Instance().GetItem(nLevel + 1);
         int nCost = (kNext != null) ? kNext.nCostBlood : 0;
         int nOwn = SYSInfoSystem.Instance().GetBlood();
-        SetText(m_kLabCostBlood, (nOwn < nCost) ? UT_UIHelper.AddColor(nCost.ToString(), "[FF0000]") : nCost.ToString());
-        SetText(m_kLabOwnBlood, nOwn.ToString());
+        UT_UIHelper.SetText(m_kLabCostBlood, (nOwn < nCost) ? UT_UIHelper.AddColor(nCost.ToString(), "[FF0000]") : nCost.ToString());
+        UT_UIHelper.SetText(m_kLabOwnBlood, nOwn.ToString());
     }
 
     private void OnEnhance(GameObject kGo)
@@ -93,13 +93,5 @@ public class UIWeaponUpgrade : MonoBehaviour
         m_nPreLevel = m_kWeapon.GetEnhanceLev();
         m_bFlag = true;
         Singleton<SYSMagicWeapon>.Instance().Enhance(m_kWeapon.Guid, 0);
-    }
-
-    private static void SetText(UILabel kLabel, string strText)
-    {
-        if (kLabel != null)
-        {
-            kLabel.text = strText;
-        }
     }
 }

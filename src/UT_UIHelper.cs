@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Small helpers for label text and for the rows of a list made from a template (labels and
+/// Small helpers for label text (a label a panel may lack) and for the rows of a list made from a template (labels and
 /// buttons found among a row's children by name).
 /// </summary>
 public class UT_UIHelper
@@ -14,6 +14,17 @@ public class UT_UIHelper
     public static string AddColor(string strText, string strColor)
     {
         return strColor + strText + "[-]";
+    }
+
+    /// <summary>
+    /// Sets the text of kLabel; nothing when the panel has no such label.
+    /// </summary>
+    public static void SetText(UILabel kLabel, string strText)
+    {
+        if (kLabel != null)
+        {
+            kLabel.text = strText;
+        }
     }
 
     /// <summary>
