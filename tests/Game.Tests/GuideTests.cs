@@ -9,16 +9,22 @@ using Xunit;
 /// defeat guide's list and its resource page, the help panel, the guide dots of the war maps.
 /// </summary>
 [Collection("Game")]
-public class GuideTests
+public class GuideTests : System.IDisposable
 {
     const int GUIDE = (int)GUIDE_TYPE.GT_TrainingBookStore;
     const string GUIDE_PREFAB = "UI/UI_PublicGuide_Prefab";
 
     GameRun m_kRun;
+    PanelAssets m_kAssets = new PanelAssets();
 
     public GuideTests(GameRun kRun)
     {
         m_kRun = kRun;
+    }
+
+    public void Dispose()
+    {
+        m_kAssets.Dispose();
     }
 
     static SYSDefeatGuideSystem Defeat
@@ -29,9 +35,9 @@ public class GuideTests
     /// <summary>
     /// The guide panel's prefab: three step buttons, shown one after another.
     /// </summary>
-    static void GiveGuidePanel()
+    void GiveGuidePanel()
     {
-        PanelAssets.Give<UIPublicGuide>(GUIDE_PREFAB, delegate(UIPublicGuide kGuide)
+        m_kAssets.Give<UIPublicGuide>(GUIDE_PREFAB, delegate(UIPublicGuide kGuide)
         {
             kGuide.kList = new List<GameObject>();
             for (int i = 0; i < 3; i++)
@@ -208,7 +214,7 @@ public class GuideTests
     public void ShortResourceOpensThePageOfWhereItComesFromAsTheCampaignGoesOn()
     {
         EnterWithData();
-        PanelAssets.Give<UIDefeatGuide>(Singleton<UIManager>.Instance().m_strPrefabName[FULLSCREENUI.UI_DEFEAT_GUIDE]);
+        m_kAssets.Give<UIDefeatGuide>(Singleton<UIManager>.Instance().m_strPrefabName[FULLSCREENUI.UI_DEFEAT_GUIDE]);
         SCDataLevels kLevels = PlayerData.Instance().GetDataObject<SCDataLevels>(DataTypeIndex.DTI_Level);
         try
         {
@@ -272,7 +278,7 @@ public class GuideTests
     public void LostBattleOpensTheDefeatGuideOverTheMainScreenAndAWonOneDoesNot()
     {
         EnterWithData();
-        PanelAssets.Give<UIDefeatGuide>(Singleton<UIManager>.Instance().m_strPrefabName[FULLSCREENUI.UI_DEFEAT_GUIDE]);
+        m_kAssets.Give<UIDefeatGuide>(Singleton<UIManager>.Instance().m_strPrefabName[FULLSCREENUI.UI_DEFEAT_GUIDE]);
         SCDataLevels kLevels = PlayerData.Instance().GetDataObject<SCDataLevels>(DataTypeIndex.DTI_Level);
         SYSBattleSystem kBattle = Singleton<SYSBattleSystem>.Instance();
         bool bWin = kBattle.m_bWin;
@@ -327,7 +333,7 @@ public class GuideTests
     {
         m_kRun.Login();
         string strPrefab = Singleton<UIManager>.Instance().m_strPrefabName[FULLSCREENUI.UI_HELP];
-        PanelAssets.Give<UIHelp>(strPrefab, delegate(UIHelp kHelp)
+        m_kAssets.Give<UIHelp>(strPrefab, delegate(UIHelp kHelp)
         {
             // A clip 300 high over a text whose lines are 200 high.
             kHelp.m_kPanelDrag.clipRange = new Vector4(0f, 0f, 400f, 300f);
