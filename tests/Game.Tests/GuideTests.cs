@@ -9,22 +9,16 @@ using Xunit;
 /// defeat guide's list and its resource page, the help panel, the guide dots of the war maps.
 /// </summary>
 [Collection("Game")]
-public class GuideTests : System.IDisposable
+public class GuideTests
 {
     const int GUIDE = (int)GUIDE_TYPE.GT_TrainingBookStore;
     const string GUIDE_PREFAB = "UI/UI_PublicGuide_Prefab";
 
     GameRun m_kRun;
-    PanelAssets m_kAssets = new PanelAssets();
 
     public GuideTests(GameRun kRun)
     {
         m_kRun = kRun;
-    }
-
-    public void Dispose()
-    {
-        m_kAssets.Dispose();
     }
 
     static SYSDefeatGuideSystem Defeat
@@ -35,9 +29,9 @@ public class GuideTests : System.IDisposable
     /// <summary>
     /// The guide panel's prefab: three step buttons, shown one after another.
     /// </summary>
-    void GiveGuidePanel()
+    static void GiveGuidePanel()
     {
-        m_kAssets.Give<UIPublicGuide>(GUIDE_PREFAB, delegate(UIPublicGuide kGuide)
+        PanelAssets.Give<UIPublicGuide>(GUIDE_PREFAB, delegate(UIPublicGuide kGuide)
         {
             kGuide.kList = new List<GameObject>();
             for (int i = 0; i < 3; i++)
@@ -214,7 +208,7 @@ public class GuideTests : System.IDisposable
     public void ShortResourceOpensThePageOfWhereItComesFromAsTheCampaignGoesOn()
     {
         EnterWithData();
-        m_kAssets.Give<UIDefeatGuide>(Singleton<UIManager>.Instance().m_strPrefabName[FULLSCREENUI.UI_DEFEAT_GUIDE]);
+        PanelAssets.Give<UIDefeatGuide>(Singleton<UIManager>.Instance().m_strPrefabName[FULLSCREENUI.UI_DEFEAT_GUIDE]);
         SCDataLevels kLevels = PlayerData.Instance().GetDataObject<SCDataLevels>(DataTypeIndex.DTI_Level);
         try
         {
@@ -278,7 +272,7 @@ public class GuideTests : System.IDisposable
     public void LostBattleOpensTheDefeatGuideOverTheMainScreenAndAWonOneDoesNot()
     {
         EnterWithData();
-        m_kAssets.Give<UIDefeatGuide>(Singleton<UIManager>.Instance().m_strPrefabName[FULLSCREENUI.UI_DEFEAT_GUIDE]);
+        PanelAssets.Give<UIDefeatGuide>(Singleton<UIManager>.Instance().m_strPrefabName[FULLSCREENUI.UI_DEFEAT_GUIDE]);
         SCDataLevels kLevels = PlayerData.Instance().GetDataObject<SCDataLevels>(DataTypeIndex.DTI_Level);
         SYSBattleSystem kBattle = Singleton<SYSBattleSystem>.Instance();
         bool bWin = kBattle.m_bWin;
@@ -333,7 +327,7 @@ public class GuideTests : System.IDisposable
     {
         m_kRun.Login();
         string strPrefab = Singleton<UIManager>.Instance().m_strPrefabName[FULLSCREENUI.UI_HELP];
-        m_kAssets.Give<UIHelp>(strPrefab, delegate(UIHelp kHelp)
+        PanelAssets.Give<UIHelp>(strPrefab, delegate(UIHelp kHelp)
         {
             // A clip 300 high over a text whose lines are 200 high.
             kHelp.m_kPanelDrag.clipRange = new Vector4(0f, 0f, 400f, 300f);
