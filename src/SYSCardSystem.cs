@@ -2130,12 +2130,10 @@ public class SYSCardSystem : Singleton<SYSCardSystem>
             CSVStone.Item csv = Singleton<SYSCardSystem>.Instance().GetStoneCSV(nStoneType, i);
             rStoneCount += csv.nUseStone * csv.nUpgradeTimes;
         }
-        // An empty slot (level 0, which has no table row) holds no stone; CurrentLight passes
-        // every slot, empty ones included.
-        if (nStoneLevel == 0)
-        {
+        // An empty slot (level 0, no table row) holds no stones; CurrentLight and the smriti
+        // preview pass every slot.
+        if (nStoneLevel <= 0)
             return true;
-        }
         CSVStone.Item csv1 = Singleton<SYSCardSystem>.Instance().GetStoneCSV(nStoneType, nStoneLevel);
         rStoneCount += csv1.nUseStone * nStoneStar;
         return true;

@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using sanguoprotocol;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 /// <summary>
@@ -8,13 +10,19 @@ using Xunit;
 /// (UITitle, the info system's message and reward queues).
 /// </summary>
 [Collection("Game")]
-public class PlayerTests
+public class PlayerTests : IDisposable
 {
     GameRun m_kRun;
+    GivenAssets m_kAssets = new GivenAssets();
 
     public PlayerTests(GameRun kRun)
     {
         m_kRun = kRun;
+    }
+
+    public void Dispose()
+    {
+        m_kAssets.Dispose();
     }
 
     /// <summary>
@@ -57,8 +65,8 @@ public class PlayerTests
     [Fact]
     public void RenameIsAskedOfTheServerAndTheNewNameKept()
     {
-        m_kRun.Login();
-        MessageBoxes.Give();
+        StartData.Login(m_kRun);
+        m_kAssets.GiveMessageBoxes();
         int nSent = m_kRun.ReceivedCount(ProtocolType.CS_CHANGENAME_REQUEST);
 
         Rename("Hero");
@@ -66,43 +74,43 @@ public class PlayerTests
         Assert.True(m_kRun.RunUntil(delegate() { return PlayerData.Instance().GetPlayerName() == "Hero"; }));
         GameEvent kAsked = m_kRun.Received<GameEvent>(ProtocolType.CS_CHANGENAME_REQUEST)[nSent];
         Assert.Equal(new string[] { "Hero" }, kAsked.strparam.ToArray());
-        Assert.Contains(ConstString.UI_Char_Info_DoSuccess, MessageBoxes.Texts());
+        Assert.Contains(ConstString.UI_Char_Info_DoSuccess, PanelAssets.Messages());
 
         Rename("Tester");
         Assert.True(m_kRun.RunUntil(delegate() { return PlayerData.Instance().GetPlayerName() == "Tester"; }));
-        MessageBoxes.CloseAll();
+        PanelAssets.CloseMessages();
     }
 
     [Fact]
     public void ARefusedRenameKeepsTheNameAndSaysWhy()
     {
-        m_kRun.Login();
-        MessageBoxes.Give();
+        StartData.Login(m_kRun);
+        m_kAssets.GiveMessageBoxes();
 
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event(EGameEvent.GE_CHANGENAME_STATE, new int[] { 0 }, new string[] { "Taken" }));
-        Assert.True(m_kRun.RunUntil(delegate() { return MessageBoxes.Texts().Contains(ConstString.PlayerNameExsit); }));
+        Assert.True(m_kRun.RunUntil(delegate() { return PanelAssets.Messages().Contains(ConstString.PlayerNameExsit); }));
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event(EGameEvent.GE_CHANGENAME_STATE, new int[] { 1 }, new string[] { "Bad" }));
-        Assert.True(m_kRun.RunUntil(delegate() { return MessageBoxes.Texts().Contains(ConstString.InvalidName); }));
+        Assert.True(m_kRun.RunUntil(delegate() { return PanelAssets.Messages().Contains(ConstString.InvalidName); }));
         // A success without the name is not a rename.
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event(EGameEvent.GE_CHANGENAME_STATE, new int[] { 2 }, new string[0]));
         m_kRun.Frames(10);
 
-        Assert.DoesNotContain(ConstString.UI_Char_Info_DoSuccess, MessageBoxes.Texts());
+        Assert.DoesNotContain(ConstString.UI_Char_Info_DoSuccess, PanelAssets.Messages());
         Assert.Equal("Tester", PlayerData.Instance().GetPlayerName());
-        MessageBoxes.CloseAll();
+        PanelAssets.CloseMessages();
     }
 
     [Fact]
     public void AnAssetUpdateReachesTheTitleBar()
     {
-        m_kRun.Login();
+        StartData.Login(m_kRun);
         Assert.Equal("Tester", PlayerData.Instance().GetPlayerName());
         Assert.Equal(10001u, PlayerData.Instance().GetPlayerID());
-        Assert.True(m_kRun.RunUntil(delegate() { return SYSInfoSystem.Instance().GetMoney() == 10000; }));
+        Assert.Equal(10000, SYSInfoSystem.Instance().GetMoney());
         Assert.Equal(5000, SYSInfoSystem.Instance().GetCardSoul());
 
         // A screen puts the title bar on itself, as UIPlayerResource does.
-        PanelAssets.Give<UITitle>("UI/UI_TITLE_Prefab");
+        m_kAssets.Give<UITitle>("UI/UI_TITLE_Prefab");
         GameObject kScreen = new GameObject("Screen");
         Singleton<UIManager>.Instance().AddTitleToPanel(kScreen, 0);
         UITitle kTitle = kScreen.GetComponentInChildren<UITitle>();
@@ -124,16 +132,16 @@ public class PlayerTests
         Assert.True(m_kRun.RunUntil(delegate() { return SYSInfoSystem.Instance().GetMoney() == 10000; }));
     }
 
-    static void GiveRewardNotice()
+    void GiveRewardNotice()
     {
-        PanelAssets.Give<UIResIcon>("UI/UIResIcon_Prefab");
-        PanelAssets.Give<UIRewardMsg>("UI/UI_REWARD_MSG_Prefab");
+        m_kAssets.Give<UIResIcon>("UI/UIResIcon_Prefab");
+        m_kAssets.Give<UIRewardMsg>("UI/UI_REWARD_MSG_Prefab");
     }
 
     /// <summary>
     /// No reward notice shown or waiting.
     /// </summary>
-    static void ClearRewardNotices()
+    void ClearRewardNotices()
     {
         SYSInfoSystem.Instance().m_kImmediateNoticeList.Clear();
         SYSInfoSystem.Instance().m_kDelaryNoticeList.Clear();
@@ -143,10 +151,19 @@ public class PlayerTests
         }
     }
 
-    static UIRewardMsg ShownReward()
+    /// <summary>
+    /// The reward pop-up while it shows (the info system makes it once and keeps it; it goes with
+    /// the test's prefabs).
+    /// </summary>
+    UIRewardMsg ShownReward()
     {
         UIRewardMsg[] kShown = (UIRewardMsg[])Object.FindObjectsOfType(typeof(UIRewardMsg));
-        return kShown.Length > 0 ? kShown[0] : null;
+        if (kShown.Length == 0)
+        {
+            return null;
+        }
+        m_kAssets.LeftOver(kShown[0].gameObject);
+        return kShown[0];
     }
 
     static bool Waits(List<NoticeInfo> kList, int nValue, int nSource)
@@ -164,7 +181,7 @@ public class PlayerTests
     [Fact]
     public void RewardNoticesShowAtOnceLaterOrNeverByTheirSource()
     {
-        m_kRun.Login();
+        StartData.Login(m_kRun);
         GiveRewardNotice();
         ClearRewardNotices();
         SYSInfoSystem kInfo = SYSInfoSystem.Instance();
@@ -188,14 +205,26 @@ public class PlayerTests
         Assert.Single(kInfo.m_kDelaryNoticeList);
         Assert.False(Waits(kInfo.m_kImmediateNoticeList, 500, 0) || Waits(kInfo.m_kImmediateNoticeList, 500, 5) || Waits(kInfo.m_kImmediateNoticeList, 500, 99));
 
+        // the main screen (the town scene's, here without its parts) open: the waiting one shows
+        Assert.True(m_kRun.RunUntil(delegate() { return kInfo.m_kImmediateNoticeList.Count == 0 && ShownReward() == null; }, 10f));
+        Singleton<UIManager>.Instance().ShowUI(FULLSCREENUI.UI_MAIN);
+        try
+        {
+            Assert.True(m_kRun.RunUntil(delegate() { return ShownReward() != null && ShownReward().m_kLabContent.text.EndsWith(" x500"); }));
+            Assert.Empty(kInfo.m_kDelaryNoticeList);
+        }
+        finally
+        {
+            Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_MAIN);
+        }
         ClearRewardNotices();
     }
 
     [Fact]
     public void LimitEventsRaiseTheTroopAndCardLevelLimits()
     {
-        m_kRun.Login();
-        MessageBoxes.Give();
+        StartData.Login(m_kRun);
+        m_kAssets.GiveMessageBoxes();
         GiveRewardNotice();
         ClearRewardNotices();
         PlayerData kPlayer = PlayerData.Instance();
@@ -208,7 +237,7 @@ public class PlayerTests
         Assert.True(m_kRun.RunUntil(delegate() { return kPlayer.GetIndexLimitValue((int)EIndexLimitType.ILT_CardMaxLevel) == nLevel + 10; }));
 
         Assert.Equal(nTroops + 1, kPlayer.GetIndexLimitValue((int)EIndexLimitType.ILT_BUDUI));
-        Assert.Contains(string.Format(ConstString.AssetAddTextFormat9, nLevel + 10), MessageBoxes.Texts());
+        Assert.Contains(string.Format(ConstString.AssetAddTextFormat9, nLevel + 10), PanelAssets.Messages());
         bool bTroopNotice = false;
         foreach (NoticeInfo kNotice in SYSInfoSystem.Instance().m_kImmediateNoticeList)
         {
@@ -222,6 +251,96 @@ public class PlayerTests
         Assert.True(m_kRun.RunUntil(delegate() { return kPlayer.GetIndexLimitValue((int)EIndexLimitType.ILT_CardMaxLevel) == nLevel; }));
         Assert.Equal(nTroops, kPlayer.GetIndexLimitValue((int)EIndexLimitType.ILT_BUDUI));
         ClearRewardNotices();
-        MessageBoxes.CloseAll();
+        PanelAssets.CloseMessages();
+    }
+
+    void Record(int nBest)
+    {
+        ReservedAsset kReserved = new ReservedAsset();
+        kReserved.reservedint32.Add(nBest);
+        m_kRun.Server.Push((int)ProtocolType.SC_RESERVED_ASSET, kReserved);
+        Assert.True(m_kRun.RunUntil(delegate() { return PlayerData.Instance().GetReservedInt32Value(0) == nBest; }));
+        m_kRun.Frames(2);
+    }
+
+    [Fact]
+    public void CombatPowerAboveTheRecordedBestIsToldToTheServer()
+    {
+        StartData.Login(m_kRun);
+        SYSInfoSystem kInfo = SYSInfoSystem.Instance();
+        // the start's troops are stronger than the best the server has recorded (1)
+        Assert.True(m_kRun.RunUntil(delegate() { return kInfo.m_iCurZhanli > 1 && m_kRun.ReceivedCount(ProtocolType.CS_ZHANLI_CHANGE) > 0; }));
+        int nPower = kInfo.m_iCurZhanli;
+        Assert.Equal(nPower > 1000 ? 2 : 1, kInfo.m_iUnsureZhanliLevel);
+
+        // a recorded best above it: nothing to tell, and the title and the order limit follow the
+        // recorded best, not the troops
+        int nSent = m_kRun.ReceivedCount(ProtocolType.CS_ZHANLI_CHANGE);
+        Record(nPower + 1000);
+        Assert.Equal("Captain", kInfo.m_strTitleName);
+        Assert.Equal(100, kInfo.m_iMaxJunLinLimit);
+        Assert.Equal(nPower, kInfo.m_iCurZhanli);
+        Assert.Equal(nSent, m_kRun.ReceivedCount(ProtocolType.CS_ZHANLI_CHANGE));
+
+        // a best exactly on a threshold has not reached its title here, though the level counts it
+        Record(1000);
+        Assert.Equal("Recruit", kInfo.m_strTitleName);
+        Assert.Equal(2, kInfo.GetZhanliLevel());
+
+        // back to the start's record, below the troops: told again
+        nSent = m_kRun.ReceivedCount(ProtocolType.CS_ZHANLI_CHANGE);
+        Record(1);
+        Assert.True(m_kRun.RunUntil(delegate() { return m_kRun.ReceivedCount(ProtocolType.CS_ZHANLI_CHANGE) > nSent; }));
+    }
+
+    static List<ERewardType> Listed(UT_UIDragPanel kList)
+    {
+        List<ERewardType> kTypes = new List<ERewardType>();
+        foreach (object kItem in kList.GetData())
+        {
+            kTypes.Add(((UIPlayerResNormalItem.ResourceItemData)kItem).rewardType);
+        }
+        return kTypes;
+    }
+
+    [Fact]
+    public void TheResourceScreenListsATabsResourcesInTheirOrder()
+    {
+        StartData.Login(m_kRun);
+        m_kAssets.Give<UITitle>("UI/UI_TITLE_Prefab");
+        m_kAssets.Give<UIResIcon>("UI/UIResIcon_Prefab");
+        m_kAssets.Give<UIPlayerResource>("UI/UI_PLAYER_RESOURCE_Prefab", delegate(UIPlayerResource kScreen)
+        {
+            foreach (UT_UIDragPanel kList in new UT_UIDragPanel[] { kScreen.m_kUIDragPanel1, kScreen.m_kUIDragPanel2 })
+            {
+                PanelAssets.Fill(kList);
+                kList.m_kCloneItem = PanelAssets.Child<UIPlayerResNormalItem>(kList.gameObject, "Item");
+                PanelAssets.Fill(kList.m_kCloneItem);
+            }
+        });
+
+        // the character screen's resource button; the first tab shows at once
+        UIPlayerResource kResources = Singleton<UIManager>.Instance().ShowUI(FULLSCREENUI.UI_PLAYER_RESOURCE, true).GetComponent<UIPlayerResource>();
+        m_kRun.Frames(2);
+        Assert.NotNull(kResources.m_kAnchor.GetComponentInChildren<UITitle>());
+        List<ERewardType> kBase = Listed(kResources.m_kUIDragPanel1);
+        Assert.True(kBase.IndexOf(ERewardType.RT_CardSoul) >= 0 && kBase.IndexOf(ERewardType.RT_CardSoul) < kBase.IndexOf(ERewardType.RT_Money));
+        Assert.Equal(string.Empty, kResources.m_kLabEmptyTip.text);
+        string strMoney = null;
+        foreach (UIPlayerResNormalItem kRow in kResources.m_kUIDragPanel1.m_kGrid.GetComponentsInChildren<UIPlayerResNormalItem>())
+        {
+            if (((UIPlayerResNormalItem.ResourceItemData)kRow.Data).rewardType == ERewardType.RT_Money)
+            {
+                strMoney = kRow.m_kResCount.text;
+            }
+        }
+        Assert.Equal("x" + StringHelper.NumberShorthand(10000), strMoney);
+
+        // the weapon materials' tab: the player has none
+        UIEventListener.Get(kResources.m_kBtnTabs[3]).onClick(kResources.m_kBtnTabs[3]);
+        Assert.Empty(kResources.m_kUIDragPanel1.GetData());
+        Assert.Equal(string.Format(ConstString.UI_PlayerResource_Tip01, ConstString.UI_DispatchRewardTitle), kResources.m_kLabEmptyTip.text);
+
+        Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_PLAYER_RESOURCE);
     }
 }
