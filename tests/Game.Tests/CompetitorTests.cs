@@ -86,12 +86,19 @@ public class CompetitorTests
         UIArena kArena = OpenArena();
         int nQueries = m_kRun.ReceivedCount(ProtocolType.CS_COMPETITOR_TEAM_QUERY);
 
+        // the city's camera (the scene is an engine asset), which the contest's screen turns off
+        GameObject kCamera = new GameObject("Main Camera");
+        kCamera.AddComponent<Camera>();
+        kCamera.tag = "MainCamera";
+
         // the contest open: its screen; then the waits and the closed season: their notices
         PushStage(ECompetitorStage.ECOMP_STAGE_OPENED);
         Assert.True(Singleton<SYSCompetitor>.Instance().IsWorldCupFight());
         Click(kArena.m_kBtnSuperPVP);
         Assert.True(Singleton<UIManager>.Instance().IsUIOpen(FULLSCREENUI.UI_Competitor));
         Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_Competitor, false);
+        Assert.True(kCamera.GetComponent<Camera>().enabled);
+        Object.Destroy(kCamera);
 
         PushStage(ECompetitorStage.ECOMP_STAGE_WAIT_BUILD_TEAM);
         Assert.False(Singleton<SYSCompetitor>.Instance().IsWorldCupFight());
@@ -126,21 +133,21 @@ public class CompetitorTests
         SYSCompetitor kCompetitor = Singleton<SYSCompetitor>.Instance();
         List<string> kNotices = SYSInfoSystem.Instance().m_kMessageBoxStringList;
 
-        // no spaces, quotes or slashes; one to fifteen letters in English
-        Assert.Equal(RegionLanguage.English, Singleton<SdkInterface>.Instance().Data.Language);
-        Assert.Equal(ConstString.UI_WorldCup_Notice14, kCompetitor.OnCheckTeamName("Tiger Guard"));
-        Assert.Equal(ConstString.UI_WorldCup_Notice14, kCompetitor.OnCheckTeamName("Tiger/Guard"));
-        Assert.Equal("A team name has 1 to 15 letters.", kCompetitor.OnCheckTeamName("TigerGuardOfTheNorth"));
-        Assert.Equal(string.Empty, kCompetitor.OnCheckTeamName("TigerGuard"));
+        // no spaces, quotes or slashes; one to eight letters in this channel's Japanese
+        Assert.Equal(RegionLanguage.Japanese, Singleton<SdkInterface>.Instance().Data.Language);
+        Assert.Equal(ConstString.UI_WorldCup_Notice14, kCompetitor.OnCheckTeamName("Tiger Tm"));
+        Assert.Equal(ConstString.UI_WorldCup_Notice14, kCompetitor.OnCheckTeamName("Tiger/Tm"));
+        Assert.Equal("A team name has 1 to 8 letters.", kCompetitor.OnCheckTeamName("TigerGuard"));
+        Assert.Equal(string.Empty, kCompetitor.OnCheckTeamName("Tigers"));
 
         // a new team: its answer refreshes the open team screen (not a new one)
         bool bRefreshed = false;
         MessageHandler kRefresh = delegate() { bRefreshed = true; };
         MessageHelper.AddListener(MessageName.MN_WorldCup_TeamInfo, kRefresh);
-        kCompetitor.OnReqCompetitorCreateTeam("TigerGuard");
+        kCompetitor.OnReqCompetitorCreateTeam("Tigers");
         Assert.True(m_kRun.RunUntil(delegate() { return bRefreshed; }));
         MessageHelper.RemoveListener(MessageName.MN_WorldCup_TeamInfo, kRefresh);
-        Assert.Equal("TigerGuard", m_kRun.Received<GameEvent>(ProtocolType.CS_COMPETITOR_TEAM_CREATE)[m_kRun.ReceivedCount(ProtocolType.CS_COMPETITOR_TEAM_CREATE) - 1].strparam[0]);
+        Assert.Equal("Tigers", m_kRun.Received<GameEvent>(ProtocolType.CS_COMPETITOR_TEAM_CREATE)[m_kRun.ReceivedCount(ProtocolType.CS_COMPETITOR_TEAM_CREATE) - 1].strparam[0]);
         Assert.False(Singleton<UIManager>.Instance().IsUIOpen(FULLSCREENUI.UI_WorldCup_Team));
         Assert.Equal("Tester", kCompetitor.GetMyCompetitorTeam().members[0].playerName);
 
