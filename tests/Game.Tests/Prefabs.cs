@@ -120,6 +120,12 @@ public static class Prefabs
                 }
                 Type kType = kField.FieldType;
                 object kOld = kField.GetValue(kComponent);
+                Component kOldComponent = kOld as Component;
+                if (kOldComponent != null && (object)kOldComponent.gameObject == null)
+                {
+                    // made with new in the script (a prefab wires its own widget there)
+                    kOld = null;
+                }
                 if (kOld != null)
                 {
                     Array kArray = kOld as Array;

@@ -1,0 +1,229 @@
+using System.Collections.Generic;
+using sanguoprotocol;
+using UnityEngine;
+using Xunit;
+
+[Collection("Game")]
+public class RankingTests
+{
+    GameRun m_kRun;
+
+    public RankingTests(GameRun kRun)
+    {
+        m_kRun = kRun;
+    }
+
+    static SCTopItem Item(int nRank, int nPlayer, string strName, int nZhanli)
+    {
+        SCTopItem kItem = new SCTopItem();
+        kItem.rank = nRank;
+        kItem.playerID = nPlayer;
+        kItem.playername = strName;
+        kItem.maxZhanli = nZhanli;
+        return kItem;
+    }
+
+    /// <summary>
+    /// The rankings screen as its prefab holds it: six tabs with their names and backgrounds, the
+    /// column titles, the row template.
+    /// </summary>
+    UITopRank OpenRankings()
+    {
+        UITopRank kPanel = Prefabs.Open<UITopRank>(delegate(UITopRank k)
+        {
+            k.m_kListBtn.AddRange(Children(k, 6));
+            k.m_kListBtnName.AddRange(Prefabs.Children<UILabel>(k, 6));
+            k.m_kListBtnBg.AddRange(Prefabs.Children<UITexture>(k, 6));
+            k.m_kListTitle.AddRange(Prefabs.Children<UILabel>(k, 5));
+            k.m_kItem.m_kLabParams = Prefabs.Children<UILabel>(k.m_kItem, 3);
+        });
+        return kPanel;
+    }
+
+    static GameObject[] Children(Component kOwner, int nCount)
+    {
+        GameObject[] arrChildren = new GameObject[nCount];
+        for (int i = 0; i < nCount; i++)
+        {
+            arrChildren[i] = new GameObject("Tab" + i);
+            arrChildren[i].transform.parent = kOwner.transform;
+        }
+        return arrChildren;
+    }
+
+    [Fact]
+    public void TheRankingsScreenAsksForThePowerRankingAndShowsItWithThePlayersRank()
+    {
+        Ready.InTheCity(m_kRun);
+        int nQueries = m_kRun.ReceivedCount(ProtocolType.CS_TOPLIST_QUERY);
+        int nKept = Singleton<SYSRankingSystem>.Instance().GetUpdateTime(100);
+        UITopRank kPanel = OpenRankings();
+        Assert.True(m_kRun.RunUntil(delegate() { return kPanel.m_kGrid.gameObject.activeSelf; }));
+
+        // the first tab's list asked for, with the time of the list kept (0: none yet)
+        GameEvent kQuery = m_kRun.Received<GameEvent>(ProtocolType.CS_TOPLIST_QUERY)[nQueries];
+        Assert.Equal(new List<int> { 100, nKept }, kQuery.intparam);
+        Assert.Equal("Power", kPanel.m_kListBtnName[0].text);
+        Assert.Equal("Big Spenders", kPanel.m_kListBtnName[1].text);
+
+        // its rows, the player's own marked, the player's rank and the reset time
+        UITopRankItem[] kRows = kPanel.m_kGrid.GetComponentsInChildren<UITopRankItem>(true);
+        Assert.Equal("Lu Bu", kRows[0].m_kLabName.text);
+        Assert.Equal("9000", kRows[0].m_kLabZhanli.text);
+        Assert.False(kRows[0].m_kObjSelf.activeSelf);
+        Assert.Equal("Tester", kRows[1].m_kLabName.text);
+        Assert.True(kRows[1].m_kObjSelf.activeSelf);
+        Assert.Equal(string.Empty, kRows[3].m_kLabName.text);
+        Assert.Equal("Your rank: 2", kPanel.m_kLabNotice01.text);
+        Assert.Equal(2, Singleton<SYSRankingSystem>.Instance().GetMyRank(100));
+        Assert.NotEqual(ConstString.UnReset, kPanel.m_kLabNotice02.text);
+
+        // asked again: with the time of the list now kept
+        kPanel.SetData(ERankType.ERT_Zhanli);
+        Assert.True(m_kRun.RunUntil(delegate() { return m_kRun.ReceivedCount(ProtocolType.CS_TOPLIST_QUERY) == nQueries + 2; }));
+        Assert.Equal(new List<int> { 100, 5000 }, m_kRun.Received<GameEvent>(ProtocolType.CS_TOPLIST_QUERY)[nQueries + 1].intparam);
+
+        Object.Destroy(kPanel.gameObject);
+        m_kRun.Frames(2);
+    }
+
+    [Fact]
+    public void AnUnchangedListIsKeptAndRewardsComeFromTheRanksMail()
+    {
+        Ready.InTheCity(m_kRun);
+        SYSRankingSystem kRanking = Singleton<SYSRankingSystem>.Instance();
+        int nAnswers = 0;
+        MessageHandler<int> kCount = delegate(int nType) { if (nType == 1) { nAnswers++; } };
+        MessageHelper.AddListener<int>(MessageName.MN_Get_RankData, kCount);
+
+        // the spenders' list: its rewards by the rank's mail (two and one of the goods), none past
+        // the mails
+        SCTopList kList = new SCTopList();
+        kList.topCsvID = 1;
+        kList.changed = true;
+        kList.updateDate = 700;
+        kList.topItems.Add(Item(1, 20010, "Lu Bu", 9000));
+        kList.topItems.Add(Item(2, 20011, "Diao Chan", 5000));
+        kList.topItems.Add(Item(3, 10001, "Tester", 7000));
+        m_kRun.Server.Push((int)ProtocolType.SC_TOPLIST_REP, kList);
+        Assert.True(m_kRun.RunUntil(delegate() { return nAnswers == 1; }));
+        List<SYSRankingSystem.TopListItem> kItems = kRanking.GetRankItems(ERankType.ERT_Consume);
+        Assert.Equal(3, kItems.Count);
+        Assert.Equal(200, kItems[0].rewardList[0].nCount);
+        Assert.Equal(100, kItems[1].rewardList[0].nCount);
+        Assert.Null(kItems[2].rewardList);
+        Assert.Equal(3, kRanking.GetRankByID((int)ERankType.ERT_Consume, 10001));
+        Assert.Equal(700, kRanking.GetUpdateTime((int)ERankType.ERT_Consume));
+
+        // nothing changed: the list stays, the answer is still told
+        SCTopList kSame = new SCTopList();
+        kSame.topCsvID = 1;
+        kSame.changed = false;
+        m_kRun.Server.Push((int)ProtocolType.SC_TOPLIST_REP, kSame);
+        Assert.True(m_kRun.RunUntil(delegate() { return nAnswers == 2; }));
+        Assert.Equal(3, kRanking.GetRankItems(ERankType.ERT_Consume).Count);
+        // a changed list without rows empties it
+        kSame.changed = true;
+        m_kRun.Server.Push((int)ProtocolType.SC_TOPLIST_REP, kSame);
+        Assert.True(m_kRun.RunUntil(delegate() { return nAnswers == 3; }));
+        Assert.Empty(kRanking.GetRankItems(ERankType.ERT_Consume));
+        Assert.Equal(-1, kRanking.GetRankByID((int)ERankType.ERT_Consume, 10001));
+        // a list never had is no list
+        Assert.Null(kRanking.GetRankItems(ERankType.ERT_Plunder));
+        MessageHelper.RemoveListener<int>(MessageName.MN_Get_RankData, kCount);
+    }
+
+    [Fact]
+    public void TheArenaRankingReadsGradeAndPointsFromOneNumberAndLastSeasonsPlace()
+    {
+        Ready.InTheCity(m_kRun);
+        ArenaTotalRank kLast = new ArenaTotalRank();
+        ArenaTotalRankData kLastFirst = new ArenaTotalRankData();
+        kLastFirst.playerID = 20011;
+        kLast.kTotalRank.Add(new ArenaTotalRankData());
+        kLast.kTotalRank.Add(kLastFirst);
+        m_kRun.Server.Push((int)ProtocolType.SC_ARENA_LAST_TOTAL_RANK, kLast);
+
+        ArenaTotalRank kNow = new ArenaTotalRank();
+        kNow.iMyRank = 4;
+        ArenaTotalRankData kFirst = new ArenaTotalRankData();
+        kFirst.playerID = 20010;
+        kFirst.strName = "Lu Bu";
+        kFirst.iTotalValue = 30000250;
+        ArenaTotalRankData kSecond = new ArenaTotalRankData();
+        kSecond.playerID = 20011;
+        kSecond.strName = "Diao Chan";
+        kSecond.iTotalValue = 10000040;
+        kNow.kTotalRank.Add(kFirst);
+        kNow.kTotalRank.Add(kSecond);
+        int nRefreshes = 0;
+        MessageHandler<int> kCount = delegate(int nType) { nRefreshes++; };
+        MessageHelper.AddListener<int>(MessageName.MN_Rank_RefreshArenaData, kCount);
+        m_kRun.Server.Push((int)ProtocolType.SC_ARENA_TOTAL_RANK, kNow);
+        Assert.True(m_kRun.RunUntil(delegate() { return nRefreshes == 1; }));
+        MessageHelper.RemoveListener<int>(MessageName.MN_Rank_RefreshArenaData, kCount);
+
+        // the grade from the number's high part (3: Silver I), its points from the low part only
+        // where the grade counts no points to advance; the rank by place; last season's place
+        List<SYSRankingSystem.TopListItem> kItems = Singleton<SYSRankingSystem>.Instance().GetRankItems(ERankType.ERT_Arena);
+        Assert.Equal("Silver I", kItems[0].param1);
+        Assert.Equal(1, kItems[0].rank);
+        Assert.Equal(ConstString.UI_RankTitle07, kItems[0].param2);
+        Assert.Equal("Bronze I", kItems[1].param1);
+        Assert.Equal("2", kItems[1].param2);
+        Assert.Equal(4, Singleton<SYSRankingSystem>.Instance().GetRankByID((int)ERankType.ERT_Arena, 0));
+    }
+
+    [Fact]
+    public void HalfAnHourAfterTheLoginTheMightiestLordsAreAnnounced()
+    {
+        Ready.InTheCity(m_kRun);
+        Prefabs.Asset("UI/UI_NOTICE_Prefab", typeof(UINotice), true);
+        SYSRankingSystem kRanking = Singleton<SYSRankingSystem>.Instance();
+        int nQueries = m_kRun.ReceivedCount(ProtocolType.CS_TOPLIST_QUERY);
+        ulong nNow = Singleton<UT_TimeSystem>.Instance().GetServerTime();
+        kRanking.SetLoginStartTime(nNow - 1799);
+        m_kRun.Frames(5);
+        Assert.Equal(nQueries, m_kRun.ReceivedCount(ProtocolType.CS_TOPLIST_QUERY));
+
+        kRanking.SetLoginStartTime(nNow - 1800);
+        Assert.True(m_kRun.RunUntil(delegate() { return m_kRun.ReceivedCount(ProtocolType.CS_TOPLIST_QUERY) > nQueries; }));
+        Assert.Equal(100, m_kRun.Received<GameEvent>(ProtocolType.CS_TOPLIST_QUERY)[nQueries].intparam[0]);
+        // the top of the power ranking scrolls over the screen
+        UINotice kNotice = null;
+        Assert.True(m_kRun.RunUntil(delegate()
+        {
+            kNotice = (UINotice)Object.FindObjectOfType(typeof(UINotice));
+            return kNotice != null && kNotice.m_kContent.text.Length > 0;
+        }));
+        Assert.Equal("Mightiest lords:     1. Lu Bu (9000)        2. Tester (7000)        3. Diao Chan (5000)        ", kNotice.m_kContent.text);
+        Assert.True(kRanking.GetStartTime() >= nNow);
+        kRanking.SetLoginStartTime(0);
+    }
+
+    [Fact]
+    public void TheTopListsChampionIsBroadcastByItsTitle()
+    {
+        Ready.InTheCity(m_kRun);
+        SYSBroadcastSystem kBroadcasts = Singleton<SYSBroadcastSystem>.Instance();
+        int nCount = kBroadcasts.GetBroadcastListCount();
+        GameEvent kEvent = new GameEvent();
+        kEvent.eventtype = (int)EGameEvent.GE_Broadcast;
+        kEvent.intparam = new List<int> { 7005, 100 };
+        kEvent.strparam = new List<string> { "Lu Bu" };
+        m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, kEvent);
+        // a list without its row says nothing
+        GameEvent kUnknown = new GameEvent();
+        kUnknown.eventtype = (int)EGameEvent.GE_Broadcast;
+        kUnknown.intparam = new List<int> { 7005, 55 };
+        kUnknown.strparam = kEvent.strparam;
+        m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, kUnknown);
+        Assert.True(m_kRun.RunUntil(delegate() { return kBroadcasts.GetBroadcastListCount() > nCount; }));
+        m_kRun.Frames(10);
+        Assert.Equal(nCount + 1, kBroadcasts.GetBroadcastListCount());
+        string strText = null;
+        kBroadcasts.PopOneBroadcastText(ref strText);
+        Assert.Equal("Lu Bu is the mightiest lord!", strText);
+        kBroadcasts.FinishOneText();
+    }
+}
