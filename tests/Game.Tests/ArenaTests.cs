@@ -76,7 +76,7 @@ public class ArenaTests
         Ready.InTheCity(m_kRun);
         ArenaPrefabs();
         PushArena(1, 40, 5);
-        List<string> kNotices = SYSInfoSystem.Instance().m_kMessageBoxStringList;
+        ShownNotices kNotices = new ShownNotices();
         int nFinds = m_kRun.ReceivedCount(ProtocolType.CS_ARENA_FIND_TARGET);
         int nBattles = m_kRun.ReceivedCount(ProtocolType.CS_ARENA_DO_BATTLE);
         UIArena kArena = OpenArena();
@@ -95,12 +95,12 @@ public class ArenaTests
         m_kRun.Frames((int)(6.5f / Time.fixedDeltaTime));
         Click(kArena.m_kBtnChangeTarget);
         Click(kArena.m_kBtnStrongCompetitor);
-        Assert.Contains(ConstString.UI_Arena_CountNotEnough, kNotices);
+        Assert.True(kNotices.Told(ConstString.UI_Arena_CountNotEnough));
         m_kRun.Frames(10);
         Assert.Equal(nFinds + 1, m_kRun.ReceivedCount(ProtocolType.CS_ARENA_FIND_TARGET));
         Assert.Equal(nBattles, m_kRun.ReceivedCount(ProtocolType.CS_ARENA_DO_BATTLE));
 
-        kNotices.Remove(ConstString.UI_Arena_CountNotEnough);
+        kNotices.Dispose();
         Object.Destroy(kArena.gameObject);
         m_kRun.Frames(2);
     }
@@ -140,7 +140,7 @@ public class ArenaTests
     {
         Ready.InTheCity(m_kRun);
         SYSArenaSystem kArena = Singleton<SYSArenaSystem>.Instance();
-        List<string> kNotices = SYSInfoSystem.Instance().m_kMessageBoxStringList;
+        ShownNotices kNotices = new ShownNotices();
 
         // Bronze II from Bronze I: the level-up show, same kind of grade (no outline)
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event((int)EGameEvent.GEVENT_ARENLEVELUP, 2));
@@ -162,11 +162,10 @@ public class ArenaTests
 
         // buying battles at the daily limit (the server's answer), or refused otherwise
         Singleton<SYSEventSystem>.Instance().SendGameEvent(GameEventID.ACTIVITY_ARENA_BATTLECOUNT, 0);
-        Assert.True(m_kRun.RunUntil(delegate() { return kNotices.Contains(ConstString.ArenaCantBuyMaxChance); }));
+        Assert.True(m_kRun.RunUntil(delegate() { return kNotices.Told(ConstString.ArenaCantBuyMaxChance); }));
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event((int)EGameEvent.GEVENT_ARENGETCHANCE, 0));
-        Assert.True(m_kRun.RunUntil(delegate() { return kNotices.Contains(ConstString.ArenaCantBuyChance); }));
-        kNotices.Remove(ConstString.ArenaCantBuyMaxChance);
-        kNotices.Remove(ConstString.ArenaCantBuyChance);
+        Assert.True(m_kRun.RunUntil(delegate() { return kNotices.Told(ConstString.ArenaCantBuyChance); }));
+        kNotices.Dispose();
     }
 
     [Fact]

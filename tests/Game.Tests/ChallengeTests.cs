@@ -124,7 +124,7 @@ public class ChallengeTests
     {
         Ready.InTheCity(m_kRun);
         ChallengePrefabs();
-        List<string> kNotices = SYSInfoSystem.Instance().m_kMessageBoxStringList;
+        ShownNotices kNotices = new ShownNotices();
         int nRequests = m_kRun.ReceivedCount(ProtocolType.CS_Challenge_RepeatLevel);
 
         // the series cleared (stage 16): finished, no level info
@@ -132,14 +132,14 @@ public class ChallengeTests
         UIChallengeLevelItem kItem = SeriesButton();
         Assert.Equal("Cleared", kItem.m_labLevelCount.text);
         Click(kItem.gameObject);
-        Assert.Contains(ConstString.UI_Challenge_YouFinished, kNotices);
+        Assert.True(kNotices.Told(ConstString.UI_Challenge_YouFinished));
         Assert.Null(Object.FindObjectOfType(typeof(UILevelInfo)));
 
         // no challenge left today
         PushChallenges(0, 2, 5, 4);
         kItem.SetLevelItem(1, "Bravery", 0);
         Click(kItem.gameObject);
-        Assert.Contains(ConstString.ChallengeCountOut, kNotices);
+        Assert.True(kNotices.Told(ConstString.ChallengeCountOut));
         Assert.Null(Object.FindObjectOfType(typeof(UILevelInfo)));
 
         // stage 2 with only stage 1 beaten: the level info opens, its sweep is refused
@@ -149,15 +149,13 @@ public class ChallengeTests
         Assert.Equal("Best: [FFFFFF]Stage 1", kInfo.m_kLabRepeatCondition.text);
         m_kRun.Frames(2);
         Click(kInfo.m_kBtnRepeat);
-        Assert.Contains(ConstString.UI_Challenge_CannotRepeat, kNotices);
+        Assert.True(kNotices.Told(ConstString.UI_Challenge_CannotRepeat));
         m_kRun.Frames(5);
         Assert.Equal(nRequests, m_kRun.ReceivedCount(ProtocolType.CS_Challenge_RepeatLevel));
 
         Click(kInfo.m_kBtnClose);
         Object.Destroy(kItem.gameObject);
-        kNotices.Remove(ConstString.UI_Challenge_YouFinished);
-        kNotices.Remove(ConstString.ChallengeCountOut);
-        kNotices.Remove(ConstString.UI_Challenge_CannotRepeat);
+        kNotices.Dispose();
         m_kRun.Frames(2);
         Assert.Null(Object.FindObjectOfType(typeof(UILevelInfo)));
     }

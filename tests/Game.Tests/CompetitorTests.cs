@@ -82,7 +82,7 @@ public class CompetitorTests
     public void EachStageOfTheSeasonAnswersTheTeamButtonItsOwnWay()
     {
         Ready.InTheCity(m_kRun);
-        List<string> kNotices = SYSInfoSystem.Instance().m_kMessageBoxStringList;
+        ShownNotices kNotices = new ShownNotices();
         UIArena kArena = OpenArena();
         int nQueries = m_kRun.ReceivedCount(ProtocolType.CS_COMPETITOR_TEAM_QUERY);
 
@@ -103,13 +103,13 @@ public class CompetitorTests
         PushStage(ECompetitorStage.ECOMP_STAGE_WAIT_BUILD_TEAM);
         Assert.False(Singleton<SYSCompetitor>.Instance().IsWorldCupFight());
         Click(kArena.m_kBtnSuperPVP);
-        Assert.Contains(ConstString.UI_WorldCup_Notice23, kNotices);
+        Assert.True(kNotices.Told(ConstString.UI_WorldCup_Notice23));
         PushStage(ECompetitorStage.ECOMP_STAGE_WAIT_CUPTEAM);
         Click(kArena.m_kBtnSuperPVP);
-        Assert.Contains(ConstString.UI_WorldCup_Notice06, kNotices);
+        Assert.True(kNotices.Told(ConstString.UI_WorldCup_Notice06));
         PushStage(ECompetitorStage.ECOMP_STAGE_NOT_OPEN);
         Click(kArena.m_kBtnSuperPVP);
-        Assert.Contains(ConstString.UI_WorldCup_Notice07, kNotices);
+        Assert.True(kNotices.Told(ConstString.UI_WorldCup_Notice07));
         Assert.Equal(ConstString.UI_WorldCup_Notice03, Singleton<SYSCompetitor>.Instance().GetSuperPVPString());
 
         // a stage news without its stage changes nothing
@@ -118,9 +118,7 @@ public class CompetitorTests
         Assert.Equal(ECompetitorStage.ECOMP_STAGE_NOT_OPEN, Singleton<SYSCompetitor>.Instance().GetWorldCupStage());
         Assert.Equal(nQueries, m_kRun.ReceivedCount(ProtocolType.CS_COMPETITOR_TEAM_QUERY));
 
-        kNotices.Remove(ConstString.UI_WorldCup_Notice23);
-        kNotices.Remove(ConstString.UI_WorldCup_Notice06);
-        kNotices.Remove(ConstString.UI_WorldCup_Notice07);
+        kNotices.Dispose();
         Object.Destroy(kArena.gameObject);
         m_kRun.Frames(2);
     }
@@ -131,7 +129,7 @@ public class CompetitorTests
         Ready.InTheCity(m_kRun);
         Prefabs.Asset("UI/UI_BAFFLE_Prefab", typeof(UIBaffle), true);
         SYSCompetitor kCompetitor = Singleton<SYSCompetitor>.Instance();
-        List<string> kNotices = SYSInfoSystem.Instance().m_kMessageBoxStringList;
+        ShownNotices kNotices = new ShownNotices();
 
         // no spaces, quotes or slashes; one to eight letters in this channel's Japanese
         Assert.Equal(RegionLanguage.Japanese, Singleton<SdkInterface>.Instance().Data.Language);
@@ -153,9 +151,9 @@ public class CompetitorTests
 
         // joining a team the server refuses
         kCompetitor.OnReqCompetitorJoinTeam(3);
-        Assert.True(m_kRun.RunUntil(delegate() { return kNotices.Contains(ConstString.UI_WorldCup_Notice16); }));
+        Assert.True(m_kRun.RunUntil(delegate() { return kNotices.Told(ConstString.UI_WorldCup_Notice16); }));
         Assert.Equal(new List<int> { 3 }, m_kRun.Received<GameEvent>(ProtocolType.CS_COMPETITOR_TEAM_JOIN)[m_kRun.ReceivedCount(ProtocolType.CS_COMPETITOR_TEAM_JOIN) - 1].intparam);
-        kNotices.Remove(ConstString.UI_WorldCup_Notice16);
+        kNotices.Dispose();
     }
 
     [Fact]

@@ -84,7 +84,7 @@ public class LevelTests
         Ready.InTheCity(m_kRun);
         Prefabs.Asset("UI/UIWeaponIconPrefab", typeof(UIMagicWeapon), false);
         int nRequests = m_kRun.ReceivedCount(ProtocolType.CS_REQ_REPEAT_BATTLE);
-        List<string> kNotices = SYSInfoSystem.Instance().m_kMessageBoxStringList;
+        ShownNotices kNotices = new ShownNotices();
         UITuituRepeatBattle kPanel = Prefabs.Open<UITuituRepeatBattle>();
         m_kRun.Frames(2);
 
@@ -100,19 +100,17 @@ public class LevelTests
         PushRepeatCount(4);
         kPanel.ShowLevelInfo(0, 0);
         Click(kPanel.m_btnRepeatBattle);
-        Assert.Contains(string.Format(ConstString.RepeatBattleCountNotEnough, 5), kNotices);
+        Assert.True(kNotices.Told(string.Format(ConstString.RepeatBattleCountNotEnough, 5)));
         Assert.True(kPanel.gameObject.activeSelf);
 
         // ten repeats, but five times 20 orders is more than the 50 the player has
         PushRepeatCount(10);
         kPanel.ShowLevelInfo(3003, 0);
         Click(kPanel.m_btnRepeatBattle);
-        Assert.Contains(ConstString.MilitaryOrdersNotEnough, kNotices);
+        Assert.True(kNotices.Told(ConstString.MilitaryOrdersNotEnough));
         Assert.True(kPanel.gameObject.activeSelf);
 
-        // the notices go (their box is a prefab, which can't show here)
-        kNotices.Remove(string.Format(ConstString.RepeatBattleCountNotEnough, 5));
-        kNotices.Remove(ConstString.MilitaryOrdersNotEnough);
+        kNotices.Dispose();
         m_kRun.Frames(5);
         Assert.Equal(nRequests, m_kRun.ReceivedCount(ProtocolType.CS_REQ_REPEAT_BATTLE));
         Object.Destroy(kPanel.gameObject);
