@@ -4,11 +4,12 @@ using System.Reflection;
 using UnityEngine;
 
 /// <summary>
-/// The prefabs some of the tests need, standing in for the engine assets that are not here: the
-/// blank object Resources gives for a missing prefab gets the panel's component, and every widget
-/// and object field of it that the prefab would have filled gets a child of its own (a GameObject,
-/// or one with the field's component). The prefab is kept under an inactive object, as an asset
-/// outside the scene is, so only its instances wake and run.
+/// The prefabs the tests need, standing in for the engine assets that are not here: the blank
+/// object Resources gives for a missing prefab gets the panel's component, and every widget and
+/// object field of it that the prefab would have filled gets a child of its own (a GameObject, or
+/// one with the field's component). The prefab is kept under an inactive object, as an asset
+/// outside the scene is, so only its instances wake and run. A prefab given here stays; one given
+/// through GivenAssets goes with the test.
 /// </summary>
 public static class PanelAssets
 {
@@ -25,14 +26,12 @@ public static class PanelAssets
     /// </summary>
     public static T Give<T>(string strPath, Action<T> kSetup) where T : MonoBehaviour
     {
-        // loaded as the game's loaders load it (the same cached asset)
-        GameObject kPrefab = (GameObject)Resources.Load(strPath);
+        GameObject kPrefab = Prefab(strPath);
         T kPanel = kPrefab.GetComponent<T>();
         if (kPanel != null)
         {
             return kPanel;
         }
-        kPrefab.transform.parent = Shelf().transform;
         kPanel = kPrefab.AddComponent<T>();
         Fill(kPanel);
         if (kSetup != null)
@@ -43,8 +42,61 @@ public static class PanelAssets
     }
 
     /// <summary>
+    /// The prefab at strPath, as the game's loaders load it (the same cached asset), put away
+    /// outside the scene.
+    /// </summary>
+    public static GameObject Prefab(string strPath)
+    {
+        GameObject kPrefab = (GameObject)Resources.Load(strPath);
+        if (kPrefab.transform.parent == null)
+        {
+            kPrefab.transform.parent = Shelf().transform;
+        }
+        return kPrefab;
+    }
+
+    /// <summary>
+    /// Gives the blank object back: the next load of strPath is a new blank one.
+    /// </summary>
+    public static void Drop(string strPath)
+    {
+        GameObject kPrefab = (GameObject)Resources.Load(strPath);
+        Resources.UnloadAsset(kPrefab);
+        UnityEngine.Object.DestroyImmediate(kPrefab);
+    }
+
+    /// <summary>
+    /// The texts of the info system's message boxes (SYSInfoSystem.AddUIMessageNotice) open now,
+    /// then of those waiting their turn.
+    /// </summary>
+    public static List<string> Messages()
+    {
+        List<string> kTexts = new List<string>();
+        foreach (UIMessageBox kBox in UnityEngine.Object.FindObjectsOfType(typeof(UIMessageBox)))
+        {
+            kTexts.Add(kBox.m_mainMessage.text);
+        }
+        kTexts.AddRange(SYSInfoSystem.Instance().m_kMessageBoxStringList);
+        return kTexts;
+    }
+
+    /// <summary>
+    /// No message box open or waiting.
+    /// </summary>
+    public static void CloseMessages()
+    {
+        SYSInfoSystem.Instance().m_kMessageBoxStringList.Clear();
+        foreach (UIMessageBox kBox in UnityEngine.Object.FindObjectsOfType(typeof(UIMessageBox)))
+        {
+            UnityEngine.Object.DestroyImmediate(kBox.gameObject);
+        }
+        Singleton<UIManager>.Instance().OnCloseMessageUI();
+        SYSInfoSystem.Instance().SetShowUIManage(false);
+    }
+
+    /// <summary>
     /// Gives each object and widget field of kComponent that has none an object of its own under
-    /// it (arrays element by element).
+    /// it (arrays element by element; an array the prefab leaves empty is an empty one).
     /// </summary>
     public static void Fill(Component kComponent)
     {
@@ -56,7 +108,13 @@ public static class PanelAssets
                 {
                     Array kArray = kField.GetValue(kComponent) as Array;
                     Type kElement = kField.FieldType.GetElementType();
-                    if (kArray == null || !IsPart(kElement))
+                    if (kArray == null)
+                    {
+                        // a serialized array is never null: an empty one, as the engine gives
+                        kField.SetValue(kComponent, Array.CreateInstance(kElement, 0));
+                        continue;
+                    }
+                    if (!IsPart(kElement))
                     {
                         continue;
                     }
@@ -124,39 +182,120 @@ public static class PanelAssets
 }
 
 /// <summary>
-/// The info system's message boxes (SYSInfoSystem.AddUIMessageNotice): one shows at a time, the
-/// others wait their turn.
+/// The prefabs one test gives (PanelAssets), taken away with what the test left of them when it
+/// is disposed: message boxes closed and forgotten, the ticker and pop-ups the game made from them
+/// gone, the blank objects given back, so that the next test finds the game as the start left it.
 /// </summary>
-public static class MessageBoxes
+public class GivenAssets : IDisposable
 {
-    public static void Give()
+    List<string> m_kGiven = new List<string>();
+    List<GameObject> m_kLeftOver = new List<GameObject>();
+    bool m_bMessageBoxes = false;
+
+    public T Give<T>(string strPath) where T : MonoBehaviour
     {
-        PanelAssets.Give<UIMessageBox>("UI/UI_MessageBox_Prefab");
+        return Give<T>(strPath, null);
+    }
+
+    public T Give<T>(string strPath, Action<T> kSetup) where T : MonoBehaviour
+    {
+        Prefab(strPath);
+        return PanelAssets.Give<T>(strPath, kSetup);
+    }
+
+    public GameObject Prefab(string strPath)
+    {
+        if (!m_kGiven.Contains(strPath))
+        {
+            m_kGiven.Add(strPath);
+        }
+        return PanelAssets.Prefab(strPath);
     }
 
     /// <summary>
-    /// The texts of the boxes open now, then of those waiting.
+    /// Something the game made from a given prefab and keeps (a ticker, a pop-up), taken away
+    /// with the prefabs.
     /// </summary>
-    public static List<string> Texts()
+    public void LeftOver(GameObject kObject)
     {
-        List<string> kTexts = new List<string>();
-        foreach (UIMessageBox kBox in UnityEngine.Object.FindObjectsOfType(typeof(UIMessageBox)))
+        if (kObject != null && !m_kLeftOver.Contains(kObject))
         {
-            kTexts.Add(kBox.m_mainMessage.text);
+            m_kLeftOver.Add(kObject);
         }
-        kTexts.AddRange(SYSInfoSystem.Instance().m_kMessageBoxStringList);
-        return kTexts;
     }
 
     /// <summary>
-    /// Closes the open boxes (as their button does) and drops the waiting ones.
+    /// The info system's message boxes: one shows at a time, the others wait their turn.
     /// </summary>
-    public static void CloseAll()
+    public void GiveMessageBoxes()
     {
-        SYSInfoSystem.Instance().m_kMessageBoxStringList.Clear();
-        foreach (UIMessageBox kBox in UnityEngine.Object.FindObjectsOfType(typeof(UIMessageBox)))
+        Give<UIMessageBox>("UI/UI_MessageBox_Prefab");
+        m_bMessageBoxes = true;
+    }
+
+    /// <summary>
+    /// The news ticker at the top of the screen (UIManager.ShowNoticeUI), which UIManager makes
+    /// once: a ticker made before it had its prefab is a blank object, and goes, so that the next
+    /// notice makes it again from the prefab.
+    /// </summary>
+    public void GiveTicker()
+    {
+        Give<UINotice>("UI/UI_NOTICE_Prefab");
+        GameObject kBlank = GameObject.Find("UI_NOTICE_Prefab(Clone)");
+        if (kBlank != null && kBlank.GetComponent<UINotice>() == null)
         {
-            kBox.SendMessage("OnReturn");
+            UnityEngine.Object.DestroyImmediate(kBlank);
         }
+    }
+
+    /// <summary>
+    /// The ticker while it shows something (it hides itself when it has nothing left).
+    /// </summary>
+    public UINotice Ticker()
+    {
+        UINotice kTicker = (UINotice)UnityEngine.Object.FindObjectOfType(typeof(UINotice));
+        if (kTicker != null)
+        {
+            LeftOver(kTicker.gameObject);
+        }
+        return kTicker;
+    }
+
+    public void Dispose()
+    {
+        if (m_bMessageBoxes)
+        {
+            PanelAssets.CloseMessages();
+        }
+        foreach (GameObject kObject in m_kLeftOver)
+        {
+            if (kObject != null)
+            {
+                UnityEngine.Object.DestroyImmediate(kObject);
+            }
+        }
+        foreach (string strPath in m_kGiven)
+        {
+            PanelAssets.Drop(strPath);
+        }
+    }
+}
+
+/// <summary>
+/// GameRun.Login returns once the city is entered; the player's data of the start may still be
+/// on its way then. This waits for all of it: the friend list comes last, and the card system
+/// reads its cards on the frame after they came.
+/// </summary>
+public static class StartData
+{
+    public static void Login(GameRun kRun)
+    {
+        kRun.Login();
+        Xunit.Assert.True(kRun.RunUntil(delegate()
+        {
+            return PlayerData.Instance().GetDataObject(DataTypeIndex.DTI_FriendAsset) != null
+                && Singleton<SYSCardSystem>.Instance().FindOneCard(1) != null
+                && SYSInfoSystem.Instance().GetMoney() > 0;
+        }), "the player's data of the start did not all come");
     }
 }
