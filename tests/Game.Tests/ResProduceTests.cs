@@ -230,11 +230,11 @@ public class ResProduceTests : IDisposable
     }
 
     [Fact]
-    public void TasksListQualityFiveFirstTakeTheirTimeAndSetOutWithTheirCards()
+    public void TasksListQualityFiveFirstTakeTheirTimeAndFreeCardsAreRecommendedForTheirConditions()
     {
         m_kRun.Login();
         long nNow = ServerEvents.SetServerTimeNow(m_kRun);
-        Assert.True(m_kRun.RunUntil(delegate() { return Singleton<SYSCardSystem>.Instance().GetAllCardGuid().Count == 3; }));
+        Assert.True(m_kRun.RunUntil(delegate() { return Singleton<SYSCardSystem>.Instance().GetAllCardGuid().Count == 3 && PlayerData.Instance().GetDataObject(DataTypeIndex.DTI_Tech) != null; }));
         try
         {
             SCResourceProduceAsset kState = new SCResourceProduceAsset();
@@ -260,8 +260,16 @@ public class ResProduceTests : IDisposable
             List<ResData> kShown = Production.GetTaskRewardById(2301, 2);
             Assert.Equal(new int[] { 50, 200 }, new int[] { kShown[0].nCount, kShown[1].nCount });
 
+            // cards 1 and 2 are out: card 3 (Shu, kind 2, quality 3) fills all three conditions
             Assert.Equal(new List<int> { 1, 2 }, Production.GetCurTaskCard());
-            List<int> kCards = new List<int> { 3 };
+            int nCondMap = 0;
+            List<int> kCards = new List<int>();
+            Production.ResTaskGetRcommendCards(2301, ref nCondMap, ref kCards);
+            Assert.Equal(new List<int> { 3 }, kCards);
+            Assert.Equal(new List<int> { 0, 1, 2 }, Production.GetCardFillConditionsIndex(kCards, 2301));
+            // card 1 is of another kind: nation and quality only
+            Assert.Equal(new List<int> { 0, 2 }, Production.GetCardFillConditionsIndex(new List<int> { 1 }, 2301));
+
             Production.OnReqStartTask(kCards, 2301);
             Production.OnReqTaskReward(2302);
             Production.OnReqRefreshTaskList();
