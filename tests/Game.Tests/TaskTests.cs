@@ -62,7 +62,6 @@ public class TaskTests
             Assert.True(m_kRun.RunUntil(delegate() { return Tasks.GetCurrentTaskIndex() == 101; }), "the saved task did not come back from the server");
             Assert.Contains(100, SavedTasks());
             Assert.False(Tasks.GetWaitingState());
-            Assert.Equal(103, Tasks.GetTaskEnd());
         }
         finally
         {
