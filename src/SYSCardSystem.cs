@@ -3141,7 +3141,7 @@ public class SYSCardSystem : Singleton<SYSCardSystem>
             }
             else if (nQuality == 5)
             {
-                nRealBonus = nCurrentAbility * stAdvInfo.fDAbility;
+                nRealBonus = (int)(nCurrentAbility * stAdvInfo.fDAbility);
             }
         }
         return nRealBonus;

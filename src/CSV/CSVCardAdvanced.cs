@@ -10,7 +10,7 @@ public class CSVCardAdvanced : CSVTable<CSVCardAdvanced, CSVCardAdvanced.Item>
 		public float fBAbility;
 		public float fVAbility;
 		public float fOAbility;
-		public int fDAbility;
+		public float fDAbility;
 		public int nGCardUpgSoul;
 		public int nBCardUpgSoul;
 		public int nVCardUpgSoul;
