@@ -273,7 +273,9 @@ public class ChatTests : IDisposable
         m_kAssets.Give<UIChat>("UI/UI_Chat_Prefab", delegate(UIChat kChat)
         {
             PanelAssets.Fill(kChat.m_kChannelItem.AddComponent<UIChatChannelItem>());
-            PanelAssets.Fill(kChat.m_kChatMsgPanel.AddComponent<UIChatContentPanel>());
+            UIChatContentPanel kLines = kChat.m_kChatMsgPanel.AddComponent<UIChatContentPanel>();
+            kLines.m_kItem = ChatLine(kLines.gameObject, null);
+            PanelAssets.Fill(kLines);
         });
         Singleton<SYSChat>.Instance().SetLastWorldChatTime(0);
 
@@ -294,6 +296,12 @@ public class ChatTests : IDisposable
             Assert.Equal(new string[] { ConstString.Chat_EmptyInput, ConstString.Chat_WordNumLimit }, PanelAssets.Messages().ToArray());
             Assert.True(Press(kScreen, "hello\nall"));
             Assert.Equal("helloall", m_kRun.Received<sanguoprotocol.ChatMsg>(ProtocolType.CHAT_MSG)[m_kRun.ReceivedCount(ProtocolType.CHAT_MSG) - 1].strContent);
+            // the server passes it on, and the channel shows it as its last line
+            Assert.True(m_kRun.RunUntil(delegate()
+            {
+                UIMainChatContentItem[] kLines = kScreen.m_kChatMsgPanel.GetComponentsInChildren<UIMainChatContentItem>();
+                return kLines.Length > 0 && kLines[kLines.Length - 1].m_kLabContent.text.EndsWith("Tester:[-]helloall");
+            }));
             // and the cooldown holds the next back, without a word
             m_kRun.Frames(1);
             Assert.False(Press(kScreen, "again"));
@@ -307,6 +315,20 @@ public class ChatTests : IDisposable
         }
     }
 
+    /// <summary>
+    /// One line of a chat list (the main screen's strip, the chat screen's channel), with its font.
+    /// </summary>
+    static UIMainChatContentItem ChatLine(GameObject kParent, UIMainChatPanel kStrip)
+    {
+        UIMainChatContentItem kLine = PanelAssets.Child<UIMainChatContentItem>(kParent, "Line");
+        kLine.m_kPanelChat = kStrip;
+        kLine.m_kLabContent = PanelAssets.Child<UILabel>(kLine.gameObject, "Content");
+        kLine.m_kLabContent.font = PanelAssets.Child<UIFont>(kLine.gameObject, "Font");
+        kLine.m_kTexFaceIcon = PanelAssets.Child<UITexture>(kLine.gameObject, "Face");
+        kLine.m_kCollider = PanelAssets.Child<BoxCollider>(kLine.gameObject, "Collider");
+        return kLine;
+    }
+
     [Fact]
     public void TheMainScreensChatStripShowsTheNewestMessages()
     {
@@ -315,10 +337,8 @@ public class ChatTests : IDisposable
         GameObject kStrip = new GameObject("MainChat");
         kStrip.SetActive(false);
         UIMainChatPanel kPanel = kStrip.AddComponent<UIMainChatPanel>();
+        kPanel.m_kChatItem = ChatLine(kStrip, kPanel);
         PanelAssets.Fill(kPanel);
-        kPanel.m_kChatItem.m_kPanelChat = kPanel;
-        PanelAssets.Fill(kPanel.m_kChatItem);
-        kPanel.m_kChatItem.m_kLabContent.font = PanelAssets.Child<UIFont>(kStrip, "Font");
         kPanel.m_kPanelConfig.m_kMainPanel = kPanel;
         PanelAssets.Fill(kPanel.m_kPanelConfig);
         kStrip.SetActive(true);
