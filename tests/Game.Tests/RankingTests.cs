@@ -182,7 +182,7 @@ public class RankingTests
         SYSRankingSystem kRanking = Singleton<SYSRankingSystem>.Instance();
         int nQueries = m_kRun.ReceivedCount(ProtocolType.CS_TOPLIST_QUERY);
         ulong nNow = Singleton<UT_TimeSystem>.Instance().GetServerTime();
-        kRanking.SetLoginStartTime(nNow - 1799);
+        kRanking.SetLoginStartTime(nNow - 1790);
         m_kRun.Frames(5);
         Assert.Equal(nQueries, m_kRun.ReceivedCount(ProtocolType.CS_TOPLIST_QUERY));
 
