@@ -238,4 +238,72 @@ public class LotteryTests
             PlayerStart.Restore(m_kRun, ProtocolType.SC_DATA_MYASSETS);
         }
     }
+    [Fact]
+    public void AWeaponDrawFromItsScreenAsksTheServerAndShowsTheWeaponItGives()
+    {
+        PlayerStart.Enter(m_kRun);
+        const string strScreen = "UI/UI_Lottery_Weapon_Prefab";
+        const string strIcon = "UI/UIWeaponIconPrefab";
+        PanelAssets.Give<UILotteryWeapon>(strScreen, delegate(UILotteryWeapon kScreen)
+        {
+            kScreen.m_kBtnTenWeaponsIcon = new UnityEngine.GameObject[10];
+            PanelAssets.Fill(kScreen);
+            // the OK button shows its first child after a while
+            PanelAssets.Child<UnityEngine.Transform>(kScreen.m_kBtnOkController.gameObject, "m_kLabel");
+        });
+        PanelAssets.Give<UIMagicWeapon>(strIcon, delegate(UIMagicWeapon kIcon)
+        {
+            // each attribute's label sits in a row of its own, which the icon hides when empty
+            for (int i = 0; i < kIcon.m_kUltraAttrs.Length; i++)
+            {
+                UnityEngine.GameObject kRow = new UnityEngine.GameObject("Ultra" + i);
+                kRow.transform.parent = kIcon.transform;
+                kIcon.m_kUltraAttrs[i] = PanelAssets.Child<UILabel>(kRow, "m_kUltraAttrs" + i);
+            }
+        });
+        UILotteryWeapon kPanel = null;
+        try
+        {
+            Assert.True(Lottery.CheckWeapon(true));
+            UnityEngine.GameObject kShown = Singleton<UIManager>.Instance().ShowUI(FULLSCREENUI.UI_LotteryWeapon, false, -1, -1);
+            kPanel = kShown.GetComponent<UILotteryWeapon>();
+            m_kRun.Frames(2);
+            int nSent = m_kRun.ReceivedCount(ProtocolType.CS_MWEAPON_LOTTERY);
+
+            kPanel.SetData(1);
+            // a second press while the first draw waits sends nothing
+            kPanel.SetData(1);
+
+            Assert.True(m_kRun.RunUntil(() => m_kRun.ReceivedCount(ProtocolType.CS_MWEAPON_LOTTERY) == nSent + 1));
+            List<GameEvent> kSent = m_kRun.Received<GameEvent>(ProtocolType.CS_MWEAPON_LOTTERY);
+            Assert.Equal(new List<int> { 1 }, kSent[kSent.Count - 1].intparam);
+            // the server's answer: the weapon the draw gives, then the weapon itself
+            SCDataMagicWeapons kNew = new SCDataMagicWeapons();
+            OneMagicWeapon kWeapon = new OneMagicWeapon();
+            kWeapon.guid = 201;
+            kWeapon.csvID = 3;
+            kWeapon.baseAttrs = new List<int> { 1, 2, 3 };
+            kNew.weapons.Add(kWeapon);
+            m_kRun.Server.Push((int)ProtocolType.SC_MWEAPON_ADD, kNew);
+            GameEvent kAnswer = new GameEvent();
+            kAnswer.intparam = new List<int> { 201 };
+            m_kRun.Server.Push((int)ProtocolType.SC_MWEAPON_LOTTERY, kAnswer);
+
+            Assert.True(m_kRun.RunUntil(() => kPanel.m_kBtnOneWeaponIcon.activeSelf));
+            UIMagicWeapon kIcon = kPanel.m_kBtnOneWeaponIcon.GetComponentInChildren<UIMagicWeapon>();
+            Assert.Same(SYSMagicWeapon.Instance().GetMagicWeapon(201), kIcon.GetWeapon());
+            Assert.Equal("Long Bow", kIcon.GetWeapon().GetName());
+            Assert.Empty(Singleton<SYSShopSystem>.Instance().GetWeaponList());
+            Assert.False(kPanel.m_kBtnTenWeaponsIcon[0].activeSelf);
+        }
+        finally
+        {
+            Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_LotteryWeapon);
+            m_kRun.Frames(2);
+            PanelPrefab.Drop(strScreen);
+            PanelPrefab.Drop(strIcon);
+            m_kRun.Server.Push((int)ProtocolType.SC_MWEAPON_SYNC_WEAPON, new SCDataMagicWeapons());
+            m_kRun.RunUntil(() => SYSMagicWeapon.Instance().GetMagicWeapon(201) == null);
+        }
+    }
 }
