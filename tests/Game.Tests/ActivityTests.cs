@@ -19,12 +19,12 @@ public class ActivityTests : IDisposable
     public ActivityTests(GameRun kRun)
     {
         m_kRun = kRun;
-        PrefabStandIn.AddWaitOverlay();
+        PanelAssets.GiveWaitOverlay();
     }
 
     public void Dispose()
     {
-        PrefabStandIn.Drop(PrefabStandIn.WaitOverlay);
+        PanelAssets.Drop(PanelAssets.WaitOverlay);
     }
 
     SYSActivitySystem Activities

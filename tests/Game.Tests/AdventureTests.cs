@@ -22,9 +22,9 @@ public class AdventureTests : IDisposable
     public AdventureTests(GameRun kRun)
     {
         m_kRun = kRun;
-        PrefabStandIn.AddWaitOverlay();
-        PrefabStandIn.Add<UIAdventure>(AdventureScreen);
-        PrefabStandIn.Add<UIEvent>(EventScreen);
+        PanelAssets.GiveWaitOverlay();
+        PanelAssets.Give<UIAdventure>(AdventureScreen);
+        PanelAssets.Give<UIEvent>(EventScreen);
     }
 
     public void Dispose()
@@ -36,9 +36,9 @@ public class AdventureTests : IDisposable
                 Singleton<UIManager>.Instance().CloseUI(eScreen);
             }
         }
-        PrefabStandIn.Drop(EventScreen);
-        PrefabStandIn.Drop(AdventureScreen);
-        PrefabStandIn.Drop(PrefabStandIn.WaitOverlay);
+        PanelAssets.Drop(EventScreen);
+        PanelAssets.Drop(AdventureScreen);
+        PanelAssets.Drop(PanelAssets.WaitOverlay);
     }
 
     static sanguoprotocol.SCAdventureResult Result(int nAdventureID, params int[] arrSteps)

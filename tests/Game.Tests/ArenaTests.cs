@@ -15,9 +15,9 @@ public class ArenaTests
 
     static void ArenaPrefabs()
     {
-        Prefabs.Asset("UI/UI_BAFFLE_Prefab", typeof(UIBaffle), true);
-        Prefabs.Asset("UI/UIPortrait_Prefab", typeof(UIPortraitById), false);
-        Prefabs.Asset("UI/UI_TITLE_Prefab", typeof(UITitle), false);
+        PanelAssets.GiveWaitOverlay();
+        PanelAssets.Give<UIPortraitById>("UI/UIPortrait_Prefab");
+        PanelAssets.Give<UITitle>("UI/UI_TITLE_Prefab");
     }
 
     void PushArena(int nLevel, int nPoints, int nBattles)
@@ -40,12 +40,12 @@ public class ArenaTests
     [Fact]
     public void AnOpponentIsFoundFromTheCompetitorButtonAndShown()
     {
-        Ready.InTheCity(m_kRun);
+        m_kRun.Login();
         ArenaPrefabs();
         PushArena(1, 40, 5);
         int nRequests = m_kRun.ReceivedCount(ProtocolType.CS_ARENA_FIND_TARGET);
 
-        UIArena kArena = Prefabs.Open<UIArena>(delegate(UIArena kPanel) { kPanel.m_kArrBgAtlas = Prefabs.Children<UIAtlas>(kPanel, 5); });
+        UIArena kArena = PanelAssets.Open<UIArena>(delegate(UIArena kPanel) { kPanel.m_kArrBgAtlas = PanelAssets.Children<UIAtlas>(kPanel, 5); });
         m_kRun.Frames(3);
         Assert.EndsWith(":5", kArena.m_kLabBaseLeftBattleCount.text);
         Assert.Equal("40/100", kArena.m_kLabPoint.text);
@@ -65,7 +65,7 @@ public class ArenaTests
 
     UIArena OpenArena()
     {
-        UIArena kArena = Prefabs.Open<UIArena>(delegate(UIArena kPanel) { kPanel.m_kArrBgAtlas = Prefabs.Children<UIAtlas>(kPanel, 5); });
+        UIArena kArena = PanelAssets.Open<UIArena>(delegate(UIArena kPanel) { kPanel.m_kArrBgAtlas = PanelAssets.Children<UIAtlas>(kPanel, 5); });
         m_kRun.Frames(3);
         return kArena;
     }
@@ -73,10 +73,11 @@ public class ArenaTests
     [Fact]
     public void AnotherOpponentIsAskedForAfterItsWaitAndOnlyWithBattlesLeft()
     {
-        Ready.InTheCity(m_kRun);
+        m_kRun.Login();
         ArenaPrefabs();
         PushArena(1, 40, 5);
-        ShownNotices kNotices = new ShownNotices();
+        GivenAssets kNotices = new GivenAssets();
+        kNotices.GiveMessageBoxes();
         int nFinds = m_kRun.ReceivedCount(ProtocolType.CS_ARENA_FIND_TARGET);
         int nBattles = m_kRun.ReceivedCount(ProtocolType.CS_ARENA_DO_BATTLE);
         UIArena kArena = OpenArena();
@@ -95,7 +96,7 @@ public class ArenaTests
         m_kRun.Frames((int)(6.5f / Time.fixedDeltaTime));
         Click(kArena.m_kBtnChangeTarget);
         Click(kArena.m_kBtnStrongCompetitor);
-        Assert.True(kNotices.Told(ConstString.UI_Arena_CountNotEnough));
+        Assert.True(PanelAssets.Messages().Contains(ConstString.UI_Arena_CountNotEnough));
         m_kRun.Frames(10);
         Assert.Equal(nFinds + 1, m_kRun.ReceivedCount(ProtocolType.CS_ARENA_FIND_TARGET));
         Assert.Equal(nBattles, m_kRun.ReceivedCount(ProtocolType.CS_ARENA_DO_BATTLE));
@@ -108,7 +109,7 @@ public class ArenaTests
     [Fact]
     public void TheArenaFightIsPlayedFromTheFormationsRequestAndReported()
     {
-        Ready.InTheCity(m_kRun);
+        m_kRun.Login();
         Battles.PrepareScene();
         int nReports = m_kRun.ReceivedCount(ProtocolType.CS_REAL_BATTLE_INFO);
         // the formation screen's fight button for an arena battle (UIBuzhenMain.Fight)
@@ -138,9 +139,10 @@ public class ArenaTests
     [Fact]
     public void ALevelUpNeedsTheLevelBelowAndABuyIsRefusedWithItsReason()
     {
-        Ready.InTheCity(m_kRun);
+        m_kRun.Login();
         SYSArenaSystem kArena = Singleton<SYSArenaSystem>.Instance();
-        ShownNotices kNotices = new ShownNotices();
+        GivenAssets kNotices = new GivenAssets();
+        kNotices.GiveMessageBoxes();
 
         // Bronze II from Bronze I: the level-up show, same kind of grade (no outline)
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event((int)EGameEvent.GEVENT_ARENLEVELUP, 2));
@@ -162,16 +164,16 @@ public class ArenaTests
 
         // buying battles at the daily limit (the server's answer), or refused otherwise
         Singleton<SYSEventSystem>.Instance().SendGameEvent(GameEventID.ACTIVITY_ARENA_BATTLECOUNT, 0);
-        Assert.True(m_kRun.RunUntil(delegate() { return kNotices.Told(ConstString.ArenaCantBuyMaxChance); }));
+        Assert.True(m_kRun.RunUntil(delegate() { return PanelAssets.Messages().Contains(ConstString.ArenaCantBuyMaxChance); }));
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event((int)EGameEvent.GEVENT_ARENGETCHANCE, 0));
-        Assert.True(m_kRun.RunUntil(delegate() { return kNotices.Told(ConstString.ArenaCantBuyChance); }));
+        Assert.True(m_kRun.RunUntil(delegate() { return PanelAssets.Messages().Contains(ConstString.ArenaCantBuyChance); }));
         kNotices.Dispose();
     }
 
     [Fact]
     public void BattleRecordsKeepTheRealOnesAndArenaBroadcastsGoToTheArena()
     {
-        Ready.InTheCity(m_kRun);
+        m_kRun.Login();
         SYSArenaSystem kArena = Singleton<SYSArenaSystem>.Instance();
         ArenaBattleRecordInfo kRecords = new ArenaBattleRecordInfo();
         ArenaBattleRecord kWon = new ArenaBattleRecord();

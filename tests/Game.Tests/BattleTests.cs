@@ -26,7 +26,7 @@ public class BattleTests
 
     void StartLevel(int nLevel)
     {
-        Ready.InTheCity(m_kRun);
+        m_kRun.Login();
         Battles.PrepareScene();
         CSBattle kMsg = new CSBattle();
         kMsg.prototype = 7;
@@ -184,11 +184,11 @@ public static class Battles
                 kCamera.AddComponent<Animation>();
             }
         };
-        Prefabs.Asset("UI/UI_BATTLEFIELD_Prefab", typeof(UIBattlefield), false);
-        Prefabs.Asset("UI/UI_HP_BAR_Prefab", typeof(UIHPBarMgr), false);
-        Prefabs.Asset("UI/UI_SKILL_CAST_Prefab", typeof(UISkillCast), false);
-        Prefabs.Asset("UI/UI_DEATH_Prefab", typeof(UIDeath), false);
-        Prefabs.Asset("UI/UI_BATTLE_RESULT_Prefab", typeof(UIBattleResult), false);
+        PanelAssets.GiveInactive<UIBattlefield>("UI/UI_BATTLEFIELD_Prefab");
+        PanelAssets.GiveInactive<UIHPBarMgr>("UI/UI_HP_BAR_Prefab");
+        PanelAssets.GiveInactive<UISkillCast>("UI/UI_SKILL_CAST_Prefab");
+        PanelAssets.GiveInactive<UIDeath>("UI/UI_DEATH_Prefab");
+        PanelAssets.GiveInactive<UIBattleResult>("UI/UI_BATTLE_RESULT_Prefab");
     }
 
     /// <summary>

@@ -15,6 +15,7 @@ public class CardTests
     public CardTests(GameRun kRun)
     {
         m_kRun = kRun;
+        PanelAssets.GiveWaitOverlay();
     }
 
     static SYSCardSystem Cards
@@ -57,7 +58,7 @@ public class CardTests
     [Fact]
     public void UpgradeSendsTheCardAndLevelsAndTakesTheLevelTheServerGives()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         Assert.Equal(94, Ability(1, ECardAbility.CA_Wuli));
         int nAnswers = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_UpgradeSuccess);
 
@@ -78,7 +79,7 @@ public class CardTests
     [Fact]
     public void AbilityAddsAdvanceThenLevelThenTechThenStonesAndCombatPowerDoublesTheSum()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         // Zhao Yun (quality 3, style 1, spearman) at level 10, advanced twice, dragon stone 2 with 3 stars
         Card kCard = new Card(1, 10, 2, new int[] { 2, 0, 0, 0 }, new int[] { 3, 0, 0, 0 }, false);
         Dictionary<ECardBonusType, int> kBonus = new Dictionary<ECardBonusType, int>();
@@ -111,7 +112,7 @@ public class CardTests
     [Fact]
     public void UpgradeCostIsTheDifferenceOfTheLevelsTotalsAndNothingPastTheTable()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
 
         Assert.Equal(1000, Cards.UpgradeNeedSoul(1, 4));
         Assert.Equal(4500, Cards.UpgradeNeedSoul(1, 9));
@@ -129,7 +130,7 @@ public class CardTests
     [Fact]
     public void FiltersKeepTheCardsAskedForAndTheSorterPutsTheStrongestFirst()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         PushFiveCards();
         try
         {
@@ -178,7 +179,7 @@ public class CardTests
     [Fact]
     public void DecomposeRefundsAFixedAmountAndHalfTheSoulsSpentAndTheServerDeletesTheCards()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         PushFiveCards();
         try
         {
@@ -217,7 +218,7 @@ public class CardTests
     [Fact]
     public void AdvanceNeedsExactlyThreeSacrificesAndThirtyLevelsAStep()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         PushFiveCards();
         try
         {
@@ -255,7 +256,7 @@ public class CardTests
     [Fact]
     public void StonesCountFourStarsForEachLevelBelowAndTheServersStoneEventsSetThem()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         try
         {
             // dragon stones: level 1 takes 5 a star, level 2 10 a star, four stars a level
@@ -298,7 +299,7 @@ public class CardTests
     [Fact]
     public void SmritiPreviewKeepsTheHigherOfBothCardsAndTheRequestNeedsBothCards()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         PushFiveCards();
         try
         {
@@ -345,7 +346,7 @@ public class CardTests
     [Fact]
     public void LockFollowsTheServersAnswerAndLockedCardsLeaveTheDecomposeList()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         PushFiveCards();
         try
         {
@@ -356,11 +357,12 @@ public class CardTests
 
             GameEvent kAnswer = new GameEvent();
             kAnswer.intparam = new List<int> { 4, 1 };
-            using (ShownNotices kNotices = new ShownNotices())
+            using (GivenAssets kNotices = new GivenAssets())
             {
+                kNotices.GiveMessageBoxes();
                 m_kRun.Server.Push((int)ProtocolType.SC_CARD_LOCK, kAnswer);
                 Assert.True(m_kRun.RunUntil(() => Cards.FindOneCard(4).GetLock()));
-                Assert.True(kNotices.Told(ConstString.UI_MagicWeapoon06));
+                Assert.True(PanelAssets.Messages().Contains(ConstString.UI_MagicWeapoon06));
             }
 
             CardFilterController kUnlocked = new CardFilterController();
@@ -370,11 +372,12 @@ public class CardTests
             Assert.Equal(new List<int> { 1, 2, 3, 5 }, kList.Run());
 
             kAnswer.intparam = new List<int> { 4, 0 };
-            using (ShownNotices kNotices = new ShownNotices())
+            using (GivenAssets kNotices = new GivenAssets())
             {
+                kNotices.GiveMessageBoxes();
                 m_kRun.Server.Push((int)ProtocolType.SC_CARD_LOCK, kAnswer);
                 Assert.True(m_kRun.RunUntil(() => !Cards.FindOneCard(4).GetLock()));
-                Assert.True(kNotices.Told(ConstString.UI_MagicWeapoon07));
+                Assert.True(PanelAssets.Messages().Contains(ConstString.UI_MagicWeapoon07));
             }
         }
         finally
@@ -385,7 +388,7 @@ public class CardTests
     [Fact]
     public void StarUpTurnsTheCardIntoItsGoldFormAndTakesTheMaterialCard()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         int nStarred = 0;
         MessageHandler kOnStar = delegate() { nStarred++; };
         MessageHelper.AddListener(MessageName.MN_AdvanceStarSucess, kOnStar);

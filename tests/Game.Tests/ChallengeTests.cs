@@ -18,12 +18,13 @@ public class ChallengeTests
     /// </summary>
     static void ChallengePrefabs()
     {
-        Prefabs.Asset("UI/UI_BAFFLE_Prefab", typeof(UIBaffle), true);
-        Prefabs.Asset("UI/UI_LevelInfo_Prefab", typeof(UILevelInfo), true, "m_kParant");
-        Prefabs.Asset("UI/UI_ItemIcon_Prefab", typeof(UIItemIcon), false);
-        Prefabs.Asset("UI/UI_RepeatResult_Prefab", typeof(UIRepeatResult), true);
-        Prefabs.Asset("UI/UIResIcon_Prefab", typeof(UIResIcon), false);
-        Prefabs.Asset("UI/UIPortrait_Prefab", typeof(UIPortraitById), false);
+        PanelAssets.GiveWaitOverlay();
+        // the level info's link to its parent panel stays empty, as the prefab leaves it
+        PanelAssets.Give<UILevelInfo>("UI/UI_LevelInfo_Prefab", delegate(UILevelInfo kInfo) { kInfo.m_kParant = null; });
+        PanelAssets.Give<UIItemIcon>("UI/UI_ItemIcon_Prefab");
+        PanelAssets.Give<UIRepeatResult>("UI/UI_RepeatResult_Prefab");
+        PanelAssets.Give<UIResIcon>("UI/UIResIcon_Prefab");
+        PanelAssets.Give<UIPortraitById>("UI/UIPortrait_Prefab");
     }
 
     static ChallengeIndexValue Value(int nIndex, int nValue)
@@ -60,7 +61,7 @@ public class ChallengeTests
     /// </summary>
     UIChallengeLevelItem SeriesButton()
     {
-        UIChallengeLevelItem kItem = Prefabs.Open<UIChallengeLevelItem>();
+        UIChallengeLevelItem kItem = PanelAssets.Open<UIChallengeLevelItem>();
         m_kRun.Frames(2);
         kItem.SetLevelItem(1, "Bravery", 0);
         return kItem;
@@ -69,7 +70,7 @@ public class ChallengeTests
     [Fact]
     public void ASweepOfTheStageReachedShowsItsRewardsAndTakesAChallenge()
     {
-        Ready.InTheCity(m_kRun);
+        m_kRun.Login();
         ChallengePrefabs();
         PushChallenges(3, 2, 5, 4);
         int nRequests = m_kRun.ReceivedCount(ProtocolType.CS_Challenge_RepeatLevel);
@@ -122,9 +123,10 @@ public class ChallengeTests
     [Fact]
     public void AStageIsRefusedWhenClearedOrOutOfChallengesAndASweepWaitsForTheBestStage()
     {
-        Ready.InTheCity(m_kRun);
+        m_kRun.Login();
         ChallengePrefabs();
-        ShownNotices kNotices = new ShownNotices();
+        GivenAssets kNotices = new GivenAssets();
+        kNotices.GiveMessageBoxes();
         int nRequests = m_kRun.ReceivedCount(ProtocolType.CS_Challenge_RepeatLevel);
 
         // the series cleared (stage 16): finished, no level info
@@ -132,14 +134,14 @@ public class ChallengeTests
         UIChallengeLevelItem kItem = SeriesButton();
         Assert.Equal("Cleared", kItem.m_labLevelCount.text);
         Click(kItem.gameObject);
-        Assert.True(kNotices.Told(ConstString.UI_Challenge_YouFinished));
+        Assert.True(PanelAssets.Messages().Contains(ConstString.UI_Challenge_YouFinished));
         Assert.Null(Object.FindObjectOfType(typeof(UILevelInfo)));
 
         // no challenge left today
         PushChallenges(0, 2, 5, 4);
         kItem.SetLevelItem(1, "Bravery", 0);
         Click(kItem.gameObject);
-        Assert.True(kNotices.Told(ConstString.ChallengeCountOut));
+        Assert.True(PanelAssets.Messages().Contains(ConstString.ChallengeCountOut));
         Assert.Null(Object.FindObjectOfType(typeof(UILevelInfo)));
 
         // stage 2 with only stage 1 beaten: the level info opens, its sweep is refused
@@ -149,7 +151,7 @@ public class ChallengeTests
         Assert.Equal("Best: [FFFFFF]Stage 1", kInfo.m_kLabRepeatCondition.text);
         m_kRun.Frames(2);
         Click(kInfo.m_kBtnRepeat);
-        Assert.True(kNotices.Told(ConstString.UI_Challenge_CannotRepeat));
+        Assert.True(PanelAssets.Messages().Contains(ConstString.UI_Challenge_CannotRepeat));
         m_kRun.Frames(5);
         Assert.Equal(nRequests, m_kRun.ReceivedCount(ProtocolType.CS_Challenge_RepeatLevel));
 
@@ -163,7 +165,7 @@ public class ChallengeTests
     [Fact]
     public void ChallengeDataGivesTheStageFromItsLowBitsAndOrdersCardsByTheirShards()
     {
-        Ready.InTheCity(m_kRun);
+        m_kRun.Login();
         SYSChallengeSystem kChallenges = Singleton<SYSChallengeSystem>.Instance();
         ChallengeDataAsset kData = new ChallengeDataAsset();
         kData.iChallengeCount = 3;

@@ -74,7 +74,7 @@ public class ChatTests : IDisposable
     [Fact]
     public void AWorldMessageGoesOutComesBackAndIsShown()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         SYSChat kChat = Singleton<SYSChat>.Instance();
         kChat.SetLastWorldChatTime(0);
 
@@ -97,7 +97,7 @@ public class ChatTests : IDisposable
     [Fact]
     public void SensitiveWordsAreMaskedButTheLinkedItemsNameIsNot()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
 
         Assert.True(Singleton<SYSSensitiveWord>.Instance().CheckSensitiveWord("BadWord"));
 
@@ -111,7 +111,7 @@ public class ChatTests : IDisposable
     [Fact]
     public void TheWorldCooldownHoldsBackOnlyWorldAndCountryMessages()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         SYSChat kChat = Singleton<SYSChat>.Instance();
         kChat.SetLastWorldChatTime(0);
 
@@ -132,7 +132,7 @@ public class ChatTests : IDisposable
     [Fact]
     public void WhispersOpenOnePrivateChannelPerPlayerUpToTheChannelLimit()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         SYSChat kChat = Singleton<SYSChat>.Instance();
 
         // the first whisper from a player opens an unread channel with it
@@ -177,7 +177,7 @@ public class ChatTests : IDisposable
     [Fact]
     public void AChannelKeepsItsLast30MessagesAndTheMainScreenItsLast10()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         SYSChat kChat = Singleton<SYSChat>.Instance();
         for (int i = 0; i <= 30; i++)
         {
@@ -202,7 +202,7 @@ public class ChatTests : IDisposable
     [Fact]
     public void ChatRefusalsOfTheServerSayWhy()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         m_kAssets.GiveMessageBoxes();
         PanelAssets.CloseMessages();
         foreach (int nCode in new int[] { 1, 3, 99 })
@@ -229,7 +229,7 @@ public class ChatTests : IDisposable
     [Fact]
     public void ASystemMessageIsWrittenFromItsTableRow()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         m_kAssets.GiveTicker();
         sanguoprotocol.ChatMsg kSystem = Said(EChatMsgType.Chat_System, 9401, string.Empty, "Liu|Xuchang");
         ChatRecords kChannel = Channel(EChatMsgType.Chat_System, (int)EChatMsgType.Chat_System);
@@ -267,7 +267,7 @@ public class ChatTests : IDisposable
     [Fact]
     public void TheChatScreensSendButtonKeepsTheWorldForTheStrongAndAsksForAFewWords()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         m_kAssets.GiveMessageBoxes();
         PanelAssets.CloseMessages();
         m_kAssets.Give<UIChat>("UI/UI_Chat_Prefab", delegate(UIChat kChat)
@@ -332,7 +332,7 @@ public class ChatTests : IDisposable
     [Fact]
     public void TheMainScreensChatStripShowsTheNewestMessages()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         // the strip is a part of the main screen, as the town scene has it, with its font
         GameObject kStrip = new GameObject("MainChat");
         kStrip.SetActive(false);

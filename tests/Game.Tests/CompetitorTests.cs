@@ -32,16 +32,16 @@ public class CompetitorTests
 
     UIArena OpenArena()
     {
-        Prefabs.Asset("UI/UI_BAFFLE_Prefab", typeof(UIBaffle), true);
-        Prefabs.Asset("UI/UIPortrait_Prefab", typeof(UIPortraitById), false);
-        Prefabs.Asset("UI/UI_TITLE_Prefab", typeof(UITitle), false);
+        PanelAssets.GiveWaitOverlay();
+        PanelAssets.Give<UIPortraitById>("UI/UIPortrait_Prefab");
+        PanelAssets.Give<UITitle>("UI/UI_TITLE_Prefab");
         ArenaAesst kArena = new ArenaAesst();
         kArena.iArenaLevel = 1;
         kArena.iBattleCount = 5;
         int nDirty = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_ArenaAesst);
         m_kRun.Server.Push((int)ProtocolType.SC_ARENA_ASSET, kArena);
         Assert.True(m_kRun.RunUntil(delegate() { return PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_ArenaAesst) != nDirty; }));
-        UIArena kPanel = Prefabs.Open<UIArena>(delegate(UIArena k) { k.m_kArrBgAtlas = Prefabs.Children<UIAtlas>(k, 5); });
+        UIArena kPanel = PanelAssets.Open<UIArena>(delegate(UIArena k) { k.m_kArrBgAtlas = PanelAssets.Children<UIAtlas>(k, 5); });
         m_kRun.Frames(3);
         return kPanel;
     }
@@ -54,7 +54,7 @@ public class CompetitorTests
     [Fact]
     public void TheArenasTeamButtonAsksForTheSeasonsTeamsWhileTeamsAreBuilt()
     {
-        Ready.InTheCity(m_kRun);
+        m_kRun.Login();
         PushStage(ECompetitorStage.ECOMP_STAGE_BUILD_TEAM);
         int nQueries = m_kRun.ReceivedCount(ProtocolType.CS_COMPETITOR_TEAM_QUERY);
         UIArena kArena = OpenArena();
@@ -81,8 +81,9 @@ public class CompetitorTests
     [Fact]
     public void EachStageOfTheSeasonAnswersTheTeamButtonItsOwnWay()
     {
-        Ready.InTheCity(m_kRun);
-        ShownNotices kNotices = new ShownNotices();
+        m_kRun.Login();
+        GivenAssets kNotices = new GivenAssets();
+        kNotices.GiveMessageBoxes();
         UIArena kArena = OpenArena();
         int nQueries = m_kRun.ReceivedCount(ProtocolType.CS_COMPETITOR_TEAM_QUERY);
 
@@ -103,13 +104,13 @@ public class CompetitorTests
         PushStage(ECompetitorStage.ECOMP_STAGE_WAIT_BUILD_TEAM);
         Assert.False(Singleton<SYSCompetitor>.Instance().IsWorldCupFight());
         Click(kArena.m_kBtnSuperPVP);
-        Assert.True(kNotices.Told(ConstString.UI_WorldCup_Notice23));
+        Assert.True(PanelAssets.Messages().Contains(ConstString.UI_WorldCup_Notice23));
         PushStage(ECompetitorStage.ECOMP_STAGE_WAIT_CUPTEAM);
         Click(kArena.m_kBtnSuperPVP);
-        Assert.True(kNotices.Told(ConstString.UI_WorldCup_Notice06));
+        Assert.True(PanelAssets.Messages().Contains(ConstString.UI_WorldCup_Notice06));
         PushStage(ECompetitorStage.ECOMP_STAGE_NOT_OPEN);
         Click(kArena.m_kBtnSuperPVP);
-        Assert.True(kNotices.Told(ConstString.UI_WorldCup_Notice07));
+        Assert.True(PanelAssets.Messages().Contains(ConstString.UI_WorldCup_Notice07));
         Assert.Equal(ConstString.UI_WorldCup_Notice03, Singleton<SYSCompetitor>.Instance().GetSuperPVPString());
 
         // a stage news without its stage changes nothing
@@ -126,10 +127,11 @@ public class CompetitorTests
     [Fact]
     public void ATeamNameIsCheckedBeforeItIsAskedForAndARefusalIsTold()
     {
-        Ready.InTheCity(m_kRun);
-        Prefabs.Asset("UI/UI_BAFFLE_Prefab", typeof(UIBaffle), true);
+        m_kRun.Login();
+        PanelAssets.GiveWaitOverlay();
         SYSCompetitor kCompetitor = Singleton<SYSCompetitor>.Instance();
-        ShownNotices kNotices = new ShownNotices();
+        GivenAssets kNotices = new GivenAssets();
+        kNotices.GiveMessageBoxes();
 
         // no spaces, quotes or slashes; one to eight letters in this channel's Japanese
         Assert.Equal(RegionLanguage.Japanese, Singleton<SdkInterface>.Instance().Data.Language);
@@ -151,7 +153,7 @@ public class CompetitorTests
 
         // joining a team the server refuses
         kCompetitor.OnReqCompetitorJoinTeam(3);
-        Assert.True(m_kRun.RunUntil(delegate() { return kNotices.Told(ConstString.UI_WorldCup_Notice16); }));
+        Assert.True(m_kRun.RunUntil(delegate() { return PanelAssets.Messages().Contains(ConstString.UI_WorldCup_Notice16); }));
         Assert.Equal(new List<int> { 3 }, m_kRun.Received<GameEvent>(ProtocolType.CS_COMPETITOR_TEAM_JOIN)[m_kRun.ReceivedCount(ProtocolType.CS_COMPETITOR_TEAM_JOIN) - 1].intparam);
         kNotices.Dispose();
     }
@@ -159,7 +161,7 @@ public class CompetitorTests
     [Fact]
     public void RecordsAreTakenOnceInOrderAndTheNewestThirtyKept()
     {
-        Ready.InTheCity(m_kRun);
+        m_kRun.Login();
         SYSCompetitor kCompetitor = Singleton<SYSCompetitor>.Instance();
         kCompetitor.m_kBattleRecordList.Clear();
         kCompetitor.m_iMaxBattleIndex = 0;

@@ -22,9 +22,9 @@ public class DispatchTests : IDisposable
     public DispatchTests(GameRun kRun)
     {
         m_kRun = kRun;
-        PrefabStandIn.AddWaitOverlay();
-        PrefabStandIn.Add<UIDispatch>(DispatchScreen);
-        PrefabStandIn.Add<UIEvent>(EventScreen);
+        PanelAssets.GiveWaitOverlay();
+        PanelAssets.Give<UIDispatch>(DispatchScreen);
+        PanelAssets.Give<UIEvent>(EventScreen);
     }
 
     public void Dispose()
@@ -40,9 +40,9 @@ public class DispatchTests : IDisposable
         {
             UnityEngine.Object.Destroy(m_kCamera);
         }
-        PrefabStandIn.Drop(EventScreen);
-        PrefabStandIn.Drop(DispatchScreen);
-        PrefabStandIn.Drop(PrefabStandIn.WaitOverlay);
+        PanelAssets.Drop(EventScreen);
+        PanelAssets.Drop(DispatchScreen);
+        PanelAssets.Drop(PanelAssets.WaitOverlay);
         // no general out, as after the start
         PushCardsOut(0);
     }

@@ -63,7 +63,7 @@ public class FriendTests : IDisposable
     [Fact]
     public void AFriendIsAddedAndRemovedThroughTheServer()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         m_kAssets.GiveMessageBoxes();
         PanelAssets.CloseMessages();
         SYSFriendSystem kFriends = Singleton<SYSFriendSystem>.Instance();
@@ -90,7 +90,7 @@ public class FriendTests : IDisposable
     [Fact]
     public void AGiftToAFriendTakesItsPointsOrSaysWhyNot()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         m_kAssets.GiveMessageBoxes();
         PanelAssets.CloseMessages();
         SendFriends(20, Friend(20001, "Liu", 2));
@@ -121,7 +121,7 @@ public class FriendTests : IDisposable
     [Fact]
     public void AnAddThatFailsSaysWhy()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         m_kAssets.GiveMessageBoxes();
         PanelAssets.CloseMessages();
 
@@ -141,7 +141,7 @@ public class FriendTests : IDisposable
     [Fact]
     public void WhoCanBeAddedDependsOnTheFriendListAndItsLimit()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         SYSFriendSystem kFriends = Singleton<SYSFriendSystem>.Instance();
         SendFriends(2, Friend(20001, "Liu", 2));
 
@@ -160,7 +160,7 @@ public class FriendTests : IDisposable
     [Fact]
     public void WhatOtherPlayersDoReachThePlayer()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         m_kAssets.GiveMessageBoxes();
         PanelAssets.CloseMessages();
         SYSFriendSystem kFriends = Singleton<SYSFriendSystem>.Instance();
@@ -190,7 +190,7 @@ public class FriendTests : IDisposable
     [Fact]
     public void TheLastBattleAllysCardIsTakenFromTheStrangerList()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         SYSFriendSystem kFriends = Singleton<SYSFriendSystem>.Instance();
         FriendReqList kStrangers = new FriendReqList();
         kStrangers.kFriendReqList.Add(Friend(20002, "Ma", 3));
@@ -226,7 +226,7 @@ public class FriendTests : IDisposable
     [Fact]
     public void ThePlatformFriendListsAreOffOnThisDevicesChannel()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         SYSFriendSystem_Line kLine = Singleton<SYSFriendSystem_Line>.Instance();
         SYSFriendSystemKK kKakao = Singleton<SYSFriendSystemKK>.Instance();
         int nLineFriends = kLine.GetFriendInitDirty();
@@ -251,7 +251,7 @@ public class FriendTests : IDisposable
     [Fact]
     public void OnTheLineChannelTheSdksAnswersFillTheFriendLists()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         m_kAssets.GiveMessageBoxes();
         PanelAssets.CloseMessages();
         SYSFriendSystem_Line kLine = Singleton<SYSFriendSystem_Line>.Instance();
@@ -295,7 +295,7 @@ public class FriendTests : IDisposable
     [Fact]
     public void TheInviteScreenShowsTheInviteDoneOnceTheServerSaysSo()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         m_kAssets.Give<UIInvite>("UI/UI_Invite_Prefab", delegate(UIInvite kInvite)
         {
             kInvite.m_kBtnInvite.AddComponent<BoxCollider>();

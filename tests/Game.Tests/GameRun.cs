@@ -107,7 +107,9 @@ public class GameRun : IDisposable
     /// <summary>
     /// What the login screen's buttons do (the screen is an engine asset): the platform's
     /// sign-in, the server the list names as default, the game's login; then the start goes on to
-    /// the city.
+    /// the city, and the frames run until all the player's data of the login has arrived (its
+    /// answers go on arriving after the city has loaded; the friend asset comes last, and the
+    /// card and troop systems copy theirs on the frame after).
     /// </summary>
     public void Login()
     {
@@ -120,6 +122,14 @@ public class GameRun : IDisposable
         SYSServerSystem.Instance().SetSelectConnectInfo(SYSServerSystem.Instance().DefaultServerId);
         Singleton<SYSLogin>.Instance().Login();
         Assert.True(RunUntil(delegate() { return Game.Instance().GetCurScene() == ELevel.LVL_Town && !Game.Instance().IsLoadingScene(); }), "the player did not enter the city");
+        Assert.True(RunUntil(delegate()
+        {
+            return PlayerData.Instance().GetDataObject(DataTypeIndex.DTI_FriendAsset) != null
+                && SYSCardSystem.Instance().FindOneCard(3) != null
+                && SYSBuduiSystem.Instance().GetTroopData(SYSBuduiSystem.Instance().GetUsingPlan()) != null
+                && PlayerData.Instance().GetDataObject(DataTypeIndex.DTI_Tech) != null
+                && SYSInfoSystem.Instance().GetMoney() > 0;
+        }), "the player's data of the login did not all arrive");
     }
 
     /// <summary>

@@ -20,8 +20,8 @@ public class GiftTests : IDisposable
     public GiftTests(GameRun kRun)
     {
         m_kRun = kRun;
-        PrefabStandIn.AddWaitOverlay();
-        PrefabStandIn.Add<UIMessageBox>(MessageBox);
+        PanelAssets.GiveWaitOverlay();
+        PanelAssets.Give<UIMessageBox>(MessageBox);
     }
 
     public void Dispose()
@@ -30,8 +30,8 @@ public class GiftTests : IDisposable
         {
             UnityEngine.Object.Destroy(kBox.gameObject);
         }
-        PrefabStandIn.Drop(MessageBox);
-        PrefabStandIn.Drop(PrefabStandIn.WaitOverlay);
+        PanelAssets.Drop(MessageBox);
+        PanelAssets.Drop(PanelAssets.WaitOverlay);
         // the gift screen closed, and no gift list, as after the start
         if (Singleton<UIManager>.Instance().IsUIOpened(FULLSCREENUI.UI_NormalGiftPackage))
         {

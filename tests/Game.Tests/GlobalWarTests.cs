@@ -297,9 +297,8 @@ public class GlobalWarTests
     [Fact]
     public void KillRankingOfAPairIsAskedAndKept()
     {
-        const string WaitOverlay = "UI/UI_BAFFLE_Prefab";
         m_kRun.Login();
-        PanelPrefab.Make<UIBaffle>(WaitOverlay);
+        PanelAssets.GiveWaitOverlay();
         try
         {
             int nDirty = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_GlobalWarKillRank);
@@ -314,7 +313,7 @@ public class GlobalWarTests
         }
         finally
         {
-            PanelPrefab.Drop(WaitOverlay);
+            PanelAssets.Drop(PanelAssets.WaitOverlay);
         }
     }
 }

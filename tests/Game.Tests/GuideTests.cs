@@ -104,7 +104,7 @@ public class GuideTests
             Object.Destroy(kPanel);
             ForgetGuide();
             // Other panels' guides finish at once again, as without the prefab.
-            PanelPrefab.Drop(GUIDE_PREFAB);
+            PanelAssets.Drop(GUIDE_PREFAB);
         }
     }
 
@@ -135,7 +135,7 @@ public class GuideTests
             Object.Destroy(kPanel);
             ForgetGuide();
             // Other panels' guides finish at once again, as without the prefab.
-            PanelPrefab.Drop(GUIDE_PREFAB);
+            PanelAssets.Drop(GUIDE_PREFAB);
         }
     }
 
@@ -144,7 +144,7 @@ public class GuideTests
     /// </summary>
     void EnterWithData()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         Assert.True(m_kRun.RunUntil(delegate() { return PlayerData.Instance().GetDataObject<SCDataLevels>(DataTypeIndex.DTI_Level) != null; }));
     }
 
@@ -233,7 +233,7 @@ public class GuideTests
         {
             m_kRun.Server.Push((int)ProtocolType.SC_DATALEVELS, kLevels);
             m_kRun.RunUntil(delegate() { return !Defeat.IsSystemOpend(); });
-            PanelPrefab.Drop(Singleton<UIManager>.Instance().m_strPrefabName[FULLSCREENUI.UI_DEFEAT_GUIDE]);
+            PanelAssets.Drop(Singleton<UIManager>.Instance().m_strPrefabName[FULLSCREENUI.UI_DEFEAT_GUIDE]);
         }
     }
 
@@ -308,7 +308,7 @@ public class GuideTests
             kUI.CloseUI(FULLSCREENUI.UI_MAIN);
             m_kRun.Server.Push((int)ProtocolType.SC_DATALEVELS, kLevels);
             m_kRun.RunUntil(delegate() { return !Defeat.IsSystemOpend(); });
-            PanelPrefab.Drop(Singleton<UIManager>.Instance().m_strPrefabName[FULLSCREENUI.UI_DEFEAT_GUIDE]);
+            PanelAssets.Drop(Singleton<UIManager>.Instance().m_strPrefabName[FULLSCREENUI.UI_DEFEAT_GUIDE]);
         }
     }
 
@@ -369,7 +369,7 @@ public class GuideTests
             {
                 Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_HELP);
             }
-            PanelPrefab.Drop(strPrefab);
+            PanelAssets.Drop(strPrefab);
         }
     }
 

@@ -15,6 +15,7 @@ public class JueXingTests
     public JueXingTests(GameRun kRun)
     {
         m_kRun = kRun;
+        PanelAssets.GiveWaitOverlay();
     }
 
     static SYSJueXing JueXing
@@ -48,7 +49,7 @@ public class JueXingTests
     [Fact]
     public void ActivatingAwakeningAsksTheServerAndTheAwakenedCardGainsItsChiefBonus()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         int nUpdates = 0;
         MessageHandler kOnUpdate = delegate() { nUpdates++; };
         MessageHelper.AddListener(MessageName.MN_JueXing_Upgrade, kOnUpdate);
@@ -79,7 +80,7 @@ public class JueXingTests
     [Fact]
     public void FeedingPicksFreeLevelOneUnlockedCardsAndTheLevelStopsWhereTheStonesLightEnds()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         SCDataCards kCards = new SCDataCards();
         OneCard kOne = PlayerStart.OneCard(1, 1, 1, 0);
         kOne.juexingActive = true;
@@ -144,7 +145,7 @@ public class JueXingTests
     [Fact]
     public void TalentsOpenAtEveryOtherLevelAndEachChoiceGivesItsSideSkillUntilCleared()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         try
         {
             PushCardOne(300, new List<int> { 0, 0 }, 0, 0);

@@ -45,12 +45,12 @@ public class LevelTests
     [Fact]
     public void FiveTimesRepeatOfAFiveStarLevelBringsItsFiveResults()
     {
-        Ready.InTheCity(m_kRun);
-        Prefabs.Asset("UI/UIWeaponIconPrefab", typeof(UIMagicWeapon), false);
+        m_kRun.Login();
+        PanelAssets.Give<UIMagicWeapon>("UI/UIWeaponIconPrefab");
         PushLevel(0, 1, 5, 0);
         int nRequests = m_kRun.ReceivedCount(ProtocolType.CS_REQ_REPEAT_BATTLE);
 
-        UITuituRepeatBattle kPanel = Prefabs.Open<UITuituRepeatBattle>();
+        UITuituRepeatBattle kPanel = PanelAssets.Open<UITuituRepeatBattle>();
         m_kRun.Frames(2);
         kPanel.ShowLevelInfo(0, 0);
         // the level's enemy strength (30+20+40, twice), its cost, the repeats left, its stars
@@ -81,11 +81,12 @@ public class LevelTests
     [Fact]
     public void RepeatIsRefusedBelowFiveStarsFiveRepeatsOrTheOrdersItCosts()
     {
-        Ready.InTheCity(m_kRun);
-        Prefabs.Asset("UI/UIWeaponIconPrefab", typeof(UIMagicWeapon), false);
+        m_kRun.Login();
+        PanelAssets.Give<UIMagicWeapon>("UI/UIWeaponIconPrefab");
         int nRequests = m_kRun.ReceivedCount(ProtocolType.CS_REQ_REPEAT_BATTLE);
-        ShownNotices kNotices = new ShownNotices();
-        UITuituRepeatBattle kPanel = Prefabs.Open<UITuituRepeatBattle>();
+        GivenAssets kNotices = new GivenAssets();
+        kNotices.GiveMessageBoxes();
+        UITuituRepeatBattle kPanel = PanelAssets.Open<UITuituRepeatBattle>();
         m_kRun.Frames(2);
 
         // four stars: no five-times button
@@ -100,14 +101,14 @@ public class LevelTests
         PushRepeatCount(4);
         kPanel.ShowLevelInfo(0, 0);
         Click(kPanel.m_btnRepeatBattle);
-        Assert.True(kNotices.Told(string.Format(ConstString.RepeatBattleCountNotEnough, 5)));
+        Assert.True(PanelAssets.Messages().Contains(string.Format(ConstString.RepeatBattleCountNotEnough, 5)));
         Assert.True(kPanel.gameObject.activeSelf);
 
         // ten repeats, but five times 20 orders is more than the 50 the player has
         PushRepeatCount(10);
         kPanel.ShowLevelInfo(3003, 0);
         Click(kPanel.m_btnRepeatBattle);
-        Assert.True(kNotices.Told(ConstString.MilitaryOrdersNotEnough));
+        Assert.True(PanelAssets.Messages().Contains(ConstString.MilitaryOrdersNotEnough));
         Assert.True(kPanel.gameObject.activeSelf);
 
         kNotices.Dispose();
@@ -120,7 +121,7 @@ public class LevelTests
     [Fact]
     public void ALevelUpdateKeepsItsStarsAndIgnoresUnknownLevels()
     {
-        Ready.InTheCity(m_kRun);
+        m_kRun.Login();
         Assert.Equal(0, PlayerData.Instance().GetLevelStar(0, (int)ETuituType.ETT_NORMAL));
         Assert.False(PlayerData.Instance().GetLevelOpened(1));
 
@@ -143,7 +144,7 @@ public class LevelTests
     [Fact]
     public void ChapterRewardStatusFollowsTheServerAndAClaimMarksItReceived()
     {
-        Ready.InTheCity(m_kRun);
+        m_kRun.Login();
         SYSLevelSystem kLevels = Singleton<SYSLevelSystem>.Instance();
         m_kRun.Frames(2);
         Assert.Equal(0, kLevels.GetStatusByID(0));
@@ -182,7 +183,7 @@ public class LevelTests
     [Fact]
     public void LevelBroadcastsBecomeTextsNamingTheLevel()
     {
-        Ready.InTheCity(m_kRun);
+        m_kRun.Login();
         SYSBroadcastSystem kBroadcasts = Singleton<SYSBroadcastSystem>.Instance();
         int nCount = kBroadcasts.GetBroadcastListCount();
         string strText = null;

@@ -16,6 +16,7 @@ public class LotteryTests
     public LotteryTests(GameRun kRun)
     {
         m_kRun = kRun;
+        PanelAssets.GiveWaitOverlay();
     }
 
     static SYSLotteryCard Lottery
@@ -51,7 +52,7 @@ public class LotteryTests
     [Fact]
     public void AFreeDrawAsksTheServerAndTheCardDrawnIsShownAndJoinsTheCards()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         Card kBest = null;
         List<Card> kOthers = null;
         MessageHandler<Card, List<Card>> kOnCards = delegate(Card kCard, List<Card> kList) { kBest = kCard; kOthers = kList; };
@@ -86,7 +87,7 @@ public class LotteryTests
     [Fact]
     public void ADrawIsRefusedWithoutFreeDrawsCoinsOrMoneyOrRoomForTheCards()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         int nSent = m_kRun.ReceivedCount(ProtocolType.CS_LOTTERY_CARD);
         try
         {
@@ -119,10 +120,11 @@ public class LotteryTests
             Assert.Equal(ConstString.CardCopiesFull, Draw(ECardLotteryType.CLT_RMB, 5));
             // the shop's own check before it opens the draw: room for one, not for five
             Assert.True(Lottery.CheckCard(true));
-            using (ShownNotices kNotices = new ShownNotices())
+            using (GivenAssets kNotices = new GivenAssets())
             {
+                kNotices.GiveMessageBoxes();
                 Assert.False(Lottery.CheckCard(false));
-                Assert.True(kNotices.Told(ConstString.CardCopiesFull));
+                Assert.True(PanelAssets.Messages().Contains(ConstString.CardCopiesFull));
             }
             Assert.Equal(nSent, m_kRun.ReceivedCount(ProtocolType.CS_LOTTERY_CARD));
         }
@@ -136,7 +138,7 @@ public class LotteryTests
     [Fact]
     public void ABatchOfCardsWaitsToBeShownAndShowingThemTellsTheServer()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         SCLotteryCard kBatch = new SCLotteryCard();
         // a best card with guid 0 marks a batch; the cards follow it
         kBatch.lieCard.Add(PlayerStart.OneCard(0, 3, 1, 0));
@@ -167,7 +169,7 @@ public class LotteryTests
     [Fact]
     public void TheShopPreviewsEachLotterysCardsStrongestFirst()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         // lottery 1 draws from groups 1 and 2 (cards 1, 2 and 3), lottery 2 from groups 2 and 3;
         // at their best (level 10, advanced 3 times) Guan Yu 816, Zhao Yun 802, Huang Zhong 744
         Assert.Equal(new List<int> { 2, 1, 3 }, Lottery.GetLotteryCardPhotoList((int)ECardLotteryType.CLT_Normal));
@@ -180,7 +182,7 @@ public class LotteryTests
     [Fact]
     public void StoneLotteryPricesFallWithTheDrawsLeftAndItsAnswerNamesTheReward()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         SYSActivityLotteryStone kStones = SYSActivitySystem.Instance().GetAcivity(801) as SYSActivityLotteryStone;
         Assert.NotNull(kStones);
         Assert.Equal(100, kStones.GetMaxLuckPoint());
@@ -241,7 +243,7 @@ public class LotteryTests
     [Fact]
     public void AWeaponDrawFromItsScreenAsksTheServerAndShowsTheWeaponItGives()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         const string strScreen = "UI/UI_Lottery_Weapon_Prefab";
         const string strIcon = "UI/UIWeaponIconPrefab";
         PanelAssets.Give<UILotteryWeapon>(strScreen, delegate(UILotteryWeapon kScreen)
@@ -300,8 +302,8 @@ public class LotteryTests
         {
             Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_LotteryWeapon);
             m_kRun.Frames(2);
-            PanelPrefab.Drop(strScreen);
-            PanelPrefab.Drop(strIcon);
+            PanelAssets.Drop(strScreen);
+            PanelAssets.Drop(strIcon);
             m_kRun.Server.Push((int)ProtocolType.SC_MWEAPON_SYNC_WEAPON, new SCDataMagicWeapons());
             m_kRun.RunUntil(() => SYSMagicWeapon.Instance().GetMagicWeapon(201) == null);
         }

@@ -91,7 +91,7 @@ public class MailTests : IDisposable
     [Fact]
     public void ReadingAMailAndClaimingItsAttachmentGoThroughTheServer()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         GiveMailScreen();
         Send(Mail(9001, "Supplies", (int)ERewardType.RT_Money, 500));
 
@@ -128,7 +128,7 @@ public class MailTests : IDisposable
     [Fact]
     public void MailTextComesFromTheServerOrWhollyFromItsTemplate()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         MailData kTemplate = Mail(9011, string.Empty, 0, 0);
         kTemplate.strFromName = string.Empty;
         kTemplate.strText = string.Empty;
@@ -168,7 +168,7 @@ public class MailTests : IDisposable
     [Fact]
     public void TheMailboxKeepsMailByIdUntilTheServerTakesItAway()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         SYSMailSystem kMail = Singleton<SYSMailSystem>.Instance();
         Send(Mail(9021, "First", 0, 0), Mail(9022, "Second", 0, 0), Mail(9023, "Third", 0, 0));
         // a list names mail by id: a known id is replaced, mail it leaves out stays
@@ -208,7 +208,7 @@ public class MailTests : IDisposable
     [Fact]
     public void TheListShowsNewestFirstAndWarnsWhenTheBoxFillsUp()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         GiveMailScreen();
         List<MailData> kMails = new List<MailData>();
         List<int> kIds = new List<int>();
@@ -249,7 +249,7 @@ public class MailTests : IDisposable
     [Fact]
     public void AClaimGoesByTheAttachmentsPlaceAndIsNotRepeatedWithinFiveSeconds()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         GiveMailScreen();
         MailData kMail = Mail(9002, "Two parcels", 0, 0);
         OneAttachment kEmpty = new OneAttachment();

@@ -14,7 +14,6 @@ using Xunit;
 [Collection("Game")]
 public class NationWarTests
 {
-    const string WaitOverlay = "UI/UI_BAFFLE_Prefab";
     const string GuideNotice = "UI/UI_GuideNotice_Prefab";
     const int Me = 10001;
 
@@ -58,8 +57,8 @@ public class NationWarTests
     void EnterMap()
     {
         AnnounceSeason(CCState.CC_T_STA_BATTLE);
-        PanelPrefab.Make<UIBaffle>(WaitOverlay);
-        UICupCountryEnter kEnter = PanelPrefab.Build<UICupCountryEnter>();
+        PanelAssets.GiveWaitOverlay();
+        UICupCountryEnter kEnter = PanelAssets.Open<UICupCountryEnter>();
         try
         {
             m_kRun.Frames(1);
@@ -71,7 +70,7 @@ public class NationWarTests
         }
         finally
         {
-            PanelPrefab.Drop(WaitOverlay);
+            PanelAssets.Drop(PanelAssets.WaitOverlay);
         }
         Assert.True(War().m_initOver);
         War().InitCupCountryDictionary();
@@ -149,8 +148,9 @@ public class NationWarTests
     public void RoadsGoOnlyThroughTheNationsCitiesAndOpenWhenACityIsTaken()
     {
         m_kRun.Login();
-        using (ShownNotices kNotices = new ShownNotices())
+        using (GivenAssets kNotices = new GivenAssets())
         {
+            kNotices.GiveMessageBoxes();
             try
             {
                 EnterMap();
@@ -158,7 +158,7 @@ public class NationWarTests
                 // Xiangyang lies behind Shu's Wancheng: no march is asked for.
                 int nMarches = m_kRun.ReceivedCount(ProtocolType.CC_GO_SELF_CITY);
                 War().ReqGoSelfCity(4);
-                Assert.True(m_kRun.RunUntil(() => kNotices.Told("There is no road there through your own cities.")));
+                Assert.True(m_kRun.RunUntil(() => PanelAssets.Messages().Contains("There is no road there through your own cities.")));
                 Assert.False(War().estimateAdjacentCitys(1, 4));
                 Assert.True(War().estimateAdjacentCitys(4, 3));
 
@@ -301,7 +301,7 @@ public class NationWarTests
     public void MapNewsFromTheServerChangesCitiesTroopsAndResources()
     {
         m_kRun.Login();
-        PanelPrefab.Make<UIGuideNotice>(GuideNotice);
+        PanelAssets.Give<UIGuideNotice>(GuideNotice);
         try
         {
             EnterMap();
@@ -365,7 +365,7 @@ public class NationWarTests
         }
         finally
         {
-            PanelPrefab.Drop(GuideNotice);
+            PanelAssets.Drop(GuideNotice);
             LeaveMap();
         }
     }

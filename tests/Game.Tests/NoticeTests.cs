@@ -37,7 +37,7 @@ public class NoticeTests : IDisposable
     [Fact]
     public void ANoticeOfTheServerRunsInTheTickerOnOneLine()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         m_kAssets.GiveTicker();
 
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event((int)EGameEvent.GE_Notice, new int[0], new string[] { "The gates\nopen at dawn." }));
@@ -55,7 +55,7 @@ public class NoticeTests : IDisposable
     [Fact]
     public void BroadcastsAreWrittenByTheirOwnersParserAndShownNewestFirst()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         SYSBroadcastSystem kBroadcasts = Singleton<SYSBroadcastSystem>.Instance();
         int nWaiting = kBroadcasts.GetBroadcastListCount();
 
@@ -93,7 +93,7 @@ public class NoticeTests : IDisposable
     [Fact]
     public void AServerPromptShowsItsTableText()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         m_kAssets.GiveMessageBoxes();
         PanelAssets.CloseMessages();
 
@@ -108,7 +108,7 @@ public class NoticeTests : IDisposable
     [Fact]
     public void TheAnnouncementScreenShowsTheAnnouncementOfTheWeb()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         Assert.Equal("Local game server stand-in.", Game.Instance().AnnouncementContent);
         m_kAssets.Give<UIAnn>("UI/UI_ANN_Prefab");
 

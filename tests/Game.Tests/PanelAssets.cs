@@ -5,14 +5,19 @@ using UnityEngine;
 
 /// <summary>
 /// The prefabs the tests need, standing in for the engine assets that are not here: the blank
-/// object Resources gives for a missing prefab gets the panel's component, and every widget and
-/// object field of it that the prefab would have filled gets a child of its own (a GameObject, or
-/// one with the field's component). The prefab is kept under an inactive object, as an asset
-/// outside the scene is, so only its instances wake and run. A prefab given here stays; one given
-/// through GivenAssets goes with the test.
+/// object Resources gives for a missing prefab gets the panel's script, and every object, widget
+/// and script field of it that the prefab would have filled gets a child of its own (a
+/// GameObject, or one with the field's component). The prefab is kept under an inactive object,
+/// as an asset outside the scene is, so only its instances wake and run. A prefab given here
+/// stays until Drop; one given through GivenAssets goes with the test.
 /// </summary>
 public static class PanelAssets
 {
+    /// <summary>
+    /// The wait overlay (UIBaffle), which the systems load before they send a request.
+    /// </summary>
+    public const string WaitOverlay = "UI/UI_BAFFLE_Prefab";
+
     static GameObject ms_kShelf;
 
     public static T Give<T>(string strPath) where T : MonoBehaviour
@@ -42,6 +47,20 @@ public static class PanelAssets
     }
 
     /// <summary>
+    /// A prefab whose instances stay inactive: the game calls their methods, their own frames
+    /// don't run.
+    /// </summary>
+    public static T GiveInactive<T>(string strPath) where T : MonoBehaviour
+    {
+        return Give<T>(strPath, delegate(T kPanel) { kPanel.gameObject.SetActive(false); });
+    }
+
+    public static void GiveWaitOverlay()
+    {
+        Give<UIBaffle>(WaitOverlay);
+    }
+
+    /// <summary>
     /// The prefab at strPath, as the game's loaders load it (the same cached asset), put away
     /// outside the scene.
     /// </summary>
@@ -63,6 +82,31 @@ public static class PanelAssets
         GameObject kPrefab = (GameObject)Resources.Load(strPath);
         Resources.UnloadAsset(kPrefab);
         UnityEngine.Object.DestroyImmediate(kPrefab);
+    }
+
+    public static T Open<T>() where T : MonoBehaviour
+    {
+        return Open<T>(null);
+    }
+
+    /// <summary>
+    /// A panel, or a part of one that is no prefab of its own (a button, a store item), as its
+    /// prefab would put it in the scene: filled while inactive, then active (Awake, OnEnable;
+    /// Start on the next frame). kSetup fills what the plain children don't (the length of an
+    /// array the prefab sizes).
+    /// </summary>
+    public static T Open<T>(Action<T> kSetup) where T : MonoBehaviour
+    {
+        GameObject kObject = new GameObject(typeof(T).Name);
+        kObject.SetActive(false);
+        T kPanel = kObject.AddComponent<T>();
+        Fill(kPanel);
+        if (kSetup != null)
+        {
+            kSetup(kPanel);
+        }
+        kObject.SetActive(true);
+        return kPanel;
     }
 
     /// <summary>
@@ -96,20 +140,34 @@ public static class PanelAssets
         SYSInfoSystem.Instance().SetShowUIManage(false);
     }
 
-    /// <summary>
-    /// Gives each object and widget field of kComponent that has none an object of its own under
-    /// it (arrays element by element; an array the prefab leaves empty is an empty one).
-    /// </summary>
     public static void Fill(Component kComponent)
     {
-        for (Type kType = kComponent.GetType(); kType != null && kType != typeof(MonoBehaviour); kType = kType.BaseType)
+        Fill(kComponent, new List<Component>(), 2);
+    }
+
+    /// <summary>
+    /// Gives each object, widget and script field of kComponent (public or serialized) that has
+    /// none an object of its own under it, as the prefab wires them: arrays element by element (an
+    /// array or list the prefab leaves empty is an empty one), a script's own fields too, nDepth
+    /// levels down; a field that names a script above it is that script (a page's link back to
+    /// its screen).
+    /// </summary>
+    static void Fill(Component kComponent, List<Component> kAbove, int nDepth)
+    {
+        kAbove.Add(kComponent);
+        for (Type kType = kComponent.GetType(); kType != null && kType != typeof(MonoBehaviour) && kType != typeof(Component); kType = kType.BaseType)
         {
-            foreach (FieldInfo kField in kType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+            foreach (FieldInfo kField in kType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                if (kField.FieldType.IsArray)
+                if (!kField.IsPublic && kField.GetCustomAttribute(typeof(SerializeField)) == null)
+                {
+                    continue;
+                }
+                Type kFieldType = kField.FieldType;
+                if (kFieldType.IsArray)
                 {
                     Array kArray = kField.GetValue(kComponent) as Array;
-                    Type kElement = kField.FieldType.GetElementType();
+                    Type kElement = kFieldType.GetElementType();
                     if (kArray == null)
                     {
                         // a serialized array is never null: an empty one, as the engine gives
@@ -124,13 +182,28 @@ public static class PanelAssets
                     {
                         if (IsMissing(kArray.GetValue(i)))
                         {
-                            kArray.SetValue(Part(kComponent.gameObject, kField.Name + i, kElement), i);
+                            kArray.SetValue(Part(kComponent.transform, kField.Name + i, kElement, kAbove, nDepth), i);
                         }
                     }
                 }
-                else if (IsPart(kField.FieldType) && IsMissing(kField.GetValue(kComponent)))
+                else if (kFieldType.IsGenericType && kFieldType.GetGenericTypeDefinition() == typeof(List<>))
                 {
-                    kField.SetValue(kComponent, Part(kComponent.gameObject, kField.Name, kField.FieldType));
+                    if (kField.GetValue(kComponent) == null)
+                    {
+                        kField.SetValue(kComponent, Activator.CreateInstance(kFieldType));
+                    }
+                }
+                else if (IsPart(kFieldType) && IsMissing(kField.GetValue(kComponent)))
+                {
+                    Component kLink = null;
+                    foreach (Component kUp in kAbove)
+                    {
+                        if (kUp is MonoBehaviour && kFieldType.IsAssignableFrom(kUp.GetType()))
+                        {
+                            kLink = kUp;
+                        }
+                    }
+                    kField.SetValue(kComponent, kLink != null ? kLink : Part(kComponent.transform, kField.Name, kFieldType, kAbove, nDepth));
                 }
             }
         }
@@ -141,12 +214,25 @@ public static class PanelAssets
     /// </summary>
     public static T Child<T>(GameObject kParent, string strName) where T : Component
     {
-        return (T)Part(kParent, strName, typeof(T));
+        return (T)Part(kParent.transform, strName, typeof(T), null, 0);
+    }
+
+    /// <summary>
+    /// nCount children of kOwner, each with a T: the entries of an array field.
+    /// </summary>
+    public static T[] Children<T>(Component kOwner, int nCount) where T : Component
+    {
+        T[] arrChildren = new T[nCount];
+        for (int i = 0; i < nCount; i++)
+        {
+            arrChildren[i] = Child<T>(kOwner.gameObject, typeof(T).Name + i);
+        }
+        return arrChildren;
     }
 
     static bool IsPart(Type kType)
     {
-        return kType == typeof(GameObject) || (typeof(Component).IsAssignableFrom(kType) && !kType.IsAbstract && kType != typeof(Transform));
+        return kType == typeof(GameObject) || (typeof(Component).IsAssignableFrom(kType) && !kType.IsAbstract);
     }
 
     static bool IsMissing(object kValue)
@@ -160,15 +246,22 @@ public static class PanelAssets
         return kComponent != null && (object)kComponent.gameObject == null;
     }
 
-    static object Part(GameObject kParent, string strName, Type kType)
+    static object Part(Transform kParent, string strName, Type kType, List<Component> kAbove, int nDepth)
     {
         GameObject kChild = new GameObject(strName);
-        kChild.transform.parent = kParent.transform;
+        kChild.transform.parent = kParent;
         if (kType == typeof(GameObject))
         {
+            // the panels animate the objects they refer to
+            kChild.AddComponent<Animation>();
             return kChild;
         }
-        return kChild.AddComponent(kType);
+        Component kPart = kChild.AddComponent(kType);
+        if (nDepth > 0 && kPart is MonoBehaviour)
+        {
+            Fill(kPart, new List<Component>(kAbove), nDepth - 1);
+        }
+        return kPart;
     }
 
     static GameObject Shelf()
@@ -298,24 +391,5 @@ public class MessageBoxRecorder : MonoBehaviour
     void Awake()
     {
         ms_kShown.Add(GetComponent<UIMessageBox>());
-    }
-}
-
-/// <summary>
-/// GameRun.Login returns once the city is entered; the player's data of the start may still be
-/// on its way then. This waits for all of it: the friend list comes last, and the card system
-/// reads its cards on the frame after they came.
-/// </summary>
-public static class StartData
-{
-    public static void Login(GameRun kRun)
-    {
-        kRun.Login();
-        Xunit.Assert.True(kRun.RunUntil(delegate()
-        {
-            return PlayerData.Instance().GetDataObject(DataTypeIndex.DTI_FriendAsset) != null
-                && Singleton<SYSCardSystem>.Instance().FindOneCard(1) != null
-                && SYSInfoSystem.Instance().GetMoney() > 0;
-        }), "the player's data of the start did not all come");
     }
 }

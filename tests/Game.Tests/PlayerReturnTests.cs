@@ -13,7 +13,6 @@ public class PlayerReturnTests
 {
     const string ConfirmBox = "UI/UI_MessageBox_Confirm_Prefab";
     const string MessageBox = "UI/UI_MessageBox_Prefab";
-    const string WaitOverlay = "UI/UI_BAFFLE_Prefab";
 
     GameRun m_kRun;
 
@@ -101,9 +100,9 @@ public class PlayerReturnTests
     {
         m_kRun.Login();
         SYSPlayerReturn kSystem = Singleton<SYSPlayerReturn>.Instance();
-        PanelPrefab.Make<UIMessageBoxConfirm>(ConfirmBox);
-        PanelPrefab.Make<UIMessageBox>(MessageBox);
-        PanelPrefab.Make<UIBaffle>(WaitOverlay);
+        PanelAssets.Give<UIMessageBoxConfirm>(ConfirmBox);
+        PanelAssets.Give<UIMessageBox>(MessageBox);
+        PanelAssets.GiveWaitOverlay();
         try
         {
             kSystem.SendBindCaller(20002);
@@ -130,9 +129,9 @@ public class PlayerReturnTests
             {
                 Object.Destroy(kBox.gameObject);
             }
-            PanelPrefab.Drop(ConfirmBox);
-            PanelPrefab.Drop(MessageBox);
-            PanelPrefab.Drop(WaitOverlay);
+            PanelAssets.Drop(ConfirmBox);
+            PanelAssets.Drop(MessageBox);
+            PanelAssets.Drop(PanelAssets.WaitOverlay);
             m_kRun.Frames(1);
         }
     }
@@ -141,7 +140,7 @@ public class PlayerReturnTests
     public void ARefusedCallerQueryTellsWhyAndSendsNothing()
     {
         m_kRun.Login();
-        PanelPrefab.Make<UIMessageBoxConfirm>(ConfirmBox);
+        PanelAssets.Give<UIMessageBoxConfirm>(ConfirmBox);
         try
         {
             int nConfirms = m_kRun.ReceivedCount(ProtocolType.CS_PLAYER_SET_CALLER_CONFIRM);
@@ -152,7 +151,7 @@ public class PlayerReturnTests
         }
         finally
         {
-            PanelPrefab.Drop(ConfirmBox);
+            PanelAssets.Drop(ConfirmBox);
             m_kRun.Frames(1);
         }
     }

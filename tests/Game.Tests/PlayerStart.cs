@@ -3,28 +3,11 @@ using sanguoprotocol;
 
 /// <summary>
 /// The player's data as the start's login sends it (stubs/GameServer/scenarios/start.json): the
-/// card, troop and tech tests wait for it after the login, and put it back when they have changed
-/// it, so that the next test finds the player as the start left it.
+/// card, troop and tech tests put it back when they have changed it, so that the next test finds
+/// the player as the start left it.
 /// </summary>
 public static class PlayerStart
 {
-    /// <summary>
-    /// Logs in and runs frames until the cards, troops and soldier tech of the login are in the
-    /// systems that keep them.
-    /// </summary>
-    public static void Enter(GameRun kRun)
-    {
-        // the overlay the systems show while a request waits for its answer
-        PrefabStandIn.AddWaitOverlay();
-        kRun.Login();
-        kRun.RunUntil(delegate()
-        {
-            return SYSCardSystem.Instance().FindOneCard(3) != null
-                && SYSBuduiSystem.Instance().GetTroopData(SYSBuduiSystem.Instance().GetUsingPlan()) != null
-                && PlayerData.Instance().GetDataObject<SCDataSoldiresTech>(DataTypeIndex.DTI_Tech) != null;
-        });
-    }
-
     /// <summary>
     /// The server sends again the login's message of this type (the cards, the troops, the tech,
     /// the assets), and the frames run until the client has taken it in.

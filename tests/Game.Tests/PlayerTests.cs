@@ -65,7 +65,7 @@ public class PlayerTests : IDisposable
     [Fact]
     public void RenameIsAskedOfTheServerAndTheNewNameKept()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         m_kAssets.GiveMessageBoxes();
         int nSent = m_kRun.ReceivedCount(ProtocolType.CS_CHANGENAME_REQUEST);
 
@@ -84,7 +84,7 @@ public class PlayerTests : IDisposable
     [Fact]
     public void ARefusedRenameKeepsTheNameAndSaysWhy()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         m_kAssets.GiveMessageBoxes();
 
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event(EGameEvent.GE_CHANGENAME_STATE, new int[] { 0 }, new string[] { "Taken" }));
@@ -103,7 +103,7 @@ public class PlayerTests : IDisposable
     [Fact]
     public void AnAssetUpdateReachesTheTitleBar()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         Assert.Equal("Tester", PlayerData.Instance().GetPlayerName());
         Assert.Equal(10001u, PlayerData.Instance().GetPlayerID());
         Assert.Equal(10000, SYSInfoSystem.Instance().GetMoney());
@@ -181,7 +181,7 @@ public class PlayerTests : IDisposable
     [Fact]
     public void RewardNoticesShowAtOnceLaterOrNeverByTheirSource()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         GiveRewardNotice();
         ClearRewardNotices();
         SYSInfoSystem kInfo = SYSInfoSystem.Instance();
@@ -223,7 +223,7 @@ public class PlayerTests : IDisposable
     [Fact]
     public void LimitEventsRaiseTheTroopAndCardLevelLimits()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         m_kAssets.GiveMessageBoxes();
         GiveRewardNotice();
         ClearRewardNotices();
@@ -266,7 +266,7 @@ public class PlayerTests : IDisposable
     [Fact]
     public void CombatPowerAboveTheRecordedBestIsToldToTheServer()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         SYSInfoSystem kInfo = SYSInfoSystem.Instance();
         // the start's troops are stronger than the best the server has recorded (1)
         Assert.True(m_kRun.RunUntil(delegate() { return kInfo.m_iCurZhanli > 1 && m_kRun.ReceivedCount(ProtocolType.CS_ZHANLI_CHANGE) > 0; }));
@@ -306,7 +306,7 @@ public class PlayerTests : IDisposable
     [Fact]
     public void TheResourceScreenListsATabsResourcesInTheirOrder()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         m_kAssets.Give<UITitle>("UI/UI_TITLE_Prefab");
         m_kAssets.Give<UIResIcon>("UI/UIResIcon_Prefab");
         m_kAssets.Give<UIPlayerResource>("UI/UI_PLAYER_RESOURCE_Prefab", delegate(UIPlayerResource kScreen)

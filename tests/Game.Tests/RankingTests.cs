@@ -29,13 +29,13 @@ public class RankingTests
     /// </summary>
     UITopRank OpenRankings()
     {
-        UITopRank kPanel = Prefabs.Open<UITopRank>(delegate(UITopRank k)
+        UITopRank kPanel = PanelAssets.Open<UITopRank>(delegate(UITopRank k)
         {
             k.m_kListBtn.AddRange(Children(k, 6));
-            k.m_kListBtnName.AddRange(Prefabs.Children<UILabel>(k, 6));
-            k.m_kListBtnBg.AddRange(Prefabs.Children<UITexture>(k, 6));
-            k.m_kListTitle.AddRange(Prefabs.Children<UILabel>(k, 5));
-            k.m_kItem.m_kLabParams = Prefabs.Children<UILabel>(k.m_kItem, 3);
+            k.m_kListBtnName.AddRange(PanelAssets.Children<UILabel>(k, 6));
+            k.m_kListBtnBg.AddRange(PanelAssets.Children<UITexture>(k, 6));
+            k.m_kListTitle.AddRange(PanelAssets.Children<UILabel>(k, 5));
+            k.m_kItem.m_kLabParams = PanelAssets.Children<UILabel>(k.m_kItem, 3);
         });
         return kPanel;
     }
@@ -54,7 +54,7 @@ public class RankingTests
     [Fact]
     public void TheRankingsScreenAsksForThePowerRankingAndShowsItWithThePlayersRank()
     {
-        Ready.InTheCity(m_kRun);
+        m_kRun.Login();
         int nQueries = m_kRun.ReceivedCount(ProtocolType.CS_TOPLIST_QUERY);
         int nKept = Singleton<SYSRankingSystem>.Instance().GetUpdateTime(100);
         UITopRank kPanel = OpenRankings();
@@ -90,7 +90,7 @@ public class RankingTests
     [Fact]
     public void AnUnchangedListIsKeptAndRewardsComeFromTheRanksMail()
     {
-        Ready.InTheCity(m_kRun);
+        m_kRun.Login();
         SYSRankingSystem kRanking = Singleton<SYSRankingSystem>.Instance();
         int nAnswers = 0;
         MessageHandler<int> kCount = delegate(int nType) { if (nType == 1) { nAnswers++; } };
@@ -136,7 +136,7 @@ public class RankingTests
     [Fact]
     public void TheArenaRankingReadsGradeAndPointsFromOneNumberAndLastSeasonsPlace()
     {
-        Ready.InTheCity(m_kRun);
+        m_kRun.Login();
         ArenaTotalRank kLast = new ArenaTotalRank();
         ArenaTotalRankData kLastFirst = new ArenaTotalRankData();
         kLastFirst.playerID = 20011;
@@ -177,8 +177,8 @@ public class RankingTests
     [Fact]
     public void HalfAnHourAfterTheLoginTheMightiestLordsAreAnnounced()
     {
-        Ready.InTheCity(m_kRun);
-        Prefabs.Asset("UI/UI_NOTICE_Prefab", typeof(UINotice), true);
+        m_kRun.Login();
+        PanelAssets.Give<UINotice>("UI/UI_NOTICE_Prefab");
         SYSRankingSystem kRanking = Singleton<SYSRankingSystem>.Instance();
         int nQueries = m_kRun.ReceivedCount(ProtocolType.CS_TOPLIST_QUERY);
         ulong nNow = Singleton<UT_TimeSystem>.Instance().GetServerTime();
@@ -204,7 +204,7 @@ public class RankingTests
     [Fact]
     public void TheTopListsChampionIsBroadcastByItsTitle()
     {
-        Ready.InTheCity(m_kRun);
+        m_kRun.Login();
         SYSBroadcastSystem kBroadcasts = Singleton<SYSBroadcastSystem>.Instance();
         int nCount = kBroadcasts.GetBroadcastListCount();
         GameEvent kEvent = new GameEvent();

@@ -117,7 +117,7 @@ public class RemotePlayerTests : IDisposable
     [Fact]
     public void APlayerComingIntoViewWalksInTheCityAndCanBeLookedAt()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         GiveCityAssets();
         GameObject kCity = new GameObject("City");
         kCity.AddComponent<City>();
@@ -135,7 +135,7 @@ public class RemotePlayerTests : IDisposable
         Assert.True(m_kRun.RunUntil(delegate() { return AvatarNamed("Liu").GetComponent<NavMeshAgent>().destination == new Vector3(10f, 0f, 20f); }));
 
         // the main screen's list of other players, and a look at Liu (behind the wait overlay)
-        PrefabStandIn.AddWaitOverlay();
+        PanelAssets.GiveWaitOverlay();
         m_kAssets.Give<UIPortraitById>("UI/UIPortrait_Prefab", delegate(UIPortraitById kPortrait) { PanelAssets.Fill(kPortrait.m_kUIPortrait); });
         m_kAssets.Give<UIRemotePlayers>("UI/UI_REMOTEPLAYERINFO_Prefab", delegate(UIRemotePlayers kList)
         {
@@ -175,7 +175,7 @@ public class RemotePlayerTests : IDisposable
     [Fact]
     public void TheViewKeepsItsPlacesFilledWithRobots()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         int nPlaces = Remote().GetPlayersInfo().Count;
         int nHumans = Humans();
 
@@ -212,7 +212,7 @@ public class RemotePlayerTests : IDisposable
     [Fact]
     public void AnotherPlayersDetailIsRefilledInPlace()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         SCRemotePlayerDetailedInfo kInfo = new SCRemotePlayerDetailedInfo();
         kInfo.iRemotePlayerID = 20021;
         kInfo.strRemotePlayerName = "Xu";
@@ -242,7 +242,7 @@ public class RemotePlayerTests : IDisposable
     [Fact]
     public void ACasualFightsResultIsTold()
     {
-        StartData.Login(m_kRun);
+        m_kRun.Login();
         m_kAssets.GiveMessageBoxes();
         PanelAssets.CloseMessages();
         foreach (int nResult in new int[] { 1, 0 })

@@ -18,12 +18,12 @@ public class ResProduceTests : IDisposable
     public ResProduceTests(GameRun kRun)
     {
         m_kRun = kRun;
-        PrefabStandIn.AddWaitOverlay();
+        PanelAssets.GiveWaitOverlay();
     }
 
     public void Dispose()
     {
-        PrefabStandIn.Drop(PrefabStandIn.WaitOverlay);
+        PanelAssets.Drop(PanelAssets.WaitOverlay);
     }
 
     SysResProduce Production

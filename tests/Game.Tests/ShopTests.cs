@@ -28,8 +28,8 @@ public class ShopTests : IDisposable
     public ShopTests(GameRun kRun)
     {
         m_kRun = kRun;
-        PrefabStandIn.AddWaitOverlay();
-        PrefabStandIn.Add<UIMessageBoxConfirm>(ConfirmBox);
+        PanelAssets.GiveWaitOverlay();
+        PanelAssets.Give<UIMessageBoxConfirm>(ConfirmBox);
         m_kDevice = AndroidJavaObject.Device;
         AndroidJavaObject.Device = delegate(string strClass, string strMethod, object[] kArgs)
         {
@@ -48,8 +48,8 @@ public class ShopTests : IDisposable
         {
             UnityEngine.Object.Destroy(kItem.gameObject);
         }
-        PrefabStandIn.Drop(ConfirmBox);
-        PrefabStandIn.Drop(PrefabStandIn.WaitOverlay);
+        PanelAssets.Drop(ConfirmBox);
+        PanelAssets.Drop(PanelAssets.WaitOverlay);
     }
 
     SYSShopSystem Shop
@@ -63,7 +63,7 @@ public class ShopTests : IDisposable
     /// </summary>
     UIStoreItem StoreItem(EStoreType eStore, int nIndex)
     {
-        UIStoreItem kItem = PrefabStandIn.Make<UIStoreItem>("StoreItem" + nIndex);
+        UIStoreItem kItem = PanelAssets.Open<UIStoreItem>();
         kItem.m_nType = (int)eStore;
         kItem.m_kTextureNumberTitle.m_kNumSprite.spriteName = "0";
         kItem.SetData(eStore, nIndex);

@@ -226,7 +226,7 @@ public class TeamBattleTests
         const string ConfirmBox = "UI/UI_MessageBox_Confirm_Prefab";
         m_kRun.Login();
         NoTeam();
-        PanelPrefab.Make<UIMessageBoxConfirm>(ConfirmBox);
+        PanelAssets.Give<UIMessageBoxConfirm>(ConfirmBox);
         try
         {
             GameEvent kInvite = new GameEvent();
@@ -255,7 +255,7 @@ public class TeamBattleTests
         }
         finally
         {
-            PanelPrefab.Drop(ConfirmBox);
+            PanelAssets.Drop(ConfirmBox);
             NoTeam();
         }
     }

@@ -15,6 +15,7 @@ public class TechTests
     public TechTests(GameRun kRun)
     {
         m_kRun = kRun;
+        PanelAssets.GiveWaitOverlay();
     }
 
     static int Wuli(int nGuid)
@@ -44,7 +45,7 @@ public class TechTests
     [Fact]
     public void TechUpgradeAsksForTheSlotAndTheLearnedLevelRaisesTheSpearmensAbilities()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         Assert.True(TechSystem.IsTechEmpty());
         Assert.Null(TechSystem.GetCurrentTechLevelItem(EMiliType.MT_QiangBing, 0));
         Assert.Equal(94, Wuli(1));
@@ -74,7 +75,7 @@ public class TechTests
     [Fact]
     public void BonusCountsEveryTechOfTheLevelsBelowAndOnlyTheLearnedOnesOfTheCurrentLevel()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         PlayerStart.Push(m_kRun, ProtocolType.SC_SOLDIRES, Spearmen(3, new int[] { 2, 1, 0, 4 }));
         try
         {
@@ -115,7 +116,7 @@ public class TechTests
     [Fact]
     public void SoldierUpgradeAndBothResetsAskTheServerWhichSendsTheTechBack()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         try
         {
             int nSent = m_kRun.ReceivedCount(ProtocolType.CS_SOLDIRETECH_UPGRADE);

@@ -18,6 +18,7 @@ public class TroopTests
     public TroopTests(GameRun kRun)
     {
         m_kRun = kRun;
+        PanelAssets.GiveWaitOverlay();
     }
 
     static int Ability(int nGuid, ECardAbility eAbility)
@@ -61,7 +62,7 @@ public class TroopTests
     [Fact]
     public void PlacingAFollowerSendsTheSlotAndTheCommanderGainsAShareOfItsAbility()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         PushCards();
         try
         {
@@ -105,7 +106,7 @@ public class TroopTests
     [Fact]
     public void FollowerSlotsOpenByTheCommandersLevelAndEachSlotAddsItsOwnAbility()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         PushCards();
         SCDataTroops kTroops = PlayerData.Instance().GetDataObject<SCDataTroops>(DataTypeIndex.DTI_Troops);
         SCDataTroops kNew = new SCDataTroops();
@@ -160,7 +161,7 @@ public class TroopTests
     [Fact]
     public void LineupSendsEachTroopsPlaceAndTacticAndOnlyTheDefaultTacticIsOpenAtFirst()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         try
         {
             Assert.True(SYSBuduiSystem.SaveZhanfa(0, 1));
@@ -202,7 +203,7 @@ public class TroopTests
     [Fact]
     public void ChangingThePlanAsksTheServerAndTheNewPlansTroopsAreTheOnesInUse()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         PushCards();
         int nChanges = 0;
         MessageHandler kOnChange = delegate() { nChanges++; };
@@ -260,7 +261,7 @@ public class TroopTests
     [Fact]
     public void TroopMarchesItsDistanceInItsTimeThenAttacksOnce()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         GameObject kTroop = new GameObject("Troop");
         GameObject kSoldier = new GameObject("Soldier");
         kSoldier.transform.parent = kTroop.transform;

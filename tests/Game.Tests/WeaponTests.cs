@@ -16,6 +16,7 @@ public class WeaponTests
     public WeaponTests(GameRun kRun)
     {
         m_kRun = kRun;
+        PanelAssets.GiveWaitOverlay();
     }
 
     static SYSMagicWeapon Weapons
@@ -91,7 +92,7 @@ public class WeaponTests
     [Fact]
     public void AWeaponPutOnATroopAddsItsAttributesAndSkillsToTheCommander()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         PushWeapons();
         try
         {
@@ -132,7 +133,7 @@ public class WeaponTests
     [Fact]
     public void LevelsCostsKindsAndFormulasFollowTheWeaponTables()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         PushWeapons();
         try
         {
@@ -205,7 +206,7 @@ public class WeaponTests
     [Fact]
     public void UpgradeForgeEnhanceDecomposeAndLockTakeTheServersAnswers()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         PushWeapons();
         try
         {
@@ -256,11 +257,12 @@ public class WeaponTests
             nSent = m_kRun.ReceivedCount(ProtocolType.CS_MWEAPON_LOCK);
             Weapons.OnReqLockWeapon(101);
             Assert.Equal(new List<int> { 101 }, Sent(ProtocolType.CS_MWEAPON_LOCK, nSent));
-            using (ShownNotices kNotices = new ShownNotices())
+            using (GivenAssets kNotices = new GivenAssets())
             {
+                kNotices.GiveMessageBoxes();
                 PushEvent(ProtocolType.SC_MWEAPON_LOCK, new int[] { 101, 1 }, null);
                 Assert.True(m_kRun.RunUntil(() => Weapons.GetMagicWeapon(101).GetLockState()));
-                Assert.True(kNotices.Told(ConstString.UI_MagicWeapoon01));
+                Assert.True(PanelAssets.Messages().Contains(ConstString.UI_MagicWeapoon01));
             }
         }
         finally
@@ -272,7 +274,7 @@ public class WeaponTests
     [Fact]
     public void MaterialsAreReplacedByTheServersCountsAndListedMostFirst()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         SCDataMagicWeapons kSync = new SCDataMagicWeapons();
         kSync.materials = new List<int> { 0, 3, 7, 3 };
         int nFlag = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_MagicWeaponMaterial);
@@ -302,7 +304,7 @@ public class WeaponTests
     [Fact]
     public void WarEquipmentOpensAndUpgradesOnTheServersWordAndAddsToTheLineupsPower()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         try
         {
             Assert.Equal(1474, SYSBuduiSystem.GetTotalBattleWarriorZhanli());
@@ -368,7 +370,7 @@ public class WeaponTests
     [Fact]
     public void EquipmentSearchResultsAreKeptAsANewVersionAndShortEventsIgnored()
     {
-        PlayerStart.Enter(m_kRun);
+        m_kRun.Login();
         SYSEquipmentSystem kEquipment = SYSEquipmentSystem.Instance();
         int nVersion = kEquipment.m_iFinishDataVersionID;
         GameEvent kShort = new GameEvent();

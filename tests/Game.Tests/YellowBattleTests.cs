@@ -242,8 +242,9 @@ public class YellowBattleTests
     {
         m_kRun.Login();
         Open();
-        using (ShownNotices kNotices = new ShownNotices())
+        using (GivenAssets kNotices = new GivenAssets())
         {
+            kNotices.GiveMessageBoxes();
             try
             {
                 PushData(ProtocolType.SC_YELLOWBATTLE_ACTIVITYINFO, State(7, 900));
@@ -254,7 +255,7 @@ public class YellowBattleTests
                 Assert.True(Battle().GetShowRest());
                 int nFrom = m_kRun.ReceivedCount(ProtocolType.CS_ACTIVITY_EVENT);
                 Battle().SendJoinReq(1);
-                Assert.True(m_kRun.RunUntil(() => kNotices.Told("You are resting and cannot fight yet.")));
+                Assert.True(m_kRun.RunUntil(() => PanelAssets.Messages().Contains("You are resting and cannot fight yet.")));
 
                 // Rested: a boss outside the three areas is not asked for.
                 PushData(ProtocolType.SC_YELLOWBATTLE_PLAYERINFO, Player(0, 0));
@@ -265,16 +266,16 @@ public class YellowBattleTests
 
                 // Too few military orders: the level stays as it was.
                 Answer((int)EActivityYellowBattleMsgType.YBMT_Level, -1, 0);
-                Assert.True(m_kRun.RunUntil(() => kNotices.Told(ConstString.MilitaryOrdersNotEnough)));
+                Assert.True(m_kRun.RunUntil(() => PanelAssets.Messages().Contains(ConstString.MilitaryOrdersNotEnough)));
                 Assert.Equal(0, Battle().GetBattleLevel());
 
                 // Buying strength: the server's result is told.
                 Battle().SendBuyReq();
                 Assert.True(m_kRun.RunUntil(() => Sent(nFrom, EActivityYellowBattleMsgType.YBMT_Buy, 0)));
                 Answer((int)EActivityYellowBattleMsgType.YBMT_Buy, 2);
-                Assert.True(m_kRun.RunUntil(() => kNotices.Told(ConstString.BuyFail)));
+                Assert.True(m_kRun.RunUntil(() => PanelAssets.Messages().Contains(ConstString.BuyFail)));
                 Answer((int)EActivityYellowBattleMsgType.YBMT_Buy, 0);
-                Assert.True(m_kRun.RunUntil(() => kNotices.Told(ConstString.BuySuccess)));
+                Assert.True(m_kRun.RunUntil(() => PanelAssets.Messages().Contains(ConstString.BuySuccess)));
 
                 // Fatigue gained in a fight is kept for the screen; a zero is not.
                 Answer((int)EActivityYellowBattleMsgType.YBMT_Fatigue, 15);
