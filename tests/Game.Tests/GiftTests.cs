@@ -13,24 +13,19 @@ using Xunit;
 [Collection("Game")]
 public class GiftTests : IDisposable
 {
-    const string MessageBox = "UI/UI_MessageBox_Prefab";
-
     GameRun m_kRun;
+    GivenAssets m_kAssets = new GivenAssets();
 
     public GiftTests(GameRun kRun)
     {
         m_kRun = kRun;
         PanelAssets.GiveWaitOverlay();
-        PanelAssets.Give<UIMessageBox>(MessageBox);
+        m_kAssets.GiveMessageBoxes();
     }
 
     public void Dispose()
     {
-        foreach (UIMessageBox kBox in UnityEngine.Object.FindObjectsOfType<UIMessageBox>())
-        {
-            UnityEngine.Object.Destroy(kBox.gameObject);
-        }
-        PanelAssets.Drop(MessageBox);
+        m_kAssets.Dispose();
         PanelAssets.Drop(PanelAssets.WaitOverlay);
         // the gift screen closed, and no gift list, as after the start
         if (Singleton<UIManager>.Instance().IsUIOpened(FULLSCREENUI.UI_NormalGiftPackage))
@@ -44,18 +39,6 @@ public class GiftTests : IDisposable
     SYSGiftPackageSystem Gifts
     {
         get { return Singleton<SYSGiftPackageSystem>.Instance(); }
-    }
-
-    static bool MessageShown(string strText)
-    {
-        foreach (UIMessageBox kBox in UnityEngine.Object.FindObjectsOfType<UIMessageBox>())
-        {
-            if (kBox.m_mainMessage.text == strText)
-            {
-                return true;
-            }
-        }
-        return false;
     }
 
     void PushGifts(params SCGiftPackageItem[] arrItems)
@@ -94,7 +77,7 @@ public class GiftTests : IDisposable
             Assert.True(nRefreshes >= 1);
 
             Gifts.OnReqBuyGift(2001);
-            Assert.True(m_kRun.RunUntil(delegate() { return MessageShown(ConstString.BuySuccess) && Gifts.GetGiftPackage(2001).BoughtCount() == 2; }));
+            Assert.True(m_kRun.RunUntil(delegate() { return PanelAssets.Messages().Contains(ConstString.BuySuccess) && Gifts.GetGiftPackage(2001).BoughtCount() == 2; }));
             List<GiftPackageReq> kBuys = m_kRun.Received<GiftPackageReq>(ProtocolType.SC_GIFT_PACKAGE_REQ);
             Assert.Equal(2001, kBuys[kBuys.Count - 1].nPackageID);
             Assert.True(nRefreshes >= 3);
