@@ -12,7 +12,7 @@ public class UIDefeatGuide : MonoBehaviour
     public GameObject m_kPanelGuide;
     public GameObject m_kPanelRes;
     public GameObject m_kGrid;
-    public GameObject m_kItemTemplate;      // a "Desc" label and a "Go" button
+    public GameObject m_kItemTemplate;      // a "Desc" label and a "Go" button with its "Label"
     public GameObject m_kResGrid;
     public GameObject m_kResItemTemplate;   // a "Name" label and a "Go" button
     public GameObject m_kBtnClose;
@@ -143,6 +143,7 @@ public class UIDefeatGuide : MonoBehaviour
             GameObject kItem = NGUITools.AddChild(m_kGrid, m_kItemTemplate);
             kItem.SetActive(true);
             UT_UIHelper.SetChildText(kItem, "Desc", Singleton<SYSDefeatGuideSystem>.Instance().GetDesc(eType));
+            UT_UIHelper.SetChildText(kItem, "Go/Label", UTF8String.GetBtnLblDesc(eType)[0]);
             Transform kGo = kItem.transform.Find("Go");
             UIEventListener.Get((kGo != null) ? kGo.gameObject : kItem).onClick += OnGuideGo;
             m_kItems.Add(kItem);

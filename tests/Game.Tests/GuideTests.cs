@@ -272,7 +272,11 @@ public class GuideTests
     public void LostBattleOpensTheDefeatGuideOverTheMainScreenAndAWonOneDoesNot()
     {
         EnterWithData();
-        PanelAssets.Give<UIDefeatGuide>(Singleton<UIManager>.Instance().m_strPrefabName[FULLSCREENUI.UI_DEFEAT_GUIDE]);
+        PanelAssets.Give<UIDefeatGuide>(Singleton<UIManager>.Instance().m_strPrefabName[FULLSCREENUI.UI_DEFEAT_GUIDE], delegate(UIDefeatGuide kPanel)
+        {
+            // each entry's button with its label
+            PanelAssets.Child<UILabel>(PanelAssets.Child<Transform>(kPanel.m_kItemTemplate, "Go").gameObject, "Label");
+        });
         SCDataLevels kLevels = PlayerData.Instance().GetDataObject<SCDataLevels>(DataTypeIndex.DTI_Level);
         SYSBattleSystem kBattle = Singleton<SYSBattleSystem>.Instance();
         bool bWin = kBattle.m_bWin;
@@ -293,6 +297,8 @@ public class GuideTests
             UIDefeatGuide kGuide = kUI.GetStackTopUIObj().GetComponent<UIDefeatGuide>();
             Assert.True(kGuide.m_kPanelGuide.activeSelf);
             Assert.Equal(Defeat.GetDefeatGuideOpenList().Count, kGuide.m_kGrid.transform.childCount);
+            int nStrategy = Defeat.GetDefeatGuideOpenList().IndexOf(EBattleGuideType.BGT_Strategy);
+            Assert.Equal(ConstString.GetBtnLblDescStrategy1, kGuide.m_kGrid.transform.GetChild(nStrategy).Find("Go/Label").GetComponent<UILabel>().text);
             // The main screen stays under it, and is there again once it is closed.
             Assert.Same(kMain, kGuide.m_kFrontUI);
             Click(kGuide.m_kBtnClose);
