@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
 using sanguoprotocol;
 using UnityEngine;
 using Xunit;
@@ -37,5 +40,32 @@ public class StartTests
         Assert.Equal(1, kLogin.serverid);
         Assert.Equal("Tester", PlayerData.Instance().GetPlayerName());
         Assert.Equal(ELevel.LVL_Town, Game.Instance().GetCurScene());
+    }
+
+    [Fact]
+    public void EveryTextKeyTheCodeReadsHasARowInTheTextTable()
+    {
+        // The rows as the game's loader splits them (ConstString.Initialise), keyed by column 1.
+        HashSet<string> kRows = new HashSet<string>();
+        foreach (string strLine in File.ReadAllLines(Path.Combine(EngineHost.ResourcesPath, "Critical", "UTF8Strings.csv")))
+        {
+            string[] kCells = CSVReader.SplitCsvLine(strLine);
+            if (kCells.Length > 2 && kCells[2].Length > 0)
+            {
+                kRows.Add(kCells[1].Trim());
+            }
+        }
+        SortedSet<string> kMissing = new SortedSet<string>();
+        foreach (string strFile in Directory.GetFiles(Path.Combine(EngineHost.ResourcesPath, "..", "src"), "*.cs", SearchOption.AllDirectories))
+        {
+            foreach (Match kMatch in Regex.Matches(File.ReadAllText(strFile), "Lan\\(\"([^\"]+)\"\\)"))
+            {
+                if (!kRows.Contains(kMatch.Groups[1].Value))
+                {
+                    kMissing.Add(kMatch.Groups[1].Value);
+                }
+            }
+        }
+        Assert.True(kMissing.Count == 0, "no text for: " + string.Join(", ", kMissing));
     }
 }
