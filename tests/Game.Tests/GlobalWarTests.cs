@@ -294,6 +294,40 @@ public class GlobalWarTests
         }
     }
 
+    void PushTired(uint nLayer)
+    {
+        SCGlobalWarNotifyPlayerState kState = new SCGlobalWarNotifyPlayerState();
+        kState.player_state.Add(Player(Me, Red, EWarPlayerStateType.EWPST_IDLE, 3, 3));
+        kState.player_state[0].tired_layer = nLayer;
+        int nDirty = War().m_nBattleDirty;
+        m_kRun.Server.Push((int)ProtocolType.SC_NOTIFY_GLOBAL_WAR_PLAYER_STATE, kState);
+        Assert.True(m_kRun.RunUntil(() => War().m_nBattleDirty != nDirty));
+    }
+
+    [Fact]
+    public void FatigueIsClearedAtThePriceOfItsLayer()
+    {
+        m_kRun.Login();
+        Singleton<SYSGuildAndGlobleInterface>.Instance().isInGuildBattle = false;
+        UIGuildWarClearDebuff kClear = null;
+        try
+        {
+            // Two layers of fatigue: the clear button offers it at CSVGlobalBuy's row 10002.
+            PushTired(2);
+            kClear = PanelAssets.Open<UIGuildWarClearDebuff>();
+            Assert.True(m_kRun.RunUntil(() => kClear.m_kLabPrice.text == "100"));
+            Assert.True(kClear.m_kBtnClear.activeSelf);
+        }
+        finally
+        {
+            if (kClear != null)
+            {
+                UnityEngine.Object.DestroyImmediate(kClear.gameObject);
+            }
+            PushTired(0);
+        }
+    }
+
     [Fact]
     public void KillRankingOfAPairIsAskedAndKept()
     {

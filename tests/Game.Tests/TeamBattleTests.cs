@@ -221,6 +221,30 @@ public class TeamBattleTests
     }
 
     [Fact]
+    public void TheTeamScreenShowsTheRoomsMembersAgainstItsSize()
+    {
+        m_kRun.Login();
+        NoTeam();
+        // The team screen as the team battle's screen holds it (that screen itself stays asleep).
+        UITeamBattleTeamInfo kInfo = PanelAssets.Open<UITeamBattleTeamInfo>(kPanel => kPanel.m_kBasePanel.gameObject.SetActive(false));
+        try
+        {
+            Push(ProtocolType.SC_NOTIFY_GLOBAL_ROOM_INFO, Room(5, Me, 20002), DataTypeIndex.DTI_GuildTeamBattle_TeamInfo);
+            UITeamBattleTeamInfoItem[] arrRows = null;
+            Assert.True(m_kRun.RunUntil(() => (arrRows = kInfo.m_kGrid.GetComponentsInChildren<UITeamBattleTeamInfoItem>()).Length == 2));
+            // Two of the five places a room has (CSVGlobalWar row 1); the player's own row in yellow.
+            Assert.Equal(string.Format(ConstString.UI_TeamBattle_MemberCount, 2, 5), kInfo.m_kLabTeamCount.text);
+            Assert.Contains(arrRows, kRow => kRow.m_kLabName.text == "[fedc6f]P10001");
+            Assert.Contains(arrRows, kRow => kRow.m_kLabName.text == "[FFFFFF]P20002");
+        }
+        finally
+        {
+            UnityEngine.Object.DestroyImmediate(kInfo.gameObject);
+            NoTeam();
+        }
+    }
+
+    [Fact]
     public void AnInvitationIsAskedAndAcceptingJoinsTheInvitersRoom()
     {
         const string ConfirmBox = "UI/UI_MessageBox_Confirm_Prefab";
