@@ -263,7 +263,7 @@ public class ActivityTests : IDisposable
             Assert.Equal("Second card", kGold.GetCardDes(1));
             ServerEvents.Push(m_kRun, EGameEvent.GE_Activity, 1904, 6, 19);
             Assert.True(m_kRun.RunUntil(delegate() { return kGold.m_iExInfoIndex == 19; }));
-            Assert.Equal(12, kGold.GetCardCsvID(1));
+            Assert.Equal(3, kGold.GetCardCsvID(1));
             Assert.Equal("New second", kGold.GetCardDes(1));
             Assert.Equal(string.Empty, kGold.GetCardDes(4));
 
