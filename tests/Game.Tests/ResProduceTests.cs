@@ -128,7 +128,7 @@ public class ResProduceTests : IDisposable
             PushEvent(EGameEvent.GE_HarvestResMsg, null, 1, 100, 30, 4);
             PushEvent(EGameEvent.GE_HarvestResMsg, null, 1, 100, -40, 1);
             PushEvent(EGameEvent.GE_HarvestResMsg, null, 0, 100, -50, 3);
-            PushEvent(EGameEvent.GE_HarvestResMsg, null, 2, 100, 0, 0);
+            PushEvent(EGameEvent.GE_HarvestResMsg, null, 9, 100, 0, 0);
             PushEvent(EGameEvent.GE_HarvestResMsg, null, 0, 5, 0, 0);
             Assert.True(m_kRun.RunUntil(delegate() { return Production.m_ResMsgList.Count >= nMessages + 5; }));
             m_kRun.Frames(3);
