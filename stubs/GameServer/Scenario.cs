@@ -88,7 +88,7 @@ public class Scenario
             {
                 ScenarioWebAnswer kAnswer = new ScenarioWebAnswer();
                 kAnswer.m_strText = kPair.Value["text"] != null ? kPair.Value["text"].GetValue<string>() : null;
-                kAnswer.m_strFile = kPair.Value["file"] != null ? kPair.Value["file"].GetValue<string>() : null;
+                kAnswer.m_strFile = kPair.Value["file"] != null ? Path.Combine(Path.GetDirectoryName(Path.GetFullPath(strPath)), kPair.Value["file"].GetValue<string>()) : null;
                 kAnswer.m_strContentType = kPair.Value["contentType"] != null ? kPair.Value["contentType"].GetValue<string>() : null;
                 m_kHttp[kPair.Key] = kAnswer;
             }

@@ -86,8 +86,16 @@ public class WebServer
         {
             if (kAnswer.m_strFile != null)
             {
-                kBytes = File.ReadAllBytes(Path.Combine(Path.GetDirectoryName(m_kScenario.m_strPath), kAnswer.m_strFile));
-                strContentType = "application/octet-stream";
+                try
+                {
+                    kBytes = File.ReadAllBytes(kAnswer.m_strFile);
+                    strContentType = "application/octet-stream";
+                }
+                catch (Exception e)
+                {
+                    nStatus = 500;
+                    kBytes = Encoding.UTF8.GetBytes("can't read " + kAnswer.m_strFile + ": " + e.Message);
+                }
             }
             else
             {
