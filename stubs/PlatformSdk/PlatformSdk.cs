@@ -6,8 +6,8 @@
 // once a frame, as the engine delivers such messages.
 //
 // - Sign-in answers with a local test account: settings SDK_TEST_UID (default "localtest"),
-//   SDK_TEST_SESSION (default "localsession") and SDK_TEST_NAME (default the uid), from the
-//   environment; the address given is 127.0.0.1.
+//   SDK_TEST_SESSION (default "localsession") and SDK_TEST_NAME (default "localcode@" and the
+//   uid: the inheritance code before '@'), from the environment; the address given is 127.0.0.1.
 // - A purchase (SdkOrderGoods) always answers unpaid. Only a test's own call may change that, by
 //   setting PurchasePaid.
 // - The partner platforms (Kakao, LINE) and Google services answer unavailable.
@@ -65,7 +65,7 @@ public class PlatformSdk
 
     public static string TestName
     {
-        get { return Setting("SDK_TEST_NAME", TestUid); }
+        get { return Setting("SDK_TEST_NAME", "localcode@" + TestUid); }
     }
 
     /// <summary>

@@ -178,46 +178,37 @@ public class SdkTests
     public void InheritanceSendsTheCodeAndPasswordOnlyWhenFilledIn()
     {
         m_kRun.Login();
-        string strUname = Sdk.Data.SdkUname;
-        try
-        {
-            // The Japanese SDK's account name is the inheritance code before '@'.
-            Sdk.Data.SdkUname = "T6CODE@" + PlatformSdk.TestUid;
-            UIInheritSet kSet = NewInheritSet();
-            m_kRun.Frames(1);
-            Assert.Equal("T6CODE", kSet.m_kLabID.text);
-            kSet.m_kLabID.text = "changed";
-            m_kRun.Frames(1);
-            Assert.Equal("T6CODE", kSet.m_kLabID.text);
+        // The signed-in account's name is the inheritance code before '@'.
+        UIInheritSet kSet = NewInheritSet();
+        m_kRun.Frames(1);
+        Assert.Equal("localcode", kSet.m_kLabID.text);
+        kSet.m_kLabID.text = "changed";
+        m_kRun.Frames(1);
+        Assert.Equal("localcode", kSet.m_kLabID.text);
 
-            kSet.m_kLabPassword.text = "secret";
-            kSet.m_kLabPasswordConfirm.text = "secret";
-            object[] kArgs = WatchCall("SdkInheritSet", delegate() { UIEventListener.Get(kSet.m_kOK).onClick(kSet.m_kOK); });
-            Assert.Equal(new object[] { "secret", "secret", "T6CODE" }, kArgs);
-            UnityEngine.Object.Destroy(kSet.gameObject);
+        kSet.m_kLabPassword.text = "secret";
+        kSet.m_kLabPasswordConfirm.text = "secret";
+        object[] kArgs = WatchCall("SdkInheritSet", delegate() { UIEventListener.Get(kSet.m_kOK).onClick(kSet.m_kOK); });
+        Assert.Equal(new object[] { "secret", "secret", "localcode" }, kArgs);
+        UnityEngine.Object.Destroy(kSet.gameObject);
 
-            // Input: the code and password given on another device, with this device's id.
-            UIInheritInput kInput = NewInheritInput();
-            m_kRun.Frames(1);
-            Assert.True(UIInheritInput.m_bShow);
-            kInput.m_kLabID.text = "T6CODE";
-            object[] kNone = WatchCall("SdkInheritInput", delegate() { UIEventListener.Get(kInput.m_kOK).onClick(kInput.m_kOK); });
-            Assert.Null(kNone);
-            Assert.False(UIInheritInput.m_bShow);
+        // Input: the code and password given on another device, with this device's id.
+        UIInheritInput kInput = NewInheritInput();
+        m_kRun.Frames(1);
+        Assert.True(UIInheritInput.m_bShow);
+        kInput.m_kLabID.text = "T6CODE";
+        object[] kNone = WatchCall("SdkInheritInput", delegate() { UIEventListener.Get(kInput.m_kOK).onClick(kInput.m_kOK); });
+        Assert.Null(kNone);
+        Assert.False(UIInheritInput.m_bShow);
 
-            kInput = NewInheritInput();
-            m_kRun.Frames(1);
-            kInput.m_kLabID.text = "T6CODE";
-            kInput.m_kLabInput.text = "secret";
-            kArgs = WatchCall("SdkInheritInput", delegate() { UIEventListener.Get(kInput.m_kOK).onClick(kInput.m_kOK); });
-            Assert.Equal(new object[] { "T6CODE", "secret", SystemInfo.deviceUniqueIdentifier }, kArgs);
-            m_kRun.Frames(1);
-            Assert.True(kInput == null);
-        }
-        finally
-        {
-            Sdk.Data.SdkUname = strUname;
-        }
+        kInput = NewInheritInput();
+        m_kRun.Frames(1);
+        kInput.m_kLabID.text = "T6CODE";
+        kInput.m_kLabInput.text = "secret";
+        kArgs = WatchCall("SdkInheritInput", delegate() { UIEventListener.Get(kInput.m_kOK).onClick(kInput.m_kOK); });
+        Assert.Equal(new object[] { "T6CODE", "secret", SystemInfo.deviceUniqueIdentifier }, kArgs);
+        m_kRun.Frames(1);
+        Assert.True(kInput == null);
     }
 
     static UIInheritSet NewInheritSet()
