@@ -13,16 +13,16 @@ public class UILabel : UIWidget
         Outline,
     }
 
-    // kept when the label is copied (Instantiate, NGUITools.AddChild), as a prefab's label keeps its font
+    // serialized as in NGUI: a copy (Instantiate, NGUITools.AddChild) keeps what the prefab holds
     [SerializeField] UIFont mFont;
-    string mText = string.Empty;
-    int mMaxLineWidth = 0;
-    int mMaxLineCount = 0;
-    bool mMultiline = true;
-    bool mEncoding = true;
-    UIFont.SymbolStyle mSymbols = UIFont.SymbolStyle.Uncolored;
-    Effect mEffectStyle = Effect.None;
-    Color mEffectColor = Color.black;
+    [SerializeField] string mText = string.Empty;
+    [SerializeField] int mMaxLineWidth = 0;
+    [SerializeField] int mMaxLineCount = 0;
+    [SerializeField] bool mMultiline = true;
+    [SerializeField] bool mEncoding = true;
+    [SerializeField] UIFont.SymbolStyle mSymbols = UIFont.SymbolStyle.Uncolored;
+    [SerializeField] Effect mEffectStyle = Effect.None;
+    [SerializeField] Color mEffectColor = Color.black;
 
     string mProcessedText;
     Vector2 mSize = Vector2.zero;

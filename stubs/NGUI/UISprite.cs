@@ -22,12 +22,13 @@ public class UISprite : UIWidget
         Radial360,
     }
 
-    UIAtlas mAtlas;
-    string mSpriteName = string.Empty;
-    Type mType = Type.Simple;
-    FillDirection mFillDirection = FillDirection.Horizontal;
-    float mFillAmount = 1f;
-    bool mInvert = false;
+    // serialized as in NGUI: a copy (Instantiate, NGUITools.AddChild) keeps what the prefab holds
+    [SerializeField] UIAtlas mAtlas;
+    [SerializeField] string mSpriteName = string.Empty;
+    [SerializeField] Type mType = Type.Simple;
+    [SerializeField] FillDirection mFillDirection = FillDirection.Horizontal;
+    [SerializeField] float mFillAmount = 1f;
+    [SerializeField] bool mInvert = false;
 
     public UIAtlas atlas
     {

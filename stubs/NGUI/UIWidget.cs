@@ -19,11 +19,12 @@ public class UIWidget : MonoBehaviour
         BottomRight,
     }
 
-    protected Color mColor = Color.white;
-    protected Pivot mPivot = Pivot.Center;
-    protected int mDepth = 0;
-    protected Material mMat;
-    protected Texture mTex;
+    // serialized as in NGUI: a copy (Instantiate, NGUITools.AddChild) keeps what the prefab holds
+    [SerializeField] protected Color mColor = Color.white;
+    [SerializeField] protected Pivot mPivot = Pivot.Center;
+    [SerializeField] protected int mDepth = 0;
+    [SerializeField] protected Material mMat;
+    [SerializeField] protected Texture mTex;
     protected bool mChanged = true;
 
     public Color color

@@ -199,6 +199,27 @@ public class ShopTests : IDisposable
     }
 
     [Fact]
+    public void TheStoreFillsEveryItemOfItsTabFromTheTemplate()
+    {
+        m_kRun.Login();
+        List<int> kShown = new List<int>();
+        using (GivenAssets kAssets = new GivenAssets())
+        {
+            kAssets.Give<UIResIcon>("UI/UIResIcon_Prefab");
+            UIStore kStore = PanelAssets.Open<UIStore>(delegate(UIStore kPanel) { kPanel.m_kItem.m_kTextureNumberTitle.m_kNumSprite.spriteName = "0"; });
+            m_kRun.Frames(1);
+            // the tab it opens on: this platform's gold offers, each on a copy of the template (the
+            // monthly card's item hides itself with no monthly card activity)
+            foreach (UIStoreItem kItem in kStore.m_kGrid.GetComponentsInChildren<UIStoreItem>())
+            {
+                kShown.Add(kItem.m_nIndex);
+            }
+            UnityEngine.Object.Destroy(kStore.gameObject);
+        }
+        Assert.Equal(new List<int> { 2101, 2102, 2104 }, kShown);
+    }
+
+    [Fact]
     public void GoodsBoughtInTheGameAreKeptExceptHeroOffers()
     {
         m_kRun.Login();
