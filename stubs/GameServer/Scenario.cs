@@ -14,8 +14,9 @@
 // A reply is { "type": "SC_USER", "class": "SCDataUser", "fields": { ... } }: the ProtocolType name
 // (or number) it goes out as, the game's message class (sanguoprotocol, nested classes as
 // "SCDataTroops.OneTroop") and its field values, lists and nested messages as JSON arrays and
-// objects. Texts may hold ${host}, ${port} (the game port), ${webport} and ${web} (the web root
-// address); a field value that is only "${req.NAME}" takes the received message's field NAME.
+// objects. Texts may hold ${host}, ${port} (the game port), ${webport}, ${web} (the web root
+// address) and ${now} (the stand-in's clock, seconds since 1970, as the server time goes out); a
+// field value that is only "${req.NAME}" takes the received message's field NAME.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -181,7 +182,7 @@ public class Scenario
         {
             strText = strText.Replace("${" + kPair.Key + "}", kPair.Value);
         }
-        return strText;
+        return strText.Replace("${now}", DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString());
     }
 
     /// <summary>

@@ -311,7 +311,7 @@ public class ActivityTests : IDisposable
     public void TheMonthlyCardIsBoughtOnlyInItsPeriodAndWhenNotPaid()
     {
         m_kRun.Login();
-        long nNow = ServerEvents.SetServerTimeNow(m_kRun);
+        long nNow = (long)Singleton<UT_TimeSystem>.Instance().GetServerTime();
         SYSActivityLunaCard kLuna = (SYSActivityLunaCard)Activities.GetAcivity(1906);
         Assert.Equal(1901, kLuna.GetGoodID());
         Assert.Equal(0, kLuna.goodIdFromSDKType(999));

@@ -63,6 +63,8 @@ public class NationWarTests
         {
             m_kRun.Frames(1);
             Assert.Equal("The war of nations is on.", kEnter.m_kRewardTime.text);
+            // the season began an hour ago by the server's clock, which the login gave
+            Assert.StartsWith(System.DateTime.Now.AddHours(-1).ToString("yyyy/MM/dd"), kEnter.m_kLabSeasonTime.text);
             int nAsked = m_kRun.ReceivedCount(ProtocolType.CC_QUERY_INFO);
             kEnter.SendMessage("OnClick");
             Assert.True(m_kRun.RunUntil(() => m_kRun.ReceivedCount(ProtocolType.CC_QUERY_INFO) > nAsked));

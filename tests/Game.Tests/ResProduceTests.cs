@@ -191,7 +191,7 @@ public class ResProduceTests : IDisposable
     public void AUnitFullAfterEightHoursADefenceToClaimOrAFinishedTaskAskForAttention()
     {
         m_kRun.Login();
-        long nNow = ServerEvents.SetServerTimeNow(m_kRun);
+        long nNow = (long)Singleton<UT_TimeSystem>.Instance().GetServerTime();
         try
         {
             SCResourceProduceAsset kState = new SCResourceProduceAsset();
@@ -233,7 +233,7 @@ public class ResProduceTests : IDisposable
     public void TasksListQualityFiveFirstTakeTheirTimeAndFreeCardsAreRecommendedForTheirConditions()
     {
         m_kRun.Login();
-        long nNow = ServerEvents.SetServerTimeNow(m_kRun);
+        long nNow = (long)Singleton<UT_TimeSystem>.Instance().GetServerTime();
         Assert.True(m_kRun.RunUntil(delegate() { return Singleton<SYSCardSystem>.Instance().GetAllCardGuid().Count == 3 && PlayerData.Instance().GetDataObject(DataTypeIndex.DTI_Tech) != null; }));
         try
         {
