@@ -293,6 +293,34 @@ public class PlayerTests : IDisposable
         Assert.True(m_kRun.RunUntil(delegate() { return m_kRun.ReceivedCount(ProtocolType.CS_ZHANLI_CHANGE) > nSent; }));
     }
 
+    [Fact]
+    public void TheLoginsTroopsTechAndCardsComeInAnOrderThePowerCheckCanRead()
+    {
+        m_kRun.Login();
+        // a first login: no cards and no soldier tech yet; then the login's troops, tech and cards
+        // in the order the start sends them, each taken in before the next arrives
+        PlayerStart.Push(m_kRun, ProtocolType.SC_MYCARDS, new SCDataCards());
+        PlayerData.Instance().SetDataObject(DataTypeIndex.DTI_Tech, null);
+        List<string> kExceptions = new List<string>();
+        Action<LogType, string> kHook = delegate(LogType eType, string strText) { if (eType == LogType.Exception) kExceptions.Add(strText); };
+        EngineHost.LogReceived += kHook;
+        try
+        {
+            foreach (ScenarioReply kReply in m_kRun.Scenario.m_kOn[(int)ProtocolType.N_CS_LOGIN])
+            {
+                if (kReply.m_nType == (int)ProtocolType.SC_TROOPS || kReply.m_nType == (int)ProtocolType.SC_SOLDIRES || kReply.m_nType == (int)ProtocolType.SC_MYCARDS)
+                {
+                    PlayerStart.Push(m_kRun, (ProtocolType)kReply.m_nType, m_kRun.Scenario.Build(kReply, null));
+                }
+            }
+        }
+        finally
+        {
+            EngineHost.LogReceived -= kHook;
+        }
+        Assert.Empty(kExceptions);
+    }
+
     static List<ERewardType> Listed(UT_UIDragPanel kList)
     {
         List<ERewardType> kTypes = new List<ERewardType>();

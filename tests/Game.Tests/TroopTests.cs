@@ -114,6 +114,7 @@ public class TroopTests
         {
             SCDataTroops.OneTroop kTroop = new SCDataTroops.OneTroop();
             kTroop.commandercardguid = kOld.commandercardguid;
+            kTroop.fx = kOld.fx;
             kTroop.fy = kOld.fy;
             kNew.troops.Add(kTroop);
         }
