@@ -85,7 +85,7 @@ public class JueXingTests
         OneCard kOne = PlayerStart.OneCard(1, 1, 1, 0);
         kOne.juexingActive = true;
         kOne.juexingExp = 40;
-        kOne.juexingTalent = new List<int> { 0, 0 };
+        kOne.juexingTalent = new List<int> { 0, 0, 0 };
         kOne.arrStoneLevel[0] = 2;
         kOne.arrStoneStar[0] = 1;
         kCards.cards.Add(kOne);
@@ -114,7 +114,7 @@ public class JueXingTests
             Assert.Equal(30, SYSCardSystem.CurrentLight(kCard));
             Assert.Equal(2, JueXing.GetJueXingMaxLv(kCard));
             Assert.Equal(2, JueXing.GetJueXingLevelByExp(40 + 100));
-            Assert.Equal(5, JueXing.GetJueXingLevelByExp(1000));
+            Assert.Equal(6, JueXing.GetJueXingLevelByExp(1000));
             Assert.Equal(1, JueXing.GetJueXingLevelByExp(0));
 
             int nSent = m_kRun.ReceivedCount(ProtocolType.CS_CARD_JUEXING_EATE_CARD);
@@ -128,7 +128,7 @@ public class JueXingTests
             m_kRun.Server.Push((int)ProtocolType.SC_CARD_UPGRADE, kAnswer);
             m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, PlayerStart.CardEvent(ECardOperation.CO_Delete, 6, 3, 1, 0, 0, 0));
             m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, PlayerStart.CardEvent(ECardOperation.CO_Delete, 7, 2, 1, 1, 0, 0));
-            PushCardOne(140, new List<int> { 0, 0 }, 2, 1);
+            PushCardOne(140, new List<int> { 0, 0, 0 }, 2, 1);
             Assert.True(m_kRun.RunUntil(() => kEaten != null && SYSCardSystem.Instance().FindOneCard(7) == null));
             Assert.Equal(new List<int> { 6, 7 }, kEaten);
             Assert.Equal(2, SYSCardSystem.Instance().FindOneCard(1).GetJueXingLevel());
@@ -148,11 +148,11 @@ public class JueXingTests
         m_kRun.Login();
         try
         {
-            PushCardOne(300, new List<int> { 0, 0 }, 0, 0);
+            PushCardOne(300, new List<int> { 0, 0, 0 }, 0, 0);
             Card kCard = SYSCardSystem.Instance().FindOneCard(1);
             Assert.Equal(4, kCard.GetJueXingLevel());
-            Assert.Equal(new List<int> { 2, 4 }, JueXing.GetCardTalentLevelList(kCard));
-            Assert.Equal(new List<int> { 1021, 1022, 1041, 1042 }, JueXing.GetCardTalentIDList(kCard.Style()));
+            Assert.Equal(new List<int> { 2, 4, 6 }, JueXing.GetCardTalentLevelList(kCard));
+            Assert.Equal(new List<int> { 1021, 1022, 1041, 1042, 1061, 1062 }, JueXing.GetCardTalentIDList(kCard.Style()));
             Assert.Equal(2, JueXing.GetJueXingPoint(kCard));
             Assert.Empty(JueXing.GetCardJueXingPassiveSkill(kCard));
 
@@ -161,12 +161,12 @@ public class JueXingTests
             Assert.True(m_kRun.RunUntil(() => m_kRun.ReceivedCount(ProtocolType.CS_CARD_JUEXING_CHOICE_TALENT) == nSent + 1));
             List<GameEvent> kSent = m_kRun.Received<GameEvent>(ProtocolType.CS_CARD_JUEXING_CHOICE_TALENT);
             Assert.Equal(new List<int> { 1, 2, 1 }, kSent[kSent.Count - 1].intparam);
-            PushCardOne(300, new List<int> { 1, 0 }, 0, 0);
+            PushCardOne(300, new List<int> { 1, 0, 0 }, 0, 0);
             kCard = SYSCardSystem.Instance().FindOneCard(1);
             Assert.Equal(new List<int> { 1021 }, JueXing.GetCardJueXingPassiveSkill(kCard));
             Assert.Equal(1, JueXing.GetJueXingPoint(kCard));
 
-            PushCardOne(300, new List<int> { 1, 2 }, 0, 0);
+            PushCardOne(300, new List<int> { 1, 2, 0 }, 0, 0);
             kCard = SYSCardSystem.Instance().FindOneCard(1);
             Assert.Equal(new List<int> { 1021, 1042 }, JueXing.GetCardJueXingPassiveSkill(kCard));
             Assert.Equal(0, JueXing.GetJueXingPoint(kCard));
@@ -178,11 +178,59 @@ public class JueXingTests
             JueXing.OnReqClearTalent(1);
             Assert.True(m_kRun.RunUntil(() => m_kRun.ReceivedCount(ProtocolType.CS_CARD_JUEXING_CLEAR_TALENT) == nSent + 1));
             m_kRun.Server.Push((int)ProtocolType.SC_CARD_CHOICE_TALENT, new GameEvent());
-            PushCardOne(300, new List<int> { 0, 0 }, 0, 0);
+            PushCardOne(300, new List<int> { 0, 0, 0 }, 0, 0);
             Assert.Equal(2, JueXing.GetJueXingPoint(SYSCardSystem.Instance().FindOneCard(1)));
         }
         finally
         {
+            PlayerStart.Restore(m_kRun, ProtocolType.SC_MYCARDS);
+        }
+    }
+
+    [Fact]
+    public void TheTalentTabShowsThreeTiersOfTwoTalentsWithTheirStateNameAndTheAwakeningSkill()
+    {
+        m_kRun.Login();
+        UICardJueXing kScreen = null;
+        try
+        {
+            // awakening level 4, the first tier's first talent chosen
+            PushCardOne(300, new List<int> { 1, 0, 0 }, 0, 0);
+            kScreen = PanelAssets.Open<UICardJueXing>(delegate(UICardJueXing k)
+            {
+                UICardJueXingTalent kTab = k.m_kPanelTalent;
+                kTab.gameObject.SetActive(false);
+                kTab.m_kListNotice.AddRange(PanelAssets.Children<UILabel>(kTab, 4));
+                kTab.m_kItem.m_kListIcon.AddRange(PanelAssets.Children<UICardJueXingTalentPassiveIcon>(kTab.m_kItem, 2));
+                kTab.m_kItem.m_kListIcon.ForEach(PanelAssets.Fill);
+            });
+            m_kRun.Frames(2);
+            kScreen.SetData(1);
+            UIEventListener.Get(kScreen.m_kBtnTalent).onClick(kScreen.m_kBtnTalent);
+            m_kRun.Frames(2);
+
+            UICardJueXingTalent kTab = kScreen.m_kPanelTalent;
+            UICardJueXingTalentPassiveItem[] kRows = kTab.m_kGrid.GetComponentsInChildren<UICardJueXingTalentPassiveItem>();
+            Assert.Equal(3, kRows.Length);
+            // tier 1: the chosen talent open, the other closed; tier 2 (level 4) free to choose;
+            // tier 3 (level 6) closed
+            Assert.False(kRows[0].m_kListIcon[0].m_kObjClose.activeSelf);
+            Assert.True(kRows[0].m_kListIcon[1].m_kObjClose.activeSelf);
+            Assert.True(kRows[1].m_kListIcon[0].m_kObjFree.activeSelf);
+            Assert.True(kRows[1].m_kListIcon[1].m_kObjFree.activeSelf);
+            Assert.True(kRows[2].m_kListIcon[0].m_kObjClose.activeSelf);
+            kRows[1].m_kListIcon[1].SendMessage("OnClick");
+            Assert.Equal("Clear Mind I", kRows[1].m_kListIcon[1].m_kPanelTip.m_kLabName.text);
+            // the awakening skill of a brave spearman is shown with the point left to spend
+            Assert.Equal(string.Format(ConstString.UT_GeneralSoul13, 1), kTab.m_kLabPoint.text);
+            Assert.Equal(string.Format(ConstString.UT_GeneralSoul23, 6), kTab.m_kListNotice[3].text);
+        }
+        finally
+        {
+            if (kScreen != null)
+            {
+                UnityEngine.Object.Destroy(kScreen.gameObject);
+            }
             PlayerStart.Restore(m_kRun, ProtocolType.SC_MYCARDS);
         }
     }
