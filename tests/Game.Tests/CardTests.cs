@@ -254,6 +254,28 @@ public class CardTests
     }
 
     [Fact]
+    public void TheAdvancePageShowsTheCardNowAndAfterItsNextAdvanceWithBothSkills()
+    {
+        m_kRun.Login();
+        using (GivenAssets kAssets = new GivenAssets())
+        {
+            // the sacrifice slots' portraits
+            kAssets.Give<UIPortraitByGuid>("UI/UIPortrait_Prefab", delegate(UIPortraitByGuid k) { PanelAssets.Fill(k.gameObject.AddComponent<UIPortrait>()); });
+            UICardAdvance kPage = PanelAssets.Open<UICardAdvance>();
+            m_kRun.Frames(2);
+
+            kPage.SetCardData(1);
+
+            Assert.True(kPage.gameObject.activeSelf);
+            Assert.Equal("Strike", kPage.m_kCurSkill.text);
+            Assert.Equal("[fedc6f]Fine Zhao Yun", kPage.m_kNextName.text);
+            Assert.Equal(ConstString.BuduiUI_SkillColon + "[fedc6f]Strike II[-]", kPage.m_kNextSkill.text);
+            Assert.Equal("300", kPage.m_kNeedCardSoul.text);
+            UnityEngine.Object.Destroy(kPage.gameObject);
+        }
+    }
+
+    [Fact]
     public void StonesCountFourStarsForEachLevelBelowAndTheServersStoneEventsSetThem()
     {
         m_kRun.Login();
