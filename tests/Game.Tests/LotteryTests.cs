@@ -180,6 +180,29 @@ public class LotteryTests
     }
 
     [Fact]
+    public void ACardShopWeaponEntryShowsOnlyItsBuyButtonAndHooksIt()
+    {
+        m_kRun.Login();
+        // an entry as the shop makes it from its hidden template
+        UICardShopListItem kEntry = PanelAssets.Open<UICardShopListItem>(delegate(UICardShopListItem k) { k.gameObject.AddComponent<UnityEngine.BoxCollider>(); });
+        kEntry.gameObject.SetActive(false);
+        try
+        {
+            kEntry.SetInitData(ECardLotteryType.CLT_Weapon, ECardLotteryCountType.CLCT_Once);
+            m_kRun.Frames(2);
+
+            Assert.True(kEntry.gameObject.activeSelf);
+            Assert.True(kEntry.m_kBtnBuyWeapon.activeSelf);
+            Assert.False(kEntry.m_kBtnBuyOne.activeSelf);
+            Assert.NotNull(UIEventListener.Get(kEntry.m_kBtnBuyWeapon).onClick);
+        }
+        finally
+        {
+            UnityEngine.Object.Destroy(kEntry.gameObject);
+        }
+    }
+
+    [Fact]
     public void StoneLotteryPricesFallWithTheDrawsLeftAndItsAnswerNamesTheReward()
     {
         m_kRun.Login();
