@@ -84,6 +84,30 @@ public class BattleTests
     }
 
     [Fact]
+    public void AnAnswerWithoutThePlayersSideSetsTheTroopsAtTheirFormationPlaces()
+    {
+        m_kRun.Login();
+        Battles.PrepareScene();
+        BattleData kData = new BattleData();
+        kData.id = "own-side";
+        kData.battleType = (int)EBattleType.EBT_PVE;
+        kData.battleValue = 0;
+        kData.seed = 3;
+        m_kRun.Server.Push((int)ProtocolType.SC_BATTLE_RESULT, kData);
+        Battles.WaitForBattlefield(m_kRun);
+
+        // the start's three troops, each in a column of the formation grid's middle row, stand
+        // on the battlefield 16 behind their side's front, across from the enemy at x 20
+        List<WarriorDesc> kRed = Singleton<SYSBattleSystem>.Instance().GetBattleWarrior(ESide.SIDE_Red);
+        Assert.Equal(3, kRed.Count);
+        Assert.Equal(new Vector2(-16f, -16f), new Vector2(kRed[0].fStartPosX, kRed[0].fStartPosY));
+        Assert.Equal(new Vector2(-16f, 0f), new Vector2(kRed[2].fStartPosX, kRed[2].fStartPosY));
+        Assert.Equal(20f, Singleton<SYSBattleSystem>.Instance().GetBattleWarrior(ESide.SIDE_Blue)[0].fStartPosX);
+        Battles.WaitForResult(m_kRun);
+        Battles.CloseResult(m_kRun);
+    }
+
+    [Fact]
     public void AStrongerEnemyWinsTheSameAttack()
     {
         UIBattleResult kResult = FightLevel(3001);

@@ -159,6 +159,36 @@ public class TroopTests
     }
 
     [Fact]
+    public void AFormationItemShowsItsTroopOnItsCellWithItsTacticsArrowAndItsBattlefieldPlace()
+    {
+        m_kRun.Login();
+        UIBuzhenWarriorItem kItem = PanelAssets.Open<UIBuzhenWarriorItem>(delegate(UIBuzhenWarriorItem k)
+        {
+            // the formation screen it belongs to is not made here
+            UnityEngine.Object.DestroyImmediate(k.m_kBuzhenMain.gameObject);
+        });
+        try
+        {
+            kItem.Init(0);
+            kItem.RefreshUI();
+
+            Assert.True(kItem.gameObject.activeSelf);
+            Assert.Equal("Zhao Yun", kItem.m_kName.text);
+            // the default tactic (Advance) points straight ahead
+            Assert.Equal(new Vector2(132, 96), (Vector2)kItem.m_kTexArrorw.transform.localPosition);
+            // troop 1 at (0.9, 0.5) of the grid, on its cell's centre (9.5 of 11 columns, 3.5 of 7
+            // rows): 16 behind the front and 14.5 to the side on the battlefield
+            Vector2 vPos = kItem.GetWarriorPos();
+            Assert.Equal(-16f, vPos.x, 3);
+            Assert.Equal(20f - 40f * 9.5f / 11f, vPos.y, 3);
+        }
+        finally
+        {
+            UnityEngine.Object.Destroy(kItem.gameObject);
+        }
+    }
+
+    [Fact]
     public void LineupSendsEachTroopsPlaceAndTacticAndOnlyTheDefaultTacticIsOpenAtFirst()
     {
         m_kRun.Login();
