@@ -108,6 +108,46 @@ public class BattleTests
     }
 
     [Fact]
+    public void ATroopsWarEquipmentIsLaidOnItsOwnHalfWithItsEffect()
+    {
+        m_kRun.Login();
+        Battles.PrepareScene();
+        BattleData kData = new BattleData();
+        kData.id = "with-equipment";
+        kData.battleType = (int)EBattleType.EBT_PVE;
+        kData.battleValue = 0;
+        kData.seed = 5;
+        kData.attack = new BattleSide();
+        WarriorDesc kWarrior = new WarriorDesc();
+        kWarrior.csvid = 1;
+        kWarrior.nMiliType = 2;
+        kWarrior.fForce = 90;
+        kWarrior.fIntelligence = 70;
+        kWarrior.fTroops = 800;
+        kWarrior.nSkillID = 1;
+        kWarrior.nLevel = 10;
+        kWarrior.fStartPosX = -20;
+        kData.attack.warriors.Add(kWarrior);
+        // a stone thrower (its effect row 1) placed at x 4 of the player's half
+        EquipDesc kThrower = new EquipDesc();
+        kThrower.csvid = 1;
+        kThrower.posx = 4;
+        kThrower.posy = -8;
+        kData.attack.equipments.Add(kThrower);
+        m_kRun.Server.Push((int)ProtocolType.SC_BATTLE_RESULT, kData);
+        Battles.WaitForBattlefield(m_kRun);
+
+        List<EquipInfo> kLaid = new List<EquipInfo>(Singleton<SYSBattleSystem>.Instance().GetEquips().Values);
+        Assert.Single(kLaid);
+        Assert.Equal(new Vector3(-4f, 0f, -8f), kLaid[0].position);
+        Assert.Equal("Equip_StoneThrower", kLaid[0].model);
+        Assert.Equal(4f, kLaid[0].triggerRange);
+        Assert.Equal(30, kLaid[0].lifeRound);
+        Battles.WaitForResult(m_kRun);
+        Battles.CloseResult(m_kRun);
+    }
+
+    [Fact]
     public void AStrongerEnemyWinsTheSameAttack()
     {
         UIBattleResult kResult = FightLevel(3001);

@@ -164,6 +164,13 @@ public class WeaponTests
             Assert.True(Weapons.CanCardEquipWeapon(new int[] { 3 }, 102));
             Assert.False(Weapons.CanCardEquipWeapon(new int[] { 1 }, 999));
 
+            // the blade's stats stand at the top of its kind's ranges (its tip shows them so),
+            // and its forging material is named as rewards name it
+            int nWuliMax, nZhiliMax, nBingliMax;
+            Weapons.GetBaseAttrMax(kBladeRow.nAttrLootID, out nWuliMax, out nZhiliMax, out nBingliMax);
+            Assert.Equal(new int[] { 10, 5, 3 }, new int[] { nWuliMax, nZhiliMax, nBingliMax });
+            Assert.Equal("Iron Ore", SYSInfoSystem.Instance().GetResourceName(ERewardType.RT_WeaponItem, CSVMagicWeaponFormula.Instance().GetItem(1).nMaterialType));
+
             // an unforged blade can take the first level of either line; Zhao Yun gains 12.9 from
             // the Dragon Blade, no other card does
             List<int> kFormulas = new List<int>();
