@@ -119,6 +119,42 @@ public class LevelTests
     }
 
     [Fact]
+    public void MoreRepeatsCostWhatThePlayersNextPurchaseCostsAndAreRefusedWithoutTheMoney()
+    {
+        m_kRun.Login();
+        PanelAssets.Give<UIMagicWeapon>("UI/UIWeaponIconPrefab");
+        ProtocolType eBuy = (ProtocolType)SYSEventSystem.ROLE_EVENT_ID.ROLE_EVENT_ID_BUY_REPEAT_COUNT;
+        int nBuys = m_kRun.ReceivedCount(eBuy);
+        SCDataMyAssets kPoor = new SCDataMyAssets();
+        kPoor.money = 40;
+        kPoor.nMilitaryOrder = 50;
+        kPoor.nStone = new List<int> { 0, 0, 0, 0 };
+        PlayerStart.Push(m_kRun, ProtocolType.SC_DATA_MYASSETS, kPoor);
+        UITuituRepeatBattle kPanel = PanelAssets.Open<UITuituRepeatBattle>();
+        using (GivenAssets kNotices = new GivenAssets())
+        {
+            kNotices.GiveMessageBoxes();
+            kNotices.Give<UIMessageBoxConfirm>("UI/UI_MessageBox_Confirm_Prefab");
+            m_kRun.Frames(2);
+            kPanel.ShowLevelInfo(0, 0);
+
+            // the first purchase of the day: 10 repeats for 50, more than the player's 40
+            Click(kPanel.m_btnAddBattleCount);
+            UIMessageBoxConfirm kAsk = Object.FindObjectOfType<UIMessageBoxConfirm>();
+            Assert.Equal(string.Format(ConstString.RepeatBattleAddCount, 50, 10), kAsk.m_message.text);
+            m_kRun.Frames(1);
+            Click(kAsk.m_confirmBtn);
+            Assert.True(PanelAssets.Messages().Contains(ConstString.MoneyNotEnough));
+            m_kRun.Frames(5);
+            Assert.Equal(nBuys, m_kRun.ReceivedCount(eBuy));
+            Object.Destroy(kAsk.gameObject);
+            Singleton<UIManager>.Instance().OnCloseConfirmAskUI();
+        }
+        Object.Destroy(kPanel.gameObject);
+        PlayerStart.Restore(m_kRun, ProtocolType.SC_DATA_MYASSETS);
+    }
+
+    [Fact]
     public void ALevelUpdateKeepsItsStarsAndIgnoresUnknownLevels()
     {
         m_kRun.Login();
@@ -142,41 +178,68 @@ public class LevelTests
     }
 
     [Fact]
+    public void TheCampaignMapShowsTheChaptersRewardBoxesAndTheStarsToTheNext()
+    {
+        m_kRun.Login();
+        UITuitu kMap = PanelAssets.Open<UITuitu>(delegate(UITuitu k)
+        {
+            PanelAssets.Fill(k.m_kItemLevel.AddComponent<UITuituItem>());
+            k.m_kLabelNeedStarNum.AddComponent<UILabel>();
+            k.m_kLabelPrompt.AddComponent<UILabel>();
+            PanelAssets.Child<UILabel>(k.m_kItemReward, "m_kCount");
+            PanelAssets.Child<UITexture>(k.m_kItemReward, "m_kIcon");
+        });
+        try
+        {
+            m_kRun.Frames(3);
+            // chapter 1's three boxes along the bar, the first at 10 stars
+            Assert.Equal(3, kMap.m_kProgressBar.transform.childCount);
+            Assert.Equal("10", kMap.m_kLabelNeedStarNum.GetComponent<UILabel>().text);
+            Assert.Equal("0/60", kMap.m_kLabelPrompt.GetComponent<UILabel>().text);
+            Assert.Equal("x1000", kMap.m_kProgressBar.GetComponentInChildren<UILabel>().text);
+        }
+        finally
+        {
+            Object.Destroy(kMap.gameObject);
+        }
+    }
+
+    [Fact]
     public void ChapterRewardStatusFollowsTheServerAndAClaimMarksItReceived()
     {
         m_kRun.Login();
         SYSLevelSystem kLevels = Singleton<SYSLevelSystem>.Instance();
         m_kRun.Frames(2);
-        Assert.Equal(0, kLevels.GetStatusByID(0));
-        Assert.Equal(-1, kLevels.GetStatusByID(1));
+        Assert.Equal(0, kLevels.GetStatusByID(1));
+        Assert.Equal(-1, kLevels.GetStatusByID(7));
         Assert.Equal(-1, kLevels.GetStatusByID(-1));
 
         // enough stars: the reward can be claimed
-        m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event((int)ProtocolType.SC_LEVEL_STATUS_CHANGE, 0, (int)ELevelStatus.ELS_Reached));
-        Assert.True(m_kRun.RunUntil(delegate() { return kLevels.GetStatusByID(0) == (int)ELevelStatus.ELS_Reached; }));
+        m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event((int)ProtocolType.SC_LEVEL_STATUS_CHANGE, 1, (int)ELevelStatus.ELS_Reached));
+        Assert.True(m_kRun.RunUntil(delegate() { return kLevels.GetStatusByID(1) == (int)ELevelStatus.ELS_Reached; }));
         Assert.True(kLevels.GetDirtyFlag());
-        Assert.Equal(0, kLevels.GetLatestChangedID());
+        Assert.Equal(1, kLevels.GetLatestChangedID());
         Assert.Equal((int)ELevelStatus.ELS_Reached, kLevels.GetLatestChangedStatus());
         kLevels.ResetDirtyFlag();
         Assert.Equal(-1, kLevels.GetLatestChangedID());
 
         // a change of a reward the list doesn't hold, or without its status, is dropped
-        m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event((int)ProtocolType.SC_LEVEL_STATUS_CHANGE, 1, (int)ELevelStatus.ELS_Received_Yes));
-        m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event((int)ProtocolType.SC_LEVEL_STATUS_CHANGE, 0));
+        m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event((int)ProtocolType.SC_LEVEL_STATUS_CHANGE, 7, (int)ELevelStatus.ELS_Received_Yes));
+        m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event((int)ProtocolType.SC_LEVEL_STATUS_CHANGE, 1));
         m_kRun.Frames(20);
         Assert.False(kLevels.GetDirtyFlag());
-        Assert.Equal((int)ELevelStatus.ELS_Reached, kLevels.GetStatusByID(0));
+        Assert.Equal((int)ELevelStatus.ELS_Reached, kLevels.GetStatusByID(1));
 
         // the chapter's reward box (UITuitu.OnProgressBarDearler): the claim, then its new status
         GameEvent kClaim = new GameEvent();
         kClaim.intparam = new List<int>();
-        kClaim.intparam.Add(0);
+        kClaim.intparam.Add(1);
         Game.Instance().GetNetMsgSender().Send(kClaim, ProtocolType.CS_TUITU_REWARD_REQUEST);
-        Assert.True(m_kRun.RunUntil(delegate() { return kLevels.GetStatusByID(0) == (int)ELevelStatus.ELS_Received_Yes; }));
+        Assert.True(m_kRun.RunUntil(delegate() { return kLevels.GetStatusByID(1) == (int)ELevelStatus.ELS_Received_Yes; }));
 
         kLevels.ResetDirtyFlag();
-        m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event((int)ProtocolType.SC_LEVEL_STATUS_CHANGE, 0, (int)ELevelStatus.ELS_Received_No));
-        Assert.True(m_kRun.RunUntil(delegate() { return kLevels.GetStatusByID(0) == (int)ELevelStatus.ELS_Received_No; }));
+        m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event((int)ProtocolType.SC_LEVEL_STATUS_CHANGE, 1, (int)ELevelStatus.ELS_Received_No));
+        Assert.True(m_kRun.RunUntil(delegate() { return kLevels.GetStatusByID(1) == (int)ELevelStatus.ELS_Received_No; }));
         kLevels.ResetDirtyFlag();
     }
 
