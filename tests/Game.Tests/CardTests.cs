@@ -116,7 +116,9 @@ public class CardTests
 
         Assert.Equal(1000, Cards.UpgradeNeedSoul(1, 4));
         Assert.Equal(4500, Cards.UpgradeNeedSoul(1, 9));
-        Assert.Equal(0, Cards.UpgradeNeedSoul(1, 10));
+        // the table reaches the level limit, 30
+        Assert.Equal(43500, Cards.UpgradeNeedSoul(1, 29));
+        Assert.Equal(0, Cards.UpgradeNeedSoul(1, 30));
         Assert.Equal(0, Cards.UpgradeNeedSoul(999, 1));
         Assert.Equal(2000, Cards.FiveStarUpgradeNeedSoul(1, 4));
         Assert.Equal(100, Cards.UpgradeNeedBlood(1, 4));
@@ -124,7 +126,7 @@ public class CardTests
         Assert.Equal(30, Cards.UpgradeMaxLevel());
         // 1000 souls reach level 5 and not 6; any amount stops at the table's last level
         Assert.Equal(5, SYSCardSystem.GetCardSoulMaxLevel(1000));
-        Assert.Equal(10, SYSCardSystem.GetCardSoulMaxLevel(100000));
+        Assert.Equal(30, SYSCardSystem.GetCardSoulMaxLevel(100000));
     }
 
     [Fact]

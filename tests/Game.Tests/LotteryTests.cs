@@ -171,9 +171,9 @@ public class LotteryTests
     {
         m_kRun.Login();
         // lottery 1 draws from groups 1 and 2 (cards 1, 2 and 3), lottery 2 from groups 2 and 3;
-        // at their best (level 10, advanced 3 times) Guan Yu 816, Zhao Yun 802, Huang Zhong 744
+        // at their best (level 30, advanced 3 times) Guan Yu 1056, Zhao Yun 1042, Huang Zhong 984
         Assert.Equal(new List<int> { 2, 1, 3 }, Lottery.GetLotteryCardPhotoList((int)ECardLotteryType.CLT_Normal));
-        Assert.Equal(816, SYSCardSystem.Instance().GetCSVCardMaxZhanli(2));
+        Assert.Equal(1056, SYSCardSystem.Instance().GetCSVCardMaxZhanli(2));
         Assert.Equal(new List<int> { 2, 3 }, Lottery.GetLotteryCardPhotoList((int)ECardLotteryType.CLT_RMB));
         Assert.Equal(new List<int> { 3 }, Lottery.GetLotteryCardPhotoList((int)ECardLotteryType.CLT_Normal, null, new List<int> { (int)EMiliType.MT_QiBing }));
         Assert.Equal(new List<ECardLotteryType> { ECardLotteryType.CLT_Weapon }, Lottery.GetCardLotteryTypes(ECardShopType.EST_Weapon));
