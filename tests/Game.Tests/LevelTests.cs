@@ -178,7 +178,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void TheCampaignMapShowsTheChaptersRewardBoxesAndTheStarsToTheNext()
+    public void TheCampaignMapShowsTheChaptersRewardBoxesAndTheStarsToTheNextOnBothPages()
     {
         m_kRun.Login();
         UITuitu kMap = PanelAssets.Open<UITuitu>(delegate(UITuitu k)
@@ -197,6 +197,12 @@ public class LevelTests
             Assert.Equal("10", kMap.m_kLabelNeedStarNum.GetComponent<UILabel>().text);
             Assert.Equal("0/60", kMap.m_kLabelPrompt.GetComponent<UILabel>().text);
             Assert.Equal("x1000", kMap.m_kProgressBar.GetComponentInChildren<UILabel>().text);
+
+            // the elite page (the main screen's elite button): its first level and its own boxes
+            kMap.SetType(1);
+            m_kRun.Frames(3);
+            Assert.Equal("Chapter 1", kMap.m_kChapterID.text);
+            Assert.Equal("x2000", kMap.m_kProgressBar.GetComponentInChildren<UILabel>().text);
         }
         finally
         {
