@@ -84,6 +84,70 @@ public class BattleTests
     }
 
     [Fact]
+    public void AnAnswerWithoutThePlayersSideSetsTheTroopsAtTheirFormationPlaces()
+    {
+        m_kRun.Login();
+        Battles.PrepareScene();
+        BattleData kData = new BattleData();
+        kData.id = "own-side";
+        kData.battleType = (int)EBattleType.EBT_PVE;
+        kData.battleValue = 0;
+        kData.seed = 3;
+        m_kRun.Server.Push((int)ProtocolType.SC_BATTLE_RESULT, kData);
+        Battles.WaitForBattlefield(m_kRun);
+
+        // the start's three troops, each in a column of the formation grid's middle row, stand
+        // on the battlefield 16 behind their side's front, across from the enemy at x 20
+        List<WarriorDesc> kRed = Singleton<SYSBattleSystem>.Instance().GetBattleWarrior(ESide.SIDE_Red);
+        Assert.Equal(3, kRed.Count);
+        Assert.Equal(new Vector2(-16f, -16f), new Vector2(kRed[0].fStartPosX, kRed[0].fStartPosY));
+        Assert.Equal(new Vector2(-16f, 0f), new Vector2(kRed[2].fStartPosX, kRed[2].fStartPosY));
+        Assert.Equal(20f, Singleton<SYSBattleSystem>.Instance().GetBattleWarrior(ESide.SIDE_Blue)[0].fStartPosX);
+        Battles.WaitForResult(m_kRun);
+        Battles.CloseResult(m_kRun);
+    }
+
+    [Fact]
+    public void ATroopsWarEquipmentIsLaidOnItsOwnHalfWithItsEffect()
+    {
+        m_kRun.Login();
+        Battles.PrepareScene();
+        BattleData kData = new BattleData();
+        kData.id = "with-equipment";
+        kData.battleType = (int)EBattleType.EBT_PVE;
+        kData.battleValue = 0;
+        kData.seed = 5;
+        kData.attack = new BattleSide();
+        WarriorDesc kWarrior = new WarriorDesc();
+        kWarrior.csvid = 1;
+        kWarrior.nMiliType = 2;
+        kWarrior.fForce = 90;
+        kWarrior.fIntelligence = 70;
+        kWarrior.fTroops = 800;
+        kWarrior.nSkillID = 1;
+        kWarrior.nLevel = 10;
+        kWarrior.fStartPosX = -20;
+        kData.attack.warriors.Add(kWarrior);
+        // a stone thrower (its effect row 1) placed at x 4 of the player's half
+        EquipDesc kThrower = new EquipDesc();
+        kThrower.csvid = 1;
+        kThrower.posx = 4;
+        kThrower.posy = -8;
+        kData.attack.equipments.Add(kThrower);
+        m_kRun.Server.Push((int)ProtocolType.SC_BATTLE_RESULT, kData);
+        Battles.WaitForBattlefield(m_kRun);
+
+        List<EquipInfo> kLaid = new List<EquipInfo>(Singleton<SYSBattleSystem>.Instance().GetEquips().Values);
+        Assert.Single(kLaid);
+        Assert.Equal(new Vector3(-4f, 0f, -8f), kLaid[0].position);
+        Assert.Equal("Equip_StoneThrower", kLaid[0].model);
+        Assert.Equal(4f, kLaid[0].triggerRange);
+        Assert.Equal(30, kLaid[0].lifeRound);
+        Battles.WaitForResult(m_kRun);
+        Battles.CloseResult(m_kRun);
+    }
+
+    [Fact]
     public void AStrongerEnemyWinsTheSameAttack()
     {
         UIBattleResult kResult = FightLevel(3001);

@@ -116,7 +116,9 @@ public class CardTests
 
         Assert.Equal(1000, Cards.UpgradeNeedSoul(1, 4));
         Assert.Equal(4500, Cards.UpgradeNeedSoul(1, 9));
-        Assert.Equal(0, Cards.UpgradeNeedSoul(1, 10));
+        // the table reaches the level limit, 30
+        Assert.Equal(43500, Cards.UpgradeNeedSoul(1, 29));
+        Assert.Equal(0, Cards.UpgradeNeedSoul(1, 30));
         Assert.Equal(0, Cards.UpgradeNeedSoul(999, 1));
         Assert.Equal(2000, Cards.FiveStarUpgradeNeedSoul(1, 4));
         Assert.Equal(100, Cards.UpgradeNeedBlood(1, 4));
@@ -124,7 +126,7 @@ public class CardTests
         Assert.Equal(30, Cards.UpgradeMaxLevel());
         // 1000 souls reach level 5 and not 6; any amount stops at the table's last level
         Assert.Equal(5, SYSCardSystem.GetCardSoulMaxLevel(1000));
-        Assert.Equal(10, SYSCardSystem.GetCardSoulMaxLevel(100000));
+        Assert.Equal(30, SYSCardSystem.GetCardSoulMaxLevel(100000));
     }
 
     [Fact]
@@ -250,6 +252,28 @@ public class CardTests
         finally
         {
             PlayerStart.Restore(m_kRun, ProtocolType.SC_MYCARDS);
+        }
+    }
+
+    [Fact]
+    public void TheAdvancePageShowsTheCardNowAndAfterItsNextAdvanceWithBothSkills()
+    {
+        m_kRun.Login();
+        using (GivenAssets kAssets = new GivenAssets())
+        {
+            // the sacrifice slots' portraits
+            kAssets.Give<UIPortraitByGuid>("UI/UIPortrait_Prefab", delegate(UIPortraitByGuid k) { PanelAssets.Fill(k.gameObject.AddComponent<UIPortrait>()); });
+            UICardAdvance kPage = PanelAssets.Open<UICardAdvance>();
+            m_kRun.Frames(2);
+
+            kPage.SetCardData(1);
+
+            Assert.True(kPage.gameObject.activeSelf);
+            Assert.Equal("Strike", kPage.m_kCurSkill.text);
+            Assert.Equal("[fedc6f]Fine Zhao Yun", kPage.m_kNextName.text);
+            Assert.Equal(ConstString.BuduiUI_SkillColon + "[fedc6f]Strike II[-]", kPage.m_kNextSkill.text);
+            Assert.Equal("300", kPage.m_kNeedCardSoul.text);
+            UnityEngine.Object.Destroy(kPage.gameObject);
         }
     }
 

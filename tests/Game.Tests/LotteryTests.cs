@@ -171,12 +171,35 @@ public class LotteryTests
     {
         m_kRun.Login();
         // lottery 1 draws from groups 1 and 2 (cards 1, 2 and 3), lottery 2 from groups 2 and 3;
-        // at their best (level 10, advanced 3 times) Guan Yu 816, Zhao Yun 802, Huang Zhong 744
+        // at their best (level 30, advanced 3 times) Guan Yu 1056, Zhao Yun 1042, Huang Zhong 984
         Assert.Equal(new List<int> { 2, 1, 3 }, Lottery.GetLotteryCardPhotoList((int)ECardLotteryType.CLT_Normal));
-        Assert.Equal(816, SYSCardSystem.Instance().GetCSVCardMaxZhanli(2));
+        Assert.Equal(1056, SYSCardSystem.Instance().GetCSVCardMaxZhanli(2));
         Assert.Equal(new List<int> { 2, 3 }, Lottery.GetLotteryCardPhotoList((int)ECardLotteryType.CLT_RMB));
         Assert.Equal(new List<int> { 3 }, Lottery.GetLotteryCardPhotoList((int)ECardLotteryType.CLT_Normal, null, new List<int> { (int)EMiliType.MT_QiBing }));
         Assert.Equal(new List<ECardLotteryType> { ECardLotteryType.CLT_Weapon }, Lottery.GetCardLotteryTypes(ECardShopType.EST_Weapon));
+    }
+
+    [Fact]
+    public void ACardShopWeaponEntryShowsOnlyItsBuyButtonAndHooksIt()
+    {
+        m_kRun.Login();
+        // an entry as the shop makes it from its hidden template
+        UICardShopListItem kEntry = PanelAssets.Open<UICardShopListItem>(delegate(UICardShopListItem k) { k.gameObject.AddComponent<UnityEngine.BoxCollider>(); });
+        kEntry.gameObject.SetActive(false);
+        try
+        {
+            kEntry.SetInitData(ECardLotteryType.CLT_Weapon, ECardLotteryCountType.CLCT_Once);
+            m_kRun.Frames(2);
+
+            Assert.True(kEntry.gameObject.activeSelf);
+            Assert.True(kEntry.m_kBtnBuyWeapon.activeSelf);
+            Assert.False(kEntry.m_kBtnBuyOne.activeSelf);
+            Assert.NotNull(UIEventListener.Get(kEntry.m_kBtnBuyWeapon).onClick);
+        }
+        finally
+        {
+            UnityEngine.Object.Destroy(kEntry.gameObject);
+        }
     }
 
     [Fact]
