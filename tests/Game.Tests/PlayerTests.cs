@@ -335,6 +335,14 @@ public class PlayerTests : IDisposable
             }
         }
         Assert.Equal("x" + StringHelper.NumberShorthand(10000), strMoney);
+        Assert.Contains(ERewardType.RT_Junling, kBase);
+        Assert.Contains(ERewardType.RT_TechPower, kBase);
+
+        // the shop coins' tab: the secret market's coins among them
+        UIEventListener.Get(kResources.m_kBtnTabs[1]).onClick(kResources.m_kBtnTabs[1]);
+        List<ERewardType> kCoins = Listed(kResources.m_kUIDragPanel1);
+        Assert.Contains(ERewardType.RT_GoldCoin, kCoins);
+        Assert.Contains(ERewardType.RT_SilverCoin, kCoins);
 
         // the weapon materials' tab: the player has none
         UIEventListener.Get(kResources.m_kBtnTabs[3]).onClick(kResources.m_kBtnTabs[3]);
@@ -342,5 +350,64 @@ public class PlayerTests : IDisposable
         Assert.Equal(string.Format(ConstString.UI_PlayerResource_Tip01, ConstString.UI_DispatchRewardTitle), kResources.m_kLabEmptyTip.text);
 
         Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_PLAYER_RESOURCE);
+    }
+
+    /// <summary>
+    /// The main screen (the town scene's, made here with its parts) and the character screen it
+    /// opens show what the start's player has open: mail, friends and chat by the server's limit
+    /// flags, renaming and the resource screen by the limit table alone; the guild stays closed.
+    /// The main screen welcomes the player in the system channel.
+    /// </summary>
+    [Fact]
+    public void TheMainAndCharacterScreensShowWhatIsOpenAndChatWelcomesThePlayer()
+    {
+        m_kRun.Login();
+        m_kAssets.Give<UIPortraitById>("UI/UIPortrait_Prefab");
+        m_kAssets.GiveTicker();
+        UIMain kMain = PanelAssets.Open<UIMain>(delegate(UIMain kScreen)
+        {
+            // the buttons that carry a prompt mark, placed by their collider
+            foreach (GameObject kButton in new GameObject[] { kScreen.m_kBtnFriend, kScreen.m_kBtnDispatch, kScreen.m_kBtnLottery, kScreen.m_kBtnTroop, kScreen.m_kBtnManor, kScreen.m_kBtnMail,
+                kScreen.m_kBtnToolbarExpand, kScreen.m_kNormalGiftPackage, kScreen.m_kBtnReturn, kScreen.m_kBtnCard, kScreen.m_kBtnChat, kScreen.m_kActivityBtn })
+            {
+                kButton.AddComponent<BoxCollider>();
+            }
+        });
+        m_kRun.Frames(3);
+        UICharacterInfo kInfo = PanelAssets.Open<UICharacterInfo>(delegate(UICharacterInfo kScreen)
+        {
+            for (int i = 0; i < 9; i++)
+            {
+                kScreen.m_kLabContentList.Add(PanelAssets.Child<UILabel>(kScreen.gameObject, "Content" + i));
+            }
+            for (int i = 0; i < 5; i++)
+            {
+                kScreen.m_kListWarriorName.Add(PanelAssets.Child<UILabel>(kScreen.gameObject, "Warrior" + i));
+            }
+        });
+        try
+        {
+            Assert.True(kMain.m_kBtnMail.activeSelf);
+            Assert.True(kMain.m_kBtnFriend.activeSelf);
+            Assert.True(kMain.m_kBtnChat.activeSelf || kMain.m_kPanelChat.gameObject.activeSelf);
+            Assert.False(kMain.m_kBtnGuild.activeSelf);
+
+            kInfo.SetData();
+            Assert.True(kInfo.m_kBtnChangeName.activeSelf);
+            Assert.True(kInfo.m_kBtnResInfo.activeSelf);
+
+            ChatRecords kSystem = Singleton<SYSChat>.Instance().GetChatRecords().Find(delegate(ChatRecords kRecord) { return kRecord.channelType == (int)EChatMsgType.Chat_System; });
+            Assert.Contains(kSystem.msgList, delegate(ChatMessage kChat) { return kChat.m_extraInfo.strContent.EndsWith(" Welcome to the city, my lord."); });
+        }
+        finally
+        {
+            Object.Destroy(kInfo.gameObject);
+            Object.Destroy(kMain.gameObject);
+            // the rating prompt the main screen opens once the player's power passes a mark
+            if (Singleton<UIManager>.Instance().IsUIOpened(FULLSCREENUI.UI_Evaluate))
+            {
+                Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_Evaluate);
+            }
+        }
     }
 }
