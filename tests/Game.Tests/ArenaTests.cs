@@ -153,6 +153,14 @@ public class ArenaTests
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event((int)EGameEvent.GEVENT_ARENLEVELUP, 3));
         Assert.True(m_kRun.RunUntil(delegate() { return kArena.m_iShowLevelUp == 3; }));
         Assert.True(kArena.m_bShowOutLineFX);
+        // Silver II from Silver I, and the top grade from the one below it
+        kArena.m_bShowOutLineFX = false;
+        m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event((int)EGameEvent.GEVENT_ARENLEVELUP, 4));
+        Assert.True(m_kRun.RunUntil(delegate() { return kArena.m_iShowLevelUp == 4; }));
+        Assert.False(kArena.m_bShowOutLineFX);
+        m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event((int)EGameEvent.GEVENT_ARENLEVELUP, 8));
+        Assert.True(m_kRun.RunUntil(delegate() { return kArena.m_iShowLevelUp == 8; }));
+        Assert.True(kArena.m_bShowOutLineFX);
         // the first level, and one the table lacks, show nothing
         kArena.m_iShowLevelUp = 0;
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event((int)EGameEvent.GEVENT_ARENLEVELUP, 1));
