@@ -356,7 +356,7 @@ public class PlayerTests : IDisposable
     /// The main screen (the town scene's, made here with its parts) and the character screen it
     /// opens show what the start's player has open: mail, friends and chat by the server's limit
     /// flags, renaming and the resource screen by the limit table alone; the guild stays closed.
-    /// The main screen welcomes the player in the system channel.
+    /// The main screen points to the start's story task and welcomes the player in chat.
     /// </summary>
     [Fact]
     public void TheMainAndCharacterScreensShowWhatIsOpenAndChatWelcomesThePlayer()
@@ -391,6 +391,9 @@ public class PlayerTests : IDisposable
             Assert.True(kMain.m_kBtnFriend.activeSelf);
             Assert.True(kMain.m_kBtnChat.activeSelf || kMain.m_kPanelChat.gameObject.activeSelf);
             Assert.False(kMain.m_kBtnGuild.activeSelf);
+            // the story's task 1 leads to its NPC
+            Assert.True(kMain.m_kBtnTask.activeSelf);
+            Assert.EndsWith("Emperor Xian", kMain.m_kGoLabel.text);
 
             kInfo.SetData();
             Assert.True(kInfo.m_kBtnChangeName.activeSelf);

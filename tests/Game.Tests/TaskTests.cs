@@ -5,8 +5,8 @@ using Xunit;
 /// <summary>
 /// Story tasks (SYSTaskSystem): the server's task data names the last task finished; an automatic
 /// task ("[[$]]") is finished at once, a save anchor is saved on the server, any other task only
-/// advances locally. Story rows 100-103 of CSVStory are this test's (their trigger never fires in
-/// the city).
+/// advances locally. The story of CSVStory from the start's task 1 (its dialogs never open here:
+/// the city's NPCs are scene objects, and the battle's need a battle).
 /// </summary>
 [Collection("Game")]
 public class TaskTests
@@ -52,16 +52,26 @@ public class TaskTests
     }
 
     [Fact]
-    public void AnAutomaticSaveAnchorIsSavedAndTheServersAnswerMovesToTheNextTask()
+    public void TheStoryGoesOnFromTheStartsTaskAndAnAutomaticSaveAnchorIsSavedToo()
     {
         m_kRun.Login();
         try
         {
-            PushFinished(99);
+            // none finished at the start: task 1, the emperor's audience
+            Assert.Equal(1, Tasks.GetCurrentTaskIndex());
+            CSVNPC.Item kNPC;
+            Tasks.GetNextNpcByTask(out kNPC);
+            Assert.Equal("Emperor Xian", kNPC.strName);
 
-            Assert.True(m_kRun.RunUntil(delegate() { return Tasks.GetCurrentTaskIndex() == 101; }), "the saved task did not come back from the server");
-            Assert.Contains(100, SavedTasks());
+            // its dialog ends: saved; the server's answer leads to task 2, automatic and saved too
+            Tasks.TaskFinished(1);
+            Assert.True(m_kRun.RunUntil(delegate() { return Tasks.GetCurrentTaskIndex() == 3; }), "the saved tasks did not come back from the server");
+            Assert.Contains(1, SavedTasks());
+            Assert.Contains(2, SavedTasks());
             Assert.False(Tasks.GetWaitingState());
+            // task 3 leads to the city gate, the campaign's first level
+            Tasks.GetNextNpcByTask(out kNPC);
+            Assert.Equal((int)ENPCProperty.NT_Level, kNPC.iType);
         }
         finally
         {
@@ -75,22 +85,22 @@ public class TaskTests
         m_kRun.Login();
         try
         {
-            // 102 is automatic but no save anchor: finished locally, never sent.
-            PushFinished(101);
-            Assert.True(m_kRun.RunUntil(delegate() { return Tasks.GetCurrentTaskIndex() == 103; }));
-            Assert.DoesNotContain(102, SavedTasks());
+            // 4 is automatic but no save anchor: finished locally, never sent.
+            PushFinished(3);
+            Assert.True(m_kRun.RunUntil(delegate() { return Tasks.GetCurrentTaskIndex() == 5; }));
+            Assert.DoesNotContain(4, SavedTasks());
 
             // task data behind the local index (an older save) leaves the index where it is
-            PushFinished(50);
+            PushFinished(2);
             m_kRun.Frames(10);
-            Assert.Equal(103, Tasks.GetCurrentTaskIndex());
+            Assert.Equal(5, Tasks.GetCurrentTaskIndex());
 
-            // the dialog of save anchor 103 ends twice before the answer: one save only
+            // the dialog of save anchor 5 ends twice before the answer: one save only
             int nSaved = SavedTasks().Count;
-            Tasks.TaskFinished(103);
-            Tasks.TaskFinished(103);
+            Tasks.TaskFinished(5);
+            Tasks.TaskFinished(5);
             Assert.True(Tasks.GetWaitingState());
-            Assert.True(m_kRun.RunUntil(delegate() { return Tasks.GetCurrentTaskIndex() == 104; }));
+            Assert.True(m_kRun.RunUntil(delegate() { return Tasks.GetCurrentTaskIndex() == 6; }));
             m_kRun.Frames(5);
             Assert.Equal(nSaved + 1, SavedTasks().Count);
         }
