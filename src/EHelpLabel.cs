@@ -3,5 +3,5 @@
 /// </summary>
 public enum EHelpLabel
 {
-    EHL_Smiriti = 2,
+    EHL_Smiriti = (int)UIHelp.HelpItem.HI_CardSmriti,
 }

@@ -3,5 +3,5 @@
 /// </summary>
 public enum EHelpUIId
 {
-    HUI_CardJueXingChange = 3,
+    HUI_CardJueXingChange = (int)UIHelp.HelpItem.HI_JueXingSmriti,
 }

@@ -3,5 +3,5 @@
 /// </summary>
 public enum EMHelpInfo
 {
-    EMHI_ResPlunder = 4,
+    EMHI_ResPlunder = (int)UIHelp.HelpItem.HI_Fengdi,
 }

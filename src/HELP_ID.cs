@@ -3,5 +3,5 @@
 /// </summary>
 public enum HELP_ID
 {
-    ARENA_HELP = 1,
+    ARENA_HELP = (int)UIHelp.HelpItem.HI_Arena,
 }

@@ -3,5 +3,5 @@
 /// </summary>
 public enum eSYSShow
 {
-    SHOW = 5,
+    SHOW = (int)UIHelp.HelpItem.HI_SkillConfig,
 }

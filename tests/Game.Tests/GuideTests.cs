@@ -363,6 +363,9 @@ public class GuideTests
             // A topic the table lacks leaves the texts as they were.
             kHelpUI.ReceiveHelpItem(UIHelp.HelpItem.HI_Count);
             Assert.Equal("Drawing cards", kHelpUI.m_kLabelTitle.text);
+            // the arena screen's help button asks for the arena's topic
+            kHelpUI.ReceiveHelpItem((UIHelp.HelpItem)HELP_ID.ARENA_HELP);
+            Assert.Equal("The arena", kHelpUI.m_kLabelTitle.text);
 
             // Closing plays the panel's animation back first.
             Click(kHelpUI.m_kButtonExit);
