@@ -357,6 +357,10 @@ public class ChatTests : IDisposable
             }));
             Assert.Equal("[73ff72][World][-][f3c600]Cao:[-]to the strip", kNewest.m_kLabContent.text);
             Assert.Equal(Singleton<SYSChat>.Instance().GetMainChatMsg().Count, System.Array.FindAll(kPanel.m_kMainChatContentList.ToArray(), delegate(UIMainChatContentItem kItem) { return kItem.gameObject.activeSelf; }).Length);
+
+            // a face's key in the text is shown as the face
+            m_kRun.Server.Push((int)ProtocolType.CHAT_MSG, Said(EChatMsgType.Chat_World, 20030, "Cao", "a face #02"));
+            Assert.True(m_kRun.RunUntil(delegate() { return kPanel.m_kMainChatContentList.Exists(delegate(UIMainChatContentItem kItem) { return kItem.gameObject.activeSelf && kItem.m_kTexFaceIcon.gameObject.activeSelf; }); }));
         }
         finally
         {
