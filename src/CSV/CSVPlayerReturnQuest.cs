@@ -6,7 +6,7 @@ public class CSVPlayerReturnQuest : CSVTable<CSVPlayerReturnQuest, CSVPlayerRetu
 	public class Item
 	{
 		public int nNeedCount;
-		public int nTitle;
+		public string nTitle;
 		public string nIcon;
 		public string nReward1;
 		public string nReward2;

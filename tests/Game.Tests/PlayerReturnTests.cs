@@ -174,4 +174,60 @@ public class PlayerReturnTests
         Assert.True(m_kRun.RunUntil(() => Object.FindObjectOfType<UIMessageBoxConfirm>() == null));
         return strText;
     }
+
+    /// <summary>
+    /// The return screen (as its prefab makes it) by the return type's row: the daily task with its
+    /// title and progress; on the caller's tab the top-ups toward the type's step and its login
+    /// rewards, those of the days logged in sent.
+    /// </summary>
+    [Fact]
+    public void TheReturnScreenShowsTheTasksAndTheCallersRewardsOfItsType()
+    {
+        m_kRun.Login();
+        PlayerReturnMsg kState = ReturnState();
+        kState.callerPlayerID = 20002;
+        kState.callerName = "Caller";
+        kState.callerShowCard = 1;
+        kState.costMoney = 250;
+        PushState(kState);
+        GivenAssets kAssets = new GivenAssets();
+        kAssets.Give<UIPortraitById>("UI/UIPortrait_Prefab");
+        kAssets.Give<UIResIcon>("UI/UIResIcon_Prefab");
+        UIPlayerReturn kScreen = PanelAssets.Open<UIPlayerReturn>(delegate(UIPlayerReturn kPanel)
+        {
+            kPanel.m_kCheckBtnCloneItem.AddComponent<BoxCollider>();
+            PanelAssets.Child<UILabel>(kPanel.m_kCheckBtnCloneItem, "Tex_Banner");
+            PanelAssets.Child<UILabel>(kPanel.m_kCheckBtnCloneItem, "Tex_Banner1");
+            kPanel.m_kCloneParent.AddComponent<UIGrid>();
+            UIPlayerReturnItem kItem = PanelAssets.Child<UIPlayerReturnItem>(kPanel.gameObject, "Item");
+            PanelAssets.Fill(kItem);
+            PanelAssets.Child<UILabel>(kItem.m_kRewardButton, "Label");
+            kPanel.m_kCloneItem = kItem.gameObject;
+            foreach (GameObject kBox in kPanel.m_kCostRewardBox)
+            {
+                PanelAssets.Fill(kBox.AddComponent<UIPlayerReturnLoginRewardItem>());
+                PanelAssets.Child<UILabel>(kBox.GetComponent<UIPlayerReturnLoginRewardItem>().m_kRewarded, "Label");
+            }
+        });
+        try
+        {
+            m_kRun.Frames(2);
+            UIPlayerReturnItem kTask = kScreen.m_kCloneParent.GetComponentInChildren<UIPlayerReturnItem>();
+            Assert.StartsWith("Log in today", kTask.m_kQuestDes.text);
+            Assert.EndsWith(" (1/1)", kTask.m_kQuestDes.text);
+
+            GameObject kCallerTab = kScreen.m_kCheckBtnParent.transform.GetChild(2).gameObject;
+            UIEventListener.Get(kCallerTab).onClick(kCallerTab);
+            Assert.Equal(0.5f, kScreen.m_kCostSliderBar.sliderValue, 3);
+            UIPlayerReturnLoginRewardItem[] kDays = System.Array.ConvertAll(kScreen.m_kCostRewardBox, delegate(GameObject kBox) { return kBox.GetComponent<UIPlayerReturnLoginRewardItem>(); });
+            Assert.True(kDays[1].m_kRewarded.activeSelf);
+            Assert.False(kDays[2].m_kRewarded.activeSelf);
+            Assert.False(kDays[3].m_kArrow.activeSelf);
+        }
+        finally
+        {
+            Object.Destroy(kScreen.gameObject);
+            kAssets.Dispose();
+        }
+    }
 }
