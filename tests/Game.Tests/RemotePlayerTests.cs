@@ -84,17 +84,20 @@ public class RemotePlayerTests : IDisposable
     }
 
     /// <summary>
-    /// What the town scene brings: the avatars' model (with its idle and run clips) and the name
-    /// bars over them.
+    /// What the town scene brings: the avatars' models (with their idle and run clips) and the
+    /// name bars over them.
     /// </summary>
     void GiveCityAssets()
     {
-        GameObject kAvatar = m_kAssets.Prefab("Char/City_Avatar1");
-        if (kAvatar.GetComponent<Animation>() == null)
+        foreach (CSVCharList.Item kChar in CSVCharList.Instance().m_kItems.Values)
         {
-            Animation kAnimation = kAvatar.AddComponent<Animation>();
-            kAnimation.AddClip(new AnimationClip(), "idle0");
-            kAnimation.AddClip(new AnimationClip(), "run");
+            GameObject kAvatar = m_kAssets.Prefab(kChar.strAvatarPrefab);
+            if (kAvatar.GetComponent<Animation>() == null)
+            {
+                Animation kAnimation = kAvatar.AddComponent<Animation>();
+                kAnimation.AddClip(new AnimationClip(), "idle0");
+                kAnimation.AddClip(new AnimationClip(), "run");
+            }
         }
         m_kAssets.Give<UIPlayerNameBarMgr>("UI/UI_PlayerNameBar_Prefab", delegate(UIPlayerNameBarMgr kBars)
         {
