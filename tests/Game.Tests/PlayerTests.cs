@@ -400,7 +400,7 @@ public class PlayerTests : IDisposable
             Assert.True(kInfo.m_kBtnResInfo.activeSelf);
 
             ChatRecords kSystem = Singleton<SYSChat>.Instance().GetChatRecords().Find(delegate(ChatRecords kRecord) { return kRecord.channelType == (int)EChatMsgType.Chat_System; });
-            Assert.Contains(kSystem.msgList, delegate(ChatMessage kChat) { return kChat.m_extraInfo.strContent.EndsWith(" Welcome to the city, my lord."); });
+            Assert.Contains(kSystem.msgList, delegate(ChatMessage kChat) { return kChat.m_extraInfo.strContent.EndsWith(" Welcome to the city."); });
         }
         finally
         {
