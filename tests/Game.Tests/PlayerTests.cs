@@ -352,11 +352,18 @@ public class PlayerTests : IDisposable
         Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_PLAYER_RESOURCE);
     }
 
+    void PushTasksFinished(int nFinished)
+    {
+        SCDataMyTasks kTasks = new SCDataMyTasks();
+        kTasks.finishedtaskid = nFinished;
+        m_kRun.Server.Push((int)ProtocolType.SC_DATA_MYTASKS, kTasks);
+    }
+
     /// <summary>
     /// The main screen (the town scene's, made here with its parts) and the character screen it
     /// opens show what the start's player has open: mail, friends and chat by the server's limit
     /// flags, renaming and the resource screen by the limit table alone; the guild stays closed.
-    /// The main screen points to the start's story task and welcomes the player in chat.
+    /// The main screen points to the start's story task, and welcomes the player in chat.
     /// </summary>
     [Fact]
     public void TheMainAndCharacterScreensShowWhatIsOpenAndChatWelcomesThePlayer()
@@ -391,9 +398,14 @@ public class PlayerTests : IDisposable
             Assert.True(kMain.m_kBtnFriend.activeSelf);
             Assert.True(kMain.m_kBtnChat.activeSelf || kMain.m_kPanelChat.gameObject.activeSelf);
             Assert.False(kMain.m_kBtnGuild.activeSelf);
-            // the story's task 1 leads to its NPC
+            // the story's task 1 leads to its NPC; the shop and the other players wait for the
+            // story's end (the start's settings name its last task)
             Assert.True(kMain.m_kBtnTask.activeSelf);
             Assert.EndsWith("Emperor Xian", kMain.m_kGoLabel.text);
+            Assert.False(kMain.m_kBtnShop.activeSelf || kMain.m_kBtnRemotePlayers.activeSelf);
+            PushTasksFinished(6);
+            Assert.True(m_kRun.RunUntil(delegate() { return kMain.m_kBtnShop.activeSelf && kMain.m_kBtnRemotePlayers.activeSelf; }));
+            Assert.False(kMain.m_kBtnTask.activeSelf);
 
             kInfo.SetData();
             Assert.True(kInfo.m_kBtnChangeName.activeSelf);
@@ -404,6 +416,10 @@ public class PlayerTests : IDisposable
         }
         finally
         {
+            // back to the start's task
+            Singleton<SYSTaskSystem>.Instance().OnPlayerEnter();
+            PushTasksFinished(0);
+            Assert.True(m_kRun.RunUntil(delegate() { return Singleton<SYSTaskSystem>.Instance().GetCurrentTaskIndex() == 1; }));
             Object.Destroy(kInfo.gameObject);
             Object.Destroy(kMain.gameObject);
             // the rating prompt the main screen opens once the player's power passes a mark
