@@ -363,7 +363,8 @@ public class PlayerTests : IDisposable
     /// The main screen (the town scene's, made here with its parts) and the character screen it
     /// opens show what the start's player has open: mail, friends and chat by the server's limit
     /// flags, renaming and the resource screen by the limit table alone; the guild stays closed.
-    /// The main screen points to the start's story task, and welcomes the player in chat.
+    /// The main screen points to the start's story task, shows the shop and the other players once
+    /// the story is over, and welcomes the player in chat.
     /// </summary>
     [Fact]
     public void TheMainAndCharacterScreensShowWhatIsOpenAndChatWelcomesThePlayer()
