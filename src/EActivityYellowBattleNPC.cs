@@ -10,5 +10,5 @@ public enum EActivityYellowBattleNPC
     YBNPC_Zhangmancheng = 1,
     YBNPC_Shentuqi = 2,
     YBNPC_Guyishan = 3,
-    YBNPC_Max = 5,
+    YBNPC_Max = 4,
 }

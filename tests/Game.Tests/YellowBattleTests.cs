@@ -181,6 +181,39 @@ public class YellowBattleTests
     }
 
     [Fact]
+    public void ScreenShowsItsThreeHelpersAndGoesOnOnceAllBossesAreOpen()
+    {
+        m_kRun.Login();
+        Open();
+        UIYellowBattle kScreen = null;
+        try
+        {
+            Singleton<SYSActivitySystem>.Instance().JoinActivity(ActivityId);
+            kScreen = PanelAssets.Open<UIYellowBattle>(delegate(UIYellowBattle k)
+            {
+                k.m_kSpriteNPC = PanelAssets.Children<UITexture>(k, 3);
+                k.m_arrRankFiller = PanelAssets.Children<CP_LabelFiller>(k, 10);
+            });
+
+            // Below Zhao Yun's 200 all four bosses are open; the screen still tells the fatigue
+            // gained at its next refresh.
+            PushData(ProtocolType.SC_YELLOWBATTLE_ACTIVITYINFO, State(10, 100));
+            Answer((int)EActivityYellowBattleMsgType.YBMT_Fatigue, 15);
+            PushData(ProtocolType.SC_YELLOWBATTLE_PLAYERINFO, Player(40, 0));
+            Assert.True(m_kRun.RunUntil(() => kScreen.m_kPanelMessageBox.activeSelf));
+            Assert.All(kScreen.m_kSpriteNPC, s => Assert.True(s.gameObject.activeSelf));
+        }
+        finally
+        {
+            if (kScreen != null)
+            {
+                UnityEngine.Object.DestroyImmediate(kScreen.gameObject);
+            }
+            Close();
+        }
+    }
+
+    [Fact]
     public void BossesOpenAsTheRebelsPowerFallsAndNoticesNeedTheirText()
     {
         m_kRun.Login();
