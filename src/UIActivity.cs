@@ -215,7 +215,7 @@ public class UIActivity : MonoBehaviour
 			}
 		}
 
-		// Type 7 is the login reward and type 9 the accumulated top-up and spending activity;
+		// Type 7 is the friend invite and type 9 the accumulated top-up and spending activity;
 		// every other type uses panel 3.
 		int nType = kItemData.nType;
 		// UI界面中没有选择任何东西情况下的按钮状态

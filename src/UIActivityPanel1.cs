@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// Activity panel with one reward row per step (login rewards, stepped and independent
+/// Activity panel with one reward row per step (friend invites, stepped and independent
 /// accumulation): the activity's picture, title and time, and a UIActivityPanelItem1 row for each
 /// reward step; it rebuilds when the accumulation data changes.
 /// </summary>
@@ -79,6 +79,10 @@ public class UIActivityPanel1 : MonoBehaviour
         if (kAccumulation != null)
         {
             kList = kAccumulation.GetAccumulationActivityDataList(m_nActivityId);
+        }
+        else if (kItem.nType == (int)EActivityType.EAT_FriendInvite)
+        {
+            kList = Singleton<SYSActivitySystem>.Instance().GetInviteActivityDataList();
         }
 
         if (m_kItem == null || m_kGrid == null)

@@ -9,7 +9,8 @@ using Xunit;
 /// game event 15) join and claim. Activities 1901-1909 of CSVActivity are this test's: 1901 top-up
 /// steps (100/300/600), 1902 spend once per 100, 1903 log in, repeatable per 100, 1904 gold card,
 /// 1905 rich card, 1906 monthly card (good 1901), 1907 recharge back (tiers 11|12|13), 1908 first
-/// recharge, 1909 extra reward for players of power 1000 and above.
+/// recharge, 1909 extra reward for players of power 1000 and above, 1910 friend invite (one tier
+/// of CSVInviteConfig: three friends of power level 1).
 /// </summary>
 [Collection("Game")]
 public class ActivityTests : IDisposable
@@ -193,6 +194,49 @@ public class ActivityTests : IDisposable
         finally
         {
             CloseAll();
+        }
+    }
+
+    void PushInvites(params int[] arrCounts)
+    {
+        InviteAesst kInvites = new InviteAesst();
+        kInvites.iInviteState = new List<int>(arrCounts);
+        int nFlag = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_InviteInfo);
+        m_kRun.Server.Push((int)ProtocolType.SC_INVITE_ASSET_INFO, kInvites);
+        Assert.True(m_kRun.RunUntil(delegate() { return PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_InviteInfo) != nFlag; }));
+    }
+
+    [Fact]
+    public void TheFriendInviteListsItsTiersOnTheActivityScreen()
+    {
+        m_kRun.Login();
+        UIActivity kScreen = null;
+        using (GivenAssets kAssets = new GivenAssets())
+        {
+            try
+            {
+                kAssets.Give<UIResIcon>("UI/UIResIcon_Prefab");
+                PushInvites(2);
+                PushActivities(Info(1910, EActivityType.EAT_FriendInvite, Tomorrow()));
+                kScreen = PanelAssets.Open<UIActivity>(delegate(UIActivity k)
+                {
+                    k.m_kItemBanner.gameObject.AddComponent<UnityEngine.BoxCollider>();
+                    k.m_kPanelType1.m_kItem.m_kBtnReward.AddComponent<UnityEngine.BoxCollider>();
+                });
+                m_kRun.Frames(2);
+
+                // the screen opens on the invite, which shows its one tier as a row
+                Assert.Single(kScreen.m_kPanelType1.m_kGrid.GetComponentsInChildren<UIActivityPanelItem1>());
+            }
+            finally
+            {
+                if (kScreen != null)
+                {
+                    UnityEngine.Object.DestroyImmediate(kScreen.gameObject);
+                }
+                PushInvites();
+                CloseAll();
+            }
         }
     }
 
