@@ -70,7 +70,7 @@ public class UICardJueXingUpgrade : MonoBehaviour
         }
         if (m_kSelected.Count == 0)
         {
-            SYSInfoSystem.Instance().AddUIMessageNotice(ConstString.CardSoulNotEnough);
+            SYSInfoSystem.Instance().AddUIMessageNotice(ConstString.OfferingCardIsInSufficient);
             return;
         }
         Singleton<SYSJueXing>.Instance().OnReqUpgradeCard(m_nGuid, m_kSelected);
