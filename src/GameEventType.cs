@@ -12,7 +12,7 @@ public class GameEventType{
 	public const int DonateFriendValue_Req = (int)ProtocolType.CS_FRIEND_ADD_JUNLIN;
 	public const int GetFriendInfo_Req = (int)ProtocolType.CS_FRIEND_REQ_INFO;
 	public const int PlayerSkill_Req = (int)ProtocolType.CS_FRIEND_REQ_SKILL;
-	public const int InviteFriend_Req = (int)ProtocolType.CS_INVITE_FRIEND;
+	public const int InviteFriend_Req = (int)ProtocolType.CS_FRIEND_REQ_PLAYERID;
 	public const int CS_G_REMOTE_PLAYER_DETAILED_INFO = (int)ProtocolType.CS_REQ_REMOTEPLAYER_DETAILEDINFO;
 	public const int RFETCH_ARENA_RANK = (int)ProtocolType.CS_ARENA_GET_TOTAL_RANK;
 	public const int CharUIChangeNewName = (int)ProtocolType.CS_CHANGENAME_REQUEST;

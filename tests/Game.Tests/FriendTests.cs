@@ -293,6 +293,39 @@ public class FriendTests : IDisposable
     }
 
     [Fact]
+    public void ConfirmingTheOfferAfterABattleWithAStrangersGeneralAsksToBefriendHimById()
+    {
+        m_kRun.Login();
+        m_kAssets.Give<UIMessageBoxConfirm>("UI/UI_MessageBox_Confirm_Prefab");
+        m_kAssets.GiveMessageBoxes();
+        FriendReqList kStrangers = new FriendReqList();
+        kStrangers.kFriendReqList.Add(Friend(20002, "Sun", 2));
+        int nDirty = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_StrangerSkill);
+        m_kRun.Server.Push((int)ProtocolType.SC_STRANGER_SKILL, kStrangers);
+        Assert.True(m_kRun.RunUntil(delegate() { return PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_StrangerSkill) != nDirty; }));
+
+        // the formation screen's pick of his general for the battle, then back on the main screen
+        Singleton<SYSFriendSystem>.Instance().SetLastBattleFriendID(20002);
+        Singleton<UIManager>.Instance().ShowUI(FULLSCREENUI.UI_MAIN);
+        try
+        {
+            UIMessageBoxConfirm kAsk = null;
+            Assert.True(m_kRun.RunUntil(delegate() { return (kAsk = UnityEngine.Object.FindObjectOfType<UIMessageBoxConfirm>()) != null; }));
+            int nSent = m_kRun.ReceivedCount(ProtocolType.CS_FRIEND_REQ_PLAYERID);
+            m_kRun.Frames(1);
+            UIEventListener.Get(kAsk.m_confirmBtn).onClick(kAsk.m_confirmBtn);
+
+            Assert.True(m_kRun.RunUntil(delegate() { return m_kRun.ReceivedCount(ProtocolType.CS_FRIEND_REQ_PLAYERID) > nSent; }));
+            Assert.Equal(new int[] { 20002 }, m_kRun.Received<GameEvent>(ProtocolType.CS_FRIEND_REQ_PLAYERID)[nSent].intparam.ToArray());
+            Assert.Contains(ConstString.SendFriendReq, PanelAssets.Messages());
+        }
+        finally
+        {
+            Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_MAIN);
+        }
+    }
+
+    [Fact]
     public void TheInviteScreenShowsTheInviteDoneOnceTheServerSaysSo()
     {
         m_kRun.Login();
