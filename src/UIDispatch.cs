@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using sanguoprotocol;
 using UnityEngine;
 
 /// <summary>
@@ -6,8 +7,9 @@ using UnityEngine;
 /// the events they finished, action points and renown. The auto button sends the strongest free
 /// generals, the map buttons send the free generals strong enough for that map, the reward button
 /// collects the finished events, the quick button finishes the events that allow it, the close
-/// button closes the screen. The screen stays shown under other screens (UIManager leaves it
-/// when it hides the screen underneath).
+/// button closes the screen. The generals out walk on the map, each a copy of the map's general;
+/// one held at an event stands at an event place of the map his power sends him to. The screen
+/// stays shown under other screens (UIManager leaves it when it hides the screen underneath).
 /// </summary>
 public class UIDispatch : MonoBehaviour
 {
@@ -21,8 +23,12 @@ public class UIDispatch : MonoBehaviour
     public GameObject m_kBtnReward;
     public GameObject m_kBtnQuick;
     public GameObject m_kBtnClose;
+    public GameObject m_kMap;
+    public DispatchNPCAI m_kGeneral;             // the map's general (inactive), copied for each general out
 
     private float m_fTick = 1f;
+    private int m_nCardDirty = -1;
+    private List<DispatchNPCAI> m_kGenerals = new List<DispatchNPCAI>();
 
     void Start()
     {
@@ -72,6 +78,51 @@ public class UIDispatch : MonoBehaviour
         if (m_kBtnQuick != null)
         {
             m_kBtnQuick.SetActive(kSys.HasAutoEvent());
+        }
+        if (m_nCardDirty != PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_AccreditCard))
+        {
+            m_nCardDirty = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_AccreditCard);
+            ShowGenerals();
+        }
+    }
+
+    private void ShowGenerals()
+    {
+        foreach (DispatchNPCAI kOld in m_kGenerals)
+        {
+            Destroy(kOld.gameObject);
+        }
+        m_kGenerals.Clear();
+        SysDispatch kSys = Singleton<SysDispatch>.Instance();
+        if (m_kMap == null || m_kGeneral == null || kSys.GetAccreditCardInfo() == null)
+        {
+            return;
+        }
+        for (int i = 0; i < kSys.GetAccreditCardInfo().AccreditCards.Count; ++i)
+        {
+            AccreditCardNode kNode = kSys.GetAccreditCardInfo().AccreditCards[i];
+            Card kCard = Singleton<SYSCardSystem>.Instance().FindOneCard((int)kNode.card_guid);
+            if (kCard == null)
+            {
+                continue;
+            }
+            DispatchNPCAI kGeneral = NGUITools.AddChild(m_kMap, m_kGeneral.gameObject).GetComponent<DispatchNPCAI>();
+            kGeneral.SetData((int)kNode.card_guid, kCard.GetCsvId(), (int)kNode.event_id);
+            List<Vector3> kPlaces = kSys.GetEventPosList(kSys.GetMaxMapIdByGuid((int)kNode.card_guid));
+            if (kNode.event_id != 0 && kPlaces != null && kPlaces.Count > 0)
+            {
+                kGeneral.SetFrozen(kPlaces[i % kPlaces.Count]);
+            }
+            m_kGenerals.Add(kGeneral);
+        }
+    }
+
+    // a general tapped to talk hides what the others say
+    void HideAllDialog()
+    {
+        foreach (DispatchNPCAI kGeneral in m_kGenerals)
+        {
+            kGeneral.HideMyDialog();
         }
     }
 

@@ -23,7 +23,14 @@ public class DispatchTests : IDisposable
     {
         m_kRun = kRun;
         PanelAssets.GiveWaitOverlay();
-        PanelAssets.Give<UIDispatch>(DispatchScreen);
+        PanelAssets.Give<UIDispatch>(DispatchScreen, delegate(UIDispatch kScreen)
+        {
+            // the map's general as the prefab has it: five models by kind, a name, a speech
+            // bubble, an event flag and a sleep mark; his model is made when he is set
+            kScreen.m_kGeneral.m_kNpc = null;
+            PanelAssets.Fill(kScreen.m_kGeneral.m_kDialog.AddComponent<NPCDialog>());
+            kScreen.m_kGeneral.gameObject.SetActive(false);
+        });
         PanelAssets.Give<UIEvent>(EventScreen);
     }
 
@@ -91,24 +98,32 @@ public class DispatchTests : IDisposable
         return kLabel.text;
     }
 
-    [Fact]
-    public void TheScreenAsksForTheGeneralsOutAndAutoDispatchSendsTheStrongestToTheHardestMapTheyMay()
+    /// <summary>
+    /// The dispatch screen opened from the city, once it shows the server's answers (30 action
+    /// points, two events finished).
+    /// </summary>
+    UIDispatch OpenScreen()
     {
         LoginWithGenerals();
         // the city's camera (the scene is an engine asset), which a full screen turns off
-        GameObject kCamera = new GameObject("Main Camera");
-        kCamera.AddComponent<Camera>();
-        kCamera.tag = "MainCamera";
-        m_kCamera = kCamera;
+        m_kCamera = new GameObject("Main Camera");
+        m_kCamera.AddComponent<Camera>();
+        m_kCamera.tag = "MainCamera";
         Singleton<UIManager>.Instance().ShowUI(FULLSCREENUI.UI_Dispatch);
         UIDispatch kScreen = null;
         Assert.True(m_kRun.RunUntil(delegate()
         {
             kScreen = UnityEngine.Object.FindObjectOfType<UIDispatch>();
-            return kScreen != null && Text(kScreen.m_kLabActionPoint) == "30";
+            return kScreen != null && Text(kScreen.m_kLabActionPoint) == "30" && Text(kScreen.m_kLabEventCount) == "2";
         }), "the dispatch screen did not show the server's answers");
+        return kScreen;
+    }
+
+    [Fact]
+    public void TheScreenAsksForTheGeneralsOutAndAutoDispatchSendsTheStrongestToTheHardestMapTheyMay()
+    {
+        UIDispatch kScreen = OpenScreen();
         Assert.Equal("0/20", Text(kScreen.m_kLabCardCount));
-        Assert.Equal("2", Text(kScreen.m_kLabEventCount));
         Assert.False(kScreen.m_kBtnQuick.activeSelf);
 
         int nSent = m_kRun.ReceivedCount(ProtocolType.CS_REQ_ACCREDIT_CARD);
@@ -125,11 +140,11 @@ public class DispatchTests : IDisposable
         Assert.True(ServerEvents.TakeNotice("The envoys set out."));
         Assert.True(m_kRun.RunUntil(delegate() { return kScreen.m_kBtnQuick.activeSelf; }));
 
-        Assert.False(kCamera.GetComponent<Camera>().enabled);
+        Assert.False(m_kCamera.GetComponent<Camera>().enabled);
         Press(kScreen.m_kBtnClose);
         m_kRun.Frames(2);
         Assert.False(Singleton<UIManager>.Instance().IsUIOpened(FULLSCREENUI.UI_Dispatch));
-        Assert.True(kCamera.GetComponent<Camera>().enabled);
+        Assert.True(m_kCamera.GetComponent<Camera>().enabled);
     }
 
     [Fact]
@@ -207,68 +222,48 @@ public class DispatchTests : IDisposable
         Assert.True(m_kRun.RunUntil(delegate() { return Dispatch.GetDispatchEventRecord() != null; }));
     }
 
-    /// <summary>
-    /// A dispatched general walking on the dispatch map (DispatchNPCAI, as the map's prefab has it:
-    /// five models by kind, a name, a speech bubble, an event flag and a sleep mark).
-    /// </summary>
-    DispatchNPCAI MakeGeneralOnMap(GameObject kMap)
-    {
-        GameObject kObj = new GameObject("General");
-        kObj.transform.parent = kMap.transform;
-        DispatchNPCAI kGeneral = kObj.AddComponent<DispatchNPCAI>();
-        kGeneral.m_kLabName = new GameObject("Name").AddComponent<UILabel>();
-        kGeneral.m_kEventFlag = new GameObject("EventFlag");
-        kGeneral.m_kSleep = new GameObject("Sleep");
-        GameObject kDialog = new GameObject("Dialog");
-        NPCDialog kBubble = kDialog.AddComponent<NPCDialog>();
-        kBubble.m_kLabDialog = new GameObject("Text").AddComponent<UILabel>();
-        kBubble.m_kBg = new GameObject("Bg").AddComponent<UISprite>();
-        kGeneral.m_kDialog = kDialog;
-        for (int i = 0; i < kGeneral.m_kCardType.Length; i++)
-        {
-            GameObject kModel = new GameObject("Model" + i);
-            kModel.AddComponent<Animation>();
-            kModel.transform.parent = kMap.transform;
-            kModel.SetActive(false);
-            kGeneral.m_kCardType[i] = kModel;
-        }
-        return kGeneral;
-    }
-
     [Fact]
-    public void AGeneralOnTheMapTalksWhenTappedAndOnceHeldAtHisEventOpensTheEventScreen()
+    public void TheGeneralsOutWalkAndTalkOnTheMapAndOneHeldAtHisEventOpensIt()
     {
-        LoginWithGenerals();
-        GameObject kMap = new GameObject("DispatchMap");
-        try
+        UIDispatch kScreen = OpenScreen();
+        Press(kScreen.m_kBtnAuto);
+        Dictionary<string, DispatchNPCAI> kOnMap = new Dictionary<string, DispatchNPCAI>();
+        Assert.True(m_kRun.RunUntil(delegate()
         {
-            DispatchNPCAI kGeneral = MakeGeneralOnMap(kMap);
-            kGeneral.SetData(2, 2, 2401);
-            Assert.Equal("Guan Yu", kGeneral.m_kLabName.text);
-            Assert.NotNull(kGeneral.m_kNpc);
-            Vector3 kAt = kGeneral.transform.localPosition;
-            Assert.InRange(kAt.x, -450f, 450f);
-            Assert.InRange(kAt.y, -260f, 180f);
-            Assert.Equal(-50f, kAt.z);
+            kOnMap.Clear();
+            foreach (DispatchNPCAI kOne in kScreen.m_kMap.GetComponentsInChildren<DispatchNPCAI>())
+            {
+                kOnMap[kOne.m_kLabName.text] = kOne;
+            }
+            return kOnMap.Count == 3;
+        }), "the generals out are not on the map");
 
-            // walking about, he says one of his kind's lines (Guan Yu is of the first kind)
-            kGeneral.gameObject.SendMessage("OnClick");
-            Assert.True(kGeneral.m_kDialog.activeSelf);
-            Assert.Equal("A wise ruler sends them.", kGeneral.m_kDialog.GetComponent<NPCDialog>().m_kLabDialog.text);
+        // Huang Zhong, with no event, walks about the map
+        Vector3 kAt = kOnMap["Huang Zhong"].transform.localPosition;
+        Assert.NotNull(kOnMap["Huang Zhong"].m_kNpc);
+        Assert.InRange(kAt.x, -450f, 450f);
+        Assert.InRange(kAt.y, -260f, 180f);
+        Assert.Equal(-50f, kAt.z);
 
-            // held at the event's place, he turns to the event and faces the player
-            kGeneral.SetFrozen(new Vector3(100f, 50f, 0f));
-            Assert.Equal(new Vector3(117f, 33f, -50f), kGeneral.transform.localPosition);
-            Assert.True(m_kRun.RunUntil(delegate() { return kGeneral.m_kNpc.transform.localRotation.w == 0f; }), "the general did not turn to his event");
-            kGeneral.gameObject.SendMessage("OnClick");
-            UIEvent kScreen = UnityEngine.Object.FindObjectOfType<UIEvent>();
-            Assert.NotNull(kScreen);
-            Assert.Equal(2, kScreen.GetDispatchGuid());
-            Assert.Equal("Bandits on the road", kScreen.GetEventName());
-        }
-        finally
+        // tapped, a general says one of his kind's lines, in place of what another said
+        kOnMap["Zhao Yun"].gameObject.SendMessage("OnClick");
+        Assert.Equal("A wise ruler sends them.", kOnMap["Zhao Yun"].m_kDialog.GetComponent<NPCDialog>().m_kLabDialog.text);
+        kOnMap["Huang Zhong"].gameObject.SendMessage("OnClick");
+        Assert.Equal("The road ahead is long.", kOnMap["Huang Zhong"].m_kDialog.GetComponent<NPCDialog>().m_kLabDialog.text);
+        Assert.False(kOnMap["Zhao Yun"].m_kDialog.activeSelf);
+
+        // Guan Yu, on event 2401, is held by the event place of his map (3), turned to the event;
+        // a tap there (a second one if he was talking) opens it
+        DispatchNPCAI kGuanYu = kOnMap["Guan Yu"];
+        Assert.Equal(new Vector3(117f, 33f, -50f), kGuanYu.transform.localPosition);
+        Assert.True(m_kRun.RunUntil(delegate() { return kGuanYu.m_kNpc.transform.localRotation.w == 0f; }), "the general did not turn to his event");
+        Assert.True(m_kRun.RunUntil(delegate()
         {
-            UnityEngine.Object.Destroy(kMap);
-        }
+            kGuanYu.gameObject.SendMessage("OnClick");
+            return UnityEngine.Object.FindObjectOfType<UIEvent>() != null;
+        }), "the general's event did not open");
+        UIEvent kEvent = UnityEngine.Object.FindObjectOfType<UIEvent>();
+        Assert.Equal(2, kEvent.GetDispatchGuid());
+        Assert.Equal("Bandits on the road", kEvent.GetEventName());
     }
 }
