@@ -119,6 +119,50 @@ public class LevelTests
     }
 
     [Fact]
+    public void TheMapsLevelInfoRefusesARepeatBelowTheStarsItNeedsWithItsNotice()
+    {
+        m_kRun.Login();
+        // the level info as its prefab holds it: no parent panel, the five stars of its condition
+        PanelAssets.Give<UILevelInfo>("UI/UI_LevelInfo_Prefab", delegate(UILevelInfo kInfo)
+        {
+            kInfo.m_kParant = null;
+            for (int i = 0; i < 5; i++)
+            {
+                kInfo.m_kListStar.Add(PanelAssets.Child<UISprite>(kInfo.m_kObjStar, "star" + i));
+            }
+        });
+        int nRequests = m_kRun.ReceivedCount(ProtocolType.CS_REQ_REPEAT_BATTLE);
+        GivenAssets kNotices = new GivenAssets();
+        kNotices.GiveMessageBoxes();
+        UITuitu kMap = PanelAssets.Open<UITuitu>(delegate(UITuitu k)
+        {
+            PanelAssets.Fill(k.m_kItemLevel.AddComponent<UITuituItem>());
+            k.m_kLabelNeedStarNum.AddComponent<UILabel>();
+            k.m_kLabelPrompt.AddComponent<UILabel>();
+        });
+        try
+        {
+            // the first level, won with four of the five stars a repeat needs, picked on the map
+            PushLevel(0, 1, 4, 0);
+            m_kRun.Frames(2);
+            MessageHelper.Broadcast<int>(MessageName.MN_UITuituItemSelected, 0);
+            UILevelInfo kInfo = (UILevelInfo)Object.FindObjectOfType(typeof(UILevelInfo));
+            m_kRun.Frames(2);
+            Click(kInfo.m_kBtnRepeat);
+            Assert.Contains(string.Format(ConstString.UI_LevelInfo_Notice03, 5), PanelAssets.Messages());
+            m_kRun.Frames(5);
+            Assert.Equal(nRequests, m_kRun.ReceivedCount(ProtocolType.CS_REQ_REPEAT_BATTLE));
+            Object.Destroy(kInfo.gameObject);
+        }
+        finally
+        {
+            kNotices.Dispose();
+            Object.Destroy(kMap.gameObject);
+            PushLevel(0, 1, 0, 0);
+        }
+    }
+
+    [Fact]
     public void MoreRepeatsCostWhatThePlayersNextPurchaseCostsAndAreRefusedWithoutTheMoney()
     {
         m_kRun.Login();
