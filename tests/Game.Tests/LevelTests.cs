@@ -152,10 +152,14 @@ public class LevelTests
             Assert.Contains(string.Format(ConstString.UI_LevelInfo_Notice03, 5), PanelAssets.Messages());
             m_kRun.Frames(5);
             Assert.Equal(nRequests, m_kRun.ReceivedCount(ProtocolType.CS_REQ_REPEAT_BATTLE));
-            Object.Destroy(kInfo.gameObject);
         }
         finally
         {
+            UILevelInfo kInfo = (UILevelInfo)Object.FindObjectOfType(typeof(UILevelInfo));
+            if (kInfo != null)
+            {
+                Click(kInfo.m_kBtnClose);
+            }
             kNotices.Dispose();
             Object.Destroy(kMap.gameObject);
             PushLevel(0, 1, 0, 0);

@@ -58,7 +58,7 @@ public class StartTests
         SortedSet<string> kMissing = new SortedSet<string>();
         foreach (string strFile in Directory.GetFiles(Path.Combine(EngineHost.ResourcesPath, "..", "src"), "*.cs", SearchOption.AllDirectories))
         {
-            foreach (Match kMatch in Regex.Matches(File.ReadAllText(strFile), "Lan\\(\"([^\"]+)\"\\)"))
+            foreach (Match kMatch in Regex.Matches(File.ReadAllText(strFile), "\\bLan\\s*\\(\\s*\"([^\"]+)\"\\s*\\)"))
             {
                 if (!kRows.Contains(kMatch.Groups[1].Value))
                 {
