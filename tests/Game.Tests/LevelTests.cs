@@ -139,6 +139,8 @@ public class LevelTests
             PanelAssets.Fill(k.m_kItemLevel.AddComponent<UITuituItem>());
             k.m_kLabelNeedStarNum.AddComponent<UILabel>();
             k.m_kLabelPrompt.AddComponent<UILabel>();
+            PanelAssets.Child<UILabel>(k.m_kItemReward, "m_kCount");
+            PanelAssets.Child<UITexture>(k.m_kItemReward, "m_kIcon");
         });
         try
         {
