@@ -37,6 +37,21 @@ public class LevelTests
         Assert.True(m_kRun.RunUntil(delegate() { return PlayerData.Instance().m_iRepeatBattleCount == nLeft; }));
     }
 
+    /// <summary>
+    /// The campaign map as its prefab holds it: its level item, star labels and reward box.
+    /// </summary>
+    static UITuitu OpenMap()
+    {
+        return PanelAssets.Open<UITuitu>(delegate(UITuitu k)
+        {
+            PanelAssets.Fill(k.m_kItemLevel.AddComponent<UITuituItem>());
+            k.m_kLabelNeedStarNum.AddComponent<UILabel>();
+            k.m_kLabelPrompt.AddComponent<UILabel>();
+            PanelAssets.Child<UILabel>(k.m_kItemReward, "m_kCount");
+            PanelAssets.Child<UITexture>(k.m_kItemReward, "m_kIcon");
+        });
+    }
+
     static void Click(GameObject kButton)
     {
         UIEventListener.Get(kButton).onClick(kButton);
@@ -134,14 +149,7 @@ public class LevelTests
         int nRequests = m_kRun.ReceivedCount(ProtocolType.CS_REQ_REPEAT_BATTLE);
         GivenAssets kNotices = new GivenAssets();
         kNotices.GiveMessageBoxes();
-        UITuitu kMap = PanelAssets.Open<UITuitu>(delegate(UITuitu k)
-        {
-            PanelAssets.Fill(k.m_kItemLevel.AddComponent<UITuituItem>());
-            k.m_kLabelNeedStarNum.AddComponent<UILabel>();
-            k.m_kLabelPrompt.AddComponent<UILabel>();
-            PanelAssets.Child<UILabel>(k.m_kItemReward, "m_kCount");
-            PanelAssets.Child<UITexture>(k.m_kItemReward, "m_kIcon");
-        });
+        UITuitu kMap = OpenMap();
         try
         {
             // the first level, won with four of the five stars a repeat needs, picked on the map
@@ -231,14 +239,7 @@ public class LevelTests
     public void TheCampaignMapShowsTheChaptersRewardBoxesAndTheStarsToTheNextOnBothPages()
     {
         m_kRun.Login();
-        UITuitu kMap = PanelAssets.Open<UITuitu>(delegate(UITuitu k)
-        {
-            PanelAssets.Fill(k.m_kItemLevel.AddComponent<UITuituItem>());
-            k.m_kLabelNeedStarNum.AddComponent<UILabel>();
-            k.m_kLabelPrompt.AddComponent<UILabel>();
-            PanelAssets.Child<UILabel>(k.m_kItemReward, "m_kCount");
-            PanelAssets.Child<UITexture>(k.m_kItemReward, "m_kIcon");
-        });
+        UITuitu kMap = OpenMap();
         try
         {
             m_kRun.Frames(3);
