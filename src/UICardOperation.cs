@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// Card training screen: the cards it was opened with (the chosen one first) can be paged through,
 /// and the chosen card is shown on its upgrade, gem or advance page (the tab buttons switch
-/// pages); the close button closes the screen.
+/// pages); the training and awakening buttons open those screens for the chosen card; the close
+/// button closes the screen.
 /// </summary>
 public class UICardOperation : MonoBehaviour
 {
@@ -14,6 +15,8 @@ public class UICardOperation : MonoBehaviour
     public GameObject m_kBtnUpgrade;
     public GameObject m_kBtnStone;
     public GameObject m_kBtnAdvance;
+    public GameObject m_kBtnWarrior;
+    public GameObject m_kBtnJueXing;
     public GameObject m_kBtnPrev;
     public GameObject m_kBtnNext;
     public GameObject m_kBtnClose;
@@ -28,6 +31,8 @@ public class UICardOperation : MonoBehaviour
         if (m_kBtnUpgrade != null) UIEventListener.Get(m_kBtnUpgrade).onClick += OnTab;
         if (m_kBtnStone != null) UIEventListener.Get(m_kBtnStone).onClick += OnTab;
         if (m_kBtnAdvance != null) UIEventListener.Get(m_kBtnAdvance).onClick += OnTab;
+        if (m_kBtnWarrior != null) UIEventListener.Get(m_kBtnWarrior).onClick += OnWarrior;
+        if (m_kBtnJueXing != null) UIEventListener.Get(m_kBtnJueXing).onClick += OnJueXing;
         if (m_kBtnPrev != null) UIEventListener.Get(m_kBtnPrev).onClick += OnPrev;
         if (m_kBtnNext != null) UIEventListener.Get(m_kBtnNext).onClick += OnNext;
         if (m_kBtnClose != null) UIEventListener.Get(m_kBtnClose).onClick += OnClose;
@@ -79,6 +84,16 @@ public class UICardOperation : MonoBehaviour
         else if (kGo == m_kBtnStone) m_nPage = 1;
         else if (kGo == m_kBtnAdvance) m_nPage = 2;
         RefreshUI();
+    }
+
+    private void OnWarrior(GameObject kGo)
+    {
+        Singleton<UIManager>.Instance().ShowCardTraining().SetData(GetCurGuid());
+    }
+
+    private void OnJueXing(GameObject kGo)
+    {
+        Singleton<UIManager>.Instance().ShowCardJueXing().SetData(GetCurGuid());
     }
 
     private void OnPrev(GameObject kGo)
