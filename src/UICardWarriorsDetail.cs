@@ -99,12 +99,14 @@ public class UICardWarriorsDetail : MonoBehaviour
 
 
 
+        // The card's training slot of the type shown (1 or 2), as OnConfirm works it out.
+        int nIndex = Singleton<SysTrainingWarrior>.Instance().GetWarriorTypeList(Singleton<SYSCardSystem>.Instance().FindOneCard(m_kOperationPanel.GetGuid()).GetCsvId()).IndexOf(kItem.nType) + 1;
         for (int i=0;i<m_kItemList.Count;i++)
         {
             if (i < kCSVList.Count)
             {
                 int nGuid = m_kOperationPanel.GetGuid();
-                m_kItemList[i].SetData(kCSVList[i], nGuid,i+1);
+                m_kItemList[i].SetData(kCSVList[i], nGuid,nIndex);
 
                 // Each row sits below the one before it, moved down by that row's own height, so
                 // row heights have to be measured in SetData before this line runs.
