@@ -88,7 +88,7 @@ public class UIBookSelect : MonoBehaviour
             UILabel kName = kGo.GetComponentInChildren<UILabel>();
             if (kName != null)
             {
-                kName.text = kBook.strName;
+                kName.text = ConstString.Lan(kBook.strName);
             }
             UIEventListener.Get(kGo).onClick += OnBookClick;
             m_kItems.Add(kGo);
