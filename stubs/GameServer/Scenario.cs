@@ -16,7 +16,8 @@
 // "SCDataTroops.OneTroop") and its field values, lists and nested messages as JSON arrays and
 // objects. Texts may hold ${host}, ${port} (the game port), ${webport}, ${web} (the web root
 // address) and ${now} (the stand-in's clock, seconds since 1970, as the server time goes out); a
-// field value that is only "${req.NAME}" takes the received message's field NAME.
+// field value that is only "${req.NAME}" takes the received message's field NAME, and one that is
+// only "${req.NAME.N}" the element N (from 0) of its list field NAME.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -238,8 +239,12 @@ public class Scenario
         }
         if (strText.StartsWith("${req.") && strText.EndsWith("}"))
         {
-            string strField = strText.Substring(6, strText.Length - 7);
-            JsonNode kField = kRequest != null ? kRequest[strField] : null;
+            string[] arrField = strText.Substring(6, strText.Length - 7).Split('.');
+            JsonNode kField = kRequest != null ? kRequest[arrField[0]] : null;
+            if (kField != null && arrField.Length > 1)
+            {
+                kField = kField[int.Parse(arrField[1])];
+            }
             return kField != null ? kField.DeepClone() : null;
         }
         return JsonValue.Create(Fill(strText));

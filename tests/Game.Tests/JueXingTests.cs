@@ -3,9 +3,9 @@ using sanguoprotocol;
 using Xunit;
 
 /// <summary>
-/// Job 7, card awakening and its talents: activating, feeding cards for experience, the level the
-/// card's stones allow, choosing and clearing talents, and the bonuses awakening adds, through
-/// SYSJueXing and SYSCardSystem.
+/// Job 7, card awakening and its talents: the awakening screen opened from the card operation
+/// screen, activating, feeding cards for experience, the level the card's stones allow, choosing
+/// and clearing talents, and the bonuses awakening adds, through SYSJueXing and SYSCardSystem.
 /// </summary>
 [Collection("Game")]
 public class JueXingTests
@@ -74,6 +74,44 @@ public class JueXingTests
         {
             MessageHelper.RemoveListener(MessageName.MN_JueXing_Upgrade, kOnUpdate);
             PlayerStart.Restore(m_kRun, ProtocolType.SC_MYCARDS);
+        }
+    }
+
+    [Fact]
+    public void TheCardOperationScreensAwakeningButtonOpensTheUnlockPageWhoseButtonActivatesIt()
+    {
+        m_kRun.Login();
+        UICardJueXing kScreen = null;
+        using (GivenAssets kAssets = new GivenAssets())
+        {
+            try
+            {
+                kAssets.Give<UICardJueXing>("UI/UI_Card_JueXing_Prefab");
+                UICardOperation kOperation = TrainingTests.OpenCardOperation(m_kRun, kAssets);
+                UIEventListener.Get(kOperation.m_kBtnJueXing).onClick(kOperation.m_kBtnJueXing);
+                m_kRun.Frames(2);
+                kScreen = UnityEngine.Object.FindObjectOfType<UICardJueXing>();
+                Assert.True(kScreen.m_kPanelUnlock.gameObject.activeSelf);
+                Assert.Equal("Zhao Yun", kScreen.m_kPanelUnlock.m_kLabName.text);
+
+                int nSent = m_kRun.ReceivedCount(ProtocolType.CS_CARD_JUEXING_ACTIVE);
+                UIEventListener.Get(kScreen.m_kPanelUnlock.m_kBtnUnlock).onClick(kScreen.m_kPanelUnlock.m_kBtnUnlock);
+                Assert.True(m_kRun.RunUntil(() => kScreen.m_kPanelUpgrade.gameObject.activeSelf));
+                List<GameEvent> kSent = m_kRun.Received<GameEvent>(ProtocolType.CS_CARD_JUEXING_ACTIVE);
+                Assert.Equal(nSent + 1, kSent.Count);
+                Assert.Equal(new List<int> { 1 }, kSent[nSent].intparam);
+                Assert.False(kScreen.m_kPanelUnlock.gameObject.activeSelf);
+                Assert.Equal("1", kScreen.m_kPanelUpgrade.m_kLabLevel.text);
+            }
+            finally
+            {
+                if (kScreen != null)
+                {
+                    UnityEngine.Object.Destroy(kScreen.gameObject);
+                }
+                TrainingTests.CloseCardOperation();
+                PlayerStart.Restore(m_kRun, ProtocolType.SC_MYCARDS);
+            }
         }
     }
 

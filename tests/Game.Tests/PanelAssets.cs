@@ -167,7 +167,8 @@ public static class PanelAssets
                 if (kFieldType.IsArray)
                 {
                     Array kArray = kField.GetValue(kComponent) as Array;
-                    Type kElement = kFieldType.GetElementType();
+                    // the array's own element type: a UISprite[] may hold UIFilledSprites
+                    Type kElement = kArray != null ? kArray.GetType().GetElementType() : kFieldType.GetElementType();
                     if (kArray == null)
                     {
                         // a serialized array is never null: an empty one, as the engine gives
