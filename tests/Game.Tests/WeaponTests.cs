@@ -211,6 +211,36 @@ public class WeaponTests
     }
 
     [Fact]
+    public void TheWeaponTipDescribesTheWeaponOrItsRecastForm()
+    {
+        m_kRun.Login();
+        SCDataMagicWeapons kWeapons = new SCDataMagicWeapons();
+        kWeapons.weapons.Add(Weapon(102, 2, 0, new int[] { 4, 4, 4 }, new int[] { 0, 0, 0 }, new int[] { 0, 0, 0 }, 0));
+        kWeapons.weapons.Add(Weapon(104, 1, 1, new int[] { 10, 5, 3 }, new int[] { 0, 0, 0 }, new int[] { 0, 0, 0 }, 0));
+        m_kRun.Server.Push((int)ProtocolType.SC_MWEAPON_SYNC_WEAPON, kWeapons);
+        GivenAssets kAssets = new GivenAssets();
+        try
+        {
+            Assert.True(m_kRun.RunUntil(() => Weapons.GetMagicWeapon(104) != null));
+            kAssets.Give<UIMagicWeapon>("UI/UIWeaponIconPrefab");
+            kAssets.Give<UIWeaponSelectDetail>("UI/UI_Weapon_Tip_Prefab", delegate(UIWeaponSelectDetail k) { k.m_kUltraAttrItemList.AddRange(PanelAssets.Children<UIWeaponUltarArrItem>(k, 3)); });
+            UITuituWeaponTip kTip = PanelAssets.Open<UITuituWeaponTip>();
+            kTip.SetData(Weapons.GetMagicWeapon(102));
+            UIWeaponSelectDetail kDetail = kTip.GetComponentInChildren<UIWeaponSelectDetail>();
+            Assert.Equal("A plain sword any general can wield.", kDetail.m_kLabDetail.text);
+            // a blade recast as the Dragon Blade tells of its recast form
+            kTip.SetData(Weapons.GetMagicWeapon(104));
+            Assert.Equal("The blade reforged for Zhao Yun.", kDetail.m_kLabDetail.text);
+            UnityEngine.Object.Destroy(kTip.gameObject);
+        }
+        finally
+        {
+            kAssets.Dispose();
+            RestoreStart();
+        }
+    }
+
+    [Fact]
     public void UpgradeForgeEnhanceDecomposeAndLockTakeTheServersAnswers()
     {
         m_kRun.Login();
