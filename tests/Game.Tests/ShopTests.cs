@@ -203,6 +203,7 @@ public class ShopTests : IDisposable
     {
         m_kRun.Login();
         List<int> kShown = new List<int>();
+        List<string> kPrices = new List<string>();
         using (GivenAssets kAssets = new GivenAssets())
         {
             kAssets.Give<UIResIcon>("UI/UIResIcon_Prefab");
@@ -213,10 +214,12 @@ public class ShopTests : IDisposable
             foreach (UIStoreItem kItem in kStore.m_kGrid.GetComponentsInChildren<UIStoreItem>())
             {
                 kShown.Add(kItem.m_nIndex);
+                kPrices.Add(kItem.m_kLabPrice.text);
             }
             UnityEngine.Object.Destroy(kStore.gameObject);
         }
         Assert.Equal(new List<int> { 2101, 2102, 2104 }, kShown);
+        Assert.Equal(new List<string> { "6", "30", "0" }, kPrices);
     }
 
     [Fact]
