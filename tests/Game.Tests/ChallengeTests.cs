@@ -84,7 +84,7 @@ public class ChallengeTests
         Click(kItem.gameObject);
         UILevelInfo kInfo = (UILevelInfo)Object.FindObjectOfType(typeof(UILevelInfo));
         Assert.NotNull(kInfo);
-        Assert.EndsWith(" - Stage 2", kInfo.m_kLabLevelName.text);
+        Assert.Equal("Heaven Valour - Stage 2", kInfo.m_kLabLevelName.text);
         Assert.EndsWith("360", kInfo.m_kLabEnemyZhanli.text);
         Assert.Equal("x 6", kInfo.m_kLabNeedOrderRepeat.text);
         Assert.Equal("Best: [FFFFFF]Stage 5", kInfo.m_kLabRepeatCondition.text);
@@ -187,8 +187,8 @@ public class ChallengeTests
         // the cards of the challenges, most shards first
         List<KeyValuePair<int, Dictionary<int, int>>> kCards = kChallenges.GetSortedListCardId2Dict();
         Assert.Equal(2, kCards.Count);
-        Assert.Equal(3002, kCards[0].Key);
+        Assert.Equal(2, kCards[0].Key);
         Assert.Equal(8, kCards[0].Value[2]);
-        Assert.Equal(3001, kCards[1].Key);
+        Assert.Equal(1, kCards[1].Key);
     }
 }
