@@ -99,11 +99,41 @@ public class AdventureTests : IDisposable
     }
 
     [Fact]
+    public void TheTournamentTellsWhatThePlayerFoundInEachRound()
+    {
+        m_kRun.Login();
+        m_kRun.Server.Push((int)ProtocolType.SC_ADVENTURE_RESULT, Result(2502, 3, 3, 3));
+        UIAdventure kScreen = null;
+        Assert.True(m_kRun.RunUntil(delegate()
+        {
+            kScreen = UnityEngine.Object.FindObjectOfType<UIAdventure>();
+            return kScreen != null && kScreen.m_kMsg.m_kTitle.text == "The great tournament";
+        }), "the adventure screen did not open");
+        m_kRun.Frames(2);
+        Press(kScreen.m_kMsg.m_kBtn);
+        m_kRun.Frames(2);
+        Press(kScreen.m_kBig.m_kBtn);
+
+        // each round: its lantern rolls, stops on the player (won), and the next round's message
+        List<string> kFound = new List<string>();
+        for (int i = 0; i < 3; i++)
+        {
+            Press(kScreen.m_kBig.m_kBtn);
+            Press(kScreen.m_kBig.m_kBtn);
+            kFound.Add(kScreen.m_kBig.m_kBottomText.text);
+            Press(kScreen.m_kBig.m_kBtn);
+        }
+        string strFound = ConstString.Congratulations + PlayerData.Instance().GetPlayerName() + ConstString.Got;
+        Assert.Equal(new List<string> { strFound + "Gold", strFound + "Guan Yu", strFound + "Renown" }, kFound);
+    }
+
+    [Fact]
     public void AnAdventureTheTablesDoNotKnowIsDropped()
     {
         m_kRun.Login();
         m_kRun.Server.Push((int)ProtocolType.SC_ADVENTURE_RESULT, Result(2502, 1, 1, 1));
-        Assert.True(m_kRun.RunUntil(delegate() { return Singleton<SYSAdventureSystem>.Instance().GetLastResult() != null && Singleton<SYSAdventureSystem>.Instance().GetLastResult().nAdventureID == 2502; }));
+        Assert.True(m_kRun.RunUntil(delegate() { return Singleton<SYSAdventureSystem>.Instance().GetLastResult() != null && Singleton<SYSAdventureSystem>.Instance().GetLastResult().nAdventureID == 2502
+            && Singleton<UIManager>.Instance().IsUIOpened(FULLSCREENUI.UI_ADVENTURE); }));
         Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_ADVENTURE);
 
         m_kRun.Server.Push((int)ProtocolType.SC_ADVENTURE_RESULT, Result(999999, 3));
@@ -129,10 +159,9 @@ public class AdventureTests : IDisposable
         Assert.Equal(2, nParam);
         Assert.Equal(1, nCount);
         Assert.Equal("Guan Yu", SYSAdventureSystem.GetRewardName(2502, 2));
-        // the final round gives nothing; there is no fourth
-        Assert.False(SYSAdventureSystem.GetReward(2502, 3, out nType, out nParam, out nCount));
+        // there is no fourth round
         Assert.False(SYSAdventureSystem.GetReward(2502, 4, out nType, out nParam, out nCount));
-        Assert.Equal(string.Empty, SYSAdventureSystem.GetShowRewardDesc(2502, 3, true));
+        Assert.Equal(string.Empty, SYSAdventureSystem.GetShowRewardDesc(2502, 4, true));
         Assert.EndsWith(" x1000", SYSAdventureSystem.GetShowRewardDesc(2502, 1, false));
     }
 
