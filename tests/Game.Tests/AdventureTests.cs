@@ -113,6 +113,28 @@ public class AdventureTests : IDisposable
     }
 
     [Fact]
+    public void ABigAdventuresClosingMessageSumsUpItsRewardsInASentence()
+    {
+        m_kRun.Login();
+        // won, nominated, not nominated
+        m_kRun.Server.Push((int)ProtocolType.SC_ADVENTURE_RESULT, Result(2502, 3, 2, 1));
+        UIAdventure kScreen = null;
+        Assert.True(m_kRun.RunUntil(delegate()
+        {
+            kScreen = UnityEngine.Object.FindObjectOfType<UIAdventure>();
+            return kScreen != null && kScreen.m_kMsg.m_kTitle.text == "The great tournament";
+        }), "the adventure screen did not open");
+        m_kRun.Frames(2);
+        Press(kScreen.m_kMsg.m_kBtn);
+        // the prologue, three rounds of message, lantern and result, the end
+        for (int i = 0; i < 11; i++)
+        {
+            Press(kScreen.m_kBig.m_kBtn);
+        }
+        Assert.Equal(ConstString.MasterStrong + " In all you got: 1 great reward(s). 1 small reward(s).", kScreen.m_kMsg.m_kMsg.text);
+    }
+
+    [Fact]
     public void ABigAdventuresStepsAreCountedFromOneInItsTextsAndRewards()
     {
         m_kRun.Login();
