@@ -8,7 +8,7 @@ using Xunit;
 /// Gift packages (SYSGiftPackageSystem): the list the server sends for this player opens the gift
 /// screen; a purchase is answered (92) and the list comes again. Packages 2001-2003 of
 /// CSVGiftPackage are this test's: 2001 up to 3 times (screen 20, which prompts), 2002 hidden
-/// unless offered, 2003 not for sale (screen 21).
+/// unless offered, 2003 once (the daily pack, screen 21).
 /// </summary>
 [Collection("Game")]
 public class GiftTests : IDisposable
@@ -102,6 +102,14 @@ public class GiftTests : IDisposable
         Assert.Equal("Starter pack (up to 3)", Gifts.GetGiftUITitle(CSVGiftPackage.Instance().GetItem(2001)));
         Assert.Equal("Hidden pack", Gifts.GetGiftUITitle(CSVGiftPackage.Instance().GetItem(2002)));
         Assert.Equal(new List<string> { "5|1000|1", "2|500|1" }, Gifts.GetGiftRewardList(2001));
+
+        // the daily pack's row on the gift screen: for sale, not sold out
+        m_kAssets.Give<UIResIcon>("UI/UIResIcon_Prefab");
+        UIGiftType1Item kRow = PanelAssets.Open<UIGiftType1Item>();
+        kRow.SetData(CSVGiftPackage.Instance().GetItem(2003));
+        Assert.True(kRow.m_kBtnBuy.activeSelf);
+        Assert.False(kRow.m_kObjSoldOut.activeSelf);
+        UnityEngine.Object.Destroy(kRow.gameObject);
 
         // bought up to its limit, 2001 prompts no more; left out of the list, 2003 hides
         PushGifts(Item(2001, 3, false), Item(2002, 0, false));
