@@ -9,7 +9,7 @@ using Xunit;
 /// game event 15) join and claim. Activities 1901-1909 of CSVActivity are this test's: 1901 top-up
 /// steps (100/300/600), 1902 spend once per 100, 1903 log in, repeatable per 100, 1904 gold card,
 /// 1905 rich card, 1906 monthly card (good 1901), 1907 recharge back (tiers 11|12|13), 1908 first
-/// recharge, 1909 extra reward for players of power 1000 and above, 1910 friend invite (one tier
+/// recharge, 1909 extra reward for players of power 3000 and above, 1910 friend invite (one tier
 /// of CSVInviteConfig: three friends of power level 1).
 /// </summary>
 [Collection("Game")]
@@ -177,7 +177,7 @@ public class ActivityTests : IDisposable
             // 1903 has no close time (closed); 1909 asks for more power than the player has
             Assert.False(Activities.IsActivtiyOpen(1903));
             Assert.False(Activities.IsActivtiyOpen(1909));
-            Assert.Equal(1000, Activities.GetAcivity(1909).GetZhanliLimit());
+            Assert.Equal(3000, Activities.GetAcivity(1909).GetZhanliLimit());
             Assert.Equal(new List<int> { 1904, 1902, 1902, 1901, 1909, 1903 }, Activities.GetOpenActivity());
             // open activities by screen, an activity listed twice counted once
             Assert.Equal(2, Activities.GetActivityCount(EActivityShowType.EAST_HuoDong));

@@ -285,7 +285,7 @@ public class ChatTests : IDisposable
         m_kRun.Frames(2);
         try
         {
-            // the world is for a recorded power of 4900 and more; the start's player has 1
+            // the world is for a recorded power of 4900 and more; the start's player has less
             Assert.False(Press(kScreen, "hello"));
             Assert.Equal(new string[] { ConstString.Chat_DisableWorld }, PanelAssets.Messages().ToArray());
             PanelAssets.CloseMessages();
@@ -311,7 +311,7 @@ public class ChatTests : IDisposable
         {
             Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_CHAT);
             Singleton<SYSChat>.Instance().SetLastWorldChatTime(0);
-            RecordBest(1);
+            PlayerStart.Restore(m_kRun, ProtocolType.SC_RESERVED_ASSET);
         }
     }
 

@@ -10,7 +10,7 @@ public static class PlayerStart
 {
     /// <summary>
     /// The server sends again the login's message of this type (the cards, the troops, the tech,
-    /// the assets), and the frames run until the client has taken it in.
+    /// the reserved values, the assets), and the frames run until the client has taken it in.
     /// </summary>
     public static void Restore(GameRun kRun, ProtocolType eType)
     {
@@ -24,8 +24,8 @@ public static class PlayerStart
     }
 
     /// <summary>
-    /// The server sends the player's data of this type (cards, troops, tech or assets), and the
-    /// frames run until the client has taken it in.
+    /// The server sends the player's data of this type (cards, troops, tech, reserved values or
+    /// assets), and the frames run until the client has taken it in.
     /// </summary>
     public static void Push(GameRun kRun, ProtocolType eType, object kMessage)
     {
@@ -47,6 +47,8 @@ public static class PlayerStart
                 return DataTypeIndex.DTI_Troops;
             case ProtocolType.SC_SOLDIRES:
                 return DataTypeIndex.DTI_Tech;
+            case ProtocolType.SC_RESERVED_ASSET:
+                return DataTypeIndex.DTI_User;
         }
         return DataTypeIndex.DTI_Base_Assets;
     }

@@ -268,8 +268,8 @@ public class PlayerTests : IDisposable
     {
         m_kRun.Login();
         SYSInfoSystem kInfo = SYSInfoSystem.Instance();
-        // the start's troops are stronger than the best the server has recorded (1)
-        Assert.True(m_kRun.RunUntil(delegate() { return kInfo.m_iCurZhanli > 1 && m_kRun.ReceivedCount(ProtocolType.CS_ZHANLI_CHANGE) > 0; }));
+        // the start's troops, whose power the server has recorded as the best
+        Assert.True(m_kRun.RunUntil(delegate() { return kInfo.m_iCurZhanli > 1; }));
         int nPower = kInfo.m_iCurZhanli;
         Assert.Equal(nPower > 1000 ? 2 : 1, kInfo.m_iUnsureZhanliLevel);
 
@@ -287,10 +287,11 @@ public class PlayerTests : IDisposable
         Assert.Equal("Recruit", kInfo.m_strTitleName);
         Assert.Equal(2, kInfo.GetZhanliLevel());
 
-        // back to the start's record, below the troops: told again
+        // a best below the troops: told again
         nSent = m_kRun.ReceivedCount(ProtocolType.CS_ZHANLI_CHANGE);
         Record(1);
         Assert.True(m_kRun.RunUntil(delegate() { return m_kRun.ReceivedCount(ProtocolType.CS_ZHANLI_CHANGE) > nSent; }));
+        PlayerStart.Restore(m_kRun, ProtocolType.SC_RESERVED_ASSET);
     }
 
     [Fact]
@@ -439,6 +440,10 @@ public class PlayerTests : IDisposable
             kInfo.SetData();
             Assert.True(kInfo.m_kBtnChangeName.activeSelf);
             Assert.True(kInfo.m_kBtnResInfo.activeSelf);
+            // both show the player's top power, no less than his cards and troops give
+            Assert.Equal(ConstString.Title_MaxZhanli + PlayerData.Instance().GetReservedInt32Value(0), kMain.m_kZhanliLabel.text);
+            Assert.Equal(ConstString.CharInfContent15 + PlayerData.Instance().GetReservedInt32Value(0), kInfo.m_kLabContentList[2].text);
+            Assert.True(PlayerData.Instance().GetReservedInt32Value(0) >= SYSBuduiSystem.GetTotalBattleWarriorZhanli());
 
             ChatRecords kSystem = Singleton<SYSChat>.Instance().GetChatRecords().Find(delegate(ChatRecords kRecord) { return kRecord.channelType == (int)EChatMsgType.Chat_System; });
             Assert.Contains(kSystem.msgList, delegate(ChatMessage kChat) { return kChat.m_extraInfo.strContent.EndsWith(" Welcome to the city."); });
