@@ -10,7 +10,8 @@ public static class PlayerStart
 {
     /// <summary>
     /// The server sends again the login's message of this type (the cards, the troops, the tech,
-    /// the cards' training, the assets), and the frames run until the client has taken it in.
+    /// the cards' training, the reserved values, the assets), and the frames run until the client
+    /// has taken it in.
     /// </summary>
     public static void Restore(GameRun kRun, ProtocolType eType)
     {
@@ -24,8 +25,8 @@ public static class PlayerStart
     }
 
     /// <summary>
-    /// The server sends the player's data of this type (cards, troops, tech, training or assets),
-    /// and the frames run until the client has taken it in.
+    /// The server sends the player's data of this type (cards, troops, tech, training, reserved
+    /// values or assets), and the frames run until the client has taken it in.
     /// </summary>
     public static void Push(GameRun kRun, ProtocolType eType, object kMessage)
     {
@@ -49,6 +50,8 @@ public static class PlayerStart
                 return DataTypeIndex.DTI_Tech;
             case ProtocolType.SC_TRANING_CARD_INFO:
                 return DataTypeIndex.DTI_TrainingCardUpdate;
+            case ProtocolType.SC_RESERVED_ASSET:
+                return DataTypeIndex.DTI_User;
         }
         return DataTypeIndex.DTI_Base_Assets;
     }
