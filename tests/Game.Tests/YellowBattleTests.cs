@@ -148,10 +148,14 @@ public class YellowBattleTests
             Assert.Equal("Other", Battle().GetRankPlayers()[2].m_sName);
 
             // With power left the screen polls the player, the event (from its version), the
-            // notices and the guild ranking.
+            // notices and the guild ranking (the polls of the event's old version may come first:
+            // the wait is for the ones asserted).
             int nFrom = m_kRun.ReceivedCount(ProtocolType.CS_ACTIVITY_EVENT);
             int nGuild = m_kRun.ReceivedCount(ProtocolType.CS_REQ_GUILD_HUANGJIN_RANKING);
-            Assert.True(m_kRun.RunUntil(() => RequestsSince(nFrom).Count >= 3 && m_kRun.ReceivedCount(ProtocolType.CS_REQ_GUILD_HUANGJIN_RANKING) > nGuild, 60f));
+            Assert.True(m_kRun.RunUntil(() => Sent(nFrom, EActivityYellowBattleMsgType.YBMT_Playerinfo, 0)
+                && Sent(nFrom, EActivityYellowBattleMsgType.YBMT_Baseinfo, 3)
+                && RequestsSince(nFrom).Exists(p => p[0] == ActivityId && p[1] == (int)EActivityYellowBattleMsgType.YBMT_Notice)
+                && m_kRun.ReceivedCount(ProtocolType.CS_REQ_GUILD_HUANGJIN_RANKING) > nGuild, 60f));
             List<List<int>> kPolls = RequestsSince(nFrom);
             Assert.True(Sent(nFrom, EActivityYellowBattleMsgType.YBMT_Playerinfo, 0));
             Assert.True(Sent(nFrom, EActivityYellowBattleMsgType.YBMT_Baseinfo, 3));
