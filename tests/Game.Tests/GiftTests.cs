@@ -27,13 +27,13 @@ public class GiftTests : IDisposable
     {
         m_kAssets.Dispose();
         PanelAssets.Drop(PanelAssets.WaitOverlay);
-        // the gift screen closed, and no gift list, as after the start
+        // the gift screen closed, and no gift list, as after the start (waited for: arriving late,
+        // the empty list would be taken for the next test's)
         if (Singleton<UIManager>.Instance().IsUIOpened(FULLSCREENUI.UI_NormalGiftPackage))
         {
             Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_NormalGiftPackage);
         }
-        m_kRun.Server.Push((int)ProtocolType.SC_GIFT_PACKAGE, new SCGiftPackgeAsset());
-        m_kRun.Frames(3);
+        PushGifts();
     }
 
     SYSGiftPackageSystem Gifts
