@@ -150,6 +150,7 @@ public class BattleTests
     [Fact]
     public void AStrongerEnemyWinsTheSameAttack()
     {
+        int nReports = m_kRun.ReceivedCount(ProtocolType.CS_REAL_BATTLE_INFO);
         UIBattleResult kResult = FightLevel(3001);
 
         Assert.Equal(2, Singleton<SYSBattleSystem>.Instance().GetBattleWarrior(ESide.SIDE_Blue).Count);
@@ -158,7 +159,8 @@ public class BattleTests
         Assert.False(kResult.m_kPanelWin.activeSelf);
         Assert.True(kResult.m_kPanelLose.activeSelf);
         Assert.Equal(0, ShownStars(kResult));
-        GameEvent kReport = m_kRun.Received<GameEvent>(ProtocolType.CS_REAL_BATTLE_INFO)[m_kRun.ReceivedCount(ProtocolType.CS_REAL_BATTLE_INFO) - 1];
+        Assert.True(m_kRun.RunUntil(delegate() { return m_kRun.ReceivedCount(ProtocolType.CS_REAL_BATTLE_INFO) > nReports; }));
+        GameEvent kReport = m_kRun.Received<GameEvent>(ProtocolType.CS_REAL_BATTLE_INFO)[nReports];
         Assert.Equal(3001, kReport.intparam[0]);
         Assert.Equal(0, kReport.intparam[1]);
 
