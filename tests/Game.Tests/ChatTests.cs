@@ -126,6 +126,9 @@ public class ChatTests : IDisposable
         m_kRun.Frames(1);
         Assert.Equal(0, kChat.GetChatCD());
         Assert.Equal("fifth", Send(EChatMsgType.Chat_World, 0, "fifth", string.Empty)[0].strContent);
+        // its echo waited for (the server's answers come back in order), so that none comes into
+        // the next test's chat
+        Assert.True(m_kRun.RunUntil(delegate() { return World().msgList.Count > 0 && World().msgList[World().msgList.Count - 1].m_extraInfo.strContent == "fifth"; }));
         kChat.SetLastWorldChatTime(0);
     }
 
