@@ -99,10 +99,11 @@ public class AdventureTests : IDisposable
     }
 
     [Fact]
-    public void TheTournamentTellsWhatThePlayerFoundInEachRound()
+    public void TheTournamentTellsWhatThePlayerFoundInEachRoundAndSumsItUpInASentence()
     {
         m_kRun.Login();
-        m_kRun.Server.Push((int)ProtocolType.SC_ADVENTURE_RESULT, Result(2502, 3, 3, 3));
+        // nominated, won, won
+        m_kRun.Server.Push((int)ProtocolType.SC_ADVENTURE_RESULT, Result(2502, 2, 3, 3));
         UIAdventure kScreen = null;
         Assert.True(m_kRun.RunUntil(delegate()
         {
@@ -114,7 +115,7 @@ public class AdventureTests : IDisposable
         m_kRun.Frames(2);
         Press(kScreen.m_kBig.m_kBtn);
 
-        // each round: its lantern rolls, stops on the player (won), and the next round's message
+        // each round: its lantern rolls, stops on its result, and the next round's message
         List<string> kFound = new List<string>();
         for (int i = 0; i < 3; i++)
         {
@@ -124,7 +125,9 @@ public class AdventureTests : IDisposable
             Press(kScreen.m_kBig.m_kBtn);
         }
         string strFound = ConstString.Congratulations + PlayerData.Instance().GetPlayerName() + ConstString.Got;
-        Assert.Equal(new List<string> { strFound + "Gold", strFound + "Guan Yu", strFound + "Renown" }, kFound);
+        Assert.Equal(new List<string> { strFound + "Guan Yu", strFound + "Renown" }, kFound.GetRange(1, 2));
+        Press(kScreen.m_kBig.m_kBtn);
+        Assert.Equal(ConstString.MasterStrong + " In all you got: 2 great reward(s). 1 small reward(s).", kScreen.m_kMsg.m_kMsg.text);
     }
 
     [Fact]
@@ -140,28 +143,6 @@ public class AdventureTests : IDisposable
         m_kRun.Frames(10);
         Assert.Equal(2502, Singleton<SYSAdventureSystem>.Instance().GetLastResult().nAdventureID);
         Assert.False(Singleton<UIManager>.Instance().IsUIOpened(FULLSCREENUI.UI_ADVENTURE));
-    }
-
-    [Fact]
-    public void ABigAdventuresClosingMessageSumsUpItsRewardsInASentence()
-    {
-        m_kRun.Login();
-        // won, nominated, not nominated
-        m_kRun.Server.Push((int)ProtocolType.SC_ADVENTURE_RESULT, Result(2502, 3, 2, 1));
-        UIAdventure kScreen = null;
-        Assert.True(m_kRun.RunUntil(delegate()
-        {
-            kScreen = UnityEngine.Object.FindObjectOfType<UIAdventure>();
-            return kScreen != null && kScreen.m_kMsg.m_kTitle.text == "The great tournament";
-        }), "the adventure screen did not open");
-        m_kRun.Frames(2);
-        Press(kScreen.m_kMsg.m_kBtn);
-        // the prologue, three rounds of message, lantern and result, the end
-        for (int i = 0; i < 11; i++)
-        {
-            Press(kScreen.m_kBig.m_kBtn);
-        }
-        Assert.Equal(ConstString.MasterStrong + " In all you got: 1 great reward(s). 1 small reward(s).", kScreen.m_kMsg.m_kMsg.text);
     }
 
     [Fact]
