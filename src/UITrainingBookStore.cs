@@ -84,12 +84,12 @@ public class UITrainingBookStore : MonoBehaviour
                 continue;
             }
             ResData kRes = SYSInfoSystem.Instance().FillResData(kItem.nItemType);
-            UT_UIHelper.SetChildText(kGo, "Name", SYSInfoSystem.Instance().GetResourceName((ERewardType)kRes.nType, kRes.nParam1, 0) + " x" + kItem.nItemCount);
+            UT_UIHelper.SetChildText(kGo, "Name", SYSInfoSystem.Instance().GetResourceName((ERewardType)kItem.nItemClass, kRes.nType, kRes.nParam1) + " x" + kItem.nItemCount);
             UT_UIHelper.SetChildText(kGo, "Price", ((int)(kItem.nPriceCount * kMarket.m_fDiscount)).ToString());
             UITexture kIcon = kGo.GetComponentInChildren<UITexture>();
             if (kIcon != null)
             {
-                RenderUtility.LoadUITexture(kIcon, SYSInfoSystem.Instance().GetResourceTextureName((ERewardType)kRes.nType, 0, kRes.nParam1, 0), RenderUtility.MATERIALTYPE.MT_UNLIT_TRANSPARENT_COLORED, null);
+                RenderUtility.LoadUITexture(kIcon, SYSInfoSystem.Instance().GetResourceTextureName((ERewardType)kItem.nItemClass, 0, kRes.nType, kRes.nParam1), RenderUtility.MATERIALTYPE.MT_UNLIT_TRANSPARENT_COLORED, null);
             }
             bool bSold = kMarket.m_arrBuyCount[i] > 0;
             UT_UIHelper.SetChildActive(kGo, "Sold", bSold);
