@@ -183,7 +183,10 @@ public class FrameServer
         {
             foreach (ScenarioReply kReply in kReplies)
             {
-                Send(kStream, nClient, kReply, kMessage);
+                if (m_kScenario.Matches(kReply, kMessage))
+                {
+                    Send(kStream, nClient, kReply, kMessage);
+                }
             }
         }
     }

@@ -17,7 +17,8 @@
 // objects. Texts may hold ${host}, ${port} (the game port), ${webport}, ${web} (the web root
 // address) and ${now} (the stand-in's clock, seconds since 1970, as the server time goes out); a
 // field value that is only "${req.NAME}" takes the received message's field NAME, and one that is
-// only "${req.NAME.N}" the element N (from 0) of its list field NAME.
+// only "${req.NAME.N}" the element N (from 0) of its list field NAME. A reply with
+// "when": { "NAME.N": value, ... } goes out only for a request whose fields so named have those values.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,6 +33,7 @@ public class ScenarioReply
     public string m_strType;
     public Type m_kClass;
     public JsonNode m_kFields;
+    public JsonObject m_kWhen;
 }
 
 public class ScenarioWebAnswer
@@ -133,6 +135,7 @@ public class Scenario
             kReply.m_strType = ProtocolName(kReply.m_nType);
             kReply.m_kClass = MessageClass(kNode["class"].GetValue<string>());
             kReply.m_kFields = kNode["fields"] != null ? kNode["fields"].DeepClone() : new JsonObject();
+            kReply.m_kWhen = kNode["when"] != null ? (JsonObject)kNode["when"].DeepClone() : null;
             kList.Add(kReply);
         }
         return kList;
@@ -196,6 +199,41 @@ public class Scenario
         return kFields.Deserialize(kReply.m_kClass, ms_kJson);
     }
 
+    /// <summary>
+    /// Whether the reply answers this request: each field its "when" names has the value given.
+    /// </summary>
+    public bool Matches(ScenarioReply kReply, object kRequest)
+    {
+        if (kReply.m_kWhen == null)
+        {
+            return true;
+        }
+        JsonNode kRequestNode = kRequest != null ? JsonSerializer.SerializeToNode(kRequest, kRequest.GetType(), ms_kJson) : null;
+        foreach (KeyValuePair<string, JsonNode> kPair in kReply.m_kWhen)
+        {
+            JsonNode kField = RequestField(kRequestNode, kPair.Key);
+            if (kField == null || kField.ToJsonString() != kPair.Value.ToJsonString())
+            {
+                return false;
+            }
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// The received message's field NAME, or the element N of its list field with "NAME.N".
+    /// </summary>
+    static JsonNode RequestField(JsonNode kRequest, string strName)
+    {
+        string[] arrField = strName.Split('.');
+        JsonNode kField = kRequest != null ? kRequest[arrField[0]] : null;
+        if (kField != null && arrField.Length > 1)
+        {
+            kField = kField[int.Parse(arrField[1])];
+        }
+        return kField;
+    }
+
     JsonNode Substitute(JsonNode kNode, JsonNode kRequest)
     {
         JsonObject kObject = kNode as JsonObject;
@@ -239,12 +277,7 @@ public class Scenario
         }
         if (strText.StartsWith("${req.") && strText.EndsWith("}"))
         {
-            string[] arrField = strText.Substring(6, strText.Length - 7).Split('.');
-            JsonNode kField = kRequest != null ? kRequest[arrField[0]] : null;
-            if (kField != null && arrField.Length > 1)
-            {
-                kField = kField[int.Parse(arrField[1])];
-            }
+            JsonNode kField = RequestField(kRequest, strText.Substring(6, strText.Length - 7));
             return kField != null ? kField.DeepClone() : null;
         }
         return JsonValue.Create(Fill(strText));

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using sanguoprotocol;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -125,5 +126,47 @@ public class SMarketTests
         Assert.Equal(new List<int> { 1000, 1, 1 }, LastSent(ProtocolType.CS_SMARKET_LOCK_ITEM));
         Assert.Equal(new List<int> { 1000, 2 }, LastSent(ProtocolType.CS_SMARKET_REFRESH));
         Assert.Equal(new List<int> { 1000 }, LastSent(ProtocolType.CS_SMARKET_BUY_ALL));
+    }
+
+    [Fact]
+    public void TheTrainingBookStoreScreenNamesItsBooksAndSellsThem()
+    {
+        m_kRun.Login();
+        using (GivenAssets kAssets = new GivenAssets())
+        {
+            kAssets.Give<UITrainingBookStore>("UI/UI_TrainingBookStore_Prefab", delegate(UITrainingBookStore kPanel)
+            {
+                GameObject kTemplate = kPanel.m_kItemTemplate;
+                PanelAssets.Child<UITexture>(kTemplate, "Icon");
+                PanelAssets.Child<UILabel>(kTemplate, "Name");
+                PanelAssets.Child<UILabel>(kTemplate, "Price");
+                PanelAssets.Child<BoxCollider>(kTemplate, "Buy");
+                PanelAssets.Child<BoxCollider>(kTemplate, "Lock");
+                PanelAssets.Child<UISprite>(kTemplate, "Sold");
+                PanelAssets.Child<UISprite>(kTemplate, "Locked");
+            });
+            // the store's start; the stand-in stocks store 1000 with the five books at 85%
+            UITrainingBookStore kStore = Singleton<UIManager>.Instance().ShowBookStoreUI(1000).GetComponent<UITrainingBookStore>();
+            Transform kGrid = kStore.m_kGrid.transform;
+            Assert.True(m_kRun.RunUntil(delegate() { return kGrid.childCount == 5 && Market.GetSMarket().m_iItemCount == 5; }));
+            string[] arrNames = { "Book of Force x1", "Book of Wit x1", "Book of Troops x1", "Book of Command x1", "Secret Book x1" };
+            // 100 * 0.85 and 150 * 0.85 truncated
+            string[] arrPrices = { "85", "85", "85", "85", "127" };
+            for (int i = 0; i < 5; i++)
+            {
+                Assert.Equal(arrNames[i], kGrid.GetChild(i).Find("Name").GetComponent<UILabel>().text);
+                Assert.Equal(arrPrices[i], kGrid.GetChild(i).Find("Price").GetComponent<UILabel>().text);
+            }
+
+            Transform kRow = kGrid.GetChild(1);
+            int nBuys = m_kRun.ReceivedCount(ProtocolType.CS_SMARKET_BUY);
+            GameObject kBuy = kRow.Find("Buy").gameObject;
+            UIEventListener.Get(kBuy).onClick(kBuy);
+            Assert.True(m_kRun.RunUntil(delegate() { return kRow.Find("Sold").gameObject.activeSelf; }));
+            Assert.Equal(nBuys + 1, m_kRun.ReceivedCount(ProtocolType.CS_SMARKET_BUY));
+            Assert.Equal(new List<int> { 1000, 1 }, LastSent(ProtocolType.CS_SMARKET_BUY));
+            Assert.False(kRow.Find("Buy").gameObject.activeSelf);
+            Singleton<UIManager>.Instance().CloseBookStoreUI();
+        }
     }
 }
