@@ -483,7 +483,7 @@ public class UIChat : MonoBehaviour
             kSendList.Add(kItem);
         }
 
-        Singleton<SYSChat>.Instance().SendMsg(m_nChannleType, string.Empty,m_nTargetId, strContent, kSendList, strItemName);
+        Singleton<SYSChat>.Instance().SendMsg(m_nChannleType, m_strTargetName,m_nTargetId, strContent, kSendList, strItemName);
 
         ClearInput();
     }

@@ -154,11 +154,27 @@ public class ChatTests : IDisposable
         Assert.True(m_kRun.RunUntil(delegate() { return kLiu.msgList.Count == 2; }));
         Assert.Equal("are you there", kChat.GetMainChatMsg()[kChat.GetMainChatMsg().Count - 1].m_extraInfo.strContent);
 
-        // an answer goes to Liu, and the player's own message leaves the channel read
-        sanguoprotocol.ChatMsg kAnswer = Send(EChatMsgType.Chat_Whisper, 20001, "here", string.Empty)[0];
-        Assert.Equal(20001, kAnswer.iTargetID);
-        Assert.True(m_kRun.RunUntil(delegate() { return kLiu.msgList.Count == 3; }));
-        Assert.True(kLiu.beRead);
+        // an answer from Liu's channel of the chat screen goes to Liu, by id and name, and the
+        // player's own message leaves the channel read
+        UIChat kScreen = OpenChat(EChatMsgType.CMT_Friend, 20001);
+        try
+        {
+            Assert.True(Press(kScreen, "here"));
+            sanguoprotocol.ChatMsg kAnswer = m_kRun.Received<sanguoprotocol.ChatMsg>(ProtocolType.CHAT_MSG)[m_kRun.ReceivedCount(ProtocolType.CHAT_MSG) - 1];
+            Assert.Equal(20001, kAnswer.iTargetID);
+            Assert.Equal("Liu", kAnswer.strTargetName);
+            Assert.True(m_kRun.RunUntil(delegate() { return kLiu.msgList.Count == 3; }));
+            Assert.True(kLiu.beRead);
+            Assert.True(m_kRun.RunUntil(delegate()
+            {
+                UIMainChatContentItem[] kLines = kScreen.m_kChatMsgPanel.GetComponentsInChildren<UIMainChatContentItem>();
+                return kLines.Length > 0 && kLines[kLines.Length - 1].m_kLabContent.text == "You whisper to Liu: here";
+            }));
+        }
+        finally
+        {
+            Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_CHAT);
+        }
 
         // five fixed channels and at most five private ones
         for (int i = 2; i <= 6; i++)
@@ -255,6 +271,25 @@ public class ChatTests : IDisposable
     }
 
     /// <summary>
+    /// Opens the chat screen on a channel, as the main screen's chat button (the world) or the
+    /// friends screen (a player's id) does.
+    /// </summary>
+    UIChat OpenChat(EChatMsgType eType, int nParam)
+    {
+        m_kAssets.Give<UIChat>("UI/UI_Chat_Prefab", delegate(UIChat kChat)
+        {
+            PanelAssets.Fill(kChat.m_kChannelItem.AddComponent<UIChatChannelItem>());
+            UIChatContentPanel kLines = kChat.m_kChatMsgPanel.AddComponent<UIChatContentPanel>();
+            kLines.m_kItem = ChatLine(kLines.gameObject, null);
+            PanelAssets.Fill(kLines);
+        });
+        UIChat kScreen = Singleton<UIManager>.Instance().ShowUI(FULLSCREENUI.UI_CHAT, false).GetComponent<UIChat>();
+        kScreen.SetDefaultChannel(eType, nParam);
+        m_kRun.Frames(2);
+        return kScreen;
+    }
+
+    /// <summary>
     /// Types the text into the chat screen and presses its send button; tells whether a message
     /// went to the server.
     /// </summary>
@@ -273,19 +308,10 @@ public class ChatTests : IDisposable
         m_kRun.Login();
         m_kAssets.GiveMessageBoxes();
         PanelAssets.CloseMessages();
-        m_kAssets.Give<UIChat>("UI/UI_Chat_Prefab", delegate(UIChat kChat)
-        {
-            PanelAssets.Fill(kChat.m_kChannelItem.AddComponent<UIChatChannelItem>());
-            UIChatContentPanel kLines = kChat.m_kChatMsgPanel.AddComponent<UIChatContentPanel>();
-            kLines.m_kItem = ChatLine(kLines.gameObject, null);
-            PanelAssets.Fill(kLines);
-        });
         Singleton<SYSChat>.Instance().SetLastWorldChatTime(0);
 
         // the main screen's chat button
-        UIChat kScreen = Singleton<UIManager>.Instance().ShowUI(FULLSCREENUI.UI_CHAT, false).GetComponent<UIChat>();
-        kScreen.SetDefaultChannel(EChatMsgType.CMT_World, 0);
-        m_kRun.Frames(2);
+        UIChat kScreen = OpenChat(EChatMsgType.CMT_World, 0);
         try
         {
             // the world is for a recorded power of 4900 and more; the start's player has less
