@@ -204,10 +204,17 @@ public class ShopTests : IDisposable
         m_kRun.Login();
         List<int> kShown = new List<int>();
         List<string> kPrices = new List<string>();
+        List<bool> kBadges = new List<bool>();
+        string strFreeGold = null;
         using (GivenAssets kAssets = new GivenAssets())
         {
             kAssets.Give<UIResIcon>("UI/UIResIcon_Prefab");
-            UIStore kStore = PanelAssets.Open<UIStore>(delegate(UIStore kPanel) { kPanel.m_kItem.m_kTextureNumberTitle.m_kNumSprite.spriteName = "0"; });
+            // (the item's extra badge hidden, as its prefab has it till an offer names one)
+            UIStore kStore = PanelAssets.Open<UIStore>(delegate(UIStore kPanel)
+            {
+                kPanel.m_kItem.m_kTextureNumberTitle.m_kNumSprite.spriteName = "0";
+                kPanel.m_kItem.m_kTexExtra.gameObject.SetActive(false);
+            });
             m_kRun.Frames(1);
             // the tab it opens on: this platform's gold offers, each on a copy of the template (the
             // monthly card's item hides itself with no monthly card activity)
@@ -215,11 +222,26 @@ public class ShopTests : IDisposable
             {
                 kShown.Add(kItem.m_nIndex);
                 kPrices.Add(kItem.m_kLabPrice.text);
+                kBadges.Add(kItem.m_kTexExtra.gameObject.activeSelf);
+                strFreeGold = kItem.m_nIndex == 2104 ? Digits(kItem.m_kTextureNumberTitle) : strFreeGold;
             }
             UnityEngine.Object.Destroy(kStore.gameObject);
         }
         Assert.Equal(new List<int> { 2101, 2102, 2104 }, kShown);
         Assert.Equal(new List<string> { "6", "30", "0" }, kPrices);
+        // none has an extra badge, and the free offer shows its gold
+        Assert.Equal(new List<bool> { false, false, false }, kBadges);
+        Assert.Equal("60", strFreeGold);
+    }
+
+    /// <summary>
+    /// The number a texture number shows: its shown digit sprites, left to right.
+    /// </summary>
+    static string Digits(UITextureNumber kNumber)
+    {
+        List<UISprite> kDigits = new List<UISprite>(kNumber.GetComponentsInChildren<UISprite>());
+        kDigits.Sort(delegate(UISprite a, UISprite b) { return a.transform.localPosition.x.CompareTo(b.transform.localPosition.x); });
+        return string.Concat(kDigits.ConvertAll(delegate(UISprite kDigit) { return kDigit.spriteName; }));
     }
 
     [Fact]
