@@ -171,8 +171,24 @@ public class ResProduceTests : IDisposable
             Assert.True(ServerEvents.TakeNotice(string.Format(ConstString.UT_ResProduce12, "Xu Huang", 120)));
             Assert.True(ServerEvents.TakeNotice(string.Format(ConstString.UT_ResProduce19, "Zhang He", 0)));
 
-            Production.OnReqFindTarget();
-            Assert.True(m_kRun.RunUntil(delegate() { return nFound > 0; }));
+            // the Captain's (power level 2) search costs 200 card soul: the screen's attack button
+            // asks to pay it, and confirming looks for a target
+            UIResProduce kScreen = PanelAssets.Open<UIResProduce>();
+            using (GivenAssets kAssets = new GivenAssets())
+            {
+                kAssets.Give<UIMessageBoxConfirm>("UI/UI_MessageBox_Confirm_Prefab");
+                kAssets.Give<UIResProduceFight>("UI/UI_RES_PRODUCE_Fight_Prefab");
+                Assert.True(m_kRun.RunUntil(delegate() { return UIEventListener.Get(kScreen.m_kBtnAttack).onClick != null; }));
+                Assert.Equal("200", kScreen.m_kLabNeedCardSoul.text);
+                UIEventListener.Get(kScreen.m_kBtnAttack).onClick(kScreen.m_kBtnAttack);
+                UIMessageBoxConfirm kAsk = UnityEngine.Object.FindObjectOfType<UIMessageBoxConfirm>();
+                Assert.Equal("Finding a target costs 200 card soul.\n" + ConstString.UT_ResProduce13, kAsk.m_message.text);
+                m_kRun.Frames(1);
+                UIEventListener.Get(kAsk.m_confirmBtn).onClick(kAsk.m_confirmBtn);
+                Assert.True(m_kRun.RunUntil(delegate() { return nFound > 0; }));
+                Assert.Equal("Rival", UnityEngine.Object.FindObjectOfType<UIResProduceFight>().m_kLabName.text);
+            }
+            UnityEngine.Object.Destroy(kScreen.gameObject);
             Production.OnReqRevange(42);
             Assert.True(m_kRun.RunUntil(delegate() { return nFound > 1; }));
             List<CSPvPFindTarget> kFinds = m_kRun.Received<CSPvPFindTarget>(ProtocolType.CS_PVP_FIND_RES_TARGET);
