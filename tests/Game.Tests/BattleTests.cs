@@ -176,6 +176,9 @@ public class BattleTests
         Assert.True(m_kRun.RunUntil(delegate() { return LogicDllInterface.GetCurResolvedRound() >= 2; }));
         MessageHelper.Broadcast(MessageName.MN_RequestSkillCast, 1);
         Battles.WaitForResult(m_kRun);
+        // the cast's banner shows the skill's display text (Strike: type 5), so no "cant find skillDisplayType texture"
+        UISkillCast kCast = Game.Instance().GetBattlefield().BattleEffectCtlr.SkillCastUI;
+        Assert.Same(Resources.Load("UI/SkillText/LuoLei_Tex", typeof(Texture2D)), kCast.m_kNameSmall1.renderer.material.mainTexture);
         int nRounds = LogicDllInterface.GetCurResolvedRound();
         Assert.True(m_kRun.RunUntil(delegate() { return m_kRun.ReceivedCount(ProtocolType.CS_REAL_BATTLE_INFO) > nReports; }));
         GameEvent kReport = m_kRun.Received<GameEvent>(ProtocolType.CS_REAL_BATTLE_INFO)[nReports];
@@ -252,7 +255,13 @@ public static class Battles
         };
         PanelAssets.GiveInactive<UIBattlefield>("UI/UI_BATTLEFIELD_Prefab");
         PanelAssets.GiveInactive<UIHPBarMgr>("UI/UI_HP_BAR_Prefab");
-        PanelAssets.GiveInactive<UISkillCast>("UI/UI_SKILL_CAST_Prefab");
+        PanelAssets.Give<UISkillCast>("UI/UI_SKILL_CAST_Prefab", delegate(UISkillCast kCast)
+        {
+            // the skill name's two pictures
+            kCast.m_kNameSmall1.AddComponent<MeshRenderer>();
+            kCast.m_kNameSmall2.AddComponent<MeshRenderer>();
+            kCast.gameObject.SetActive(false);
+        });
         PanelAssets.GiveInactive<UIDeath>("UI/UI_DEATH_Prefab");
         PanelAssets.GiveInactive<UIBattleResult>("UI/UI_BATTLE_RESULT_Prefab");
     }
