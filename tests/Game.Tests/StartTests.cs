@@ -40,6 +40,21 @@ public class StartTests
         Assert.Equal(1, kLogin.serverid);
         Assert.Equal("Tester", PlayerData.Instance().GetPlayerName());
         Assert.Equal(ELevel.LVL_Town, Game.Instance().GetCurScene());
+
+        // The server list's account tab, once the character list is in: the start's character
+        // with the title of the start's power (1474: Captain).
+        Assert.True(m_kRun.RunUntil(delegate() { return SYSServerSystem.Instance().GetServerCharDetailById("1") != null; }));
+        UIServerList kList = PanelAssets.Open<UIServerList>(delegate(UIServerList k)
+        {
+            UIServerCharDetailListItem kRow = PanelAssets.Child<UIServerCharDetailListItem>(k.gameObject, "CharDetail");
+            PanelAssets.Fill(kRow);
+            k.m_kCharDetailSample = kRow.gameObject;
+        });
+        kList.RefreshLoginServerUI();
+        UIServerCharDetailListItem kChar = kList.m_kCharDetailGrid.GetComponentInChildren<UIServerCharDetailListItem>();
+        Assert.Equal("Tester", kChar.m_kLabPlayerName.text);
+        Assert.Equal("Captain", kChar.m_kLabZhanli.text);
+        Object.Destroy(kList.gameObject);
     }
 
     [Fact]
