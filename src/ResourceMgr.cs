@@ -96,7 +96,7 @@ public class ResourceMgr
 
     public static Texture2D LoadTexture(string strResource)
     {
-        Texture2D texture = Resources.Load(strResource, typeof(Texture2D)) as Texture2D;
+        Texture2D texture = Resources.Load(strResource) as Texture2D;
 
         return texture;
     }

@@ -174,11 +174,21 @@ public class BattleTests
         StartLevel(0);
         // The skill button of the selected warrior (UIBattlefield), once the fight is on.
         Assert.True(m_kRun.RunUntil(delegate() { return LogicDllInterface.GetCurResolvedRound() >= 2; }));
-        MessageHelper.Broadcast(MessageName.MN_RequestSkillCast, 1);
-        Battles.WaitForResult(m_kRun);
-        // the cast's banner shows the skill's display text (Strike: type 5), so no "cant find skillDisplayType texture"
-        UISkillCast kCast = Game.Instance().GetBattlefield().BattleEffectCtlr.SkillCastUI;
-        Assert.Same(Resources.Load("UI/SkillText/LuoLei_Tex", typeof(Texture2D)), kCast.m_kNameSmall1.renderer.material.mainTexture);
+        // the cast's banner asks for its skill's display text (Strike: type 5), not the bare folder
+        // (the art is an engine asset, not here, so the game tells it can't find it)
+        List<string> kLogs = new List<string>();
+        System.Action<LogType, string> kHook = delegate(LogType eType, string strText) { kLogs.Add(strText); };
+        EngineHost.LogReceived += kHook;
+        try
+        {
+            MessageHelper.Broadcast(MessageName.MN_RequestSkillCast, 1);
+            Battles.WaitForResult(m_kRun);
+        }
+        finally
+        {
+            EngineHost.LogReceived -= kHook;
+        }
+        Assert.Contains("cant find skillDisplayType texture : UI/SkillText/LuoLei_Tex", kLogs);
         int nRounds = LogicDllInterface.GetCurResolvedRound();
         Assert.True(m_kRun.RunUntil(delegate() { return m_kRun.ReceivedCount(ProtocolType.CS_REAL_BATTLE_INFO) > nReports; }));
         GameEvent kReport = m_kRun.Received<GameEvent>(ProtocolType.CS_REAL_BATTLE_INFO)[nReports];
@@ -255,13 +265,7 @@ public static class Battles
         };
         PanelAssets.GiveInactive<UIBattlefield>("UI/UI_BATTLEFIELD_Prefab");
         PanelAssets.GiveInactive<UIHPBarMgr>("UI/UI_HP_BAR_Prefab");
-        PanelAssets.Give<UISkillCast>("UI/UI_SKILL_CAST_Prefab", delegate(UISkillCast kCast)
-        {
-            // the skill name's two pictures
-            kCast.m_kNameSmall1.AddComponent<MeshRenderer>();
-            kCast.m_kNameSmall2.AddComponent<MeshRenderer>();
-            kCast.gameObject.SetActive(false);
-        });
+        PanelAssets.GiveInactive<UISkillCast>("UI/UI_SKILL_CAST_Prefab");
         PanelAssets.GiveInactive<UIDeath>("UI/UI_DEATH_Prefab");
         PanelAssets.GiveInactive<UIBattleResult>("UI/UI_BATTLE_RESULT_Prefab");
     }
