@@ -174,8 +174,21 @@ public class BattleTests
         StartLevel(0);
         // The skill button of the selected warrior (UIBattlefield), once the fight is on.
         Assert.True(m_kRun.RunUntil(delegate() { return LogicDllInterface.GetCurResolvedRound() >= 2; }));
-        MessageHelper.Broadcast(MessageName.MN_RequestSkillCast, 1);
-        Battles.WaitForResult(m_kRun);
+        // the cast's banner asks for its skill's display text (Strike: type 5), not the bare folder
+        // (the art is an engine asset, not here, so the game tells it can't find it)
+        List<string> kLogs = new List<string>();
+        System.Action<LogType, string> kHook = delegate(LogType eType, string strText) { kLogs.Add(strText); };
+        EngineHost.LogReceived += kHook;
+        try
+        {
+            MessageHelper.Broadcast(MessageName.MN_RequestSkillCast, 1);
+            Battles.WaitForResult(m_kRun);
+        }
+        finally
+        {
+            EngineHost.LogReceived -= kHook;
+        }
+        Assert.Contains("cant find skillDisplayType texture : UI/SkillText/LuoLei_Tex", kLogs);
         int nRounds = LogicDllInterface.GetCurResolvedRound();
         Assert.True(m_kRun.RunUntil(delegate() { return m_kRun.ReceivedCount(ProtocolType.CS_REAL_BATTLE_INFO) > nReports; }));
         GameEvent kReport = m_kRun.Received<GameEvent>(ProtocolType.CS_REAL_BATTLE_INFO)[nReports];
