@@ -205,7 +205,7 @@ public class ShopTests : IDisposable
         List<int> kShown = new List<int>();
         List<string> kPrices = new List<string>();
         List<bool> kBadges = new List<bool>();
-        string strFreeGold = null;
+        List<string> kAmounts = new List<string>();
         using (GivenAssets kAssets = new GivenAssets())
         {
             kAssets.Give<UIResIcon>("UI/UIResIcon_Prefab");
@@ -223,15 +223,16 @@ public class ShopTests : IDisposable
                 kShown.Add(kItem.m_nIndex);
                 kPrices.Add(kItem.m_kLabPrice.text);
                 kBadges.Add(kItem.m_kTexExtra.gameObject.activeSelf);
-                strFreeGold = kItem.m_nIndex == 2104 ? Digits(kItem.m_kTextureNumberTitle) : strFreeGold;
+                kAmounts.Add(Digits(kItem.m_kTextureNumberTitle));
             }
             UnityEngine.Object.Destroy(kStore.gameObject);
         }
         Assert.Equal(new List<int> { 2101, 2102, 2104 }, kShown);
         Assert.Equal(new List<string> { "6", "30", "0" }, kPrices);
-        // none has an extra badge, and the free offer shows its gold
+        // none has an extra badge; each shows its gold without the bonus (2102: 330 with 30 extra),
+        // the free offer too
         Assert.Equal(new List<bool> { false, false, false }, kBadges);
-        Assert.Equal("60", strFreeGold);
+        Assert.Equal(new List<string> { "60", "300", "60" }, kAmounts);
     }
 
     /// <summary>
