@@ -117,25 +117,22 @@ public class ChallengeTests
 
         // stage 3 and the boss stage 5: each the series' own level (not campaign level 0, "1-1
         // Yellow Turbans"), its enemies in the level info
-        PushChallenges(2, 3, 5, 6);
-        kItem.SetLevelItem(1, "Bravery", 0);
-        Assert.Equal("Bravery 3", CSVLevel.Instance().GetItem(kItem.m_nCurLevelID).strSectionName);
-        Click(kItem.gameObject);
-        kInfo = (UILevelInfo)Object.FindObjectOfType(typeof(UILevelInfo));
-        Assert.Equal("Heaven Valour - Stage 3", kInfo.m_kLabLevelName.text);
-        Assert.EndsWith("540", kInfo.m_kLabEnemyZhanli.text);
-        m_kRun.Frames(2);
-        Click(kInfo.m_kBtnClose);
-        PushChallenges(2, 5, 5, 6);
-        kItem.SetLevelItem(1, "Bravery", 0);
+        int[] arrStages = { 3, 5 };
+        string[] arrTitles = { "Heaven Valour - Stage 3", "Heaven Valour - Stage 5[EE5F00](Boss)[-]" };
+        string[] arrPowers = { "540", "6680" };
+        for (int i = 0; i < arrStages.Length; i++)
+        {
+            PushChallenges(2, arrStages[i], 5, 6);
+            kItem.SetLevelItem(1, "Bravery", 0);
+            Assert.Equal("Bravery " + arrStages[i], CSVLevel.Instance().GetItem(kItem.m_nCurLevelID).strSectionName);
+            Click(kItem.gameObject);
+            kInfo = (UILevelInfo)Object.FindObjectOfType(typeof(UILevelInfo));
+            Assert.Equal(arrTitles[i], kInfo.m_kLabLevelName.text);
+            Assert.EndsWith(arrPowers[i], kInfo.m_kLabEnemyZhanli.text);
+            m_kRun.Frames(2);
+            Click(kInfo.m_kBtnClose);
+        }
         Assert.Equal("Boss", kItem.m_labLevelCount.text);
-        Assert.Equal("Bravery 5", CSVLevel.Instance().GetItem(kItem.m_nCurLevelID).strSectionName);
-        Click(kItem.gameObject);
-        kInfo = (UILevelInfo)Object.FindObjectOfType(typeof(UILevelInfo));
-        Assert.Equal("Heaven Valour - Stage 5[EE5F00](Boss)[-]", kInfo.m_kLabLevelName.text);
-        Assert.EndsWith("6680", kInfo.m_kLabEnemyZhanli.text);
-        m_kRun.Frames(2);
-        Click(kInfo.m_kBtnClose);
         Object.Destroy(kItem.gameObject);
         m_kRun.Frames(2);
         Assert.Null(Object.FindObjectOfType(typeof(UILevelInfo)));
