@@ -55,7 +55,7 @@ public class ArcherEffect : EffectBase
         m_bounds.extents = new Vector3(Mathf.Min(m_bounds.extents.x, 10.0f),
             m_bounds.extents.y, Mathf.Min(m_bounds.extents.z, 10.0f));
 
-        Transform trm = src.GetChild(0);
+        Transform trm = src.childCount > 0 ? src.GetChild(0) : null;
         Vector3 pos = src.position;
         if (trm != null)
         {
