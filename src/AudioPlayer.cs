@@ -119,7 +119,14 @@ public class AudioPlayer
         {           
             sourceInfo._clipInfo = clipInfo;
             sourceInfo._source.clip = clipInfo._clip;
-            sourceInfo._source.Play();
+            if (clipInfo._clip == null)
+            {
+                Game.Instance().StartCoroutine(_LoadExternalAudioAndPlay(clipInfo, sourceInfo));
+            }
+            else
+            {
+                sourceInfo._source.Play();
+            }
         }
     }
 
