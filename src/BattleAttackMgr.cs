@@ -99,6 +99,7 @@ public class AttackTargetMgr
                 kTarget = Vector3.zero;
                 return false;
             }
+            m_kTarget[nTargetUnit].Add(nUnitAttacker);
             kTarget = getTargetPos(nTargetUnit);
             return true;
         }
