@@ -495,9 +495,15 @@ public class BattleStateFighting : FSMState
 
             for (int nIndex = 0; nIndex < kAction.targetWarriors.Count; ++nIndex)
             {
-                GetBattlefield().GetWarriors().GetWarriorByGlobalID(kAction.targetWarriors[nIndex].targetID).HpChangeDecrese(-kAction.targetWarriors[nIndex].detailValue, eDamageType, false);
+                Warrior kVictim =
+                    GetBattlefield().GetWarriors().GetWarriorByGlobalID(kAction.targetWarriors[nIndex].targetID);
+                if (null == kVictim)
+                {
+                    continue;
+                }
+                kVictim.HpChangeDecrese(-kAction.targetWarriors[nIndex].detailValue, eDamageType, false);
                 
-                Vector3 vecTargetPos = GetBattlefield().GetWarriors().GetWarriorByGlobalID(kAction.targetWarriors[nIndex].targetID).GetCommander().GetPos();
+                Vector3 vecTargetPos = kVictim.GetCommander().GetPos();
                 kAttacker.SetLongDistanceAttackTarget(vecTargetPos);
             }
            
@@ -865,14 +871,14 @@ public class BattleStateFighting : FSMState
     private bool setDead(sanguoprotocol.SCBattleResult.Action kAction)
     {
         // A fixed damage of 100000000 is applied before the whole group is marked dead.
-        GetBattlefield().GetWarriors().GetWarriorByGlobalID(kAction.warriorID).HpChangeDecrese(-100000000, EDamageType.DT_Hand2Hand, true);
-        GetBattlefield().GetWarriors().GetWarriorByGlobalID(kAction.warriorID).SetAllDeath();
-
         Warrior pWarrior = GetBattlefield().GetWarriors().GetWarriorByGlobalID(kAction.warriorID);
         if(pWarrior == null)
         {
             return false;
         }
+
+        pWarrior.HpChangeDecrese(-100000000, EDamageType.DT_Hand2Hand, true);
+        pWarrior.SetAllDeath();
 
         // Creatures play a destroy effect instead of the death presentation, and they do not stop
         // frame playback.
@@ -905,7 +911,12 @@ public class BattleStateFighting : FSMState
         {
             var target = kAction.targetWarriors[nIndex];
 
-            GetBattlefield().GetWarriors().GetWarriorByGlobalID(target.targetID).HpChangeIncrease(target.detailValue, target.nSkillIndex == 1);
+            Warrior kTarget = GetBattlefield().GetWarriors().GetWarriorByGlobalID(target.targetID);
+            if (null == kTarget)
+            {
+                continue;
+            }
+            kTarget.HpChangeIncrease(target.detailValue, target.nSkillIndex == 1);
         }
     }
 
