@@ -101,7 +101,10 @@ public class BulletEffect : EffectBase
         if (m_obj != null)
         {
             m_obj.SetActive(false);
-            m_controller.Pause();
+            if (m_controller != null)
+            {
+                m_controller.Pause();
+            }
         }
     }
 
