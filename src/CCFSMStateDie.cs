@@ -25,7 +25,7 @@ public class CCFSMStateDie : FSMState
 
 	/// <summary>
 	/// After 5 seconds of accumulated time the body is hidden, and Hide is called again every later
-	/// frame. m_hide is never reset, so a reborn warrior that dies again is hidden at once.
+	/// frame. m_hide is reset on Enter, so each death starts the 5 seconds again.
 	/// </summary>
 	public override void Update(float fDelta) 
 	{
@@ -44,6 +44,7 @@ public class CCFSMStateDie : FSMState
 	public override void Enter()
 	{
 		m_accumulateTime = 0f;
+		m_hide = false;
 		
 		CupCountryBattleWarrior warrior = (CupCountryBattleWarrior)m_kControl;
 		if(warrior.GetIndex() == CupCountryConfig.S_INDEX && warrior.GetWarriorData().m_eSide == CupCountryConfig.S_SIDE )
