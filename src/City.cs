@@ -263,6 +263,7 @@ public class City:MonoBehaviour
     /////////////////////////////////////////////////////////////////////----About NPC Add Or Delete
 	IEnumerator CoroutinueAddCityPlayer()
 	{
+		List<SYSRemotePlayerSystem.RemotePlayer> kPendingAdd = new List<SYSRemotePlayerSystem.RemotePlayer>(m_kAddPlayers);
 		// Only one add coroutine works at a time; others wait a frame at a time here.
 		while(m_bAdding)
 		{
@@ -270,14 +271,14 @@ public class City:MonoBehaviour
 		}
 		m_bAdding = true;
 		
-		if(m_kAddPlayers.Count == 0)
+		if(kPendingAdd.Count == 0)
 		{
 			m_bAdding = false;
 			yield break;
 		}
 		
 		List<SYSRemotePlayerSystem.RemotePlayer> kAddPlayers = new List<SYSRemotePlayerSystem.RemotePlayer>();
-		foreach (SYSRemotePlayerSystem.RemotePlayer kRemote in m_kAddPlayers)
+		foreach (SYSRemotePlayerSystem.RemotePlayer kRemote in kPendingAdd)
 		{
 			kAddPlayers.Add(kRemote);
 		}
@@ -320,20 +321,21 @@ public class City:MonoBehaviour
 	
 	IEnumerator CoroutinueRemoveCityPlayer()
 	{
+		List<SYSRemotePlayerSystem.RemotePlayer> kPendingRemove = new List<SYSRemotePlayerSystem.RemotePlayer>(m_kRemovedPlayers);
 		while(m_bRemoving)
 		{
 			yield return null;
 		}
 		m_bRemoving = true;
 		
-		if(m_kRemovedPlayers.Count == 0)
+		if(kPendingRemove.Count == 0)
 		{
 			m_bRemoving = false;
 			yield break;
 		}
 		
 		List<SYSRemotePlayerSystem.RemotePlayer> kRemovedPlayers = new List<SYSRemotePlayerSystem.RemotePlayer>();
-		foreach (SYSRemotePlayerSystem.RemotePlayer kRemote in m_kRemovedPlayers)
+		foreach (SYSRemotePlayerSystem.RemotePlayer kRemote in kPendingRemove)
 		{
 			kRemovedPlayers.Add(kRemote);
 		}
