@@ -77,9 +77,9 @@ public class CityHelper
             fBaseAngle = 360.0f - fBaseAngle;
         }
 
-        float fRadius = fBaseAngle + fOffsetAngle;
-        retPos.x = pointPos.x + fOffsetRadius * Mathf.Sin(fRadius);
-        retPos.z = pointPos.z + fOffsetRadius * Mathf.Cos(fRadius);
+        float fRadius = (fBaseAngle + fOffsetAngle) * Mathf.Deg2Rad;
+        retPos.x = pointPos.x + fOffsetRadius * Mathf.Cos(fRadius);
+        retPos.z = pointPos.z + fOffsetRadius * Mathf.Sin(fRadius);
 
         return retPos;
     }
