@@ -341,6 +341,7 @@ public class CommandHelper : MonoBehaviour
             else
             {
                 logCount++;
+                _logsDictionary[log] = logCount;
                 // The count is found again by matching the text. If the label was cleared, nothing
                 // matches and the line stays missing, although counting goes on.
                 LogLabel.text = LogLabel.text.Replace(string.Format("\n{0} ({1})", log, logCount - 1), string.Format("\n{0} ({1})", log, logCount));
