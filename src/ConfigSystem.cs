@@ -174,6 +174,12 @@ public class ConfigSystem : Singleton<ConfigSystem>
 
         configNames[(int)ConfigType.CharacterInfo] = "CharacterInfo";
 
+        configNames[(int)ConfigType.AchievementIndex01] = "AchievementIndex01";
+        configNames[(int)ConfigType.AchievementIndex02] = "AchievementIndex02";
+        configNames[(int)ConfigType.AchievementIndex03] = "AchievementIndex03";
+        configNames[(int)ConfigType.AchievementIndex04] = "AchievementIndex04";
+        configNames[(int)ConfigType.AchievementIndex05] = "AchievementIndex05";
+
         configNames[(int)ConfigType.AdvStar_Guide] = "AdvStarGuide";
 
         configNames[(int)ConfigType.SDK_UID] = "WP_UID";
