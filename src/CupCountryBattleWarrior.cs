@@ -1057,6 +1057,7 @@ public class CupCountryBattleWarrior : FSMControl
         {
             Singleton<CupCountryInstance>.Instance().BattleField.OpenDoor(location, true);
         }
+        m_targetPos = location;
         if (m_useImposters)
         {
             m_imposterUnits.ClimbDowm(location);
@@ -1089,6 +1090,7 @@ public class CupCountryBattleWarrior : FSMControl
         m_warriorData.m_nBornBingli = m_actionParam1;
         m_warriorData.m_nMaxBingli = m_actionParam2;
         m_warriorData.m_kSpawnPoint = location;
+        m_targetPos = location;
         m_deathRatio = 0f;
         // Resetting these values lets the wall's damage stages play again after a respawn.
         m_lastDamageAnim = string.Empty;
