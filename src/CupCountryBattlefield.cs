@@ -273,11 +273,11 @@ public class CupCountryBattlefield : MonoBehaviour
                     }
 
                     // i equals the count only when the loop ran to the end without a break. In
-                    // that case the effect is destroyed, even if the fallback position above
-                    // already used it.
+                    // that case the effect is destroyed when the arrow-rain action ends, after
+                    // the fallback position above has shown it.
                     if (i == warriors.Count)
                     {
-                        GameObject.Destroy(effect);
+                        GameObject.Destroy(effect, 5 - m_furyTickedTime);
                     }
                 }
             }
