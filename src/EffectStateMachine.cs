@@ -115,8 +115,10 @@ public class EffectStateMachine
 
     public void TriggerStart()
     {
-        // Unguarded: throws if the current state has no entry.
-        m_effectStates[m_curState].TriggerStart();
+        if(m_effectStates.ContainsKey(m_curState))
+        {
+            m_effectStates[m_curState].TriggerStart();
+        }
     }
 
 	public void Update(float dTime)
