@@ -169,7 +169,7 @@ public class FXPool : MonoBehaviour
 
         m_kWarriorFxs[warriorid].RemoveAll((info) => 
         { 
-            ReturnFx(info.m_strFxName, info.m_Fx); return true; 
+            if (info.m_Fx != null) ReturnFx(info.m_strFxName, info.m_Fx); return true; 
         });
     }
 
@@ -182,6 +182,7 @@ public class FXPool : MonoBehaviour
         {
             if (kFxList[i].m_strFxName == fxName)
             {
+                if (kFxList[i].m_Fx != null) ReturnFx(kFxList[i].m_strFxName, kFxList[i].m_Fx);
                 kFxList.RemoveAt(i);
                 break;
             }
@@ -236,6 +237,7 @@ public class FXPool : MonoBehaviour
                     info.m_Fx = GetFreeFx(info.m_strFxName);
                 }
 
+                info.m_Fx.transform.parent.position = Vector3.zero;
                 info.m_Fx.transform.localPosition = item.Key;
                 Active(info.m_Fx, info.m_bMute);
             }
@@ -296,9 +298,10 @@ public class FXPool : MonoBehaviour
             List<FxInfo> aliveWF = item.Value;
             aliveWF.ForEach((info) => { info.m_CurLifeRound--; });
             item.Value.RemoveAll((info) => {
-                bool bReturn = (info.m_CurLifeRound == 0 && info.m_LifeRound != 0) || (info.m_LifeRound == 0 && !info.m_Fx.activeSelf);
+                bool bReturn = (info.m_CurLifeRound == 0 && info.m_LifeRound != 0) || (info.m_LifeRound == 0 && info.m_Fx != null && !info.m_Fx.activeSelf);
                 if (bReturn)
                 {
+                    if (info.m_Fx != null)
                     ReturnFx(info.m_strFxName, info.m_Fx);
                     info.m_Fx = null;
                 }
@@ -312,9 +315,10 @@ public class FXPool : MonoBehaviour
             aliveWF.ForEach((info) => { info.m_CurLifeRound--; });
             item.Value.RemoveAll((info) =>
             {
-                bool bReturn = (info.m_CurLifeRound == 0 && info.m_LifeRound != 0) || (info.m_LifeRound == 0 && !info.m_Fx.activeSelf);
+                bool bReturn = (info.m_CurLifeRound == 0 && info.m_LifeRound != 0) || (info.m_LifeRound == 0 && info.m_Fx != null && !info.m_Fx.activeSelf);
                 if (bReturn)
                 {
+                    if (info.m_Fx != null)
                     ReturnFx(info.m_strFxName, info.m_Fx);
                     info.m_Fx = null;
                 }
