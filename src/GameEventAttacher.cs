@@ -1,8 +1,8 @@
 /// <summary>
-/// Registers the handler at construction and unregisters it only when the garbage collector
-/// finalizes this object.
+/// Registers the handler at construction and unregisters it when disposed, or when the garbage
+/// collector finalizes this object if it was never disposed.
 /// </summary>
-public class GameEventAttacher
+public class GameEventAttacher : System.IDisposable
 {
     public MessageDispatcher.GameEventFunc      m_EventFunc;
     public int                                  m_iEventType;
@@ -19,6 +19,17 @@ public class GameEventAttacher
         m_EventFunc = Func;
         m_iEventType = iEventType;
         
+    }
+
+    public void Dispose()
+    {
+        if (m_EventFunc != null)
+        {
+            MessageDispatcher.Instance().UnRegeditEventFunc(m_iEventType, m_EventFunc);
+            m_EventFunc = null;
+            m_iEventType = 0;
+        }
+        System.GC.SuppressFinalize(this);
     }
 
     ~GameEventAttacher()

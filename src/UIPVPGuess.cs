@@ -113,6 +113,7 @@ public class UIPVPGuess : MonoBehaviour
 
     void OnDestroy()
     {
+        m_kGuessOK.Dispose();
         m_kGuessOK = null;
     }
 
