@@ -699,8 +699,8 @@ public class GuildBattleLevel : MonoBehaviour
 
         _PlayFX(EViewType.EVT_Global);
         yield return new WaitForSeconds(duration);
-        // Fog distance is doubled for the overview. Going back to the normal view halves it, so
-        // these two changes must stay paired.
+        // Fog distance is doubled for the overview. Leaving it for the normal or detail view halves
+        // it, so these changes must stay paired.
         RenderSettings.fogEndDistance *= 2;
 
         cpUI.ShowGlobalView(true);
@@ -1021,6 +1021,7 @@ public class GuildBattleLevel : MonoBehaviour
         if (m_eCurrentView == EViewType.EVT_Global)
         {
             cpUI.ShowGlobalView(false);
+            RenderSettings.fogEndDistance *= 0.5f;
         }
         else if (m_eCurrentView == EViewType.EVT_Normal)
         {
