@@ -535,7 +535,10 @@ public class GuildBattleWarrior
             bShow = false;
         }
 
-        m_tFakeShadow.SetActive(bShow);
+        if (null != m_tFakeShadow)
+        {
+            m_tFakeShadow.SetActive(bShow);
+        }
         if (m_GameObject.activeSelf != bShow)
         {
             m_GameObject.SetActive(bShow);
