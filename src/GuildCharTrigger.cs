@@ -90,8 +90,11 @@ public class GuildCharTrigger : MonoBehaviour
 			for (int j = 0; j < materials.Length; j++)
 			{
 				// The original shader is saved before the swap so exit can put it back; a second
-				// enter without an exit appends the override as a "previous" shader.
-				this.m_prevMtls.Add(new GuildCharTrigger.MatShaderPair(materials[j], materials[j].shader));
+				// enter without an exit does not save the override as a "previous" shader.
+				if (materials[j].shader != GuildCharTrigger.m_overrideShader)
+				{
+					this.m_prevMtls.Add(new GuildCharTrigger.MatShaderPair(materials[j], materials[j].shader));
+				}
 				materials[j].shader = GuildCharTrigger.m_overrideShader;
 			}
 		}
@@ -99,8 +102,8 @@ public class GuildCharTrigger : MonoBehaviour
 
 	private void OnTriggerExit(Collider other)
 	{
-		// Stay time is not reset here, so a later entry continues from the old total unless
-		// something else clears it.
+		// Stay time is reset here, so a later entry starts the fade from the beginning.
+		this.m_triggerStayTime = 0f;
 		for (int i = 0; i < this.m_prevMtls.Count; i++)
 		{
 			GuildCharTrigger.MatShaderPair matShaderPair = this.m_prevMtls[i];
