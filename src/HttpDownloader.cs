@@ -199,7 +199,7 @@ class HttpDownloader : IDisposable
 
         if (Game.Instance().PrintLogInBegining)
         {
-            Debug.Log(string.Format("{0} end download {1}:{2}", Platform.GetSystemTime(), url, _www.error));
+            Debug.Log(string.Format("{0} end download {1}:{2}", Platform.GetSystemTime(), url, _www == null ? null : _www.error));
         }
     }
 
@@ -233,7 +233,7 @@ class HttpDownloader : IDisposable
 
         if (Game.Instance().PrintLogInBegining)
         {
-            Debug.Log(string.Format("{0} end download {1}:{2}", Platform.GetSystemTime(), url, _www.error));
+            Debug.Log(string.Format("{0} end download {1}:{2}", Platform.GetSystemTime(), url, _www == null ? null : _www.error));
         }
     }
     private string _GetWwwDownloadTimestamp()
