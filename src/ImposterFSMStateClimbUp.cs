@@ -158,9 +158,9 @@ public class ImposterFSMStateClimbUp : ImposterFSMState
 	{
 		m_climbEnd = m_kControl.m_vecParam1;
 
-		// With 100 rounds the divisor is 0.15 * 90 - 16.2 = -2.7, which reverses the start-to-end
-		// direction; the sign and size depend entirely on m_param1.
-		m_climbVel = (m_climbEnd - m_climbStart) / (0.15f * (m_climbRound -  CLIMB_MOVE_ROUND) - 16.2f);
+		// The divisor is the time left after the 1.5 second move phase, so with 100 rounds it is
+		// 0.15 * 90 = 13.5 seconds.
+		m_climbVel = (m_climbEnd - m_climbStart) / (0.15f * (m_climbRound -  CLIMB_MOVE_ROUND));
 
 		m_kControl.m_rot = MathUtils.LookDir(m_climbVel, true);
 		//刷新方向
