@@ -31,6 +31,7 @@ public class ImposterRenderPool {
         m_poolSize = poolSize;
         _CreateRenderRoot();
         m_currentUsed = 0;
+        m_alloc = 0;
         return true;
     }
 
