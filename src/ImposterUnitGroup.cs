@@ -250,6 +250,8 @@ public class ImposterUnitGroup {
 		}
 
 		for(int i = 0; i < m_units.Length; i++) {
+			if(!oneShot && (m_units[i].m_isDead || m_units[i].m_oneShot))
+				continue;
 			m_units[i].m_animName = animation;
 			// Two out of three units start halfway through the clip so the group does not move in
 			// lockstep.
