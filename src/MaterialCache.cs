@@ -156,6 +156,11 @@ class MaterialCache
         {
             return false;
         }
+        MaterialCacheEntry _shadowEntry;
+        if (!m_shadowMtlMap.TryGetValue(shadowHash, out _shadowEntry))
+        {
+            return false;
+        }
         MaterialCacheEntry _entry = new MaterialCacheEntry();
         _entry.m_TextureName = textureName;
         _entry.m_EntryContent = new MaterialCacheEntryContent[MaterialCacheEntry.ENTRY_NUMS] ;
@@ -186,9 +191,9 @@ class MaterialCache
             _mtlContent.m_OffsetX = _offsetX;
             _mtlContent.m_OffsetY = _offsetY;
             _mtlContent.m_Material = _mtl;
-            // This throws if the _alpha texture was missing, because no shadow entry was stored
-            // under shadowHash.
-            _mtlContent.m_ShadowMaterial = m_shadowMtlMap[shadowHash].m_EntryContent[i].m_Material;
+            // The shadow entry under shadowHash was confirmed above; without it this team colour
+            // is skipped.
+            _mtlContent.m_ShadowMaterial = _shadowEntry.m_EntryContent[i].m_Material;
 
             if (m_useSeperateAlphaTex)
             {
