@@ -235,7 +235,7 @@ public class MeshAnimation : MonoBehaviour
 				// Fires an event once, in the frame whose time span [m_fTime, m_fTime + scaled
 				// delta) contains its time. Events on a looping clip fire again on every loop.
 				if (m_fTime <= kAnimEventInfo.fTime && m_fTime + Time.deltaTime * m_fSpeedScale > kAnimEventInfo.fTime) {
-					m_kCallBack(kAnimEventInfo.intParam);
+					if (null != m_kCallBack) { m_kCallBack(kAnimEventInfo.intParam); }
 					if (m_kMeshAnimInfo.m_strAnimation != "attack2") {
 						Debug.LogError("shot by " + m_kMeshAnimInfo.m_strAnimation);
 					}
