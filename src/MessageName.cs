@@ -166,7 +166,7 @@ public enum MessageName
     MN_BaseAsset_Update         = 213,
 
     // 基础卡牌（共用一个消息）
-    MN_BaseCard_Update          = 213,
+    MN_BaseCard_Update          = 214,
 
 
     // 分享FACEBOOK消息
