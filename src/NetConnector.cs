@@ -184,7 +184,7 @@ public class NetConnector
             
             // Drains whatever is already waiting into the rest of the buffer, so one pass may hold
             // several messages or a partial one.
-            while (m_kSocket.GetStream().DataAvailable)
+            while (m_kReadBuffer.m_nBytes < NetworkDef.ms_nBufferSize && m_kSocket.GetStream().DataAvailable)
             {
                 int nBytesRead_other = m_kSocket.GetStream().Read(m_kReadBuffer.m_bytes, m_kReadBuffer.m_nBytes, NetworkDef.ms_nBufferSize - m_kReadBuffer.m_nBytes);
                 m_kReadBuffer.m_nBytes += nBytesRead_other;
