@@ -51,10 +51,14 @@ public class NetReciever
             }
             else if (kResBuffer.m_nBytes + m_kBuffer.m_nBytes > m_kBuffer.m_bytes.Length)
             {
-                // Data that would overflow is dropped whole, so those bytes are lost from the
+                // Data that would overflow grows the buffer, so no bytes are lost from the
                 // stream.
                 Debug.Log("Reciever Buffer Full!");
-                return;
+                byte[] kGrown = new byte[Math.Max(m_kBuffer.m_bytes.Length * 2, kResBuffer.m_nBytes + m_kBuffer.m_nBytes)];
+                Array.Copy(m_kBuffer.m_bytes, 0, kGrown, 0, m_kBuffer.m_nBytes);
+                Array.Copy(kResBuffer.m_bytes, 0, kGrown, m_kBuffer.m_nBytes, kResBuffer.m_nBytes);
+                m_kBuffer.m_bytes = kGrown;
+                m_kBuffer.m_nBytes += kResBuffer.m_nBytes;
             }
             else
             {
