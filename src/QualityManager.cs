@@ -22,12 +22,13 @@ class QualityManager : Singleton<QualityManager>
         QualityLevel qualityLevel = (QualityLevel)Singleton<ConfigSystem>.Instance().GetInt(ConfigSystem.ConfigType.Effect_Quality, 0);
         if (qualityLevel != 0)
         {
-            // The frame-rate check runs only on this path, when a level was already saved; a
-            // hardware-picked level is never lowered.
+            // A saved level is kept as is; the frame-rate check runs only for a hardware-picked
+            // level.
             _needToApproxQualityLevel = false;
         }
         else
         {
+            _needToApproxQualityLevel = true;
             int memorySize = SystemInfo.graphicsMemorySize;
             int processorCount = SystemInfo.processorCount;
             int systemMemorySize = SystemInfo.systemMemorySize;
