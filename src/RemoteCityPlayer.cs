@@ -88,6 +88,8 @@ public class RemoteCityPlayer : MonoBehaviour
 		    return;
 
 		Vector3 destination = new Vector3(item.fX, 0, item.fZ);
+		if((int)item.fX == 1000)
+			CityHelper.GetRandomPositionAroundNpc((int)item.fZ, out destination);
 		// Position and destination are the same point, so the figure starts there and arrives
 		// almost at once, which starts the robot's stay timer.
 		SetPosition(destination);
@@ -232,7 +234,7 @@ public class RemoteCityPlayer : MonoBehaviour
 	
 	/// <summary>
 	/// Retries until it finds a point that differs from the last one. An fX of 1000 marks an NPC
-	/// entry whose fZ holds the NPC id. If every entry repeats, the loop never ends. A null item
+	/// entry whose fZ holds the NPC id. A single entry is returned even if it repeats. A null item
 	/// ends the loop and is returned.
 	/// </summary>
 	CSVMovePosition.Item GetRandomPosItem()
@@ -286,7 +288,7 @@ public class RemoteCityPlayer : MonoBehaviour
 					
 				}
 			}
-		}while (needRegen);
+		}while (needRegen && curMapPos.Count > 1);
 
 		return item;
 	}
