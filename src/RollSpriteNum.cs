@@ -88,7 +88,7 @@ public class RollSpriteNum : MonoBehaviour
 			// The sprite name is "A" plus the digit, for example "A7".
 			m_kSpriteNum[i].spriteName = "A" + m_strContent.Substring(i, 1);
 				
-			if( i < m_iOffset && m_strContent.Substring(i, 1) != "0" )
+			if( i >= m_iOffset )
 			{
 				m_kSpriteNum[i].gameObject.SetActive(true);
 			}
@@ -108,14 +108,16 @@ public class RollSpriteNum : MonoBehaviour
 		m_iPreNum = strContent;
 		bSetSpriteNum = true;
 		m_iNumCount = m_kSpriteNum.Length;
-		m_kNumPos = new Vector3[m_iNumCount];
+		if( m_strContent == null )
+			m_kNumPos = new Vector3[m_iNumCount];
 		
 		//保存该位置
 		for(int i = 0; i < m_iNumCount; i ++)
 		{ 
-			// Rest positions are saved again on each call; a call in the middle of a roll records
-			// the shifted positions.
-			m_kNumPos[i] = m_kSpriteNum[i].transform.localPosition;
+			// Rest positions are saved only when no roll is in progress; a call in the middle of a
+			// roll keeps the positions already saved.
+			if( m_strContent == null )
+				m_kNumPos[i] = m_kSpriteNum[i].transform.localPosition;
 		}	
 		
 		m_strContent = strContent;
