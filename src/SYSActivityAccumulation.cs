@@ -102,10 +102,10 @@ public class SYSActivityAccumulation : SYSAcivityBase
         }
                
         // 检查累积式活动
-        CSVAccumulationActivityRewards.Item details = CSVAccumulationActivityRewards.Instance().GetItem(rItem.id);
-        // Init fails when the reward table has no row keyed by this activity id, even though the
-        // steps themselves are looked up later by iActivityId.
-        if (details == null)
+        int iRewardStepNum = GetStepNum(rItem.id);
+        // Init fails when neither the reward table nor the special reward table has a row whose
+        // iActivityId is this activity id.
+        if (iRewardStepNum == 0)
         {
             return false;
         }       
