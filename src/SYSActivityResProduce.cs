@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using sanguoprotocol;
 using ProtoBuf;
 
@@ -26,13 +27,13 @@ public class SYSActivityResProduce : SYSAcivityBase
         {
             if (0 == i)
             {
-                // Convert.ToSingle throws on text that is not a number, and it uses the current
+                // Convert.ToSingle throws on text that is not a number, and here it uses the invariant
                 // culture's decimal separator.
-                m_fPlunderParam = Convert.ToSingle(strValueList[i]);
+                m_fPlunderParam = Convert.ToSingle(strValueList[i], CultureInfo.InvariantCulture);
             }
             else if (1 == i)
             {
-                m_fRateParam = Convert.ToSingle(strValueList[i]);
+                m_fRateParam = Convert.ToSingle(strValueList[i], CultureInfo.InvariantCulture);
             }
         }
 
