@@ -701,7 +701,7 @@ public class SYSActivitySystem : Singleton<SYSActivitySystem>
 
                     for (int i = 0; i < iAsst.iInviteState.Count; ++i)
                     {
-                        if (GetInviteFriendStateByIndex(i) == EActivityrRewardState.EABT_Enable)
+                        if (GetInviteFriendStateByIndex(i) != EActivityrRewardState.EABT_Finish)
                         {
                             bRes = false;
                             break;
