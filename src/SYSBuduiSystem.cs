@@ -991,6 +991,10 @@ public class SYSBuduiSystem : Singleton<SYSBuduiSystem>
         {
             var troopwarrior = GetTroopWarrior(nWarriorIndex, eBattleType, nGroupIndex);
 
+            if (null == troopwarrior)
+            {
+                return 0;
+            }
             SYSBattleSystem.CSVSkillItem item = Singleton<SYSBattleSystem>.Instance().GetCSVSkill(SkillId(troopwarrior.csvid, troopwarrior.nAdvLevel));
             if (item != null)
             {
