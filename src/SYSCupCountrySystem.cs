@@ -2058,7 +2058,7 @@ public class SYSCupCountrySystem : Singleton<SYSCupCountrySystem>
         for (int i = 0; i < resourceCount; i++)
         {
             int playerID = receiveResources[i * 4];
-            if (myCultureID == playerID)
+            if (myselfPlayerID == playerID)
             {
                 int tieAdd = receiveResources[i * 4 + 1];
                 int muAdd = receiveResources[i * 4 + 2];
@@ -2997,6 +2997,10 @@ public class SYSCupCountrySystem : Singleton<SYSCupCountrySystem>
         GameEvent kMessage = NetReciever.m_kSerializer.Deserialize(kStream, null, typeof(GameEvent)) as GameEvent;
         int nInitCount = kMessage.intparam[0];
 
+        if (null == m_kAutoBingliData)
+        {
+            m_kAutoBingliData = new CCAutoBuyBingli();
+        }
         m_kAutoBingliData.autoBuyBingliInitCount = nInitCount;
         m_kAutoBingliData.autoBuyBingliFinishCount = 0;
         SYSInfoSystem.Instance().AddUIMessageNotice(string.Format(ConstString.UI_GuildFlag_Text15, nInitCount));
@@ -3034,12 +3038,15 @@ public class SYSCupCountrySystem : Singleton<SYSCupCountrySystem>
     private void OnRecBattleRecord(int iMsgType, System.IO.MemoryStream kStream)
     {
         m_kBattleRecord = NetReciever.m_kSerializer.Deserialize(kStream, null, typeof(CCSelfBRecordList)) as CCSelfBRecordList;
+        if (null != m_kBattleRecord && null != m_kBattleRecord.battleList)
+        {
+            m_kBattleRecord.battleList.Reverse();
+        }
         MessageHelper.Broadcast(MessageName.MN_CC_GetFightReport);
     }
 
     public CCSelfBRecordList GetBattleRecord()
     {
-        m_kBattleRecord.battleList.Reverse();
         return m_kBattleRecord;
     }
 

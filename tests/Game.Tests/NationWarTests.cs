@@ -329,8 +329,8 @@ public class NationWarTests
             Assert.Equal(1700, War().findCityByCityID(2).totalZhanli);
             Assert.Equal(2, War().findCityByCityID(2).playerCnt);
 
-            // Resources grow for the player's nation, never past the server's caps.
-            GameEvent kGrow = Ints(1, 5, 100, 5, 2, 50, 50, 50);
+            // Resources grow for the player's own entry, never past the server's caps.
+            GameEvent kGrow = Ints(Me, 5, 100, 5, 20002, 50, 50, 50);
             kGrow.uintparam.AddRange(new uint[] { 12, 100, 100 });
             m_kRun.Server.Push(Answer(ProtocolType.CC_PERIOD_ADD_RES), kGrow);
             Assert.True(m_kRun.RunUntil(() => War().getMyselfInfo().resource[1] == 100));
