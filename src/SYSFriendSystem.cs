@@ -56,6 +56,13 @@ public class SYSFriendSystem : Singleton<SYSFriendSystem>
 			{
 				return;
 			}
+
+			// One confirm dialog at a time (as SYSInfoSystem does): a request arriving while the
+			// head's dialog is open must not ask for the head again.
+			if( Singleton<UIManager>.Instance().IsConfirmAskUIOpen() )
+			{
+				return;
+			}
 			
 			// The entry is not removed here; the confirm and cancel handlers remove index 0 when
 			// the player answers.
@@ -64,9 +71,9 @@ public class SYSFriendSystem : Singleton<SYSFriendSystem>
 			{
 				return;
 			}			
-			// The text is built but not used in this method, so only m_iPlayerID and m_bShowNotice
-			// change here.
+			// The text is shown in a confirm dialog whose handlers answer the request.
 			String strDesc = String.Format( ConstString.FriendAdd, kReqData.m_strName );
+			Singleton<UIManager>.Instance().ShowConfirmAskUI(strDesc, OnSelectReqAddFriendOk, OnSelectReqAddFriendCancel);
 
 			m_iPlayerID = kReqData.m_iPlayerID;
             m_bShowNotice = true;
