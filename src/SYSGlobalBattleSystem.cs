@@ -440,9 +440,11 @@ public class SYSGlobalBattleSystem : Singleton<SYSGlobalBattleSystem> {
         m_strNameRed = ConstString.UI_GuildWar_RedGuild;
         m_strNameBlue = ConstString.UI_GuildWar_BlueGuild;
 
-        // pair_info is dereferenced here without the null check used above.
-        m_iTeamIDRed = msg.pair_info.room_info_a.room_id;
-        m_iTeamIDBlue = msg.pair_info.room_info_b.room_id;
+        // pair_info is dereferenced here with the same null check used above.
+        if (msg.pair_info != null) {
+            m_iTeamIDRed = msg.pair_info.room_info_a.room_id;
+            m_iTeamIDBlue = msg.pair_info.room_info_b.room_id;
+        }
 
         string str;
         int iTotalMember = 0;
@@ -710,10 +712,10 @@ public class SYSGlobalBattleSystem : Singleton<SYSGlobalBattleSystem> {
         string strText = string.Empty;
         T_SYSBuildingData kBuilding = Singleton<SYSGlobalBattleSystem>.Instance().GetBuildingData((int)msg.cmd.building_id);
         EGuildType side1 = Singleton<SYSGlobalBattleSystem>.Instance().GetMySide();
-        // GetBuildingData returns null for a building that is not in m_kBuildInfoList, and this
-        // line reads m_iOwnerID from the result with no check.
-        EGuildType side2 = Singleton<SYSGlobalBattleSystem>.Instance().GetSide((int)kBuilding.m_iOwnerID);
-        if (side1 == side2) {
+        // GetBuildingData returns null for a building that is not in m_kBuildInfoList; such a
+        // building is not one to defend, as in SYSGuildBattleSystem.OnRecMasterCmd.
+        EGuildType side2 = Singleton<SYSGlobalBattleSystem>.Instance().GetSide(kBuilding != null ? (int)kBuilding.m_iOwnerID : 0);
+        if (kBuilding != null && side1 == side2) {
             strText = ConstString.UI_GuildWar_Defence;
         } else {
             strText = ConstString.UI_GuildWar_ActFight;
@@ -887,7 +889,7 @@ public class SYSGlobalBattleSystem : Singleton<SYSGlobalBattleSystem> {
     string _GetNoticPixText(uint IGuildID) {
         string strText = string.Empty;
         // A participant sees "my" or "target" guild. A spectator gets red or blue, picked by
-        // comparing its own team ID instead of IGuildID.
+        // comparing IGuildID with the red team ID.
         if (m_iMyTeamID == m_iTeamIDRed || m_iMyTeamID == m_iTeamIDBlue) {
             if (IGuildID == m_iMyTeamID) {
                 strText = ConstString.UI_GuildWar_MyGuild;
@@ -895,7 +897,7 @@ public class SYSGlobalBattleSystem : Singleton<SYSGlobalBattleSystem> {
                 strText = ConstString.UI_GuildWar_TargetGuild;
             }
         } else {
-            if (m_iTeamIDRed == m_iMyTeamID) {
+            if (m_iTeamIDRed == IGuildID) {
                 strText = ConstString.UI_GuildWar_RedGuild;
             } else {
                 strText = ConstString.UI_GuildWar_BlueGuild;
