@@ -616,11 +616,11 @@ public class SYSMagicWeapon : Singleton<SYSMagicWeapon>
             //根据神器属性+新增经验计算神器属性等级
             if (CalcWeaponAttrLev(weapon.CsvID, attrTypes, attrExps, out levNext))
             {
-                // Uses slot 0 for the current level, but reads slot 1 (always level 0 here, since
-                // only slot 0 is filled) for the next-level row and the skill lookup.
+                // Uses slot 0, the only filled slot, for the current level, the next-level row and
+                // the skill lookup.
                 CSVMagicWeaponLevel.Item level = CSVMagicWeaponLevel.Instance().GetItem(levNext[0]);
-                CSVMagicWeaponLevel.Item nextLevel = CSVMagicWeaponLevel.Instance().GetItem(levNext[1] + 1);
-                CSVPassiveSkill.Item attrCsv = SYSMagicWeapon.Instance().GetSkill(attrType, levNext[1] + 1);
+                CSVMagicWeaponLevel.Item nextLevel = CSVMagicWeaponLevel.Instance().GetItem(levNext[0] + 1);
+                CSVPassiveSkill.Item attrCsv = SYSMagicWeapon.Instance().GetSkill(attrType, levNext[0] + 1);
 
                 if (level != null && attrCsv != null && nextLevel != null)
                 {
