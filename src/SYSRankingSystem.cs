@@ -766,7 +766,7 @@ public class SYSRankingSystem : Singleton<SYSRankingSystem>
                 {
                     // Returns null, not an empty list, when config or the mail for this rank is
                     // missing, including ranks beyond arrRewardMails; GetPluralRewardDesc then
-                    // reads Count on that null.
+                    // gives an empty description for that null.
                     return null;
                 }
                 if (nRank >= kItem.arrRewardMails.Length)
@@ -860,6 +860,10 @@ public class SYSRankingSystem : Singleton<SYSRankingSystem>
     {
         String strName = string.Empty;
         List<TopRewardData> rewardList = data.rewardList;
+        if (null == rewardList)
+        {
+            return strName;
+        }
         for (Int32 i = 0; i < rewardList.Count; ++i)
         {
             strName += (SYSInfoSystem.Instance().GetResourceName((ERewardType)rewardList[i].nType, rewardList[i].nParam1, 0) + " x "
