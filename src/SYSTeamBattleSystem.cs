@@ -579,9 +579,14 @@ public class SYSTeamBattleSystem : Singleton<SYSTeamBattleSystem> {
 
     public OwnBet GetOwnBet()
     {
-        Round kround = m_kSeasons.rounds[m_nCurRound];
+        int curRound = GetRound();
+        if (curRound < 0)
+        {
+            return null;
+        }
+        Round kround = m_kSeasons.rounds[curRound];
         // The current round's bet is returned only once a bet reply has filled in that round.
-        if(kround.ownbet.round == m_nCurRound)
+        if(kround.ownbet.round == curRound)
         {
             return kround.ownbet;
         }
@@ -1015,9 +1020,9 @@ public class SYSTeamBattleSystem : Singleton<SYSTeamBattleSystem> {
                 }
                 int pid = System.Convert.ToInt32(cell["playerid"]);
                 string strcsvids = cell["csvids"].ToString().Trim();
-                // The trimmed string is split on single spaces. An empty or double-spaced list
-                // yields an empty part, which fails to convert to an int.
-                string[] csvids = strcsvids.Split(new char[]{' '});
+                // The trimmed string is split on spaces. Empty parts from an empty or
+                // double-spaced list are dropped before conversion.
+                string[] csvids = strcsvids.Split(new char[]{' '}, StringSplitOptions.RemoveEmptyEntries);
                 if (members.ContainsKey(pid))
                 {
                     members[pid].csvid.Clear();
@@ -1058,9 +1063,9 @@ public class SYSTeamBattleSystem : Singleton<SYSTeamBattleSystem> {
 
         Hashtable data = MiniJSON.jsonDecode(www.text) as Hashtable;
 
-        ArrayList mask = data["mask"] as ArrayList;
+        ArrayList mask = data != null ? data["mask"] as ArrayList : null;
 
-        ArrayList list = data["list"] as ArrayList;
+        ArrayList list = data != null ? data["list"] as ArrayList : null;
 
         if (mask != null)
         {
