@@ -175,6 +175,11 @@ public class SampAnimSystem
                 }
                 kMeshTemp.CombineMeshes(kCombinesTemp);                 
 
+                for (int i = 0; i < kCombinesTemp.Length; ++i)
+                {
+                    Object.Destroy(kCombinesTemp[i].mesh);
+                }
+
                 // The vertex count comes from the first frame; later frames are copied with that
                 // count.
                 if (iFrame == 0)
