@@ -142,8 +142,12 @@ public class ScriptAdapter
     //调用方法
     public object[] CallMethod( string functionName, params object[] pArgs )
     {
-        // GetMethod returns null for a missing function, and func.Call would then throw.
+        // GetMethod returns null for a missing function, and then nothing is called.
         LuaFunction func = GetMethod( functionName );
+        if ( func == null )
+        {
+            return null;
+        }
 
         // The table is passed first as self, so the Lua side sees table:method(args), e.g.
         // CallMethod("f", 5) calls f(table, 5).
@@ -158,6 +162,10 @@ public class ScriptAdapter
     public object[] CallStaticMethod( string functionName, params object[] pArgs )
     {
         LuaFunction func = GetMethod( functionName );
+        if ( func == null )
+        {
+            return null;
+        }
         // No self is passed, unlike CallMethod.
         object[] returnTable = func.Call( pArgs );
         return returnTable;
