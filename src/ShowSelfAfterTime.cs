@@ -18,6 +18,7 @@ public class ShowSelfAfterTime : MonoBehaviour
 
 	void OnEnable()
 	{
+		transform.GetChild(0).gameObject.SetActive( false );
 		StartCoroutine( _WaitAndHide() );
 	}
 
