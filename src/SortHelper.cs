@@ -590,7 +590,7 @@ public class CardSorter
         long sortValue = 0;
         long tmpValue = 0;
 
-        mSortValue.Clear();
+        ClearSortValue();
         // Ranges are handed out from the last comparer backwards so the first comparer gets the
         // highest bits. Two comparers with the same sort type share one range.
         for (int i = m_kCardCompareList.Count - 1; i >= 0; i--)
