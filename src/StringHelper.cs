@@ -18,7 +18,7 @@ public partial class StringHelper
     
     public static string GetUTF_8(string str)
     {
-        System.Text.Encoding encoding = System.Text.Encoding.Default;
+        System.Text.Encoding encoding = System.Text.Encoding.UTF8;
         byte[] buffer = encoding.GetBytes(str);
         return System.Text.Encoding.UTF8.GetString(buffer);
     }
