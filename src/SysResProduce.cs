@@ -1221,6 +1221,7 @@ public class SysResProduce : Singleton<SysResProduce>
                     {
                         m_blankIndex.Add( i );
                         prepValue = newValue;
+                        taskSet[i].isEnabled = true;
                         continue;
                     }
                 }
@@ -1230,6 +1231,7 @@ public class SysResProduce : Singleton<SysResProduce>
                     if ( newValue == condition.value )
                     {
                         m_blankIndex.Add( i );
+                        taskSet[i].isEnabled = true;
                         break;
                     }
                 }
