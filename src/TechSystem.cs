@@ -74,6 +74,8 @@ public class TechSystem
                     soldierFullZhili += item.fZhiliBonus;
                     soldierFullBingli += item.fBingliBonus;
                 }
+
+                nTechPercent[i] = (int)((soldierOldWuli + soldierOldZhili + soldierOldBingli) / (soldierFullWuli + soldierFullZhili + soldierFullBingli) * 100);
             }
 
             OSSLog.Tech.UpgradePercent(nTechPercent[0], nTechPercent[1], nTechPercent[2]);
