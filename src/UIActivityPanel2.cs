@@ -37,6 +37,7 @@ public class UIActivityPanel2 : MonoBehaviour
 	public void SetData( int nActivityID  )
 	{
 		m_nActivityId	=	nActivityID;
+		m_nSelectedIndex	=	-1;
 		m_kActivityItem	=	CSVActivity.Instance().GetItem(m_nActivityId);
 		if(m_kActivityItem == null)
 		{
