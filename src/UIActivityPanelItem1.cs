@@ -59,6 +59,7 @@ public 	class	UIActivityPanelItem1	: MonoBehaviour
 		{
 			if(i < m_kData.kListData.Count)
 			{
+				m_kListReward[i].gameObject.SetActive(true);
 				m_kListReward[i].SetResData( m_kData.kListData[i]);
 				m_kListReward[i].SetTip(1);
 				
