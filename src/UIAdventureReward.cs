@@ -43,6 +43,7 @@ public class UIAdventureReward : MonoBehaviour
                 }
             }
             Exit();
+            return;
         }
 
         m_kSCAdventureResult = kSCAdventureResult;
