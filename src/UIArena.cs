@@ -1391,9 +1391,9 @@ public class UIArena : MonoBehaviour {
 				RenderUtility.LoadUITexture(m_kTexNextRanking, nextItem.strIcon);
 				m_kTexNextRanking.MakePixelPerfect();
 				m_strCompetitionNextTexIcon = nextItem.strIcon;
-				// The next sprite is looked up with nSubType as a level id, while the current
-				// sprite uses the level id itself.
-				SetArenaLevelNum(m_kSpriteNextRankingNum, nextItem.nSubType);
+				// The next sprite is looked up with the next level id, as the current sprite uses
+				// the level id itself.
+				SetArenaLevelNum(m_kSpriteNextRankingNum, arenalevel.iArenaLevel + 1);
 			}
 			foreach (KeyValuePair<int, CSVArenaSeasonRewardClient.Item> item in CSVArenaSeasonRewardClient.Instance().m_kItems)
 			{
@@ -1402,7 +1402,7 @@ public class UIArena : MonoBehaviour {
 					continue;
 				
 				// 根据当前代数显示当前竞技场奖励
-				if (kItem.nArenaCount == tmpitem.id + 1)
+				if (kItem.nArenaCount == tmpitem.id + 1 && kItem.nSeasonNum == Singleton<SYSArenaSystem>.Instance().GetSeasonNum())
 				{
 					m_kLabNextRewardWin.text = kItem.strWinnerDetails;
 					m_kLabNextRewardFail.text = kItem.strLoserDetails;
