@@ -39,8 +39,11 @@ public class UIBattleResultWeapon : MonoBehaviour
             m_lWeapons.AddRange(ms);
             foreach (int weaponid in m_lWeapons)
             {
-                // The index isn't limited by the button count; a fifth weapon would go past
-                // m_kBtns.
+                // The index is limited by the button count; weapons beyond m_kBtns are not shown.
+                if (index >= m_kBtns.Length)
+                {
+                    break;
+                }
                 m_kBtns[index].SetActive(true);
                 GameObject obj = ResourceMgr.LoadResources("UI/UIWeaponIconPrefab");
                 if (obj == null)
