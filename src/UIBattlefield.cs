@@ -405,6 +405,7 @@ public class UIBattlefield : MonoBehaviour
 		if ((m_nSelectedWarrior == nIndex) && (this.m_bCanCastSkill == bCanCastSkill))
 		{
 			m_nSelectedWarrior = -1;
+			this.m_bCanCastSkill = false;
 			m_kSkillCastBtnBG.spriteName = "button_1";
 			m_kSkillCastBtnFx.SetActive(false);
 			Game.Instance().GetBattlefield().m_kSkillTargetsUpdater.SetMornitorWarriorID(-1);
