@@ -503,12 +503,11 @@ public class UIBudui : MonoBehaviour
         kTitleUI.transform.localPosition = new Vector3(0, 285.2761f, -21);
 
         m_nWarriorCountLimit = PlayerData.Instance().GetIndexLimitValue((int)LimitType.LT_UnitIndexLimit);
-        // The card widgets are created only on the first Init, one per unlocked slot (the unit
-        // index limit). Later calls reuse them, so a limit raised after the first Init adds no new
-        // widgets.
-        if (m_kPlayerCardUIList.Count == 0)
+        // The card widgets are created one per unlocked slot (the unit index limit). Later calls
+        // reuse them and add widgets only for slots unlocked since the last Init.
+        if (m_kPlayerCardUIList.Count < m_nWarriorCountLimit)
         {
-            for (int i = 0; i < m_nWarriorCountLimit; ++i)
+            for (int i = m_kPlayerCardUIList.Count; i < m_nWarriorCountLimit; ++i)
             {
                 m_kPlayerCardUIList.Add(UICardFactory.GetUIPlayerCard());
                 UIManager.AddChild(m_kGrid, m_kPlayerCardUIList[i].gameObject);
