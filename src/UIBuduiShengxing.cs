@@ -743,12 +743,14 @@ public class UIBuduiShengxing : MonoBehaviour
 	{
 		for (int i = 0; i < m_kCardList.Count; i++)
 		{
-			// Picks the first id in the list that differs from the current one, so with three or
-			// more cards both arrows move to the same card and the middle of the list may never be
-			// reached.
-			if (m_kCardList[i] != m_nBigCardCSVID)
+			// Finds the current id in the list and moves one step left or right from it.
+			if (m_kCardList[i] == m_nBigCardCSVID)
 			{
-				m_nBigCardCSVID = m_kCardList[i];
+				int nNext = (kGo == m_kBtnLeft) ? i - 1 : i + 1;
+				if (nNext >= 0 && nNext < m_kCardList.Count)
+				{
+					m_nBigCardCSVID = m_kCardList[nNext];
+				}
 				break;
 			}
 		}
