@@ -528,6 +528,7 @@ public class UIBuzhenMain : MonoBehaviour
         Singleton<SYSTaskSystem>.Instance().SetCheckDialog(true);
         MessageHelper.RemoveListener<int>(MessageName.MN_StoryIDChanged, OnStoryChanged);
         MessageHelper.RemoveListener<int>(MessageName.MN_DestroyWarItem, DestoryWarItem);
+        MessageHelper.RemoveListener<int, string>(MessageName.MN_SelectWarItem, SelectWarItem);
         MessageHelper.RemoveListener<int, int>(MessageName.MN_BuZhenObjClick, SelectWarriors);
         MessageHelper.RemoveListener<int>(MessageName.MN_ShowPassiveIcon, OnShowPassiveSkill);
         MessageHelper.RemoveListener(MessageName.MN_ChangeTroopPlan, RefreshTroopPlan);
