@@ -391,8 +391,8 @@ public class UIBuzhenWarriorItem : MonoBehaviour {
         string arrowTexPatch = zhanfaItem.strArrowName;
         RenderUtility.LoadUITexture(m_kTexArrorw, arrowTexPatch);
           
-        // Arrow placement and rotation are chosen by texture path. Any other path uses a zero
-        // quaternion.
+        // Arrow placement and rotation are chosen by texture path. Any other path uses the
+        // identity rotation.
         if (arrowTexPatch == "UI/BuZhen/Arrow_Left")
         {
             m_kTexArrorw.transform.localPosition = new Vector3(147, 82, m_kTexArrorw.transform.localPosition.z);
@@ -409,7 +409,7 @@ public class UIBuzhenWarriorItem : MonoBehaviour {
         {
             m_kTexArrorw.transform.localPosition = new Vector3(132, 96, m_kTexArrorw.transform.localPosition.z);
             m_kTexArrorw.MakePixelPerfect();
-            m_kTexArrorw.transform.localRotation = new Quaternion(0.0f, 0, 0.0f, 0f);
+            m_kTexArrorw.transform.localRotation = Quaternion.identity;
         }
     }
 
