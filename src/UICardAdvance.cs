@@ -269,6 +269,7 @@ public class UICardAdvance : MonoBehaviour
         m_FXObj.SetActive(false);
         m_FXObj.SetActive(true);
         ResourceMgr.ReplayAnimation(m_FXObj);
+        m_SacrList = new List<int>(m_kSelectCardList);
         AudioPlayer.Instance().Play(AUDIO_TYPE.AT_UI_WIDGET, "CardAudio/CardAdvanced", false, 1f, null);
         // The request is sent 1.5 seconds later so the effect plays first. Invoke looks the method
         // up by its name string, so renaming DoAdvance breaks this call silently.
@@ -277,9 +278,9 @@ public class UICardAdvance : MonoBehaviour
 
     void DoAdvance()
     {
-        // The current selection is sent as the sacrifices. It is cleared only after the success
-        // flag changes.
-        Singleton<SYSCardSystem>.Instance().AdvancedCard(m_nGuid, m_kSelectCardList);
+        // The selection captured at confirmation is sent as the sacrifices. It is cleared only
+        // after the success flag changes.
+        Singleton<SYSCardSystem>.Instance().AdvancedCard(m_nGuid, m_SacrList);
     }
     
     void OnHelp(GameObject go)
