@@ -304,6 +304,7 @@ public class UICardDetail : MonoBehaviour
                         m_kSingleCard.iBaseAtt[(int)EAttType.EA_Troop].iZhili +
                         m_kSingleCard.iBaseAtt[(int)EAttType.EA_Stone].iZhili +
                         m_kSingleCard.iBaseAtt[(int)EAttType.EA_Weapon].iZhili +
+                        m_kSingleCard.iBaseAtt[(int)EAttType.EA_Training].iZhili +
                         m_kSingleCard.iBaseAtt[(int)EAttType.EA_JueXing].iZhili;
                     m_kAttZhili.text += " [73ff72] + " + nSumZhili + "[-]";
                     m_kAttBingli.text = ConstString.BuduiUI_BingliColon + " " + m_kSingleCard.iBaseAtt[(int)EAttType.EA_Base].iBingli.ToString();
