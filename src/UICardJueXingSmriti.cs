@@ -56,6 +56,7 @@ public class UICardJueXingSmriti : MonoBehaviour
     void OnEnable()
     {
         int nFlag = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_SmritiCard);
+        m_nDirtyResult = nFlag;
 
         RefreshUI();
     }
