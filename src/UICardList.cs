@@ -1157,10 +1157,10 @@ public class CardAbilityComparer : ICardComparer
 				Card card = Singleton<SYSCardSystem>.Instance().FindOneCard(nFrontGuid);
 				if (card != null)
 				{
-					// Compare adds the coop percent to the bonus, while GetValue multiplies by it,
-					// so the two can order cards differently. Only a found card is cached; a
+					// Compare scales the bonus by (1 + coop percent), as GetValue does, so both
+					// order cards alike. Only a found card is cached; a
 					// missing card compares as 0 and is looked up again on the next comparison.
-					nAbility = card.BattleMoraleBonus() + Singleton<SYSCardSystem>.Instance().CoopBonusPercent(m_nCommonderId, nFrontGuid);
+					nAbility = card.BattleMoraleBonus() * (1f + Singleton<SYSCardSystem>.Instance().CoopBonusPercent(m_nCommonderId, nFrontGuid));
 					CardListGenerator.AddAbilityCache(nFrontGuid, nAbility);
 				}
 			}
@@ -1179,7 +1179,7 @@ public class CardAbilityComparer : ICardComparer
 				Card card2 = Singleton<SYSCardSystem>.Instance().FindOneCard(nBackGuid);
 				if (card2 != null)
 				{
-					nAbility2 = card2.BattleMoraleBonus() + Singleton<SYSCardSystem>.Instance().CoopBonusPercent(m_nCommonderId, nBackGuid);
+					nAbility2 = card2.BattleMoraleBonus() * (1f + Singleton<SYSCardSystem>.Instance().CoopBonusPercent(m_nCommonderId, nBackGuid));
 					CardListGenerator.AddAbilityCache(nBackGuid, nAbility2);
 				}
 			}
