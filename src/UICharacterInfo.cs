@@ -115,7 +115,7 @@ public class UICharacterInfo : MonoBehaviour
 		int iDirtyFlag = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_User);
 		if( m_iDirtyFlag != iDirtyFlag )
 		{
-			SetData();
+			if( m_nPlayerId == PlayerData.Instance().GetPlayerID() ) SetData();
 			m_iDirtyFlag = iDirtyFlag;
 		}
 	}
@@ -296,6 +296,7 @@ public class UICharacterInfo : MonoBehaviour
 		for( int i = 0; i < kRemotePlayerDetailedInfo.m_nWarriorsOnBattle; ++i )
 		{
 				m_kListWarriorName[i].text = kRemotePlayerDetailedInfo.m_kWarriorCards[i].Name();
+				m_kListWarriorName[i].gameObject.SetActive(true);
 				m_kHeadList[i].SetCard(kRemotePlayerDetailedInfo.m_kWarriorCards[i]);
 				m_kHeadList[i].gameObject.SetActive(true);
                 m_kListEnemyHead.Add(kRemotePlayerDetailedInfo.m_kWarriorCards[i].GetCsvId());
@@ -349,6 +350,7 @@ public class UICharacterInfo : MonoBehaviour
 			m_kHeadList[i].SetCard(card); 
 			m_kHeadList[i].gameObject.SetActive(true);
 			m_kListWarriorName[i].text = card.Name();
+			m_kListWarriorName[i].gameObject.SetActive(true);
 		}
 		m_kGrid.repositionNow = true;
 	}
