@@ -469,9 +469,8 @@ public class UIChat : MonoBehaviour
             kItem.iType = 1;
             MemoryStream stream = new MemoryStream();
             NetReciever.m_kSerializer.Serialize(stream, m_kOneCard);
-            // GetBuffer returns the stream's whole internal array, which can be longer than the
-            // serialized data.
-            kItem.item = stream.GetBuffer();
+            // ToArray copies only the serialized data, not the stream's whole internal array.
+            kItem.item = stream.ToArray();
             kSendList.Add(kItem);
         }
         else if (m_kOneWeapon != null)
@@ -479,7 +478,7 @@ public class UIChat : MonoBehaviour
             kItem.iType = 2;
             MemoryStream stream = new MemoryStream();
             NetReciever.m_kSerializer.Serialize(stream, m_kOneWeapon);
-            kItem.item = stream.GetBuffer();
+            kItem.item = stream.ToArray();
             kSendList.Add(kItem);
         }
 
