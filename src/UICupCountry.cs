@@ -347,6 +347,7 @@ public class UICupCountry : MonoBehaviour
             if (!m_miniMapCityDict.ContainsKey(cityID))
             {
                 Debug.LogError("小地图City信息不包含城市id:" + cityID);
+                continue;
             }
             Vector3 pos = m_miniMapCityDict[cityID].transform.localPosition;
             pos.z = -1;
@@ -977,6 +978,7 @@ public class UICupCountry : MonoBehaviour
             }
             if ((isMyTeam) || (m_teamModels[i] == null))
             {
+                destroyTeamSoldiers(m_teamModels[i]);
                 m_teamModels[i] = new CCTeamModel();
                 m_teamModels[i].m_kTeamID = _moveTeam.teamId;
                 m_teamModels[i].m_kTeamFaction = _moveTeam.faction;
@@ -1107,6 +1109,21 @@ public class UICupCountry : MonoBehaviour
                 auidoSource.maxDistance = 600;
                 auidoSource.Play();
                 break;
+            }
+        }
+    }
+
+    private void destroyTeamSoldiers(CCTeamModel teamModel)
+    {
+        if (teamModel == null || teamModel.m_kTeamModels == null)
+        {
+            return;
+        }
+        foreach (GameObject soldier in teamModel.m_kTeamModels)
+        {
+            if (soldier != null)
+            {
+                Destroy(soldier);
             }
         }
     }
@@ -1627,7 +1644,11 @@ public class UICupCountry : MonoBehaviour
                 Vector3 lookAt = Vector3.zero;
                 if (!getNowPositionByPercent(percent, script, out nowPosition, out lookAt))
                 {
-                    return;
+                    if (Time.time > script.m_kGoSelfCityArriveTime)
+                    {
+                        removeList.Add(script.m_kPlayerID);
+                    }
+                    continue;
                 }
                 script.m_kGoSelfCityModel.transform.position = nowPosition;
                 script.m_kGoSelfCityModel.transform.LookAt(lookAt);
@@ -1697,8 +1718,8 @@ public class UICupCountry : MonoBehaviour
         m_GoSelfCityModel.m_kGoSelfCityArriveUseTime = 0;
         m_GoSelfCityModel.m_kGoSelfCityGoTime = 0;
         m_GoSelfCityModel.m_kGoSelfCityArriveTime = 0;
-        // The route is written straight into the model's point list. When it fails, no flag is set
-        // and the move is not started, though the system flag stays set.
+        // The route is written straight into the model's point list. When it fails, the move is
+        // not started and the system flag is cleared again.
         bool _bSuccess = Singleton<SYSCupCountrySystem>.Instance().goToMyFactionCity(fromID, m_goMyselfTarCityID, out m_GoSelfCityModel.m_kMovePointList);
         if (_bSuccess)
         {
@@ -1709,6 +1730,11 @@ public class UICupCountry : MonoBehaviour
             Vector3 lookAt = new Vector3();
             getNowPositionByPercent(0, m_GoSelfCityModel, out nowPosition, out lookAt);
             m_goToSelfCityFlag = true;
+        }
+        else
+        {
+            m_GoSelfCityModel = null;
+            Singleton<SYSCupCountrySystem>.Instance().m_kCannotMoveOrFight = false;
         }
 
     }
@@ -2261,10 +2287,9 @@ public class UICupCountry : MonoBehaviour
             return;
         }
         List<int> cityClone = new List<int>(m_CityCloneDic.Keys);
-        for (int i = 0; i < cityCounts; i++)
+        for (int i = 0; i < cityClone.Count; i++)
         {
-            // This indexes the clone key list with the building count. It assumes every building
-            // has a city clone and that the key order matches the building list ids used just
+            // This walks the city clone key list and looks each id up in the building list just
             // below.
             int cityID = cityClone[i];
             Vector3 cityPos = Singleton<SYSCupCountrySystem>.Instance().getCityBuildingList()[cityID];           //city模型
@@ -2689,6 +2714,7 @@ public class UICupCountry : MonoBehaviour
             }
             if ((isMyTeam) || (m_teamModels[i] == null))
             {
+                destroyTeamSoldiers(m_teamModels[i]);
                 m_teamModels[i] = new CCTeamModel();
                 // Team id 0 marks a harassing model. Removal is keyed by creator id, not team id.
                 m_teamModels[i].m_kTeamID = 0;
