@@ -27,6 +27,11 @@ public class UICupCountryEvent : MonoBehaviour
         MessageHelper.RemoveListener<List<int>>(MessageName.MN_CC_UpdateHarassingEvent, SetData);
     }
 
+    void OnDestroy()
+    {
+        Destroy();
+    }
+
     /// <summary>
     /// 首位为事件表ID，后面为选项序号
     /// </summary>
