@@ -28,9 +28,12 @@ public class UICupCountryEventChoiceItem : MonoBehaviour
 
         List<string> kList = GetRewardTypeParam();
 
-        // Returns early and leaves the button in its current active state.
+        // Returns early and hides the button.
         if (kList.Count < 3)
+        {
+            this.gameObject.SetActive(false);
             return;
+        }
         
 
         m_kLabContent.text = kList[2];
