@@ -31,6 +31,8 @@ public class UICupCountryFocusEventItem : MonoBehaviour {
 
     private Vector3[] m_giftItemPos = new Vector3[4];
 
+    private bool m_giftPosSaved;
+
     private int m_nIndex;
 
     private int m_eventID;
@@ -192,7 +194,8 @@ public class UICupCountryFocusEventItem : MonoBehaviour {
 
         for (int i = 0; i < 4; ++i)
         {
-            m_giftItemPos[i] = m_kGiftObj[i].transform.localPosition;
+            if (!m_giftPosSaved)
+                m_giftItemPos[i] = m_kGiftObj[i].transform.localPosition;
             if (gift[i] > 0)
             {
                 m_GiftNum[i].text = gift[i].ToString();
@@ -201,6 +204,7 @@ public class UICupCountryFocusEventItem : MonoBehaviour {
             else
                 m_kGiftObj[i].SetActive(false);
         }
+        m_giftPosSaved = true;
 
         // Shown gifts are packed into the first slot positions in order, so gaps left by zero
         // amounts are closed.
