@@ -132,6 +132,8 @@ public class UICupCountryHPItem : MonoBehaviour {
     }
 
     void OnDestroy() {        
+        MessageHelper.RemoveListener<int, int, int>(MessageName.MN_CC_TroopDamage, ShowDamage);
+        MessageHelper.RemoveListener<int, int, Vector3>(MessageName.MN_CC_BulletHit, ShowDamage);
     }
 	// Update is called once per frame
 	void Update () {    
