@@ -62,9 +62,11 @@ public class UIFriendSelectPanel : MonoBehaviour
         {
             if (this.m_kBaseItems[i] != null)
             {
+                this.m_kBaseItems[i].SetSelectData(false);
                 this.m_kBaseItems[i].gameObject.SetActive(false);
             }
         }
+        this.m_iSelectPlayerID = 0;
         this.m_iShowIndex = 0;
     }
 
@@ -102,8 +104,7 @@ public class UIFriendSelectPanel : MonoBehaviour
 
     private void OnBtnOKClick(GameObject go)
     {
-        // Sends the last selected ID, which is 0 if nothing was picked, and stays unchanged after
-        // Reset.
+        // Sends the last selected ID, which is 0 if nothing was picked since the last Reset.
         if (this.m_kHandlerFunc != null)
         {
             this.m_kHandlerFunc(this.m_iSelectPlayerID);
