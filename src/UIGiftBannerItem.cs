@@ -38,15 +38,17 @@ public class UIGiftBannerItem : MonoBehaviour
 
         List<CSVGiftPackage.Item> list = Singleton<SYSGiftPackageSystem>.Instance().GetGiftByType(m_kItem.id);
 
-        // The countdown uses the end time of the category's first bundle; an empty list or missing
-        // server item throws here.
+        // The countdown uses the end time of the category's first bundle; a missing server item
+        // means no countdown.
         SCGiftPackageItem tInfo = Singleton<SYSGiftPackageSystem>.Instance().GetGiftItemById(list[0].id);
-        m_nTime = tInfo.endTime;
+        m_nTime = tInfo != null ? tInfo.endTime : 0;
 
         m_bHasPkg = false;
         for (int i = 0; i < list.Count; ++i)
         {
             SCGiftPackageItem tSrc = Singleton<SYSGiftPackageSystem>.Instance().GetGiftItemById(list[i].id);
+            if (tSrc == null)
+                continue;
             int nCount = (int)tSrc.BoughtCount;
             CSVGiftPackage.Item csvItem = CSVGiftPackage.Instance().GetItem(list[i].id);
             // Bundles with no CSV row are skipped, so they never count as still buyable.
