@@ -152,6 +152,14 @@ public class UIGuildWarList : MonoBehaviour
             {
                 count = m_GuildWarPairInfo.pairs[0].pairs.Count;
             }
+            for (int i = 0; i < m_kItemList.Count; i++)
+            {
+                if (m_kItemList[i] != null)
+                {
+                    Destroy(m_kItemList[i].gameObject);
+                }
+            }
+            m_kItemList.Clear();
             for (int i = 0; i < count; i++)
             {
                 GameObject kObj = NGUITools.AddChild(m_kGrid.gameObject, m_kItem.gameObject);
