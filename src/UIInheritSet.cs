@@ -24,6 +24,10 @@ public class UIInheritSet : MonoBehaviour
 		// The copy button stays hidden, and its handler does nothing.
 		m_kCopy.gameObject.SetActive(false);
 		int nIndex = Singleton<SdkInterface>.Instance().Data.SdkUname.IndexOf('@');
+		if(nIndex < 0)
+		{
+			nIndex = Singleton<SdkInterface>.Instance().Data.SdkUname.Length;
+		}
 		m_strCode = Singleton<SdkInterface>.Instance().Data.SdkUname.Substring(0, nIndex);
 		m_kLabID.text = m_strCode;
 		m_kLabPassword.text = string.Empty;
