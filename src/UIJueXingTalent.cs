@@ -154,6 +154,10 @@ public class UICardJueXingTalent : MonoBehaviour
     {
         // This uses the items cached by the last refresh, which can be null if no refresh
         // completed.
+        if (m_kJueXingItem == null || m_kJueXingSkillItem == null)
+        {
+            return;
+        }
         m_kPanelTip.SetSkillData(m_kJueXingItem.nSkillIcon, "Common/Button/icon_border01_tex", m_kJueXingSkillItem.strName, m_kJueXingSkillItem.strDesc);
     }
 
