@@ -109,12 +109,13 @@ public class UIKakaoRanking : MonoBehaviour
 		if(rFriends != null)
 		{
 			int i = 0;
+			int j = 0;
 			int iRank = -1;
 			int sid = SYSServerSystem.Instance().GetRealServerID();
 			string name = PlayerData.Instance().GetPlayerName();
-			// The player's own entry is skipped and its index kept as the rank, so the row at that
-			// index is left with its old content.
-			while(i < m_kItems.Count && i < rFriends.Count)
+			// The player's own entry is skipped and its index kept as the rank; rows are counted
+			// separately by j, so no row is left with its old content.
+			while(j < m_kItems.Count && i < rFriends.Count)
 			{
 				if(rFriends[i].accountID == Singleton<SYSFriendSystemKK>.Instance().m_friendsAsset_KK.userInfo.kkuid)
 				{
@@ -125,16 +126,17 @@ public class UIKakaoRanking : MonoBehaviour
 				// The result of this lookup is used without a null check, so every ranked account
 				// must have a matching friend record.
 				Friend_KK rKK = Singleton<SYSFriendSystemKK>.Instance().GetFriendAccountByAid(rFriends[i].accountID);
-				m_kItems[i].gameObject.SetActive(true);
-				m_kItems[i].Fill(rKK.nickname, rKK.profile_image_url,
+				m_kItems[j].gameObject.SetActive(true);
+				m_kItems[j].Fill(rKK.nickname, rKK.profile_image_url,
 				                 rFriends[i].maxZhanli, rFriends[i].serverID == sid,
 				                 rKK.send_cooldown, rKK.ask_cooldown,
 				                 Singleton<SYSFriendSystemKK>.Instance().GetGiftCountByAid(rKK.user_id).Count,rKK.message_blocked);
-                m_kItems[i].account = rFriends[i].accountID;
+                m_kItems[j].account = rFriends[i].accountID;
 				// Yielding after each row spreads the filling over several frames instead of
 				// stalling one frame.
 				yield return null;
 				i++;
+				j++;
 			}
 			while(i < rFriends.Count)
 			{
@@ -148,7 +150,7 @@ public class UIKakaoRanking : MonoBehaviour
 				go.SetActive(true);
 				// Rows are placed by hand at index times cell height; with a cell height of 100,
 				// index 3 sits at y = -300.
-				go.transform.localPosition = new Vector3(0, -m_kGrid.cellHeight * i, 0);
+				go.transform.localPosition = new Vector3(0, -m_kGrid.cellHeight * m_kItems.Count, 0);
 				UIKakaoRankingItem rItem = go.GetComponent<UIKakaoRankingItem>();
 				Friend_KK rKK = Singleton<SYSFriendSystemKK>.Instance().GetFriendAccountByAid(rFriends[i].accountID);
 				rItem.Fill(rKK.nickname,
@@ -167,14 +169,15 @@ public class UIKakaoRanking : MonoBehaviour
 				m_kItems.Add(rItem);
 				yield return null;
 				i++;
+				j++;
 			}
-			while(i < m_kItems.Count)
+			while(j < m_kItems.Count)
 			{
-				Destroy(m_kItems[i].gameObject);
+				Destroy(m_kItems[j].gameObject);
 				// Slots are set to null inside the loop and removed after it, which keeps the
 				// indices steady while the loop walks them.
-				m_kItems[i] = null;
-				i ++;
+				m_kItems[j] = null;
+				j ++;
 			}
 			if(iRank != -1)
 			{
