@@ -156,6 +156,8 @@ public class UIKakaoRankingItem : UIDragBaseItem {
 				}
 				else
 				{
+					m_nSendCD = 0;
+					m_kSend.m_kLabel.text = ConstString.UI_KAKAORANKING_SEND;
 					m_kSend.isEnabled = true;
 				}
 			}
@@ -177,6 +179,8 @@ public class UIKakaoRankingItem : UIDragBaseItem {
 				}
 				else
 				{
+					m_nRequireCD = 0;
+					m_kRequire.m_kLabel.text = ConstString.UI_KAKAORANKING_REQUIRE;
 					m_kRequire.isEnabled = true;
 				}
 			}
