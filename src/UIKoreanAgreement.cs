@@ -3,7 +3,7 @@ using System;
 using System.Diagnostics;
 
 /// <summary>
-/// Terms dialog: closing it quits the app, and ticking either box records the SDK version as
+/// Terms dialog: closing it quits the app, and ticking both boxes records the SDK version as
 /// accepted and removes the dialog.
 /// </summary>
 public class UIKoreanAgreement : MonoBehaviour 
@@ -25,8 +25,8 @@ public class UIKoreanAgreement : MonoBehaviour
 	}
 	void Update ()
 	{
-		// Either box on its own counts as acceptance.
-		if(m_kBtnLeft.isChecked || m_kBtnRight.isChecked)  
+		// Both boxes must be ticked to count as acceptance.
+		if(m_kBtnLeft.isChecked && m_kBtnRight.isChecked)  
 		{       
 			string version = Singleton<SdkInterface>.Instance().Version;
 			Singleton<ConfigSystem>.Instance().SetString(ConfigSystem.ConfigType.Account_Version, version);
