@@ -440,7 +440,7 @@ public class UILevelInfo : MonoBehaviour
                 {
                     // RichCard sweep needs an m_kParant with a UIActivityLevelInfo; without one it
                     // returns before closing.
-                    UIActivityLevelInfo kTuituUI = m_kParant.GetComponent<UIActivityLevelInfo>();
+                    UIActivityLevelInfo kTuituUI = m_kParant != null ? m_kParant.GetComponent<UIActivityLevelInfo>() : null;
                     if (kTuituUI == null) return;
                     SYSAcivityRichCard kRich = (SYSAcivityRichCard)Singleton<SYSActivitySystem>.Instance().GetAcivity(m_nActivityID);
                     kRich.OnReqRepeatRichCard();
@@ -515,9 +515,8 @@ public class UILevelInfo : MonoBehaviour
         string strNotice = string.Empty;
         int iNeedTimes = m_nRepeatTimes;
 
-        // A TuiTu fight is always one run, whatever the sweep multiplier is.
-        if (m_eBattleType == EBattleType.EBT_TuiTu
-            && eType == EFightType.EFT_Fight)
+        // A fight is always one run, whatever the sweep multiplier is.
+        if (eType == EFightType.EFT_Fight)
         {
             iNeedTimes = 1;
         }
@@ -552,6 +551,7 @@ public class UILevelInfo : MonoBehaviour
             case EBattleType.EBT_TuiTu:
                 {
                     if (eType == EFightType.EFT_Repeat
+                        && m_kLevelData[m_nIndex].m_kListConditionInfo.Count > 0
                         && m_kLevelData[m_nIndex].m_kListConditionInfo[0].m_nRepeatTypeParam1 == 2)
                     {
                         int iLevelStar = PlayerData.Instance().GetLevelStar(m_kLevelItem.nSectionID,
@@ -595,6 +595,7 @@ public class UILevelInfo : MonoBehaviour
                         strNotice = ConstString.CardCopiesFull;
                     }
                     if (eType == EFightType.EFT_Repeat
+                        && m_kLevelData[m_nIndex].m_kListConditionInfo.Count > 0
                         && m_kLevelData[m_nIndex].m_kListConditionInfo[0].m_nRepeatTypeParam1 == 3)
                     {
                         // A challenge sweep is allowed only when the best cleared index has
@@ -617,6 +618,7 @@ public class UILevelInfo : MonoBehaviour
                         strNotice = ConstString.UI_WarEquipment_No_Chance;
                     }
                     if (eType == EFightType.EFT_Repeat
+                        && m_kLevelData[m_nIndex].m_kListConditionInfo.Count > 0
                         && m_kLevelData[m_nIndex].m_kListConditionInfo[0].m_nRepeatTypeParam1 == 1 &&
                         iZhanli < m_kLevelData[m_nIndex].m_kListConditionInfo[0].m_nRepeatTypeParam2)
                     {
@@ -627,6 +629,7 @@ public class UILevelInfo : MonoBehaviour
             case EBattleType.EBT_RichCard:
                 {
                     if (eType == EFightType.EFT_Repeat
+                        && m_kLevelData[m_nIndex].m_kListConditionInfo.Count > 0
                         && m_kLevelData[m_nIndex].m_kListConditionInfo[0].m_nRepeatTypeParam1 == 1 &&
                         iZhanli < m_kLevelData[m_nIndex].m_kListConditionInfo[0].m_nRepeatTypeParam2)
                     {
