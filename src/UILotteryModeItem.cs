@@ -23,7 +23,7 @@ public class UILotteryModeItem : MonoBehaviour
     private ECardLotteryType m_eType;
     private int m_nMilt;
     /// <summary>
-    /// Captured when the tile is created. ShowFiveCardUI compares against it to tell when the draw
+    /// Captured again just before each batch request. ShowFiveCardUI compares against it to tell when the draw
     /// result has arrived.
     /// </summary>
     private int m_nDirty = Singleton<SYSLotteryCard>.Instance().GetDirty();
@@ -525,12 +525,13 @@ public class UILotteryModeItem : MonoBehaviour
 
     /// <summary>
     /// Broadcasts the count, then sends the request and polls every frame until the lottery
-    /// system's dirty counter moves past the value captured at creation. Only then does it switch
+    /// system's dirty counter moves past the value captured before the request. Only then does it switch
     /// screens, so the five-card view has data to show.
     /// </summary>
     System.Collections.IEnumerator ShowFiveCardUI()
     {
         MessageHelper.Broadcast(MessageName.MN_LotteryTimesChange, 5);
+        m_nDirty = Singleton<SYSLotteryCard>.Instance().GetDirty();
         if (!BuyOne())
         {
             yield break;
