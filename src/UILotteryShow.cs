@@ -272,6 +272,7 @@ public class UILotteryShow : MonoBehaviour
     /// </summary>
     void InitSingleCard()
     {
+        UIEventListener.Get(m_kBtnPanelGeneral).onClick -= OnCardGeneralClick;
         UIEventListener.Get(m_kBtnPanelGeneral).onClick += OnCardGeneralClick;
         if (null == m_kRemoteCard)
         {
