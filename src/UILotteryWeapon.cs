@@ -96,8 +96,8 @@ public class UILotteryWeapon : MonoBehaviour{
     }
 
     private void ActiveTop(){
-        m_kFx.SetActive(false);
-        m_kBtnOK.SetActive(false);
+        m_kFx.SetActive(true);
+        m_kBtnOK.SetActive(true);
     }
 
     private void DeactiveTop(){
