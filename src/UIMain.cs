@@ -1228,6 +1228,7 @@ public class UIMain : MonoBehaviour
                     m_kNewOpendMenuVanishEffect.SetActive(true);
 
                     Invoke("ResetCenterBtn", 1.5f);
+                    curStep = DealStep.DS_Second;
                 }
                 else
                 {
