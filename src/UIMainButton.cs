@@ -278,6 +278,7 @@ public class UIMainButton
         if (state != _moveState.MS_Idle)
         {
             m_kButton.transform.localPosition = _endPosition;
+            reset();
         }
 
         _endPosition = m_kButton.transform.localPosition;
@@ -291,6 +292,7 @@ public class UIMainButton
         if (state != _moveState.MS_Idle)
         {
             m_kButton.transform.localPosition = _endPosition;
+            reset();
         }
 
         _endPosition = m_kButton.transform.localPosition;
@@ -303,6 +305,7 @@ public class UIMainButton
         if (state != _moveState.MS_Idle)
         {
             m_kButton.transform.localPosition = _endPosition;
+            reset();
         }
 
         _endPosition = m_kButton.transform.localPosition;
@@ -315,6 +318,7 @@ public class UIMainButton
         if (state != _moveState.MS_Idle)
         {
             m_kButton.transform.localPosition = _endPosition;
+            reset();
         }
 
         _endPosition = m_kButton.transform.localPosition;
