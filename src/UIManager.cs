@@ -309,8 +309,8 @@ public class UIManager : Singleton<UIManager>
             else
             {
                 // CreateObj returns null when the type is out of pool range. The switch below
-                // would then throw on uiObj, and the catch logs the error and returns null, but
-                // the type stays on the stack.
+                // would then throw on uiObj, and the catch logs the error, takes the type off the
+                // stack and returns null.
                 uiObj = CreateObj(uiType);
             }
 
@@ -407,6 +407,7 @@ public class UIManager : Singleton<UIManager>
         catch (Exception error)
         {
             Debug.LogError("Show ui error: " + error);
+            m_fullScreenUIStack.Remove(uiType);
         }
         return null;
     }
@@ -483,8 +484,12 @@ public class UIManager : Singleton<UIManager>
         GameObject kUiObj = ShowUI(uiType, true, nParam1, nParam2);
         Singleton<QualityManager>.Instance().AdjustTargetFrameRate(true);
 
-        // The inner ShowUI returns null after a caught exception. Here that null is dereferenced,
-        // so the failure surfaces as a throw from this method.
+        // The inner ShowUI returns null after a caught exception, and that null is passed back to
+        // the caller.
+        if (kUiObj == null)
+        {
+            return null;
+        }
         Camera tempCamera = kUiObj.GetComponentInChildren<Camera>();
         if (tempCamera != null)
         {
