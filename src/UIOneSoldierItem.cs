@@ -241,6 +241,8 @@ public class UIOneSoldierItem : MonoBehaviour
         m_totalWuliBonus.text = ConstString.Force + ": " + Mathf.CeilToInt(fTotalWuliBonus * 100.0f) + "% +" + fontColor +  "(" + Mathf.CeilToInt(fCurrentwuli * 100.0f) + "%)";
         m_totalZhiliBonus.text = ConstString.Intelligence + ": " + Mathf.CeilToInt(fTotalZhiliBonus * 100.0f) + "% +" + fontColor + "(" + Mathf.CeilToInt(fCurrentzhili * 100.0f) + "%)";
         m_totalBingliBonus.text = ConstString.Strength + ": " + Mathf.CeilToInt(fTotalBingliBonus * 100.0f) + "% +" + fontColor + "(" + Mathf.CeilToInt(fCurrentbingli * 100.0f) + "%)";
+        m_kTotalSpAtkBonus.text = Mathf.CeilToInt(fSpAtkBonus * 100.0f) + "% +" + fontColor + "(" + Mathf.CeilToInt(fCurrSpAtkBonus * 100.0f) + "%)";
+        m_kTotalSpAtkRadiusBonus.text = Mathf.CeilToInt(fSpAtkRadiusBonus * 100.0f) + "% +" + fontColor + "(" + Mathf.CeilToInt(fCurrSpAtkRadiusBonus * 100.0f) + "%)";
 
         //小兵师团等级
         int nSoldierTechLevel = PlayerData.Instance().GetDataObject<sanguoprotocol.SCDataSoldiresTech>(DataTypeIndex.DTI_Tech).soldires[(int)m_eMilitype].level;
