@@ -49,7 +49,7 @@ public class UIPanelSwitch : MonoBehaviour
     /// </summary>
     public void SetCollider(bool bEnable)
     {
-        if (collider != null)
+        if (colliders != null)
         {
             foreach (var kItem in colliders)
             {
