@@ -18,6 +18,7 @@ public class UIPersonalBet : MonoBehaviour
         {
             kItem.gameObject.SetActive(false);
         }
+        Refresh();
     }
 
     void Update()
