@@ -125,14 +125,15 @@ public class UIPlayerReturnItem : MonoBehaviour
             string[] itemInfo = itemString[i].Split('|');
             if (itemInfo.Length >= 3)
             {
+                m_kResList[i].gameObject.SetActive(true);
                 m_kResList[i].SetRes(Convert.ToInt32(itemInfo[0]), 0, 0, Convert.ToInt32(itemInfo[2]) * Convert.ToInt32(itemInfo[1]));
                 m_kResList[i].SetTip(1);
                 m_kResList[i].SetEnable(true);
             }
             else
             {
-                // A reward string with fewer than three fields hides its icon. That icon is never
-                // reactivated here, even if a later quest fills the same slot.
+                // A reward string with fewer than three fields hides its icon. That icon is shown
+                // again when a later quest fills the same slot.
                 m_kResList[i].gameObject.SetActive(false);
             }
         }
