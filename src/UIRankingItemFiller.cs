@@ -41,6 +41,7 @@ public class UIRankingItemFiller : UIDragBaseItem
 		else
 		{
 			this.m_kLabRank.gameObject.SetActive(true);
+			this.m_kLabRank.text = nRank.ToString();
 			this.m_kTexRank.gameObject.SetActive(false);
 		}
 	}
