@@ -27,7 +27,7 @@ public class UIResProduceDefend : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
-		MessageHelper.AddListener(MessageName.MN_ResProduceEnemyUpdate, SetData);
+		MessageHelper.AddListener(MessageName.MN_ResProduceEnemyUpdate, OnEnemyUpdate);
 		UIEventListener.Get(m_kBtnClose).onClick = OnClose;
 		UIEventListener.Get(m_kBtnRevenge).onClick = OnChangeType;
 		UIEventListener.Get(m_kBtnDefend).onClick = OnChangeType;
@@ -35,7 +35,15 @@ public class UIResProduceDefend : MonoBehaviour
 	}
 	private void Destroy()
 	{
-		MessageHelper.RemoveListener(MessageName.MN_ResProduceEnemyUpdate, SetData);
+		MessageHelper.RemoveListener(MessageName.MN_ResProduceEnemyUpdate, OnEnemyUpdate);
+	}
+	private void OnDestroy()
+	{
+		MessageHelper.RemoveListener(MessageName.MN_ResProduceEnemyUpdate, OnEnemyUpdate);
+	}
+	private void OnEnemyUpdate()
+	{
+		if(gameObject.activeSelf) SetData();
 	}
 
 	public void SetData()
@@ -83,7 +91,7 @@ public class UIResProduceDefend : MonoBehaviour
 			// Without config row 0 the method returns here, before the panel is shown and the
 			// scroll is reset.
 			if(item == null) return;
-			m_kLabRewardCount.text = string.Format(ConstString.UT_ResProduce16, kEnemyData.defenceRewardCount, item.nDefenceSuccessRewardCount);
+			m_kLabRewardCount.text = string.Format(ConstString.UT_ResProduce16, kEnemyData != null ? kEnemyData.defenceRewardCount : 0, item.nDefenceSuccessRewardCount);
 			m_kLabNotice.text = string.Format(ConstString.UT_ResProduce17, 8);
 			break;
 		case EPanelType.EPT_Failed:
