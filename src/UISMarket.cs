@@ -37,7 +37,7 @@ public class UISMarket : MonoBehaviour
 
     int m_nCardFlag = SYSCardSystem.Instance().GetDirtyFlag();
 
-    float m_PressDate = Time.time;           // 鼠标按下时间
+    float m_PressDate = 0f;           // 鼠标按下时间
     #region 帮助信息
     public GameObject m_kBtnHelp;
     #endregion
@@ -247,6 +247,7 @@ public class UISMarket : MonoBehaviour
     void Awake()
     {
         m_panelType = UISMarketItem.EPanelType.EPT_NORMAL;
+        m_PressDate = Time.time;
         UIEventListener.Get(m_kOpenGoodsAll).onClick += OnOpenGoodsList;
         UIEventListener.Get(m_kRefreshBtn).onClick += OnRefresh;
         UIEventListener.Get(m_kRefreshBtn2).onClick += OnRefresh;
