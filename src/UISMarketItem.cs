@@ -40,7 +40,11 @@ public class UISMarketItem : UIDragBaseItem
     /// Time the last press ended. OnItemClick compares it to tell a tap from the release of a long
     /// press.
     /// </summary>
-    float m_PressDate = Time.time;           // 鼠标按下时间
+    float m_PressDate;           // 鼠标按下时间
+
+    private bool m_bBgScaleSaved;
+    private Vector3 m_kBg1Scale;
+    private Vector3 m_kBg2Scale;
 
     public enum EPanelType
     {
@@ -67,6 +71,7 @@ public class UISMarketItem : UIDragBaseItem
     // Use this for initialization
     public void Awake()
     {
+        m_PressDate = Time.time;
         m_kTips.SetActive(false);
         UIEventListener.Get(gameObject).onClick += OnItemClick;
         UIEventListener.Get(gameObject).onLongPress += OnItemLongPress;
@@ -247,6 +252,7 @@ public class UISMarketItem : UIDragBaseItem
                 UIManager.AddChild(gameObject,m_resIcon.gameObject);
                 m_resIcon.transform.localPosition = new Vector3(0, 12, 0);
             }
+            m_resIcon.gameObject.SetActive(true);
             m_resIcon.SetRes(csvItemMarket.nItemClass,
                 SYSInfoSystem.Instance().FillResData(csvItemMarket.nItemType).nType, 0, 0);
             SetTips(csvItemMarket);
@@ -267,6 +273,7 @@ public class UISMarketItem : UIDragBaseItem
 
         if (UISMarketItem.EPanelType.EPT_NORMAL == m_panelType)
         {
+            m_kItemCount.gameObject.SetActive(true);
             m_kItemCount.text = "x" + csvItemMarket.nItemCount.ToString();
 
             if (1 == csvItemMarket.nItemClass)
@@ -283,8 +290,7 @@ public class UISMarketItem : UIDragBaseItem
         }
         else
         {
-            // Once hidden in catalogue view, the count label is never re-activated by a later
-            // normal-view rebind.
+            // The count label is hidden in catalogue view and shown again by a normal-view rebind.
             m_kItemCount.gameObject.SetActive(false);
             SetNeedZhanli(csvItemMarket);
 
@@ -341,8 +347,16 @@ public class UISMarketItem : UIDragBaseItem
         string content = kItem.strDesc;
         m_kTipsName.text = name;
         m_kTipsContent.text = content;
-        // Content taller than 4 lines stretches both backgrounds. Scales grow by addition and are
-        // never reset, so each rebind with long text makes them taller.
+        // Content taller than 4 lines stretches both backgrounds. Scales are first restored to
+        // their original size, so each rebind starts from the same height.
+        if (!m_bBgScaleSaved)
+        {
+            m_kBg1Scale = m_kSprBg1.transform.localScale;
+            m_kBg2Scale = m_kSprBg2.transform.localScale;
+            m_bBgScaleSaved = true;
+        }
+        m_kSprBg1.transform.localScale = m_kBg1Scale;
+        m_kSprBg2.transform.localScale = m_kBg2Scale;
         float line = m_kTipsContent.relativeSize.y;
         if (line > 4)
         {
