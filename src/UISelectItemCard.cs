@@ -216,9 +216,8 @@ public class UISelectItemCard : MonoBehaviour
 			Card curCard = Singleton<SYSCardSystem>.Instance().FindOneCard(one);
 			if( curCard == null )
 			{
-				// This return ends the whole method, not just the loop, so the later loop and the
-				// final change broadcast are skipped.
-				return;
+				// A card that no longer exists has no quality to count, so it is skipped.
+				continue;
 			}
 			
 			CSVCard.Item csvItem = CSVCard.Instance().GetItem(curCard.GetCsvId());
