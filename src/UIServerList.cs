@@ -544,12 +544,12 @@ public class UIServerList : MonoBehaviour
             }
         }
 
-        // This loops over all pooled rows, so if the list is shorter than the pool, list[i] throws
-        // before the extra rows can be hidden.
+        // This loops over all pooled rows, and rows beyond the end of the list are hidden.
         for (int i = 0; i < m_kCharList.Count; ++i)
         {
-            if (SYSServerSystem.Instance().GetServerCharDetailById(list[i]) != null)
+            if (i < list.Count && SYSServerSystem.Instance().GetServerCharDetailById(list[i]) != null)
             {
+                m_kCharList[i].gameObject.SetActive(true);
                 m_kCharList[i].SetData(list[i]);
             }
             else
