@@ -482,9 +482,8 @@ public class UISkillConfig : MonoBehaviour
             if (i < m_curConfigFlag.Count && m_oldConfigFlag[i] != m_curConfigFlag[i])
                 return true;
         }
-        // Compares against the soul card of EBT_None group 0, not the one for this screen's battle
-        // type and group.
-        if (m_nJianghunCard != Singleton<SYSBuduiSystem>.Instance().GetJianghunCard(EBattleType.EBT_None, 0))
+        // Compares against the soul card stored for this screen's battle type and group.
+        if (m_nJianghunCard != Singleton<SYSBuduiSystem>.Instance().GetJianghunCard(m_eBattleType, m_nGroupIndex))
             return true;
 
         return false;
