@@ -120,7 +120,7 @@ public class UIStore : MonoBehaviour {
                 SYSAcivityBase kActBase = Singleton<SYSActivitySystem>.Instance().GetAcivity(kItem.id);
                 if(null == kActBase)
                 {
-                    return;
+                    continue;
                 }
                 
                 if (kItem.nType == (int)EActivityType.EAT_FirstRecharge && kActBase.IsOpen())
