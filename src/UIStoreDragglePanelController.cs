@@ -27,8 +27,8 @@ public class UIStoreDragglePanelController : MonoBehaviour
 		var cloneCellPos = cloneItem.transform.localPosition;
 		cloneCellPos.x += width;
 		cloneCellPos.y = 0;
-		// This shifts the source item, not the clone, one step right and sets its y to 0.
-		cloneItem.transform.localPosition = cloneCellPos;
+		// This places the clone one step right of the source item and sets its y to 0.
+		clone_cloneItem.transform.localPosition = cloneCellPos;
 		clone_cloneItem.GetComponent<UIDragPanelContents>().draggablePanel = m_kGrid.transform.parent.gameObject.GetComponent<UIDraggablePanel>();
 		return clone_cloneItem;
 	}
