@@ -157,6 +157,7 @@ public class UITeamBattleList : MonoBehaviour {
             m_kBtnSearch.gameObject.SetActive(false);
             m_kLabTitle.text = ConstString.UI_TeamBattle_Notice15;
             gameObject.SetActive(true);
+            RefreshUI(m_nPageNum);
         }
         else
         {
