@@ -53,7 +53,7 @@ public class UITextFlicker : MonoBehaviour {
 
     void Update()
     {
-        if (m_bStart == true)
+        if (m_bStart == true && m_kAlpha != null)
         {
             // The text swaps only after the tween has risen above 0.9 since the last swap. This
             // gives one swap per fade cycle, while the label is nearly invisible.
