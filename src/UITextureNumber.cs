@@ -83,8 +83,7 @@ public class UITextureNumber : MonoBehaviour {
             Destroy(item.gameObject);
         }
         MakeTextureNumbers();
-        // The object is always left inactive here, whatever its state was before, so the caller
-        // must activate it to show the number.
-        gameObject.SetActive(false);
+        // The object's earlier active state is restored here.
+        gameObject.SetActive(bActive);
     }
 }
