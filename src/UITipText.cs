@@ -8,6 +8,10 @@ public class UITipText : MonoBehaviour
 	public GameObject m_kSprBg1;
 	public GameObject m_kSprBg2;
 	
+	private bool m_bBaseScaleSaved = false;
+	private float m_fBaseBg1Y;
+	private float m_fBaseBg2Y;
+	
 	/// <summary>
 	/// Text heights over 100 grow both backgrounds by the excess, for example 140 adds 40 to each
 	/// background's y scale.
@@ -15,6 +19,15 @@ public class UITipText : MonoBehaviour
 	public void SetItem(string strTitle, string strContent)
 	{
 		this.gameObject.SetActive(true);
+		
+		if(!m_bBaseScaleSaved)
+		{
+			m_bBaseScaleSaved = true;
+			if(m_kSprBg1 != null)
+				m_fBaseBg1Y = m_kSprBg1.transform.localScale.y;
+			if(m_kSprBg2 != null)
+				m_fBaseBg2Y = m_kSprBg2.transform.localScale.y;
+		}
 		
 		m_kLabTitle.text = strTitle;
 		
@@ -26,14 +39,14 @@ public class UITipText : MonoBehaviour
 		{
 			if(m_kSprBg1 != null)
 			{
-				// The growth is added to the current scale, so repeated calls keep enlarging the
+				// The growth is added to the original scale, so repeated calls do not keep enlarging the
 				// background.
-				m_kSprBg1.transform.localScale = new Vector3(m_kSprBg1.transform.localScale.x, (fH - 100.0f) + m_kSprBg1.transform.localScale.y, 1);
+				m_kSprBg1.transform.localScale = new Vector3(m_kSprBg1.transform.localScale.x, (fH - 100.0f) + m_fBaseBg1Y, 1);
 			}
 			
 			if(m_kSprBg2 != null)
 			{
-				m_kSprBg2.transform.localScale = new Vector3(m_kSprBg2.transform.localScale.x, (fH - 100.0f) + m_kSprBg2.transform.localScale.y, 1);
+				m_kSprBg2.transform.localScale = new Vector3(m_kSprBg2.transform.localScale.x, (fH - 100.0f) + m_fBaseBg2Y, 1);
 			}
 		}
 	}
