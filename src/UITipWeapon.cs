@@ -29,6 +29,10 @@ public class UITipWeapon : MonoBehaviour
 
     private MagicWeapon m_kWeapon;
 
+    private Vector3 m_kBgScale;
+    private Vector3 m_kBgShadowScale;
+    private bool m_bBgScaleSaved;
+
     public void SetTipWeapon(MagicWeapon kWeapon)
     {
         m_kWeapon = kWeapon;
@@ -174,7 +178,8 @@ public class UITipWeapon : MonoBehaviour
 
         // Moves the exclusive block under the last skill line; a skill count of 1 to 3 picks -95,
         // -120 or -150.
-        m_kExclusiveObj.transform.localPosition = new Vector3(0f, m_kPosListY[m_nSkillCount - 1], 0f);
+        if (m_nSkillCount > 0)
+            m_kExclusiveObj.transform.localPosition = new Vector3(0f, m_kPosListY[m_nSkillCount - 1], 0f);
         updateExclusive();
     }
 
@@ -188,6 +193,12 @@ public class UITipWeapon : MonoBehaviour
     {
         CSVMagicWeaponFormula.Item csvItem = null;
         string strAddAttr = string.Empty;
+        if (!m_bBgScaleSaved)
+        {
+            m_kBgScale = m_kBg.transform.localScale;
+            m_kBgShadowScale = m_kBgShadow.transform.localScale;
+            m_bBgScaleSaved = true;
+        }
         if (this.m_kWeapon != null && this.m_kWeapon.FormulaID != 0)
         {
             csvItem = CSVMagicWeaponFormula.Instance().GetItem(this.m_kWeapon.FormulaID);
@@ -195,13 +206,15 @@ public class UITipWeapon : MonoBehaviour
         if (csvItem == null)
         {
             m_kExclusiveObj.gameObject.SetActive(false);
-            // Without a formula the block is hidden and both backgrounds shrink by 160; this is
-            // relative, so it repeats on every call.
-            m_kBg.transform.localScale -= new Vector3(0, 160, 0);
-            m_kBgShadow.transform.localScale -= new Vector3(0, 160, 0);
+            // Without a formula the block is hidden and both backgrounds are 160 shorter than
+            // their original scale.
+            m_kBg.transform.localScale = m_kBgScale - new Vector3(0, 160, 0);
+            m_kBgShadow.transform.localScale = m_kBgShadowScale - new Vector3(0, 160, 0);
             return;
         }
 
+        m_kBg.transform.localScale = m_kBgScale;
+        m_kBgShadow.transform.localScale = m_kBgShadowScale;
         m_kExclusiveObj.gameObject.SetActive(true);
         
         int[] arrTargets = csvItem.arrTargets;
