@@ -802,6 +802,9 @@ public class UITuitu : MonoBehaviour
         if(status != (int)ELevelStatus.ELS_Received_Yes)
             return;
 
+        if (curMapRange == null)
+            return;
+
         // The index is computed before the range check only so the log can print it. Ids outside
         // the current page's range belong to another chapter and are ignored.
         int iIndex = id - curMapRange.start;
