@@ -20,6 +20,7 @@ public class UITuituRepeatBattleResult : MonoBehaviour
 	private SpringPanel					m_kSpring;
 
 	private int							m_iIndex = -1;
+	private int							m_iResultCount = 0;
 
 	private UITuituRepeatBattleResultItem[]	m_kItems = new UITuituRepeatBattleResultItem[UITuituRepeatBattleResult.ms_iRepeatCount];
 
@@ -90,6 +91,7 @@ public class UITuituRepeatBattleResult : MonoBehaviour
 
 			m_bShowDetail = true;
 			m_iIndex = 0;
+			m_iResultCount = bttleResult.kResult.Count;
 			this.Invoke("_UpdateDetail", 2.0f);
 			
 			m_bShow = false;
@@ -113,7 +115,7 @@ public class UITuituRepeatBattleResult : MonoBehaviour
 			return;
 		}
 
-		if (m_iIndex < UITuituRepeatBattleResult.ms_iRepeatCount)
+		if (m_iIndex < UITuituRepeatBattleResult.ms_iRepeatCount && m_iIndex < m_iResultCount)
 		{
 			m_kItems[m_iIndex].gameObject.SetActive(true);
 			if (m_kSpring)
