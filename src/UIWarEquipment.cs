@@ -306,7 +306,14 @@ public class UIWarEquipment : MonoBehaviour
         // 装备保存位置用
         if (m_kDeployData != null)
         {
-            m_kOldPosRelative = new Vector2(m_kDeployData.fPosx, m_kDeployData.fPosy);
+            Vector2 kOldPos = new Vector2(m_kDeployData.fPosx, m_kDeployData.fPosy);
+            if (SYSBuduiSystem.IsBattleTroop(m_kBuzhen.m_eBattleType))
+            {
+                kOldPos = SYSBuduiSystem.BattlePos2RelativePos(kOldPos);
+            }
+            Vector3 posOldCell = m_kMatUI2Cell.MultiplyPoint(TransRalativePosToUI(kOldPos.x, kOldPos.y, 0));
+            clapToCellCenter(ref posOldCell);
+            m_kOldPosRelative = calcRelativePos(posOldCell);
         }
     }
 
@@ -637,8 +644,8 @@ public class UIWarEquipment : MonoBehaviour
             attribList = kEquipmentAssetData.AttributeLevel;
         }
 
-        // m_kItem is set only in Init, and is null if Init returned early before that point.
-        string strEquipAtt = Singleton<SYSBuduiSystem>.Instance().GetEquipmentAttDesc(m_kItem.id, attribList);
+        // The item looked up above is used, since m_kItem is set only in Init.
+        string strEquipAtt = Singleton<SYSBuduiSystem>.Instance().GetEquipmentAttDesc(kEquip.id, attribList);
 
         string sName = "[fedc6f]" + kEquip.strName + "[-]\n" + strEquipAtt;
 
