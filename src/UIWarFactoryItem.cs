@@ -131,7 +131,7 @@ public class UIWarFactoryItem : MonoBehaviour
     void OnDrag()
     {
         // Counts drag events, and after more than 12 a drag counts as placement rather than a
-        // scroll; it is reset only on a release after placement began.
+        // scroll; it is reset on every release.
         ++nTime;
 
         if (nTime > 12)
@@ -193,6 +193,7 @@ public class UIWarFactoryItem : MonoBehaviour
             // A release without an activated drag was a click or a scroll, so nothing is placed.
             if (!bActivity)
             {
+                nTime = 0;
                 return;
             }
 
