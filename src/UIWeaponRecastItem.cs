@@ -94,8 +94,8 @@ public class UIWeaponRecastItem : MonoBehaviour
 
     public void SetFormulaParam(CSVMagicWeaponFormula.Item kItem)
     {
-        // The icon is built on the first call only. Later calls update the formula data and the
-        // material check but keep the first formula's icon.
+        // The icon is built on the first call only. Later calls reuse it and show the new formula
+        // on it, then update the formula data and the material check.
         if (m_kWeapon == null)
         {
             UIMagicWeapon weapon = SYSMagicWeapon.GetUIWeaponIcon();
@@ -105,6 +105,10 @@ public class UIWeaponRecastItem : MonoBehaviour
             m_kWeapon = weapon;
             weapon.SetFormula(kItem.id);
             weapon.gameObject.SetActive(true);
+        }
+        else
+        {
+            m_kWeapon.SetFormula(kItem.id);
         }
 
         m_kFormulaItem = kItem;
