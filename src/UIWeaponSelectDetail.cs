@@ -57,7 +57,12 @@ public class UIWeaponSelectDetail : MonoBehaviour
             m_nDecFlag = nFlag;
             // Reloads by Guid rather than keeping the old reference, so the panel shows the latest
             // copy of the weapon after a data change; m_nGuid stays 0 until SetData runs.
-            m_kWeapon = Singleton<SYSMagicWeapon>.Instance().GetMagicWeapon(m_nGuid);
+            MagicWeapon kWeapon = Singleton<SYSMagicWeapon>.Instance().GetMagicWeapon(m_nGuid);
+            if (kWeapon == null)
+            {
+                return;
+            }
+            m_kWeapon = kWeapon;
             RefreshUI();
         }
     }
