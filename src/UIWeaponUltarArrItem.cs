@@ -153,7 +153,7 @@ public class UIWeaponUltarArrItem : MonoBehaviour
 		CSVMagicWeaponLevel.Item nextLevel = CSVMagicWeaponLevel.Instance().GetItem(nLevel+1);
 		if (nextLevel != null)
 		{
-			end = (skillitem.nPassive != 0) ? nextLevel.nPassiveSkillExp - currentLevel.nPassiveSkillExp: nextLevel.nAttrExp - currentLevel.nAttrExp;
+			end = getSkillExp(nextLevel, skillitem) - getSkillExp(currentLevel, skillitem);
 		}
 		else
 		{
