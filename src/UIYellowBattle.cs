@@ -286,7 +286,10 @@ public class UIYellowBattle : MonoBehaviour
         AudioPlayer.Instance().PlayExternal(AUDIO_TYPE.AT_UI_BGM, m_strAudioBackground, true, 1.0f);
 
         if (m_kSYSActivityYellowBattle != null)
+        {
             m_kSYSActivityYellowBattle.SetUIOpen(true);
+            StartCoroutine(_showRestAnimation());
+        }
     }
 
     void OnDisable()
@@ -302,6 +305,8 @@ public class UIYellowBattle : MonoBehaviour
         m_bEnterMate = false;
         m_bRandShowOver = false;
         m_fMateDeltaTime = 0;
+        m_nLeftRestTime = 0;
+        m_bSending = false;
 
         m_kLabEnemyName.gameObject.SetActive(false);
         m_kTexEnemyRole.gameObject.SetActive(false);
