@@ -94,7 +94,9 @@ public class UT_CaptureCamera : MonoBehaviour
 	    RenderTexture.active = null;
 	    GameObject.Destroy(rt);
 
-        return screenShot.EncodeToPNG();
+        byte[] bytes = screenShot.EncodeToPNG();
+        GameObject.Destroy(screenShot);
+        return bytes;
 
     }
 
