@@ -94,16 +94,16 @@ public class UT_SnapShot : MonoBehaviour
         // captured yet.
         if (m_nFinishedC != m_nCurC || m_nFinishedR != m_nCurR)
         {
-            // Reads a 1024 by 124 strip from the current render target into the 1024 square
+            // Reads the full 1024 by 1024 area from the current render target into the 1024 square
             // texture.
-            m_kText2D.ReadPixels(new Rect(0.0f, 0.0f, 1024, 124), 0, 0);
+            m_kText2D.ReadPixels(new Rect(0.0f, 0.0f, 1024, 1024), 0, 0);
             m_kText2D.Apply();
             byte[] bytes = m_kText2D.EncodeToPNG();
 
             char[] chars = System.Text.Encoding.ASCII.GetChars(bytes);
 
             StreamWriter writer = new StreamWriter("c:/png/" + m_nCurR + "" + m_nCurC + "_.png");
-            writer.Write(chars);
+            writer.BaseStream.Write(bytes, 0, bytes.Length);
             writer.Close();
 
             saveToPng("c:/png/" + m_nCurR + "" + m_nCurC + ".png");
