@@ -23,6 +23,8 @@ class UVAnim : MonoBehaviour
 	
 	float sizeY;
 	
+	IEnumerator anim;
+	
 	void OnEnable()
 	{
 		sizeX = 1f / colCount;
@@ -30,11 +32,11 @@ class UVAnim : MonoBehaviour
 		renderer.material.SetTextureScale("_MainTex", new Vector2(sizeX, sizeY));
 		if(repeat >0)
 		{
-			StartCoroutine(_DoAnim());
+			StartCoroutine(anim = _DoAnim());
 		}
 		else
 		{
-			StartCoroutine(_DoAnimNoStop());
+			StartCoroutine(anim = _DoAnimNoStop());
 		}
 		
 	}
@@ -42,9 +44,9 @@ class UVAnim : MonoBehaviour
 	void OnDisable()
 	{
 		if(repeat>0)
-			StopCoroutine(_DoAnim());
+			StopCoroutine(anim);
 		else
-			StopCoroutine(_DoAnimNoStop());
+			StopCoroutine(anim);
 		
 	}
 	
