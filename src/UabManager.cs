@@ -350,8 +350,8 @@ public class UabManager : Singleton<UabManager>
                 CachedUabInfo cui = new CachedUabInfo();
                 cui.Version = newUabInfo.Version;
                 cui.Size = newUabInfo.Size;
-                // Add throws if this name was already cached by DownloadUabInfoLists.
-                _cachedUabs.Add(newUabName, cui);
+                // An entry already cached for this name is replaced with the new version.
+                _cachedUabs[newUabName] = cui;
                 AddCachedUabsPathInfo(newUabName);
                 if (newUabName.Contains(".lua"))
                 {
