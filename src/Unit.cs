@@ -43,7 +43,7 @@ public class Unit : FSMControl {
 
     /// <summary>
     /// Any of the animation, event, turret, fade or shadow components can be missing; each use
-    /// checks for null, apart from the shadow update.
+    /// checks for null.
     /// </summary>
     public Unit(GameObject kGo, Warrior kGroup, int nIndex, EMiliType miliType) {
         m_kGameObject = kGo;
@@ -137,7 +137,8 @@ public class Unit : FSMControl {
             m_kTransform.rotation = tmpQuaternion;
         }
         
-        m_kFakeShadow.SetPositions(a, b, c, d);
+        if (m_kFakeShadow != null)
+            m_kFakeShadow.SetPositions(a, b, c, d);
         
     }
 	
