@@ -76,7 +76,7 @@ public class WeatherManager
             {
                 if (go != null)
                 {
-                    // Detached before destroy so the object no longer sits under the main camera.
+                    // Detached before destroy so the object no longer sits under its camera.
                     go.transform.parent = null;
                     GameObject.Destroy(go);
                 }
@@ -97,7 +97,7 @@ public class WeatherManager
             if (goMain != null)
             {
                 goMain.SetActive(false);
-                // Main-camera effects follow the main camera; the UI effect is not parented here.
+                // Main-camera effects follow the main camera; the UI effect follows the UI camera.
                 goMain.transform.parent = Camera.main.transform;
             }
         }
@@ -109,6 +109,10 @@ public class WeatherManager
             if (goUI != null)
             {
                 goUI.SetActive(false);
+                if (uiCamera != null)
+                {
+                    goUI.transform.parent = uiCamera.transform;
+                }
             }
         }
 
