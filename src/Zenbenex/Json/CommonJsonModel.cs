@@ -225,6 +225,10 @@ namespace Zenbenex.Json
 
                 if (model.Key == key)
                 {
+                    if (string.IsNullOrEmpty(model.Value))
+                    {
+                        return true;
+                    }
                     CommonJsonModel submodel = new CommonJsonModel(model.Value);
                     return submodel.IsValue();
                 }
@@ -260,6 +264,10 @@ namespace Zenbenex.Json
 
                 if (model.Key == key)
                 {
+                    if (string.IsNullOrEmpty(model.Value))
+                    {
+                        return false;
+                    }
                     CommonJsonModel submodel = new CommonJsonModel(model.Value);
                     return submodel.IsModel();
                 }
@@ -295,6 +303,10 @@ namespace Zenbenex.Json
 
                 if (model.Key == key)
                 {
+                    if (string.IsNullOrEmpty(model.Value))
+                    {
+                        return false;
+                    }
                     CommonJsonModel submodel = new CommonJsonModel(model.Value);
                     return submodel.IsCollection();
                 }
@@ -392,6 +404,10 @@ namespace Zenbenex.Json
 
                 if (model.Key == key)
                 {
+                    if (string.IsNullOrEmpty(model.Value))
+                    {
+                        return null;
+                    }
                     CommonJsonModel submodel = new CommonJsonModel(model.Value);
                     if (!submodel.IsModel())
                     {
@@ -431,6 +447,10 @@ namespace Zenbenex.Json
 
                 if (model.Key == key)
                 {
+                    if (string.IsNullOrEmpty(model.Value))
+                    {
+                        return null;
+                    }
                     CommonJsonModel submodel = new CommonJsonModel(model.Value);
                     if (!submodel.IsCollection())
                     {
