@@ -64,6 +64,8 @@ public class CombineInstancePool
 		
 		m_poolSize = poolSize;
 		m_poolItems = new CombineInstanceItem[m_poolSize];
+		m_currentUsed = 0;
+		m_alloc = 0;
 		
 		return true;
 	}
