@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using sanguoprotocol;
 using Object = UnityEngine.Object;
@@ -2622,7 +2623,7 @@ public class SYSCupCountrySystem : Singleton<SYSCupCountrySystem>
         if (data.Length == 3)
         {
             float x, y, z;
-            if (float.TryParse(data[0], out x) && float.TryParse(data[1], out y) && float.TryParse(data[2], out z))
+            if (float.TryParse(data[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(data[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y) && float.TryParse(data[2], NumberStyles.Float, CultureInfo.InvariantCulture, out z))
             {
                 tempVector3 = new Vector3(x, y, z);
                 return tempVector3;
