@@ -119,6 +119,11 @@ public class SampAnimSystem
         kMesh.CombineMeshes(kCombines);
         kPrefabAnimInfo.m_kUV = kMesh.uv;
         kPrefabAnimInfo.m_kTriangles = kMesh.triangles;
+        for (int i = 0; i < kCombines.Length; ++i)
+        {
+            Object.Destroy(kCombines[i].mesh);
+        }
+        Object.Destroy(kMesh);
 
         foreach (string strAnimName in kAnimName)
         {
