@@ -114,13 +114,12 @@ public class UIActivityPanel2 : MonoBehaviour
 		{
 			if(i < m_kListActivityData[0].kListData.Count)
 			{
+				m_kListRewardIcon[i].gameObject.SetActive(true);
 				m_kListRewardIcon[i].SetResData( m_kListActivityData[0].kListData[i]);
 				m_kListRewardIcon[i].SetTip(1);
 			}
 			else
 			{
-				// Hidden icons are never turned back on in this method, so a later refresh with
-				// more rewards leaves them hidden.
 				m_kListRewardIcon[i].gameObject.SetActive(false);
 			}
 		}
