@@ -491,11 +491,13 @@ public class UICardSmriti : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// This reads the dirty flag but does not store it. Only the cost is refreshed here.
+	/// The dirty flag is stored, so a change made while disabled plays no effect. Only the cost
+	/// is refreshed here.
 	/// </summary>
 	void OnEnable()
 	{
 		int nDirty = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_SmritiCard);
+		m_nDirtyResult = nDirty;
 		RefreshCost();
 	}
 
