@@ -26,12 +26,17 @@ public class UIResProduceTask : MonoBehaviour
     {
         if (m_kBtnRefresh != null) UIEventListener.Get(m_kBtnRefresh).onClick += OnRefresh;
         if (m_kBtnClose != null) UIEventListener.Get(m_kBtnClose).onClick += OnClose;
-        MessageHelper.AddListener(MessageName.MN_ResState_Update, SetData);
+        MessageHelper.AddListener(MessageName.MN_ResState_Update, OnStateUpdate);
     }
 
     void OnDestroy()
     {
-        MessageHelper.RemoveListener(MessageName.MN_ResState_Update, SetData);
+        MessageHelper.RemoveListener(MessageName.MN_ResState_Update, OnStateUpdate);
+    }
+
+    void OnStateUpdate()
+    {
+        if (gameObject.activeSelf) SetData();
     }
 
     void Update()
