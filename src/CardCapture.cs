@@ -254,6 +254,7 @@ public class CardCapture : MonoBehaviour
             Destroy(rt);
 
             byte[] bytes = screenShot.EncodeToPNG();
+            Destroy(screenShot);
             // An id missing from the table gives an empty name, and cards with the same name
             // overwrite each other's file.
             var cardName = string.Empty;
