@@ -153,9 +153,8 @@ public class UabManager : Singleton<UabManager>
                     CachedUabInfo cui = new CachedUabInfo();
                     cui.Version = serverUabInfo.Value.Version;
                     cui.Size = serverUabInfo.Value.Size;
-                    // Dictionary.Add throws on a duplicate key, so calling this twice for the same
-                    // list throws on the second pass.
-                    _cachedUabs.Add(serverUabInfo.Key, cui);
+                    // An entry already cached for this name is replaced, so the list can be read again.
+                    _cachedUabs[serverUabInfo.Key] = cui;
                     AddCachedUabsPathInfo(serverUabInfo.Key);
                     // Lua packages are loaded right away so ScriptMgr has their text before any
                     // script runs.
