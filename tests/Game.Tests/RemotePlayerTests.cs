@@ -131,7 +131,9 @@ public class RemotePlayerTests : IDisposable
         int nPlaces = Remote().GetPlayersInfo().Count;
         Comes(Player(20001, "Liu", 3, 2));
         Assert.Equal(nPlaces, Remote().GetPlayersInfo().Count);
-        Assert.True(m_kRun.RunUntil(delegate() { return AvatarNamed("Liu") != null; }));
+        // a second player, coming while the avatars are still brought in one by one: both get one
+        Comes(Player(20002, "Guan", 2, 1));
+        Assert.True(m_kRun.RunUntil(delegate() { return AvatarNamed("Liu") != null && AvatarNamed("Guan") != null; }));
 
         Moves(20001, 10f, 20f, 4);
         Assert.Equal(new Vector3(10f, 0f, 20f), Remote().GetPlayersInfo()[20001].position);
@@ -162,8 +164,8 @@ public class RemotePlayerTests : IDisposable
         Assert.Equal(2, kLiu.m_kWarriorCards[0].GetCsvId());
         Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_REMOTE_PLAYER);
 
-        Leaves(20001);
-        Assert.True(m_kRun.RunUntil(delegate() { return AvatarNamed("Liu") == null; }));
+        Leaves(20001, 20002);
+        Assert.True(m_kRun.RunUntil(delegate() { return AvatarNamed("Liu") == null && AvatarNamed("Guan") == null; }));
         Assert.Equal(nPlaces, Remote().GetPlayersInfo().Count);
         Object.Destroy(kCity);
         // what the town scene's leaving takes with it
