@@ -148,6 +148,17 @@ public class RemotePlayerTests : IDisposable
             kRow.m_kPanelBase = kList;
             PanelAssets.Fill(kRow);
         });
+        m_kAssets.Give<UICharacterInfo>("UI/UI_CHAR_INFO_Prefab", delegate(UICharacterInfo kInfo)
+        {
+            for (int i = 0; i < 9; i++)
+            {
+                kInfo.m_kLabContentList.Add(PanelAssets.Child<UILabel>(kInfo.gameObject, "Content" + i));
+            }
+            for (int i = 0; i < 5; i++)
+            {
+                kInfo.m_kListWarriorName.Add(PanelAssets.Child<UILabel>(kInfo.gameObject, "Warrior" + i));
+            }
+        });
         UIRemotePlayers kScreen = Singleton<UIManager>.Instance().ShowUI(FULLSCREENUI.UI_REMOTE_PLAYER).GetComponent<UIRemotePlayers>();
         m_kRun.Frames(2);
         // one row for each player, robots left out
@@ -162,6 +173,14 @@ public class RemotePlayerTests : IDisposable
         Assert.Equal(1500, kLiu.m_iZhanValue);
         Assert.Equal(1, kLiu.m_nWarriorsOnBattle);
         Assert.Equal(2, kLiu.m_kWarriorCards[0].GetCsvId());
+        // Liu's profile opens, and stays his when the player's own data changes
+        UICharacterInfo kProfile = null;
+        Assert.True(m_kRun.RunUntil(delegate() { kProfile = Object.FindObjectOfType<UICharacterInfo>(); return kProfile != null; }));
+        m_kRun.Frames(1);
+        PlayerStart.Restore(m_kRun, ProtocolType.SC_RESERVED_ASSET);
+        Assert.EndsWith("Liu", kProfile.m_kLabContentList[1].text);
+        UIEventListener.Get(kProfile.m_kBtnClose).onClick(kProfile.m_kBtnClose);
+        Assert.True(m_kRun.RunUntil(delegate() { return kProfile == null; }));
         Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_REMOTE_PLAYER);
 
         Leaves(20001, 20002);
