@@ -188,6 +188,37 @@ public class FriendTests : IDisposable
     }
 
     [Fact]
+    public void AFriendRequestIsAskedOnTheMainScreenAndTheAnswerSent()
+    {
+        m_kRun.Login();
+        m_kAssets.Give<UIMessageBoxConfirm>("UI/UI_MessageBox_Confirm_Prefab");
+        SYSFriendSystem kFriends = Singleton<SYSFriendSystem>.Instance();
+        m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event(sanguoprotocol.GameEventType.AddFriend_Push, new int[] { 20005 }, new string[] { "Ma" }));
+        Assert.True(m_kRun.RunUntil(delegate() { return kFriends.m_kReqNoticeList.Count > 0; }));
+
+        // back on the main screen the request is asked, and a yes is sent for that player
+        Singleton<UIManager>.Instance().ShowUI(FULLSCREENUI.UI_MAIN);
+        try
+        {
+            UIMessageBoxConfirm kAsk = null;
+            Assert.True(m_kRun.RunUntil(delegate() { return (kAsk = UnityEngine.Object.FindObjectOfType<UIMessageBoxConfirm>()) != null; }, 5f));
+            Assert.Equal(string.Format(ConstString.FriendAdd, "Ma"), kAsk.m_message.text);
+            int nSent = m_kRun.ReceivedCount(ProtocolType.CS_FRIEND_CONFIRM);
+            m_kRun.Frames(1);
+            UIEventListener.Get(kAsk.m_confirmBtn).onClick(kAsk.m_confirmBtn);
+
+            Assert.True(m_kRun.RunUntil(delegate() { return m_kRun.ReceivedCount(ProtocolType.CS_FRIEND_CONFIRM) > nSent; }));
+            Assert.Equal(new int[] { 20005 }, m_kRun.Received<GameEvent>(ProtocolType.CS_FRIEND_CONFIRM)[nSent].intparam.ToArray());
+            Assert.Empty(kFriends.m_kReqNoticeList);
+        }
+        finally
+        {
+            kFriends.m_kReqNoticeList.Clear();
+            Singleton<UIManager>.Instance().CloseUI(FULLSCREENUI.UI_MAIN);
+        }
+    }
+
+    [Fact]
     public void TheLastBattleAllysCardIsTakenFromTheStrangerList()
     {
         m_kRun.Login();
