@@ -134,6 +134,44 @@ public class RankingTests
     }
 
     [Fact]
+    public void LongListsSentBackToBackAllArriveWhole()
+    {
+        m_kRun.Login();
+        SYSRankingSystem kRanking = Singleton<SYSRankingSystem>.Instance();
+        int nAnswers = 0;
+        MessageHandler<int> kCount = delegate(int nType) { if (nType == (int)ERankType.ERT_WorldZhanli) { nAnswers++; } };
+        MessageHelper.AddListener<int>(MessageName.MN_Get_RankData, kCount);
+        try
+        {
+            // four long lists of all servers' power, sent at once: more bytes than one read of the
+            // client holds, and they all wait for the next frame
+            for (int nList = 0; nList < 4; nList++)
+            {
+                SCTopList kList = new SCTopList();
+                kList.topCsvID = (int)ERankType.ERT_WorldZhanli;
+                kList.changed = true;
+                kList.updateDate = 800 + nList;
+                for (int i = 0; i < 1000; i++)
+                {
+                    kList.topItems.Add(Item(i + 1, 30000 + i, "Lord " + i, 100000 - i));
+                }
+                m_kRun.Server.Push((int)ProtocolType.SC_TOPLIST_REP, kList);
+            }
+            System.Threading.Thread.Sleep(500);
+
+            Assert.True(m_kRun.RunUntil(delegate() { return nAnswers == 4; }));
+            List<SYSRankingSystem.TopListItem> kItems = kRanking.GetRankItems(ERankType.ERT_WorldZhanli);
+            Assert.Equal(1000, kItems.Count);
+            Assert.Equal("Lord 999", kItems[999].playername);
+            Assert.Equal(803, kRanking.GetUpdateTime((int)ERankType.ERT_WorldZhanli));
+        }
+        finally
+        {
+            MessageHelper.RemoveListener<int>(MessageName.MN_Get_RankData, kCount);
+        }
+    }
+
+    [Fact]
     public void TheArenaRankingReadsGradeAndPointsFromOneNumberAndLastSeasonsPlace()
     {
         m_kRun.Login();
