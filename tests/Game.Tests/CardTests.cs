@@ -278,6 +278,44 @@ public class CardTests
     }
 
     [Fact]
+    public void AConfirmedAdvanceGoesWithItsSacrificesAlsoWhenThePageClosesDuringItsEffect()
+    {
+        m_kRun.Login();
+        PushFiveCards();
+        using (GivenAssets kAssets = new GivenAssets())
+        {
+            kAssets.Give<UIPortraitByGuid>("UI/UIPortrait_Prefab", delegate(UIPortraitByGuid k) { PanelAssets.Fill(k.gameObject.AddComponent<UIPortrait>()); });
+            kAssets.Give<UIMessageBoxConfirm>("UI/UI_MessageBox_Confirm_Prefab");
+            UICardAdvance kPage = PanelAssets.Open<UICardAdvance>();
+            m_kRun.Frames(2);
+            try
+            {
+                kPage.SetCardData(4);
+                // the card picker's OK with three sacrifices, the advance button, its confirm box
+                kPage.SendMessage("OnCardSelectUIOK", new List<int> { 5, 2, 3 });
+                int nSent = m_kRun.ReceivedCount(ProtocolType.CS_CARD_ADVANCED);
+                UIEventListener.Get(kPage.m_kConfirm).onClick(kPage.m_kConfirm);
+                UIMessageBoxConfirm kAsk = UnityEngine.Object.FindObjectOfType<UIMessageBoxConfirm>();
+                m_kRun.Frames(1);
+                UIEventListener.Get(kAsk.m_confirmBtn).onClick(kAsk.m_confirmBtn);
+
+                // the page closed while the effect plays, before the request goes
+                kPage.gameObject.SetActive(false);
+                m_kRun.Frames((int)(2f / UnityEngine.Time.fixedDeltaTime));
+                Assert.True(m_kRun.RunUntil(() => m_kRun.ReceivedCount(ProtocolType.CS_CARD_ADVANCED) == nSent + 1, 5));
+                List<CSCardAdvanced> kSent = m_kRun.Received<CSCardAdvanced>(ProtocolType.CS_CARD_ADVANCED);
+                Assert.Equal(new List<int> { 5, 2, 3 }, kSent[kSent.Count - 1].sacrificeCardList);
+            }
+            finally
+            {
+                UnityEngine.Object.Destroy(kPage.gameObject);
+                Singleton<UIManager>.Instance().OnCloseConfirmAskUI();
+                PlayerStart.Restore(m_kRun, ProtocolType.SC_MYCARDS);
+            }
+        }
+    }
+
+    [Fact]
     public void StonesCountFourStarsForEachLevelBelowAndTheServersStoneEventsSetThem()
     {
         m_kRun.Login();
