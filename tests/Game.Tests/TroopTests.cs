@@ -231,6 +231,42 @@ public class TroopTests
         }
     }
 
+    void PushTroopLimit(int nOld, int nNew)
+    {
+        GameEvent kEvent = new GameEvent();
+        kEvent.eventtype = (int)EGameEvent.GE_LimitValue;
+        kEvent.intparam = new List<int> { (int)ERewardType.RT_LimitTroopCount, nOld, nNew };
+        m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, kEvent);
+        Assert.True(m_kRun.RunUntil(() => PlayerData.Instance().GetIndexLimitValue((int)EIndexLimitType.ILT_BUDUI) == nNew));
+    }
+
+    [Fact]
+    public void TheTroopScreenShownAgainAfterATroopSlotOpensHasACardForTheNewSlot()
+    {
+        m_kRun.Login();
+        int nTroops = PlayerData.Instance().GetIndexLimitValue((int)EIndexLimitType.ILT_BUDUI);
+        using (GivenAssets kAssets = new GivenAssets())
+        {
+            try
+            {
+                TrainingTests.OpenCardOperation(m_kRun, kAssets);
+                // a troop slot opens, then the troop screen is shown again, as the formation
+                // screen's troop button does
+                PushTroopLimit(nTroops, nTroops + 1);
+                GameObject kShown = Singleton<UIManager>.Instance().ShowUI(FULLSCREENUI.UI_BUDUI);
+                Assert.NotNull(kShown);
+                Assert.Equal(nTroops + 1, kShown.GetComponent<UIBudui>().m_kGrid.transform.childCount);
+            }
+            finally
+            {
+                TrainingTests.CloseCardOperation();
+                PushTroopLimit(nTroops + 1, nTroops);
+                SYSInfoSystem.Instance().m_kImmediateNoticeList.Clear();
+                SYSInfoSystem.Instance().m_kDelaryNoticeList.Clear();
+            }
+        }
+    }
+
     [Fact]
     public void ChangingThePlanAsksTheServerAndTheNewPlansTroopsAreTheOnesInUse()
     {
