@@ -170,6 +170,24 @@ public class ChatTests : IDisposable
                 UIMainChatContentItem[] kLines = kScreen.m_kChatMsgPanel.GetComponentsInChildren<UIMainChatContentItem>();
                 return kLines.Length > 0 && kLines[kLines.Length - 1].m_kLabContent.text == "You whisper to Liu: here";
             }));
+
+            // a general picked from the card list goes with the next one, read back as he is named
+            m_kAssets.Give<UICardSelect>("UI/UI_CARD_SELECT_LIST_Prefab");
+            UIEventListener.Get(kScreen.m_kBtnWarriors).onClick(kScreen.m_kBtnWarriors);
+            UICardSelect kSelect = Object.FindObjectOfType<UICardSelect>();
+            m_kRun.Frames(1);
+            GameObject kFirst = kSelect.m_kGrid.transform.GetChild(0).gameObject;
+            UIEventListener.Get(kFirst).onClick(kFirst);
+            UIEventListener.Get(kSelect.m_kBtnConfirm).onClick(kSelect.m_kBtnConfirm);
+            string strLinked = kScreen.m_kWordInput.text;
+            Assert.True(Press(kScreen, strLinked + " is here"));
+            ChatItem kLinked = m_kRun.Received<sanguoprotocol.ChatMsg>(ProtocolType.CHAT_MSG)[m_kRun.ReceivedCount(ProtocolType.CHAT_MSG) - 1].items[0];
+            Assert.Equal(1, kLinked.iType);
+            SingleCard kCard = NetReciever.m_kSerializer.Deserialize(new System.IO.MemoryStream(kLinked.item), null, typeof(SingleCard)) as SingleCard;
+            Card kNamed = new Card();
+            kNamed.SetCsvId(kCard.cardID);
+            kNamed.SetAdvancedLevel(kCard.cardAdvLevel);
+            Assert.Equal(strLinked, "[" + kNamed.Name() + "]");
         }
         finally
         {
