@@ -296,6 +296,9 @@ public class LotteryTests
             int nSent = m_kRun.ReceivedCount(ProtocolType.CS_MWEAPON_LOTTERY);
 
             kPanel.SetData(1);
+            // the draw's effect and the OK button that closes the screen show
+            Assert.True(kPanel.m_kFx.activeSelf);
+            Assert.True(kPanel.m_kBtnOK.activeSelf);
             // a second press while the first draw waits sends nothing
             kPanel.SetData(1);
 
