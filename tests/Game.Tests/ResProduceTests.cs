@@ -334,4 +334,33 @@ public class ResProduceTests : IDisposable
             PushState(new SCResourceProduceAsset());
         }
     }
+
+    [Fact]
+    public void AClosedDefencePanelStaysClosedWhenTheEnemiesChange()
+    {
+        m_kRun.Login();
+        int nUpdates = 0;
+        MessageHandler kOnUpdate = delegate() { nUpdates++; };
+        MessageHelper.AddListener(MessageName.MN_ResProduceEnemyUpdate, kOnUpdate);
+        UIResProduceDefend kPanel = PanelAssets.Open<UIResProduceDefend>();
+        try
+        {
+            m_kRun.Frames(2);
+            Assert.True(kPanel.gameObject.activeSelf);
+            UIEventListener.Get(kPanel.m_kBtnClose).onClick(kPanel.m_kBtnClose);
+            Assert.False(kPanel.gameObject.activeSelf);
+
+            // the server's new enemy list after the player closed the panel
+            m_kRun.Server.Push((int)ProtocolType.SC_ENEMY_ASSET, new EnemyAsset());
+            Assert.True(m_kRun.RunUntil(delegate() { return nUpdates > 0; }));
+            m_kRun.Frames(1);
+            Assert.False(kPanel.gameObject.activeSelf);
+        }
+        finally
+        {
+            MessageHelper.RemoveListener(MessageName.MN_ResProduceEnemyUpdate, kOnUpdate);
+            UnityEngine.Object.Destroy(kPanel.gameObject);
+            m_kRun.Frames(1);
+        }
+    }
 }
