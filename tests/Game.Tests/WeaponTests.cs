@@ -232,6 +232,20 @@ public class WeaponTests
             kTip.SetData(Weapons.GetMagicWeapon(104));
             Assert.Equal("The blade reforged for Zhao Yun.", kDetail.m_kLabDetail.text);
             UnityEngine.Object.Destroy(kTip.gameObject);
+
+            // the small weapon tip of a blade without passive skills still tells its recast bonus
+            UITipWeapon kSmallTip = PanelAssets.Open<UITipWeapon>(delegate(UITipWeapon k)
+            {
+                foreach (UISprite kStar in PanelAssets.Children<UISprite>(k, 5))
+                {
+                    k.m_kStarList.Add(kStar.gameObject);
+                }
+                k.m_kSkillName.AddRange(PanelAssets.Children<UILabel>(k, 3));
+            });
+            kSmallTip.SetTipWeapon(Weapons.GetMagicWeapon(104));
+            Assert.True(kSmallTip.m_kExclusiveObj.activeSelf);
+            Assert.StartsWith("[ffe07a]Zhao Yun:[-]", kSmallTip.m_kLabelkExclusive.text);
+            UnityEngine.Object.Destroy(kSmallTip.gameObject);
         }
         finally
         {
