@@ -206,6 +206,17 @@ public class YellowBattleTests
             PushData(ProtocolType.SC_YELLOWBATTLE_PLAYERINFO, Player(40, 0));
             Assert.True(m_kRun.RunUntil(() => kScreen.m_kPanelMessageBox.activeSelf));
             Assert.All(kScreen.m_kSpriteNPC, s => Assert.True(s.gameObject.activeSelf));
+
+            // A rest is counted down, and goes on being counted once the screen, covered by
+            // another one, is shown again.
+            PushData(ProtocolType.SC_YELLOWBATTLE_PLAYERINFO, Player(40, 30));
+            Assert.True(m_kRun.RunUntil(() => kScreen.m_kLabelSecond.text == "29"));
+            kScreen.gameObject.SetActive(false);
+            m_kRun.Frames(2);
+            kScreen.gameObject.SetActive(true);
+            Assert.True(m_kRun.RunUntil(() => kScreen.m_kLabelSecond.text == "28", 5f));
+            PushData(ProtocolType.SC_YELLOWBATTLE_PLAYERINFO, Player(40, 0));
+            Assert.False(Battle().IsResting());
         }
         finally
         {
