@@ -542,7 +542,7 @@ public class SYSActivityYellowBattle : SYSAcivityBase
         // 击杀
         m_PlayerInfo.m_nKillWarriors = m_kSCYellowBattlePlayerInfo.nKilledWarriors;
 
-        m_PlayerInfo.m_fLeftRestTime = m_kSCYellowBattlePlayerInfo.nLeftTime;
+        m_PlayerInfo.m_nLeftRestTime = m_kSCYellowBattlePlayerInfo.nLeftTime;
     }
 
     void RecieveNotices(int iMsgType, MemoryStream kStream)

@@ -240,10 +240,9 @@ public class SYSFriendSystemKK : Singleton<SYSFriendSystemKK>
     }
 
     /// <summary>
-    /// Despite the name, this returns the gift list itself, not a count. The list is empty when the
-    /// account sent nothing.
+    /// The gifts the account sent; the list is empty when it sent nothing.
     /// </summary>
-    public List<GiftInfo_KK> GetGiftCountByAid(string accountID)
+    public List<GiftInfo_KK> GetGiftsByAid(string accountID)
     {
         if (!m_bIsKakao) { return null; }
 

@@ -39,19 +39,19 @@ public class UICardWarriorsSelectItem : MonoBehaviour
 
     private void Awake()
     {
-        MessageHelper.AddListener(MessageName.MN_UnLockWarrior,OnLockWarrior);
+        MessageHelper.AddListener(MessageName.MN_UnLockWarrior,OnUnLockWarrior);
     }
 
     private void OnDestroy()
     {
-        MessageHelper.RemoveListener(MessageName.MN_UnLockWarrior, OnLockWarrior);
+        MessageHelper.RemoveListener(MessageName.MN_UnLockWarrior, OnUnLockWarrior);
     }
 
     /// <summary>
-    /// Despite the name, this marks a pending unlock: the next refresh of a reached but inactive
-    /// type plays the open effect once.
+    /// Marks a pending unlock: the next refresh of a reached but inactive type plays the open
+    /// effect once.
     /// </summary>
-    private void OnLockWarrior()
+    private void OnUnLockWarrior()
     {
         this.bLocked = true;
     }

@@ -130,7 +130,7 @@ public class UIKakaoRanking : MonoBehaviour
 				m_kItems[j].Fill(rKK.nickname, rKK.profile_image_url,
 				                 rFriends[i].maxZhanli, rFriends[i].serverID == sid,
 				                 rKK.send_cooldown, rKK.ask_cooldown,
-				                 Singleton<SYSFriendSystemKK>.Instance().GetGiftCountByAid(rKK.user_id).Count,rKK.message_blocked);
+				                 Singleton<SYSFriendSystemKK>.Instance().GetGiftsByAid(rKK.user_id).Count,rKK.message_blocked);
                 m_kItems[j].account = rFriends[i].accountID;
 				// Yielding after each row spreads the filling over several frames instead of
 				// stalling one frame.
@@ -158,7 +158,7 @@ public class UIKakaoRanking : MonoBehaviour
 				           rFriends[i].maxZhanli,
 				           rFriends[i].serverID == sid,
 				                 rKK.send_cooldown, rKK.ask_cooldown,
-				                 Singleton<SYSFriendSystemKK>.Instance().GetGiftCountByAid(rKK.user_id).Count,rKK.message_blocked);
+				                 Singleton<SYSFriendSystemKK>.Instance().GetGiftsByAid(rKK.user_id).Count,rKK.message_blocked);
 				rItem.account = rFriends[i].accountID;
 				// Click handlers are added only to newly created rows, so reused rows keep the
 				// handlers from when they were made.
@@ -336,7 +336,7 @@ public class UIKakaoRanking : MonoBehaviour
 		{
 			if(item.m_kGet.gameObject == go)
 			{
-				foreach(GiftInfo_KK itemGoods in Singleton<SYSFriendSystemKK>.Instance().GetGiftCountByAid(item.account))
+				foreach(GiftInfo_KK itemGoods in Singleton<SYSFriendSystemKK>.Instance().GetGiftsByAid(item.account))
 				{
 					Singleton<SdkInterface>.Instance().CallSdkMethod(SdkExtensionMethod.KlKakaoDoGiftResponseAction, new object[]{itemGoods.item_id, PlayerData.Instance().GetPlayerID().ToString()});
 					Debug.Log("Get gift:" + itemGoods.item_id);

@@ -612,7 +612,7 @@ public class UIYellowBattle : MonoBehaviour
             // refresh, and the counter stays non-zero while a countdown is still running.
             if (m_nLeftRestTime == 0 && !m_bSending)
             {
-                m_nLeftRestTime = m_kSYSActivityYellowBattle.GetPlayerInfo().m_fLeftRestTime;
+                m_nLeftRestTime = m_kSYSActivityYellowBattle.GetPlayerInfo().m_nLeftRestTime;
 
                 // Counts down locally once per second and shows both fields as two digits. The
                 // limit here is Max_RankPlayers, which is 10, so 9 shows as "09". For example, 125
@@ -634,7 +634,7 @@ public class UIYellowBattle : MonoBehaviour
                     m_kSYSActivityYellowBattle.SendUpdatePlayerDataReq();
                     m_bSending = true;
                     yield return new WaitForSeconds(1);
-                    m_nLeftRestTime = m_kSYSActivityYellowBattle.GetPlayerInfo().m_fLeftRestTime;
+                    m_nLeftRestTime = m_kSYSActivityYellowBattle.GetPlayerInfo().m_nLeftRestTime;
                 } while (m_nLeftRestTime != 0);
 
                 m_bSending = false;

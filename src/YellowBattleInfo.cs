@@ -22,9 +22,6 @@ public class YellowBattlePlayerInfo
     /// </summary>
     public const int MaxFatigue = 100;
     public int m_nFatigue = 0;//疲劳值
-    /// <summary>
-    /// Despite the m_f prefix this is an int count of the remaining cooldown.
-    /// </summary>
-    public int m_fLeftRestTime = 0;//剩余冷却时间
+    public int m_nLeftRestTime = 0;//剩余冷却时间
     public int m_nKillWarriors = 0;//杀敌数量
 }
