@@ -218,10 +218,7 @@ public class MessageDispatcher
         }
     }
 
-    /// <summary>
-    /// Despite its name this only forwards the angle to subscribers and sets nothing itself.
-    /// </summary>
-    public void SetCameraYRot(float fTargetYRot)
+    public void FireCameraYRot(float fTargetYRot)
     {
         if (m_kOnCameraYRot != null)
         {
@@ -457,10 +454,9 @@ public class MessageDispatcher
     }
 
     /// <summary>
-    /// Named as a handler but it fires m_kEventHarvestRes like the Fire methods. The four integers
-    /// are passed through unchanged.
+    /// The four integers are passed through unchanged.
     /// </summary>
-    public void HandlerEventHarvestRes(int iUnitIndex, int iGetRes, int iUnExpectedRes, int iEventFlag)
+    public void FireEventHarvestRes(int iUnitIndex, int iGetRes, int iUnExpectedRes, int iEventFlag)
     {
         if (m_kEventHarvestRes != null)
         {

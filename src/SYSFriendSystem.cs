@@ -547,10 +547,7 @@ public class SYSFriendSystem : Singleton<SYSFriendSystem>
 		}
 	}
 
-    /// <summary>
-    /// This is a fixed cap of 3, not a count of gifts already sent.
-    /// </summary>
-    public int GetSendGiftCount()
+    public int GetMaxSendGiftCount()
     {
         return MAX_SEND_GIFT_COUNT;
     }

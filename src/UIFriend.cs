@@ -358,7 +358,7 @@ public class UIFriend : MonoBehaviour
         }
 
         // The sending limit comes from the friend system, not the fixed 3 shown on the labels.
-        if (data.iSendGiftCount >= Singleton<SYSFriendSystem>.Instance().GetSendGiftCount())
+        if (data.iSendGiftCount >= Singleton<SYSFriendSystem>.Instance().GetMaxSendGiftCount())
         {
             SYSInfoSystem.Instance().AddUIMessageNotice(ConstString.UI_Friend_NoFriendValue);
             return;
