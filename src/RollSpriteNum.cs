@@ -18,7 +18,7 @@ public class RollSpriteNum : MonoBehaviour
 	private Vector3[]	m_kNumPos;
 	private string      m_strContent;
 	private bool		bSetSpriteNum = true;
-	private string		m_iPreNum = null;
+	private string		m_strPreNum = null;
 	private float		fDelta;
 		
 	// Use this for initialization
@@ -100,12 +100,12 @@ public class RollSpriteNum : MonoBehaviour
 	public void SetData(string strContent)
 	{
 		// Repeat values are ignored, so the same number does not roll twice.
-		if( m_iPreNum == strContent)
+		if( m_strPreNum == strContent)
 		{
 			return;
 		}
 		
-		m_iPreNum = strContent;
+		m_strPreNum = strContent;
 		bSetSpriteNum = true;
 		m_iNumCount = m_kSpriteNum.Length;
 		if( m_strContent == null )

@@ -24,7 +24,7 @@ public class SYSActivityLotteryStone : SYSAcivityBase
 
 	public int m_nPanelNum;
 
-	public string m_nRewardName;
+	public string m_strRewardName;
 
 	public int m_nRewardNum;
 
@@ -104,9 +104,9 @@ public class SYSActivityLotteryStone : SYSAcivityBase
 		}
 		this.m_nPanelNum = kGameEvent.intparam[2];
 		this.m_nRewardIndex = kGameEvent.intparam[3];
-		this.m_nRewardName = this.GetRewardName(kGameEvent.intparam[4]);
+		this.m_strRewardName = this.GetRewardName(kGameEvent.intparam[4]);
 		this.m_nRewardNum = kGameEvent.intparam[5];
-		MessageHelper.Broadcast<int, int, string, int>(MessageName.MN_LotStoneResult, this.m_nPanelNum, this.m_nRewardIndex, this.m_nRewardName, this.m_nRewardNum);
+		MessageHelper.Broadcast<int, int, string, int>(MessageName.MN_LotStoneResult, this.m_nPanelNum, this.m_nRewardIndex, this.m_strRewardName, this.m_nRewardNum);
 	}
 
 	public string GetRewardName(int type)

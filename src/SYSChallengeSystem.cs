@@ -24,7 +24,7 @@ public class SYSChallengeSystem : Singleton<SYSChallengeSystem>
     public int m_nItemsNum = 0;
     public bool bInitItem = true;
     public int m_nChallengeLevelType = 0;
-    public string m_nItemInfo;
+    public string m_strItemInfo;
     public int m_nLastCardId;
     public int m_nCardId;
     #endregion

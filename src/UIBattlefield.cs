@@ -398,7 +398,7 @@ public class UIBattlefield : MonoBehaviour
 		Destroy(m_kItem);
 	}
 
-	public void WarriorBtnClick(int nIndex, bool bCanCastSkill, int fNeedMorale)
+	public void WarriorBtnClick(int nIndex, bool bCanCastSkill, int nNeedMorale)
 	{
 		// A second click on the same warrior in the same castable state deselects it; otherwise
 		// the click selects it or refreshes its state.
@@ -429,7 +429,7 @@ public class UIBattlefield : MonoBehaviour
 			
 			UIBattleFieldMoralBar moraleBar = m_kMoraleBarRoot.GetComponent< UIBattleFieldMoralBar>();
 			if (moraleBar != null)
-				moraleBar.SetConsum(bCanCastSkill ? fNeedMorale : 0);
+				moraleBar.SetConsum(bCanCastSkill ? nNeedMorale : 0);
 
 			Game.Instance().GetBattlefield().m_kSkillTargetsUpdater.SetMornitorWarriorID(nIndex);
 			if(bCanCastSkill == true)

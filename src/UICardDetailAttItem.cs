@@ -13,12 +13,12 @@ public class UICardDetailAttItem : MonoBehaviour {
     /// Fills the title and three stat labels, then shows the row, so a pooled or hidden item
     /// becomes visible whenever data is set.
     /// </summary>
-    public void SetData(string strName,int strAttr1,int strAttr2,int strAttr3)
+    public void SetData(string strName,int nAttr1,int nAttr2,int nAttr3)
     {
         m_kLabTitle.text = strName;
-        m_kLabAttr1.text = strAttr1.ToString();
-        m_kLabAttr2.text = strAttr2.ToString();
-        m_kLabAttr3.text = strAttr3.ToString();
+        m_kLabAttr1.text = nAttr1.ToString();
+        m_kLabAttr2.text = nAttr2.ToString();
+        m_kLabAttr3.text = nAttr3.ToString();
 
         gameObject.SetActive(true);
     }

@@ -40,7 +40,7 @@ public class UIGuildWarList : MonoBehaviour
     private int m_nRoundNum;
     private int m_nMyGuildId;
     private int m_nMyServerId;
-    private bool m_nPlayerJoinFlag;
+    private bool m_bPlayerJoinFlag;
     
     /// <summary>
     /// Dirty flags are captured at construction, so only changes after this point trigger a rebuild
@@ -171,13 +171,13 @@ public class UIGuildWarList : MonoBehaviour
                 // id used to open its battle.
                 if (m_nMyGuildId == (long)m_GuildWarPairInfo.pairs[0].pairs[i].guild_info_a.guild_id)
                 {
-                    m_nPlayerJoinFlag = true;
+                    m_bPlayerJoinFlag = true;
                     m_nMyServerId = (int)m_GuildWarPairInfo.pairs[0].pairs[i].guild_info_a.server_id;
                     m_kBtnBattle.SetActive(true);
                 }
                 else if (m_nMyGuildId == (long)m_GuildWarPairInfo.pairs[0].pairs[i].guild_info_b.guild_id)
                 {
-                    m_nPlayerJoinFlag = true;
+                    m_bPlayerJoinFlag = true;
                     m_nMyServerId = (int)m_GuildWarPairInfo.pairs[0].pairs[i].guild_info_b.server_id;
                     m_kBtnBattle.SetActive(true);
                 }

@@ -68,10 +68,10 @@ public class UIResProduceDefendItem : MonoBehaviour
 		string kName			= m_kData.strName;
 		int nScore				= m_kData.iMaxZhanli;
 		int nServerId			= m_kData.serverID;
-		string nHonorRankName	= SYSInfoSystem.Instance().GetZhanliTitle(nScore);
+		string strHonorRankName	= SYSInfoSystem.Instance().GetZhanliTitle(nScore);
 		if(m_nType == 1)
 		{
-			m_kLabFName.text	= string.Format(ConstString.UT_ResProduce9, kName, nHonorRankName);
+			m_kLabFName.text	= string.Format(ConstString.UT_ResProduce9, kName, strHonorRankName);
 			m_kLabFReward.text	= m_kData.LostRes.ToString();
 			int nTime			= (int)Singleton<UT_TimeSystem>.Instance().GetServerTimeSpan((ulong)m_kData.LastTime);
 			m_kLabFBattleTime.text = UTF8String.GetTimeDes(nTime);
@@ -121,7 +121,7 @@ public class UIResProduceDefendItem : MonoBehaviour
 			}
 			int nTime 	= (int)Singleton<UT_TimeSystem>.Instance().GetServerTimeSpan((ulong)m_kData.LastTime);
 			m_kLabSBattleTime.text = UTF8String.GetTimeDes(nTime);
-			m_kLabSName.text	= kName + "(" + nHonorRankName + ")";
+			m_kLabSName.text	= kName + "(" + strHonorRankName + ")";
 			m_kLabSServer.text	= ConstString.UI_GuildWar_ServerNoCoin + ": " + SYSInfoSystem.Instance().GetAllServerName(m_kData.serverID, false);
 			m_kLabSReward.text	= m_kData.LostRes.ToString();
 			int nCardId 		= 0;

@@ -241,13 +241,13 @@ public class UITuitu : MonoBehaviour
     private UITuituItem[] m_kLevelItems = new UITuituItem[ms_nLevelsPerPage];
     private Dictionary<int, GameObject> m_kDictProgressBtn = new Dictionary<int, GameObject>();
     private Dictionary<int, CSVTuituReward.Item> m_kDictItemContent = new Dictionary<int, CSVTuituReward.Item>();
-    private int m_bDirtyFlag = -1;
+    private int m_nDirtyFlag = -1;
     private Vector3[] m_kDummies = new Vector3[7 * 3]; // 由于目前是最多3行, 所以3倍
 
     private Dictionary<int, mapRange> m_kDictRewardMap = new Dictionary<int, mapRange>();
     private mapRange curMapRange;
 
-    private int m_bRepeatBattleDirtyFlag;
+    private int m_nRepeatBattleDirtyFlag;
 
     private class mapRange
     {
@@ -286,7 +286,7 @@ public class UITuitu : MonoBehaviour
         SetType(m_nType);
 
         // UIRepeatResult 
-        m_bRepeatBattleDirtyFlag = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_BattleResultAsset);
+        m_nRepeatBattleDirtyFlag = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_BattleResultAsset);
 
     }
 
@@ -311,11 +311,11 @@ public class UITuitu : MonoBehaviour
 	void Update () 
 	{
         // The progress bar is rebuilt only when the reward data version changes. Setting
-        // m_bDirtyFlag to -1 elsewhere forces a refresh on the next frame.
-        if (m_bDirtyFlag != PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_TuituReward))
+        // m_nDirtyFlag to -1 elsewhere forces a refresh on the next frame.
+        if (m_nDirtyFlag != PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_TuituReward))
         {
             UpdateProgressBar();
-            m_bDirtyFlag = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_TuituReward);
+            m_nDirtyFlag = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_TuituReward);
         }
 
         if (Singleton<SYSLevelSystem>.Instance().GetDirtyFlag())
@@ -328,7 +328,7 @@ public class UITuitu : MonoBehaviour
         }
 
         //refresh repeat result prefab
-        if (m_bRepeatBattleDirtyFlag != PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_BattleResultAsset))
+        if (m_nRepeatBattleDirtyFlag != PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_BattleResultAsset))
         {
             GameObject go = Singleton<UIManager>.Instance().ShowRepeatResult();
             UIRepeatResult ust = go.GetComponent<UIRepeatResult>();
@@ -340,7 +340,7 @@ public class UITuitu : MonoBehaviour
             RepeatBattleResultList rst = PlayerData.Instance().GetDataObject<RepeatBattleResultList>(DataTypeIndex.DTI_BattleResultAsset);
             ust.SetData(Singleton<SYSRepeat>.Instance().GetRepeatResultData(rst.kResult));
 
-            m_bRepeatBattleDirtyFlag = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_BattleResultAsset);
+            m_nRepeatBattleDirtyFlag = PlayerData.Instance().GetDataDirtyFlag(DataTypeIndex.DTI_BattleResultAsset);
         }
     }
 
@@ -379,7 +379,7 @@ public class UITuitu : MonoBehaviour
 
         ClearProgressBar();
         InitProgressBar();
-        m_bDirtyFlag = -1;
+        m_nDirtyFlag = -1;
     }
 
     // 4, 克隆Level, 启用显示, 保证12 个始终存在
@@ -872,7 +872,7 @@ public class UITuitu : MonoBehaviour
         setSelectedLevelIcon();
         ClearProgressBar();
         InitProgressBar();
-        m_bDirtyFlag = -1;
+        m_nDirtyFlag = -1;
     }
 
     private void OnBtnNextPage(GameObject go)
@@ -887,7 +887,7 @@ public class UITuitu : MonoBehaviour
 
         ClearProgressBar();
         InitProgressBar();
-        m_bDirtyFlag = -1;
+        m_nDirtyFlag = -1;
     }
 
 

@@ -20,8 +20,8 @@ public class UIWeaponDecompose : MonoBehaviour
     public GameObject m_kFiterPanel;
     public UT_UIDragPanel m_kUIDragPanel;
 
-    private bool fQualityFlag = false;
-    private bool fTypeFlag = false;
+    private bool bQualityFlag = false;
+    private bool bTypeFlag = false;
 
     private List<int> m_kQualityList = new List<int>();
     private List<int> m_kTypeList = new List<int>();
@@ -57,19 +57,19 @@ public class UIWeaponDecompose : MonoBehaviour
     {
         m_kQualityList = nQualityList;
         m_kTypeList = nTypeList;
-        fQualityFlag = true;
-        fTypeFlag = true;
+        bQualityFlag = true;
+        bTypeFlag = true;
     }
 
     void Update()
     {
         // Refreshes only after both quality and type lists have arrived. The filter panel sends
         // them as two separate messages, so refreshing after one would use a half-updated filter.
-        if (fQualityFlag && fTypeFlag)
+        if (bQualityFlag && bTypeFlag)
         {
             RefreshUI();
-            fQualityFlag = false;
-            fTypeFlag = false;
+            bQualityFlag = false;
+            bTypeFlag = false;
             // A rebuilt list starts unselected, so the buttons go back to offering select all.
             m_kBtnSelectAll.SetActive(true);
             m_kBtnSelectCancel.SetActive(false);
@@ -214,13 +214,13 @@ public class UIWeaponDecompose : MonoBehaviour
     public void SetQualityFilterList(List<int> kQualityList)
     {
         m_kQualityList = kQualityList;
-        fQualityFlag = true;
+        bQualityFlag = true;
     }
 
     public void SetTypeFilterList(List<int> kTypeList)
     {
         m_kTypeList = kTypeList;
-        fTypeFlag = true;
+        bTypeFlag = true;
     }
 
     void OnClose(GameObject kGo)

@@ -775,9 +775,9 @@ public class UIWeaponFuse : MonoBehaviour
 
             newExpDictionary[m_kWeapon.GetUltraAttr(i)] = 0;
 
-            int fTempExp = 0;
+            int nTempExp = 0;
 
-            if(dExpDictionary.TryGetValue(m_kWeapon.GetUltraAttr(i), out fTempExp))
+            if(dExpDictionary.TryGetValue(m_kWeapon.GetUltraAttr(i), out nTempExp))
             {
                 newExpDictionary[m_kWeapon.GetUltraAttr(i)] = dExpDictionary[m_kWeapon.GetUltraAttr(i)];
             }

@@ -29,8 +29,8 @@ public class UIWeaponMain : MonoBehaviour {
 
     private GameObject kTitle;
 
-    private bool fQualityFlag = false;
-    private bool fTypeFlag = false;
+    private bool bQualityFlag = false;
+    private bool bTypeFlag = false;
 
     private List<UIMagicWeapon> m_kWeaponItemList = new List<UIMagicWeapon>();
 
@@ -61,7 +61,7 @@ public class UIWeaponMain : MonoBehaviour {
     /// </summary>
     void Update()
     {
-        if (fQualityFlag && fTypeFlag)
+        if (bQualityFlag && bTypeFlag)
         {
             if (m_kHousePanel.activeSelf)
             {
@@ -71,8 +71,8 @@ public class UIWeaponMain : MonoBehaviour {
             {
                 m_kDecomposePanel.SetFilter(m_kQualityList, m_kTypeList);
             }
-            fQualityFlag = false;
-            fTypeFlag = false;
+            bQualityFlag = false;
+            bTypeFlag = false;
         }
     }
 
@@ -119,13 +119,13 @@ public class UIWeaponMain : MonoBehaviour {
     public void SetQualityFilterList(List<int> kQualityList)
     {
         m_kQualityList = kQualityList;
-        fQualityFlag = true;
+        bQualityFlag = true;
     }
 
     public void SetTypeFilterList(List<int> kTypeList)
     {
         m_kTypeList = kTypeList;
-        fTypeFlag = true;
+        bTypeFlag = true;
     }
 
     void OnEnable()

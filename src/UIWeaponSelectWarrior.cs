@@ -17,7 +17,7 @@ public class UIWeaponSelectWarrior : MonoBehaviour
     private Vector3 vParentStartPos = new Vector3(0,-300,-1);
     private int m_nTroopCount;
     private Vector3 m_vTarget;
-    private bool m_fMoveFlag = false;
+    private bool m_bMoveFlag = false;
     private int m_nTabIndex = 0;
     private float m_fSpeed = 55.0f;
 
@@ -73,13 +73,13 @@ public class UIWeaponSelectWarrior : MonoBehaviour
 
     void Update()
     {
-        if (m_fMoveFlag)
+        if (m_bMoveFlag)
         {
             Vector3 vCur = m_kItemParent.transform.localPosition;
 
             if (vCur == m_vTarget)
             {
-                m_fMoveFlag = false;
+                m_bMoveFlag = false;
                 return;
             }
 
@@ -105,7 +105,7 @@ public class UIWeaponSelectWarrior : MonoBehaviour
         m_vTarget = vParentStartPos + new Vector3(0, 75 + 105 * m_nTroopCount, 0);
         _initParent();
         m_kItemParent.SetActive(true);
-        m_fMoveFlag = true;
+        m_bMoveFlag = true;
     }
 
     void OnWarriorItemClick(GameObject kGo)

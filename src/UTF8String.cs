@@ -485,7 +485,7 @@ public class UTF8String
     /// For each role, a slot that is not open is checked before whether it has a follower, so a
     /// closed slot always shows its locked text.
     /// </summary>
-    public static string GetFolloerDescText( bool bHasFollower, ETroopRoles eRole, string strFollowerName, string fValue, bool bOpen )
+    public static string GetFolloerDescText( bool bHasFollower, ETroopRoles eRole, string strFollowerName, string strValue, bool bOpen )
     {
         if( eRole == ETroopRoles.TR_Forward )
         {
@@ -496,7 +496,7 @@ public class UTF8String
 
             if( bHasFollower )
             {
-                return String.Format(ConstString.GetFolloerDescTextForwardFormat, UT_UIHelper.AddColor(strFollowerName, "[ff3c00]"), UT_UIHelper.AddColor("+" + fValue, "[ffdb00]"));
+                return String.Format(ConstString.GetFolloerDescTextForwardFormat, UT_UIHelper.AddColor(strFollowerName, "[ff3c00]"), UT_UIHelper.AddColor("+" + strValue, "[ffdb00]"));
             }
             else
             {
@@ -512,7 +512,7 @@ public class UTF8String
 
             if( bHasFollower )
             {
-                return String.Format(ConstString.GetFolloerDescTextCounsellorFormat, UT_UIHelper.AddColor(strFollowerName, "[ff3c00]"), UT_UIHelper.AddColor("+" + fValue, "[ffdb00]"));
+                return String.Format(ConstString.GetFolloerDescTextCounsellorFormat, UT_UIHelper.AddColor(strFollowerName, "[ff3c00]"), UT_UIHelper.AddColor("+" + strValue, "[ffdb00]"));
             }
             else
             {
@@ -528,7 +528,7 @@ public class UTF8String
 
             if( bHasFollower )
             {
-                return String.Format(ConstString.GetFolloerDescTextAssistantFormat, UT_UIHelper.AddColor(strFollowerName, "[ff3c00]"), UT_UIHelper.AddColor("+" + fValue, "[ffdb00]"));
+                return String.Format(ConstString.GetFolloerDescTextAssistantFormat, UT_UIHelper.AddColor(strFollowerName, "[ff3c00]"), UT_UIHelper.AddColor("+" + strValue, "[ffdb00]"));
             }
             else
             {
@@ -545,7 +545,7 @@ public class UTF8String
             {
                 // Unlike the other three roles, the maid bonus is shown without a leading plus
                 // sign.
-                return String.Format(ConstString.GetFolloerDescTextMaidFormat, UT_UIHelper.AddColor(strFollowerName, "[ff3c00]"), UT_UIHelper.AddColor( fValue, "[ffdb00]"));
+                return String.Format(ConstString.GetFolloerDescTextMaidFormat, UT_UIHelper.AddColor(strFollowerName, "[ff3c00]"), UT_UIHelper.AddColor( strValue, "[ffdb00]"));
             }
             else
             {
