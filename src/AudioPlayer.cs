@@ -406,14 +406,14 @@ public class AudioPlayer
         source.volume = volume;
     }
 
-    public void SetAudioVolume(AUDIO_TYPE eAudioType, float eVolume)
+    public void SetAudioVolume(AUDIO_TYPE eAudioType, float fVolume)
     {
         AudioSourceInfo sourceInfo = m_kAudioSourceInfoMap[eAudioType];
         if (sourceInfo == null)
         {
             return;
         }
-        sourceInfo._source.volume = eVolume;
+        sourceInfo._source.volume = fVolume;
     }
 
     private bool LoadClipAndPlay(string clipName, AudioSourceInfo sourceInfo = null)

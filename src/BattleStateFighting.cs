@@ -1054,8 +1054,8 @@ public class BattleStateFighting : FSMState
             return;
         }
 
-        float nInitValue = 0;
-        float nParamValue = detail.detailValue;
+        float fInitValue = 0;
+        float fParamValue = detail.detailValue;
         // For buffs, nSkillIndex names the affected attribute and detailValue is the multiplier.
         // Any attribute other than force or intelligence leaves the initial value at 0, so no
         // change is recorded.
@@ -1063,17 +1063,17 @@ public class BattleStateFighting : FSMState
         switch (eAttrKind)
         {
             case EWarriorAttrImpact.EWAI_Wu:
-                nInitValue = LogicDllInterface.GetForce(detail.targetID);
+                fInitValue = LogicDllInterface.GetForce(detail.targetID);
                 break;
             case EWarriorAttrImpact.EWAI_Zhi:
-                nInitValue = LogicDllInterface.GetIntelligence(detail.targetID);
+                fInitValue = LogicDllInterface.GetIntelligence(detail.targetID);
                 break;
         }
 
         // The same reverse calculation as skill buffs. For example, force 150 after a 1.5
         // multiplier gives 100 before and an offset of +50.
-        float beforeValue = nInitValue / nParamValue;
-        float offsetValue = nInitValue - beforeValue;
+        float beforeValue = fInitValue / fParamValue;
+        float offsetValue = fInitValue - beforeValue;
         if (!Mathf.Approximately(offsetValue, 0f))
         {
             switch (eAttrKind)
@@ -1121,7 +1121,7 @@ public class BattleStateFighting : FSMState
     {
         int warriorGID = detail.targetID;
         // The spawned unit's HP, troop type and side all come from the logic side for its gid.
-        float nHp = LogicDllInterface.GetHP(warriorGID);
+        float fHp = LogicDllInterface.GetHP(warriorGID);
         EMiliType militia = LogicDllInterface.GetMilitype(warriorGID);
         ESide side = LogicDllInterface.GetSide(warriorGID);
         EquipInfo info = Singleton<SYSBattleSystem>.Instance().GetEquipInfo(equipID);
@@ -1164,7 +1164,7 @@ public class BattleStateFighting : FSMState
             return;
         }
         
-        WarriorDesc warriorDesc = new WarriorDesc(militia, golem.strModel, string.Empty, nHp, pos, 0, golemID, 0, 0f, 0, 0, false, 0, true);
+        WarriorDesc warriorDesc = new WarriorDesc(militia, golem.strModel, string.Empty, fHp, pos, 0, golemID, 0, 0f, 0, 0, false, 0, true);
 
         Game.Instance().GetBattlefield().GetWarriors().AddWarrior(detail.targetID, side, warriorDesc);
         Game.Instance().GetBattlefield().GetUIHPMgr().AddWarrior(detail.targetID);

@@ -49,7 +49,7 @@ public class MeshAnimation : MonoBehaviour
 	SampAnimSystem.PrefabAnimInfo m_kPrefabAnimInfo;
 	SampAnimSystem.MeshAnimInfo m_kMeshAnimInfo;
 	float m_fTime;
-	float m_nIndex;
+	float m_fIndex;
 	
 	public event CallBack m_kCallBack;
 	
@@ -215,12 +215,12 @@ public class MeshAnimation : MonoBehaviour
 		
 		// Skips rebuilding the mesh when the frame position is unchanged, e.g. when the speed
 		// scale is 0.
-		if (m_nIndex != fIndex)
+		if (m_fIndex != fIndex)
 		{
-			m_nIndex = fIndex;
+			m_fIndex = fIndex;
 			// Only High quality blends neighbouring frames; lower levels snap to the floor frame.
 			if (Singleton<QualityManager>.Instance().CurrentQualityLevel == QualityLevel.High) {
-				float fDeltaIndex = m_nIndex % 1f;
+				float fDeltaIndex = m_fIndex % 1f;
 				for (int i = 0; i < m_kMeshAnimInfo.m_iNumVertices; ++i) {
 					m_kMeshAnimInfo.m_kVertexList[i] = Vector3.Lerp(m_kMeshAnimInfo.m_kMeshList[iIndex1 + i], m_kMeshAnimInfo.m_kMeshList[iIndex2 + i], fDeltaIndex);
 				}

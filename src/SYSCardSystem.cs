@@ -3053,10 +3053,10 @@ public class SYSCardSystem : Singleton<SYSCardSystem>
                     }
                 }
             }
-            float nAddPercent = 0;
+            float fAddPercent = 0;
             int nAddType = 0;
             int nAddAttr = 0;
-            if (Singleton<SYSMagicWeapon>.Instance().GetAddAttrsWithOutEnhance(kCard.GetCsvId(), kWeapon.FormulaID, out nAddPercent, out nAddType, out nAddAttr))//圆满加成
+            if (Singleton<SYSMagicWeapon>.Instance().GetAddAttrsWithOutEnhance(kCard.GetCsvId(), kWeapon.FormulaID, out fAddPercent, out nAddType, out nAddAttr))//圆满加成
             {
                 // The completion bonus raises only a type that is already present. Only skills
                 // flagged passive are kept.

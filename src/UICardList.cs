@@ -630,26 +630,26 @@ public class CardListGenerator
 	/// </summary>
 	private static Dictionary<int, float> m_kAbilityCache = new Dictionary<int, float>();
 
-	public static bool GetAbilityCache(int nGuid, ref float nAbility)
+	public static bool GetAbilityCache(int nGuid, ref float fAbility)
 	{
-		// nAbility is reset to 0 even on a miss, so the caller's prior value is never kept.
-		nAbility = 0f;
+		// fAbility is reset to 0 even on a miss, so the caller's prior value is never kept.
+		fAbility = 0f;
 		float value = 0f;
 		if (m_kAbilityCache.TryGetValue(nGuid, out value))
 		{
-			nAbility = value;
+			fAbility = value;
 			return true;
 		}
 		return false;
 	}
 
-	public static void AddAbilityCache(int nGuid, float nAbility)
+	public static void AddAbilityCache(int nGuid, float fAbility)
 	{
 		// The first value stored for a guid wins; later adds for the same guid are ignored until
 		// the cache is cleared.
 		if (!m_kAbilityCache.ContainsKey(nGuid))
 		{
-			m_kAbilityCache.Add(nGuid, nAbility);
+			m_kAbilityCache.Add(nGuid, fAbility);
 		}
 	}
 
@@ -1148,9 +1148,9 @@ public class CardAbilityComparer : ICardComparer
 		// Values come from the static ability cache when present. The cache is keyed only by guid,
 		// so it assumes a single ability and commander per build; Gen and GenByList clear it after
 		// each sort.
-		float nAbility = 0f;
-		float nAbility2 = 0f;
-		if (!CardListGenerator.GetAbilityCache(nFrontGuid, ref nAbility))
+		float fAbility = 0f;
+		float fAbility2 = 0f;
+		if (!CardListGenerator.GetAbilityCache(nFrontGuid, ref fAbility))
 		{
 			if (m_eAbility == ECardAbility.CA_Morale)
 			{
@@ -1160,8 +1160,8 @@ public class CardAbilityComparer : ICardComparer
 					// Compare scales the bonus by (1 + coop percent), as GetValue does, so both
 					// order cards alike. Only a found card is cached; a
 					// missing card compares as 0 and is looked up again on the next comparison.
-					nAbility = card.BattleMoraleBonus() * (1f + Singleton<SYSCardSystem>.Instance().CoopBonusPercent(m_nCommonderId, nFrontGuid));
-					CardListGenerator.AddAbilityCache(nFrontGuid, nAbility);
+					fAbility = card.BattleMoraleBonus() * (1f + Singleton<SYSCardSystem>.Instance().CoopBonusPercent(m_nCommonderId, nFrontGuid));
+					CardListGenerator.AddAbilityCache(nFrontGuid, fAbility);
 				}
 			}
 			else
@@ -1169,30 +1169,30 @@ public class CardAbilityComparer : ICardComparer
 				// Unlike the back card, the front card's non-morale value is not stored in the
 				// cache. It is recomputed each time this guid is compared in the front position.
 				Singleton<SYSCardSystem>.Instance().GetCardAbility(nFrontGuid, null, m_eAbility, out int kAbilityValue, null, m_nCommonderId);
-				nAbility = kAbilityValue;
+				fAbility = kAbilityValue;
 			}
 		}
-		if (!CardListGenerator.GetAbilityCache(nBackGuid, ref nAbility2))
+		if (!CardListGenerator.GetAbilityCache(nBackGuid, ref fAbility2))
 		{
 			if (m_eAbility == ECardAbility.CA_Morale)
 			{
 				Card card2 = Singleton<SYSCardSystem>.Instance().FindOneCard(nBackGuid);
 				if (card2 != null)
 				{
-					nAbility2 = card2.BattleMoraleBonus() * (1f + Singleton<SYSCardSystem>.Instance().CoopBonusPercent(m_nCommonderId, nBackGuid));
-					CardListGenerator.AddAbilityCache(nBackGuid, nAbility2);
+					fAbility2 = card2.BattleMoraleBonus() * (1f + Singleton<SYSCardSystem>.Instance().CoopBonusPercent(m_nCommonderId, nBackGuid));
+					CardListGenerator.AddAbilityCache(nBackGuid, fAbility2);
 				}
 			}
 			else
 			{
 				Singleton<SYSCardSystem>.Instance().GetCardAbility(nBackGuid, null, m_eAbility, out int kAbilityValue2, null, m_nCommonderId);
-				nAbility2 = kAbilityValue2;
-				CardListGenerator.AddAbilityCache(nBackGuid, nAbility2);
+				fAbility2 = kAbilityValue2;
+				CardListGenerator.AddAbilityCache(nBackGuid, fAbility2);
 			}
 		}
 		// Equal values always give bCanSwap false, yet the method still returns true. Ties
 		// therefore count as decided here and never reach a later comparer.
-		if ((nAbility > nAbility2 && m_eAST == ABILITY_SORT_TYPE.ZST_SML_IN_FRONT) || (nAbility < nAbility2 && m_eAST == ABILITY_SORT_TYPE.ZST_BIG_IN_FRONT))
+		if ((fAbility > fAbility2 && m_eAST == ABILITY_SORT_TYPE.ZST_SML_IN_FRONT) || (fAbility < fAbility2 && m_eAST == ABILITY_SORT_TYPE.ZST_BIG_IN_FRONT))
 		{
 			bCanSwap = true;
 		}

@@ -72,12 +72,12 @@ public class UICardShow : MonoBehaviour {
         Vector3 v3 = m_kSpringPanel.transform.localPosition;
         float pos = -v3.x;
         int nIndex = 0;
-        float nMin = 100000;
+        float fMin = 100000;
 
         for (int i = 0; i < m_arrCard.Count; ++i) {
             float dis = Mathf.Abs(m_arrCard[i].transform.localPosition.x - pos);
-            if (dis < nMin) {
-                nMin = dis;
+            if (dis < fMin) {
+                fMin = dis;
                 nIndex = i;
             }
         }

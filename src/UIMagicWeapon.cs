@@ -52,7 +52,7 @@ public class UIMagicWeapon : UIDragBaseItem {
     private float   m_fCurZhanli;
     public int m_nFormulaCsvID;
     List<string> m_kListPassiveSkillDes = new List<string>();
-    float   m_nZhanli;
+    float   m_fZhanli;
     void Awake()
     {
         // Long press drives locking; the handler only acts on the press edge, not the release.
@@ -290,7 +290,7 @@ public class UIMagicWeapon : UIDragBaseItem {
         float skillZhanli = Singleton<SYSMagicWeapon>.Instance().GetWeaponSkillZhanli(mg);
         float totalZhanli = (zhanli + skillZhanli); 
 
-        m_nZhanli = totalZhanli;
+        m_fZhanli = totalZhanli;
         
         m_kZhanli.text = ConstString.UI_Weapon_Zhanli + "[ffd700]" + totalZhanli + "[-]";
 
@@ -354,7 +354,7 @@ public class UIMagicWeapon : UIDragBaseItem {
 
     public float GetZhanli()
     {
-        return m_nZhanli;
+        return m_fZhanli;
     }
 
     public List<string> GetSkillDesc()

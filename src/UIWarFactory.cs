@@ -38,7 +38,7 @@ public class UIWarFactory : MonoBehaviour
     /// Local x of the item whose tip is open, or -1 when no tip is open; SelectTip compares against
     /// it so a second click on the same item closes the tip.
     /// </summary>
-    private float m_nDefaultPos = -1;
+    private float m_fDefaultPos = -1;
     private int m_nLimitCount = 0;
 
     private Vector3 vDefaultPos;
@@ -119,7 +119,7 @@ public class UIWarFactory : MonoBehaviour
 
         m_kPanelType.SetActive(false);
         // Cleared so the next click on any item opens its tip, even at the x that was open before.
-        m_nDefaultPos = -1;
+        m_fDefaultPos = -1;
         RefreshUI();
     }
 
@@ -285,14 +285,14 @@ public class UIWarFactory : MonoBehaviour
     {
         // A float equality check: the same item's x means a second click on it, which acts as a
         // toggle.
-        if(desc == string.Empty || m_nDefaultPos == fx)
+        if(desc == string.Empty || m_fDefaultPos == fx)
         {
-            m_nDefaultPos = -1;
+            m_fDefaultPos = -1;
             m_kObjTip.SetActive(false);
             return;
         }
 
-        m_nDefaultPos = fx;
+        m_fDefaultPos = fx;
         m_kLabTipDesc.text = desc;
 
         // Background height follows the label's text height plus 30 units of padding.

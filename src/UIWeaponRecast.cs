@@ -224,7 +224,7 @@ public class UIWeaponRecast : MonoBehaviour
     {
         string strMagicWeaponDesp = string.Empty;
         int[] nTargetCardArr = kItem.arrTargets;
-        float[] nTargetAdvanceValueArr = kItem.arrBaseEnhance;
+        float[] fTargetAdvanceValueArr = kItem.arrBaseEnhance;
         int[] nSkillIDArr = kItem.arrPassiveIDs;
         int[] nSkillLevArr = kItem.arrPassiveLevs;
 
@@ -286,7 +286,7 @@ public class UIWeaponRecast : MonoBehaviour
                 }
 
                 strMagicWeaponDesp += strColor;
-                strMagicWeaponDesp += cardItem.strName + ": " + ConstString.UI_Weapon_All + nTargetAdvanceValueArr[i];
+                strMagicWeaponDesp += cardItem.strName + ": " + ConstString.UI_Weapon_All + fTargetAdvanceValueArr[i];
                 strMagicWeaponDesp += skillItem != null ? ", " + skillItem.strName + "+" + nSkillLevArr[i] : string.Empty;
                 strMagicWeaponDesp += "\n";
                 strMagicWeaponDesp += "[-]";
@@ -294,7 +294,7 @@ public class UIWeaponRecast : MonoBehaviour
             else
             {
                 strMagicWeaponDesp += "[ffd700]";
-                strMagicWeaponDesp += cardItem.strName + ": " + ConstString.UI_Weapon_All + nTargetAdvanceValueArr[i];
+                strMagicWeaponDesp += cardItem.strName + ": " + ConstString.UI_Weapon_All + fTargetAdvanceValueArr[i];
                 strMagicWeaponDesp += skillItem != null ? ", " + skillItem.strName + "+" + nSkillLevArr[i] : string.Empty;
                 strMagicWeaponDesp += "\n";
                 strMagicWeaponDesp += "[-]";

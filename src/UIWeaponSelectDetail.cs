@@ -209,21 +209,21 @@ public class UIWeaponSelectDetail : MonoBehaviour
         int nSelectedCardGUID = SYSBuduiSystem.GetChiefGUID(nSelectedWpInPosition);
         Card chiefCard = Singleton<SYSCardSystem>.Instance().FindOneCard(nSelectedCardGUID);
         // 加成
-        float nCsvBaseAttrPercent = 0;
+        float fCsvBaseAttrPercent = 0;
         int nWu = 0;
         int nWen = 0;
         
         // A card id of 0 is passed when the weapon is not held by a troop chief, so only the
         // formula bonus applies.
         Singleton<SYSMagicWeapon>.Instance().GetAddAttrsWithOutEnhance(chiefCard != null ? chiefCard.GetCsvId() : 0, m_kWeapon.FormulaID,
-            out nCsvBaseAttrPercent, out nWu, out nWen);
+            out fCsvBaseAttrPercent, out nWu, out nWen);
 
         int[] nArrBaseAttr = new int[3];
         for (int i = 0; i < 3; i++)
         {
             // The bonus is truncated to an int and added to each base stat; for example a base of
             // 30 and a bonus of 5.8 shows 35.
-            nArrBaseAttr[i] = m_kWeapon.GetBaseAttr(i) + (int)nCsvBaseAttrPercent;
+            nArrBaseAttr[i] = m_kWeapon.GetBaseAttr(i) + (int)fCsvBaseAttrPercent;
         }
 #endregion
 
