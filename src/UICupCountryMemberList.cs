@@ -114,7 +114,7 @@ public class UICupCountryMemberList : MonoBehaviour {
         // These listeners are added inside InitUI, which runs only while the row list is empty, so
         // they are registered once.
         MessageHelper.AddListener<sanguoprotocol.CCPlayer>(MessageName.MN_CC_FightTeamUpdate, OnUpdateTeammateInfo);
-        MessageHelper.AddListener<int, int>(MessageName.MN_CC_KICKMEMBER, OnUpdatePickMemberTeamInfo);
+        MessageHelper.AddListener<int, int>(MessageName.MN_CC_KICKMEMBER, OnUpdateKickMemberTeamInfo);
     }
 
     public void SetData(CCMoveTeam data, bool bShow = true)
@@ -269,7 +269,7 @@ public class UICupCountryMemberList : MonoBehaviour {
     }
 
 
-    void OnUpdatePickMemberTeamInfo(int nTeamID, int nPlayerID)
+    void OnUpdateKickMemberTeamInfo(int nTeamID, int nPlayerID)
     {
         // 刷新军团列表
         if (nPlayerID == PlayerData.Instance().GetPlayerID())
@@ -340,7 +340,7 @@ public class UICupCountryMemberList : MonoBehaviour {
     void OnDestroy()
     {
         MessageHelper.RemoveListener<sanguoprotocol.CCPlayer>(MessageName.MN_CC_FightTeamUpdate, OnUpdateTeammateInfo);
-        MessageHelper.RemoveListener<int, int>(MessageName.MN_CC_KICKMEMBER, OnUpdatePickMemberTeamInfo);
+        MessageHelper.RemoveListener<int, int>(MessageName.MN_CC_KICKMEMBER, OnUpdateKickMemberTeamInfo);
 
         MessageHelper.RemoveListener<System.Collections.Generic.List<int>>(MessageName.MN_CC_CityBuff, RefreshBuff);
     }
