@@ -420,7 +420,7 @@ public class Card
             return m_nWuli;
         }
         CSVCard.Item kItem = CsvItem();
-        return (kItem != null) ? (int)kItem.fForce : 0;
+        return (kItem != null) ? kItem.fForce : 0;
     }
 
     public void SetWuli(int nWuli)
@@ -435,7 +435,7 @@ public class Card
             return m_nZhili;
         }
         CSVCard.Item kItem = CsvItem();
-        return (kItem != null) ? (int)kItem.fIntelligence : 0;
+        return (kItem != null) ? kItem.fIntelligence : 0;
     }
 
     public void SetZhili(int nZhili)
@@ -450,7 +450,7 @@ public class Card
             return m_nBingli;
         }
         CSVCard.Item kItem = CsvItem();
-        return (kItem != null) ? (int)kItem.fTroops : 0;
+        return (kItem != null) ? kItem.fTroops : 0;
     }
 
     public void SetBingli(int nBingli)

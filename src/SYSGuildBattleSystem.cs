@@ -438,7 +438,7 @@ public class SYSGuildBattleSystem : Singleton<SYSGuildBattleSystem>
         {
             warriorData = new T_BattleWarriorData();
             warriorData.SetData(rData);
-            m_kWarriors[(int)warriorData.m_iID] = warriorData;
+            m_kWarriors[warriorData.m_iID] = warriorData;
         }
         else
         {
@@ -882,7 +882,7 @@ public class SYSGuildBattleSystem : Singleton<SYSGuildBattleSystem>
         if (m_iCmdBuilding == msg.cmd.building_id)
         {
             m_iCmdBuilding = 0;
-            Singleton<SYSChat>.Instance().SendMsg((int)EChatMsgType.CMT_Guild, string.Empty, (int)EChatExtraType.CET_BATTLECMD, strFocus);
+            Singleton<SYSChat>.Instance().SendMsg((int)EChatMsgType.CMT_Guild, string.Empty, EChatExtraType.CET_BATTLECMD, strFocus);
         }
     }
     #endregion

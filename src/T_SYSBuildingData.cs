@@ -48,7 +48,7 @@ public class T_SYSBuildingData
             ulong nNow = Singleton<UT_TimeSystem>.Instance().GetServerTime();
             if (nNow > kNode.m_iConquereTime)
             {
-                m_fConquereTime -= (float)(nNow - kNode.m_iConquereTime);
+                m_fConquereTime -= nNow - kNode.m_iConquereTime;
             }
         }
     }

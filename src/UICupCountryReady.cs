@@ -51,7 +51,7 @@ public class UICupCountryReady : MonoBehaviour
             m_kLabLeftTime.text = string.Empty;
             return;
         }
-        long nLeft = (long)kData.m_kWarStart - (long)Singleton<SYSCupCountrySystem>.Instance().GetCCServerTime();
+        long nLeft = kData.m_kWarStart - (long)Singleton<SYSCupCountrySystem>.Instance().GetCCServerTime();
         if (nLeft < 0)
         {
             nLeft = 0;
