@@ -467,16 +467,16 @@ public class Card
         float fQualityBonus = 0f;
         switch (Quality())
         {
-            case 1:
+            case (int)ECardQuality.CQ_White:
                 fQualityBonus = 10f;
                 break;
-            case 2:
+            case (int)ECardQuality.CQ_Black:
                 fQualityBonus = 20f;
                 break;
-            case 3:
+            case (int)ECardQuality.CQ_Silver:
                 fQualityBonus = 30f;
                 break;
-            case 4:
+            case (int)ECardQuality.CQ_Gold:
                 fQualityBonus = 50f;
                 break;
         }

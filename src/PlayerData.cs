@@ -99,7 +99,7 @@ public partial class PlayerData : Singleton<PlayerData>
         AddDataMsg(ProtocolType.SC_Equipment_Activity_Asset, typeof(EquipmentActivityAsset), DataTypeIndex.DTI_EquipmentActivity);
         AddDataMsg(ProtocolType.SC_RLT_REPEAT_BATTLE, typeof(RepeatBattleResultList), DataTypeIndex.DTI_BattleResultAsset);
         AddDataMsg(ProtocolType.SC_REMOTEPLAYER_DETAILEDINFO, typeof(SCRemotePlayerDetailedInfo), DataTypeIndex.DTI_RemotePlayerDetailedInfo);
-        // the goods bought so far, by shop index (game event 23 then tells of one more bought)
+        // the goods bought so far, by shop index (game event GE_ShopGameGoods then tells of one more bought)
         AddDataMsg(ProtocolType.SC_RSP_SHOP_BUY, typeof(GameEvent), DataTypeIndex.DTI_ShopGameGoods);
 
         // friends and chat

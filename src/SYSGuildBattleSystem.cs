@@ -93,7 +93,7 @@ public class SYSGuildBattleSystem : Singleton<SYSGuildBattleSystem>
 
     /// <summary>
     /// Only the two fighting guilds' members ask the server to put out a warrior whose stay has
-    /// run out (state 2 past its end time); the end time is moved a day on so that the request
+    /// run out (EWPST_FIGHTING past its end time); the end time is moved a day on so that the request
     /// goes once.
     /// </summary>
     public void Update()
@@ -105,7 +105,7 @@ public class SYSGuildBattleSystem : Singleton<SYSGuildBattleSystem>
         foreach (var a in m_kWarriors)
         {
             T_BattleWarriorData data = a.Value;
-            if (data.m_iState == 2 && Time.time > data.m_fEndTime)
+            if (data.m_iState == (int)EWarPlayerStateType.EWPST_FIGHTING && Time.time > data.m_fEndTime)
             {
                 data.m_fEndTime = Time.time + 24 * 3600;
                 ReqWarAct(EWarActionType.EWAT_KICK, (uint)data.m_iID, 0);
