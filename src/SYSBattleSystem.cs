@@ -145,8 +145,7 @@ public class SYSBattleSystem : Singleton<SYSBattleSystem>
         {
             return;
         }
-        GameObject kGo = new GameObject("Battlefield");
-        kGo.AddComponent<Battlefield>();
+        new GameObject("Battlefield").AddComponent<Battlefield>();
     }
 
     #region messages

@@ -104,7 +104,6 @@ public class UIGuildWarPlayerNameManage : MonoBehaviour
         {
             return;
         }
-        Vector3 kPos = m_kRoot.TransformToUIPos(Camera.main, kInfo.m_kWorldPos + Vector3.up * m_fHeight);
-        kInfo.m_kLabel.transform.localPosition = kPos;
+        kInfo.m_kLabel.transform.localPosition = m_kRoot.TransformToUIPos(Camera.main, kInfo.m_kWorldPos + Vector3.up * m_fHeight);
     }
 }

@@ -223,8 +223,7 @@ public class UT_UIDragPanel : MonoBehaviour
 
     private void OnItemClick(GameObject kGo)
     {
-        UIDragBaseItem kItem = kGo.GetComponent<UIDragBaseItem>();
-        int index = m_kItems.IndexOf(kItem);
+        int index = m_kItems.IndexOf(kGo.GetComponent<UIDragBaseItem>());
         if (index < 0 || index >= m_kData.Count)
         {
             return;
