@@ -11,7 +11,7 @@ public static class NGUITools
     /// </summary>
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
-        GameObject go = prefab != null ? (GameObject)Object.Instantiate(prefab) : new GameObject();
+        GameObject go = prefab != null ? Object.Instantiate(prefab) : new GameObject();
         if (go != null && parent != null)
         {
             Transform t = go.transform;

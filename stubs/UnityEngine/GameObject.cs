@@ -206,7 +206,7 @@ namespace UnityEngine
             List<T> list = new List<T>();
             foreach (Component c in m_kComponents)
             {
-                if (!c.m_bDestroyed && c is T) list.Add((T)(object)c);
+                if (!c.m_bDestroyed && c is T) list.Add((T)c);
             }
             return list.ToArray();
         }

@@ -43,7 +43,7 @@ namespace UnityEngine
 
         public override bool Equals(object other)
         {
-            if ((object)other != null && !(other is Object)) return false;
+            if (other != null && !(other is Object)) return false;
             return CompareObjects(this, (Object)other);
         }
 
