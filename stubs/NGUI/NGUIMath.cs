@@ -60,8 +60,7 @@ public static class NGUIMath
     /// </summary>
     public static Vector3 SpringLerp(Vector3 from, Vector3 to, float strength, float deltaTime)
     {
-        float t = 1f - Mathf.Exp(-strength * deltaTime);
-        return Vector3.Lerp(from, to, t);
+        return Vector3.Lerp(from, to, 1f - Mathf.Exp(-strength * deltaTime));
     }
 
     /// <summary>

@@ -134,8 +134,7 @@ namespace UnityEngine
             foreach (object attr in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
                 RequireComponent rc = (RequireComponent)attr;
-                Type[] required = new Type[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 };
-                foreach (Type r in required)
+                foreach (Type r in new Type[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
                 {
                     if (r != null && (object)GetComponent(r) == null && !r.IsAbstract) AddComponent(r);
                 }

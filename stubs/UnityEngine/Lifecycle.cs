@@ -309,8 +309,7 @@ namespace UnityEngine
 
         static void RunCoroutines(bool endOfFrame)
         {
-            Coroutine[] snapshot = s_kCoroutines.ToArray();
-            foreach (Coroutine c in snapshot)
+            foreach (Coroutine c in s_kCoroutines.ToArray())
             {
                 if (c.m_bDone || c.m_nLastStepFrame == Time.frameCount && !endOfFrame) continue;
                 if (c.m_kOwner.m_bDestroyed)
@@ -358,8 +357,7 @@ namespace UnityEngine
 
         static void RunInvokes()
         {
-            InvokeEntry[] snapshot = s_kInvokes.ToArray();
-            foreach (InvokeEntry e in snapshot)
+            foreach (InvokeEntry e in s_kInvokes.ToArray())
             {
                 if (e.Cancelled || e.Due > Time.time) continue;
                 if (e.Target.m_bDestroyed)

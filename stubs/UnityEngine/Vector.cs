@@ -195,8 +195,7 @@ namespace UnityEngine
             float angle = Angle(current, target) * Mathf.Deg2Rad;
             float t = angle > 0f ? Mathf.Min(1f, maxRadiansDelta / angle) : 1f;
             Vector3 dir = Slerp(current.normalized, target.normalized, t).normalized;
-            float mag = Mathf.MoveTowards(current.magnitude, target.magnitude, maxMagnitudeDelta);
-            return dir * mag;
+            return dir * Mathf.MoveTowards(current.magnitude, target.magnitude, maxMagnitudeDelta);
         }
         public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
         {
