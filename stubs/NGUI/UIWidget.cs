@@ -144,8 +144,8 @@ public class UIWidget : MonoBehaviour
     }
 
     /// <summary>
-    /// The four corners of the widget in its own space (before the transform's scale), from the
-    /// pivot and the relative size.
+    /// The widget's bottom-left (min) and top-right (max) corners in its own space (before the
+    /// transform's scale), from the pivot and the relative size.
     /// </summary>
     public void GetLocalCorners(out Vector3 min, out Vector3 max)
     {

@@ -243,7 +243,7 @@ namespace UnityEngine
 
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { ReadPixels(source, destX, destY); }
 
-        // A real PNG of the texture's pixels (8-bit RGBA, no compression).
+        // A real PNG of the texture's pixels (8-bit RGBA, rows unfiltered).
         public byte[] EncodeToPNG()
         {
             return PngWriter.Encode(m_nWidth, m_nHeight, m_kPixels);
