@@ -1555,7 +1555,7 @@ LD_API void BattleClear(void)
 
 LD_API void Fight(int nRandSeed, int bPKOpen)
 {
-    g_rand = (unsigned int)nRandSeed ? (unsigned int)nRandSeed : 1u;
+    g_rand = nRandSeed ? (unsigned int)nRandSeed : 1u;
     g_pkOpen = bPKOpen;
     g_pkDone = 0;
     g_pkPending = -1;
