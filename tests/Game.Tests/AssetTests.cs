@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 36, assets, bundles and updates: the resource lists and packages come from the game server
+/// Assets, bundles and updates: the resource lists and packages come from the game server
 /// stand-in's web port (TestScenarios/assets.json); the device keeps its lists under the
 /// persistent data path.
 /// </summary>

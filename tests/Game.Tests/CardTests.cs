@@ -3,7 +3,7 @@ using sanguoprotocol;
 using Xunit;
 
 /// <summary>
-/// Job 6, the cards: the list the server sends, the filters and sorting of the card screens, the
+/// The cards: the list the server sends, the filters and sorting of the card screens, the
 /// abilities worked out from the tables, and upgrade, advance, stones, decompose, smriti and lock
 /// as SYSCardSystem sends them and takes in the server's answers.
 /// </summary>

@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 using Xunit;
 
 /// <summary>
-/// Job 4: chat, its channels and the sensitive-word filter (SYSChat, SYSSensitiveWord).
+/// Chat, its channels and the sensitive-word filter (SYSChat, SYSSensitiveWord).
 /// </summary>
 [Collection("Game")]
 public class ChatTests : IDisposable

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 5: friends (SYSFriendSystem, as the friends screen calls it) and the platform friend lists
+/// Friends (SYSFriendSystem, as the friends screen calls it) and the platform friend lists
 /// (SYSFriendSystemKK, SYSFriendSystem_Line, answered through SdkCallback as the SDK answers).
 /// </summary>
 [Collection("Game")]

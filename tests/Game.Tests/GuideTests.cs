@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 34, guides and help: the step guide a panel starts through Game.GetGuide (its prefab as a
+/// Guides and help: the step guide a panel starts through Game.GetGuide (its prefab as a
 /// test makes it, PanelAssets), the server keeping it finished (TestScenarios/guide.json), the
 /// defeat guide's list and its resource page, the help panel, the guide dots of the war maps.
 /// </summary>

@@ -3,7 +3,7 @@ using sanguoprotocol;
 using Xunit;
 
 /// <summary>
-/// Job 7, card awakening and its talents: the awakening screen opened from the card operation
+/// Card awakening and its talents: the awakening screen opened from the card operation
 /// screen, activating, feeding cards for experience, the level the card's stones allow, choosing
 /// and clearing talents, and the bonuses awakening adds, through SYSJueXing and SYSCardSystem.
 /// </summary>

@@ -3,7 +3,7 @@ using sanguoprotocol;
 using Xunit;
 
 /// <summary>
-/// Job 8, the card and stone lotteries: a draw asked for as the shop's buttons ask for it (the
+/// The card and stone lotteries: a draw asked for as the shop's buttons ask for it (the
 /// type and count broadcast, then the request fired through the dispatcher), the checks that
 /// refuse it, the cards drawn and shown, the pools the shop previews, and the daily stone lottery
 /// with its prices and answers (SYSLotteryCard, SYSActivityLotteryStone).

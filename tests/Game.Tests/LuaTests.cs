@@ -6,7 +6,7 @@ using LuaTable = NLua.LuaTable;
 using Xunit;
 
 /// <summary>
-/// Job 35, Lua scripts: ScriptMgr's Lua state runs the bootstrap at the start; the other scripts
+/// Lua scripts: ScriptMgr's Lua state runs the bootstrap at the start; the other scripts
 /// come as LUA packages of a resource list (TestScenarios/lua.json, root /t6/lua/).
 /// </summary>
 [Collection("Game")]

@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 using Xunit;
 
 /// <summary>
-/// Job 3: mail and attachments (SYSMailSystem, UIMail).
+/// Mail and attachments (SYSMailSystem, UIMail).
 /// </summary>
 [Collection("Game")]
 public class MailTests : IDisposable

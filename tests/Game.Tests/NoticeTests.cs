@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 using Xunit;
 
 /// <summary>
-/// Job 32: notices (SYSNoticeSystem and the ticker UINotice), broadcasts (SYSBroadcastSystem and
+/// Notices (SYSNoticeSystem and the ticker UINotice), broadcasts (SYSBroadcastSystem and
 /// its banner), the server's prompts (SYSServerMessage) and the login announcement (UIAnn).
 /// </summary>
 [Collection("Game")]

@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 using Xunit;
 
 /// <summary>
-/// Job 2: the player's data (PlayerData, SYSInfoSystem) and the main screen's parts that show it
+/// The player's data (PlayerData, SYSInfoSystem) and the main screen's parts that show it
 /// (UITitle, the info system's message and reward queues).
 /// </summary>
 [Collection("Game")]

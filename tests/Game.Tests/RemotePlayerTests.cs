@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 using Xunit;
 
 /// <summary>
-/// Job 33: other players in the city (SYSRemotePlayerSystem; City with its CityPlayer and
+/// Other players in the city (SYSRemotePlayerSystem; City with its CityPlayer and
 /// RemoteCityPlayer avatars; the list UIRemotePlayers).
 /// </summary>
 [Collection("Game")]

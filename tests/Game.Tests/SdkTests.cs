@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 37, platform SDKs, agreements and account inheritance: the game calls the platform SDK
+/// Platform SDKs, agreements and account inheritance: the game calls the platform SDK
 /// stand-in through the Android bridge (AndroidJavaObject.Device, set by GameRun) and hears its
 /// answers through SdkCallback. It signs in with the local test account; a purchase answers unpaid.
 /// </summary>

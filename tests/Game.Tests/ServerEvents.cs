@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using sanguoprotocol;
 
 /// <summary>
-/// What the tests of the shops, activities, production and dispatch jobs share: a game event the
+/// What the tests of the shops, activities, production and dispatch share: a game event the
 /// server pushes and the notices the game queues for the player.
 /// </summary>
 public static class ServerEvents

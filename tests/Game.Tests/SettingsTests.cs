@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 38, settings and quality: the settings packages (INI) come with the essential resource list
+/// Settings and quality: the settings packages (INI) come with the essential resource list
 /// (TestScenarios/settings.json, root /t6/settings/); the device's own settings are PlayerPrefs
 /// through ConfigSystem; the quality level decides what the scenes show.
 /// </summary>

@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// Job 1, the start's error paths. The start runs once for all tests, so each of its steps is run
+/// The start's error paths. The start runs once for all tests, so each of its steps is run
 /// again on its own (StartStep) against roots of the stand-in's web port that answer wrongly
 /// (TestScenarios/start-errors.json), and a lost connection is told to the game as its socket's
 /// read thread tells it.

@@ -3,7 +3,7 @@ using sanguoprotocol;
 using Xunit;
 
 /// <summary>
-/// Job 11, soldier tech: each soldier kind's level and its four techs (CSVTechConfig, CSVSoldier,
+/// Soldier tech: each soldier kind's level and its four techs (CSVTechConfig, CSVSoldier,
 /// CSVTech, CSVTechLevel), the upgrades and the reset TechSystem asks for, and the share of the
 /// cards' abilities the tech adds.
 /// </summary>

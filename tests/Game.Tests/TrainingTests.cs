@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 39, card training: from the troop screen's card to the card operation screen and its
+/// Card training: from the troop screen's card to the card operation screen and its
 /// training screen, where the card fights as a trained soldier type and fits training books in
 /// the book slots its level opens (the start's [TrainingBook] settings), through
 /// SysTrainingWarrior and the training screen's panels.

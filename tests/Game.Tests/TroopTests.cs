@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 9, troops, followers and formations: the troops the server sends, followers placed in a
+/// Troops, followers and formations: the troops the server sends, followers placed in a
 /// troop's slots and what they add to their commander, positions and tactics of the lineup, troop
 /// plans, and the soldiers' formation and march, through SYSBuduiSystem, Formation and
 /// TroopController.

@@ -3,7 +3,7 @@ using sanguoprotocol;
 using Xunit;
 
 /// <summary>
-/// Job 10, magic weapons and war equipment: the weapons the server sends, a weapon put on a
+/// Magic weapons and war equipment: the weapons the server sends, a weapon put on a
 /// troop and what it adds to its commander, upgrade, forging, enhancement, decompose, smelting and
 /// lock as SYSMagicWeapon asks for them and takes in the answers, and the war equipment opened and
 /// upgraded through SYSBuduiSystem and SYSEquipmentSystem.
