@@ -113,7 +113,7 @@ public class ArenaTests
         Battles.PrepareScene();
         int nReports = m_kRun.ReceivedCount(ProtocolType.CS_REAL_BATTLE_INFO);
         // the formation screen's fight button for an arena battle (UIBuzhenMain.Fight)
-        Singleton<SYSEventSystem>.Instance().SendGameEvent((int)CommandID.ARENA_BATTLE_COMBAT_START, 0);
+        Singleton<SYSEventSystem>.Instance().SendGameEvent(CommandID.ARENA_BATTLE_COMBAT_START, 0);
         Battles.WaitForBattlefield(m_kRun);
         UIBattleResult kResult = Battles.WaitForResult(m_kRun);
 

@@ -81,7 +81,7 @@ public class PlayerReturnTests
         SYSPlayerReturn kSystem = Singleton<SYSPlayerReturn>.Instance();
 
         PlayerReturnMsg kNone = ReturnState();
-        kNone.returnType = (int)ReturnStatus.RSTATUS_NONE;
+        kNone.returnType = ReturnStatus.RSTATUS_NONE;
         PushState(kNone);
         Assert.Empty(kSystem.GetReturnItems(true));
         Assert.False(kSystem.IsHaveRewardToGet(true));
