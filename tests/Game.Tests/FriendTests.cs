@@ -368,8 +368,7 @@ public class FriendTests : IDisposable
         // the main screen's invite button
         UIInvite kScreen = Singleton<UIManager>.Instance().ShowUI(FULLSCREENUI.UI_Invite, -1, -1).GetComponent<UIInvite>();
         // what the start says: not invited yet, and no reward
-        GameEvent kNotYet = Event((int)GameEvent.EName.GE_SHARE_INVITE, new int[] { 1, 0, 9101 }, new string[0]);
-        m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, kNotYet);
+        m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, Event((int)GameEvent.EName.GE_SHARE_INVITE, new int[] { 1, 0, 9101 }, new string[0]));
         Assert.True(m_kRun.RunUntil(delegate() { return kScreen.m_kLabelInvite.text == "1"; }));
         Assert.True(kScreen.m_kBtnInvite.GetComponent<Collider>().enabled);
         int nSent = m_kRun.ReceivedCount(ProtocolType.CS_INVITE_FRIEND);

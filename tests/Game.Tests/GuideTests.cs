@@ -342,8 +342,7 @@ public class GuideTests
         try
         {
             // As the card shop's help button asks for its topic.
-            GameObject kGo = Singleton<UIManager>.Instance().ShowUI(FULLSCREENUI.UI_HELP, false, (int)UIHelp.HelpItem.HI_Chouka);
-            UIHelp kHelpUI = kGo.GetComponent<UIHelp>();
+            UIHelp kHelpUI = Singleton<UIManager>.Instance().ShowUI(FULLSCREENUI.UI_HELP, false, (int)UIHelp.HelpItem.HI_Chouka).GetComponent<UIHelp>();
             m_kRun.Frames(1);
             Assert.Equal("Drawing cards", kHelpUI.m_kLabelTitle.text);
             Assert.Equal("Cards are drawn with gold.\nTen draws at once give one more.", kHelpUI.m_kLabelContent.text);

@@ -290,8 +290,7 @@ public class LotteryTests
         try
         {
             Assert.True(Lottery.CheckWeapon(true));
-            UnityEngine.GameObject kShown = Singleton<UIManager>.Instance().ShowUI(FULLSCREENUI.UI_LotteryWeapon, false, -1, -1);
-            kPanel = kShown.GetComponent<UILotteryWeapon>();
+            kPanel = Singleton<UIManager>.Instance().ShowUI(FULLSCREENUI.UI_LotteryWeapon, false, -1, -1).GetComponent<UILotteryWeapon>();
             m_kRun.Frames(2);
             int nSent = m_kRun.ReceivedCount(ProtocolType.CS_MWEAPON_LOTTERY);
 

@@ -178,8 +178,7 @@ public class MailTests : IDisposable
 
         // the detail of a mail replaces it and becomes the selection
         int nDetail = kMail.GetDetailDirty();
-        MailData kDetail = Mail(9022, "Second, in full", 0, 0);
-        m_kRun.Server.Push((int)ProtocolType.SC_MAIL_DETAIL_INFO, kDetail);
+        m_kRun.Server.Push((int)ProtocolType.SC_MAIL_DETAIL_INFO, Mail(9022, "Second, in full", 0, 0));
         Assert.True(m_kRun.RunUntil(delegate() { return kMail.GetDetailDirty() != nDetail; }));
         Assert.Same(kMail.GetMail(9022), kMail.GetSelect());
         Assert.Equal("Second, in full", kMail.GetSelect().strTitle);

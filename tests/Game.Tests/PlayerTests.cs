@@ -72,8 +72,7 @@ public class PlayerTests : IDisposable
         Rename("Hero");
 
         Assert.True(m_kRun.RunUntil(delegate() { return PlayerData.Instance().GetPlayerName() == "Hero"; }));
-        GameEvent kAsked = m_kRun.Received<GameEvent>(ProtocolType.CS_CHANGENAME_REQUEST)[nSent];
-        Assert.Equal(new string[] { "Hero" }, kAsked.strparam.ToArray());
+        Assert.Equal(new string[] { "Hero" }, m_kRun.Received<GameEvent>(ProtocolType.CS_CHANGENAME_REQUEST)[nSent].strparam.ToArray());
         Assert.Contains(ConstString.UI_Char_Info_DoSuccess, PanelAssets.Messages());
 
         Rename("Tester");

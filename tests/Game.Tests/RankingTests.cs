@@ -61,8 +61,7 @@ public class RankingTests
         Assert.True(m_kRun.RunUntil(delegate() { return kPanel.m_kGrid.gameObject.activeSelf; }));
 
         // the first tab's list asked for, with the time of the list kept (0: none yet)
-        GameEvent kQuery = m_kRun.Received<GameEvent>(ProtocolType.CS_TOPLIST_QUERY)[nQueries];
-        Assert.Equal(new List<int> { 100, nKept }, kQuery.intparam);
+        Assert.Equal(new List<int> { 100, nKept }, m_kRun.Received<GameEvent>(ProtocolType.CS_TOPLIST_QUERY)[nQueries].intparam);
         Assert.Equal("Power", kPanel.m_kListBtnName[0].text);
         Assert.Equal("Big Spenders", kPanel.m_kListBtnName[1].text);
 

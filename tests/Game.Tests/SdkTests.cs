@@ -94,8 +94,7 @@ public class SdkTests
         Assert.True(Sdk.InSdkView);
 
         // The SDK's answer: unpaid, so no order is posted on.
-        int nReplies = PlatformSdk.PendingReplies;
-        Assert.Equal(1, nReplies);
+        Assert.Equal(1, PlatformSdk.PendingReplies);
         m_kRun.Frames(1);
         Assert.Equal(0, PlatformSdk.PendingReplies);
         Assert.True(Sdk.IsLogined());
@@ -197,8 +196,7 @@ public class SdkTests
         m_kRun.Frames(1);
         Assert.True(UIInheritInput.m_bShow);
         kInput.m_kLabID.text = "T6CODE";
-        object[] kNone = WatchCall("SdkInheritInput", delegate() { UIEventListener.Get(kInput.m_kOK).onClick(kInput.m_kOK); });
-        Assert.Null(kNone);
+        Assert.Null(WatchCall("SdkInheritInput", delegate() { UIEventListener.Get(kInput.m_kOK).onClick(kInput.m_kOK); }));
         Assert.False(UIInheritInput.m_bShow);
 
         kInput = NewInheritInput();
