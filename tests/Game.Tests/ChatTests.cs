@@ -245,13 +245,13 @@ public class ChatTests : IDisposable
         foreach (int nCode in new int[] { 1, 3, 99 })
         {
             GameEvent kRefusal = new GameEvent();
-            kRefusal.eventtype = 35;
+            kRefusal.eventtype = (int)EGameEvent.GE_WorldChatBanned;
             kRefusal.intparam.Add(nCode);
             m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, kRefusal);
         }
         // a ban names its end (seconds since 1970), whatever the code
         GameEvent kBan = new GameEvent();
-        kBan.eventtype = 35;
+        kBan.eventtype = (int)EGameEvent.GE_WorldChatBanned;
         kBan.intparam.Add(1);
         kBan.int64param.Add(86400);
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, kBan);

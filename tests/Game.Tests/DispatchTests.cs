@@ -181,15 +181,15 @@ public class DispatchTests : IDisposable
     public void AnEventOutOfTimeIsToldAndClosesTheEventScreenWhileOtherCodesAndShortEventsChangeNothing()
     {
         LoginWithGenerals();
-        ServerEvents.Push(m_kRun, 70, 12);
-        ServerEvents.Push(m_kRun, 71, 340);
+        ServerEvents.Push(m_kRun, EGameEvent.GE_GET_ACTION_POINT, 12);
+        ServerEvents.Push(m_kRun, EGameEvent.GE_GET_RENOWN, 340);
         Assert.True(m_kRun.RunUntil(delegate() { return Dispatch.OnGetActionPoint() == 12 && Dispatch.GetRenown() == 340; }));
-        ServerEvents.Push(m_kRun, 70);
-        ServerEvents.Push(m_kRun, 71);
+        ServerEvents.Push(m_kRun, EGameEvent.GE_GET_ACTION_POINT);
+        ServerEvents.Push(m_kRun, EGameEvent.GE_GET_RENOWN);
 
         Singleton<UIManager>.Instance().ShowUI(FULLSCREENUI.UI_Event);
-        ServerEvents.Push(m_kRun, 55, 7);
-        ServerEvents.Push(m_kRun, 55, (int)EACCREDIT_ERRORCODE.AEC_NOT_ON_TIME);
+        ServerEvents.Push(m_kRun, EGameEvent.GE_ACCREDIT_CARDS, 7);
+        ServerEvents.Push(m_kRun, EGameEvent.GE_ACCREDIT_CARDS, (int)EACCREDIT_ERRORCODE.AEC_NOT_ON_TIME);
         Assert.True(m_kRun.RunUntil(delegate() { return ServerEvents.TakeNotice(ConstString.UI_Dispatch_NotTime); }));
         Assert.False(Singleton<UIManager>.Instance().IsUIOpened(FULLSCREENUI.UI_Event));
         Assert.Equal(12, Dispatch.OnGetActionPoint());

@@ -242,7 +242,7 @@ public class LotteryTests
 
             // the answer: panel 1, reward 3, five dragon stones (reward type 16)
             GameEvent kAnswer = new GameEvent();
-            kAnswer.eventtype = 15;
+            kAnswer.eventtype = (int)EGameEvent.GE_Activity;
             kAnswer.intparam = new List<int> { 801, 1, 1, 3, (int)ERewardType.RT_DragonStone, 5 };
             m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, kAnswer);
             Assert.True(m_kRun.RunUntil(() => strReward != null));

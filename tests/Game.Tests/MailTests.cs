@@ -58,7 +58,7 @@ public class MailTests : IDisposable
     void Remove(int[] kIds, string strGuid)
     {
         GameEvent kEvent = new GameEvent();
-        kEvent.eventtype = 103;
+        kEvent.eventtype = (int)EGameEvent.GE_Mail_Remove;
         kEvent.intparam.AddRange(kIds);
         if (strGuid != null)
         {

@@ -101,7 +101,7 @@ public class TeamBattleTests
         List<GameEvent> kSent = m_kRun.Received<GameEvent>(ProtocolType.CS_ACTIVITY_EVENT);
         Assert.Equal(new List<int> { ActivityId }, kSent[kSent.Count - 1].intparam);
         GameEvent kEvent = new GameEvent();
-        kEvent.eventtype = 15;
+        kEvent.eventtype = (int)EGameEvent.GE_Activity;
         kEvent.intparam.Add(ActivityId);
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, kEvent);
     }

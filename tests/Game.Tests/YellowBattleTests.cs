@@ -101,7 +101,7 @@ public class YellowBattleTests
     void Answer(params int[] kParams)
     {
         GameEvent kEvent = new GameEvent();
-        kEvent.eventtype = 15;
+        kEvent.eventtype = (int)EGameEvent.GE_Activity;
         kEvent.intparam.Add(ActivityId);
         kEvent.intparam.AddRange(kParams);
         m_kRun.Server.Push((int)ProtocolType.SC_GAME_EVENT, kEvent);
