@@ -29,7 +29,7 @@ public class BattleTests
         m_kRun.Login();
         Battles.PrepareScene();
         CSBattle kMsg = new CSBattle();
-        kMsg.prototype = 7;
+        kMsg.prototype = (int)ProtocolType.CS_BATTLE;
         kMsg.battleType = (int)EBattleType.EBT_PVE;
         kMsg.battleValue = nLevel;
         Game.Instance().GetNetMsgSender().Send(kMsg, ProtocolType.CS_BATTLE);

@@ -147,14 +147,14 @@ public class CardTests
 
             CardFilterController kBows = new CardFilterController();
             kBows.AddMiliTypeFilter(new List<int> { (int)EMiliType.MT_GongBing });
-            kBows.AddQualityFilter(new List<int> { 3 });
+            kBows.AddQualityFilter(new List<int> { (int)ECardQuality.CQ_Silver });
             // an empty selection filters nothing
             kBows.AddCountryFilter(new List<int>());
             kList.SetFitlerController(kBows);
             Assert.Equal(new List<int> { 2, 4 }, kList.Run());
 
             CardFilterController kNone = new CardFilterController();
-            kNone.AddQualityFilter(new List<int> { 5 });
+            kNone.AddQualityFilter(new List<int> { (int)ECardQuality.CQ_Diamond });
             kList.SetFitlerController(kNone);
             Assert.Empty(kList.Run());
 
@@ -479,7 +479,7 @@ public class CardTests
                 && Cards.FindOneCard(3) == null));
             Assert.Equal(1, nStarred);
             Assert.Equal(4, Cards.FindOneCard(1).GetCsvId());
-            Assert.Equal(4, Cards.FindOneCard(1).Quality());
+            Assert.Equal((int)ECardQuality.CQ_Gold, Cards.FindOneCard(1).Quality());
             // 110 and the spearmen's 5%
             Assert.Equal(115, Ability(1, ECardAbility.CA_Wuli));
         }

@@ -182,7 +182,7 @@ public class ChatTests : IDisposable
             string strLinked = kScreen.m_kWordInput.text;
             Assert.True(Press(kScreen, strLinked + " is here"));
             ChatItem kLinked = m_kRun.Received<sanguoprotocol.ChatMsg>(ProtocolType.CHAT_MSG)[m_kRun.ReceivedCount(ProtocolType.CHAT_MSG) - 1].items[0];
-            Assert.Equal(1, kLinked.iType);
+            Assert.Equal((int)EChatItemType.ECIT_Card, kLinked.iType);
             SingleCard kCard = NetReciever.m_kSerializer.Deserialize(new System.IO.MemoryStream(kLinked.item), null, typeof(SingleCard)) as SingleCard;
             Card kNamed = new Card();
             kNamed.SetCsvId(kCard.cardID);

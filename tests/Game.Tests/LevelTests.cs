@@ -250,7 +250,7 @@ public class LevelTests
             Assert.Equal("x1000", kMap.m_kProgressBar.GetComponentInChildren<UILabel>().text);
 
             // the elite page (the main screen's elite button): its first level and its own boxes
-            kMap.SetType(1);
+            kMap.SetType((int)ETuituType.ETT_ELITE);
             m_kRun.Frames(3);
             Assert.Equal("Chapter 1", kMap.m_kChapterID.text);
             Assert.Equal("x2000", kMap.m_kProgressBar.GetComponentInChildren<UILabel>().text);

@@ -56,12 +56,12 @@ public class RankingTests
     {
         m_kRun.Login();
         int nQueries = m_kRun.ReceivedCount(ProtocolType.CS_TOPLIST_QUERY);
-        int nKept = Singleton<SYSRankingSystem>.Instance().GetUpdateTime(100);
+        int nKept = Singleton<SYSRankingSystem>.Instance().GetUpdateTime((int)ERankType.ERT_Zhanli);
         UITopRank kPanel = OpenRankings();
         Assert.True(m_kRun.RunUntil(delegate() { return kPanel.m_kGrid.gameObject.activeSelf; }));
 
         // the first tab's list asked for, with the time of the list kept (0: none yet)
-        Assert.Equal(new List<int> { 100, nKept }, m_kRun.Received<GameEvent>(ProtocolType.CS_TOPLIST_QUERY)[nQueries].intparam);
+        Assert.Equal(new List<int> { (int)ERankType.ERT_Zhanli, nKept }, m_kRun.Received<GameEvent>(ProtocolType.CS_TOPLIST_QUERY)[nQueries].intparam);
         Assert.Equal("Power", kPanel.m_kListBtnName[0].text);
         Assert.Equal("Big Spenders", kPanel.m_kListBtnName[1].text);
 
@@ -74,13 +74,13 @@ public class RankingTests
         Assert.True(kRows[1].m_kObjSelf.activeSelf);
         Assert.Equal(string.Empty, kRows[3].m_kLabName.text);
         Assert.Equal("Your rank: 2", kPanel.m_kLabNotice01.text);
-        Assert.Equal(2, Singleton<SYSRankingSystem>.Instance().GetMyRank(100));
+        Assert.Equal(2, Singleton<SYSRankingSystem>.Instance().GetMyRank((int)ERankType.ERT_Zhanli));
         Assert.NotEqual(ConstString.UnReset, kPanel.m_kLabNotice02.text);
 
         // asked again: with the time of the list now kept
         kPanel.SetData(ERankType.ERT_Zhanli);
         Assert.True(m_kRun.RunUntil(delegate() { return m_kRun.ReceivedCount(ProtocolType.CS_TOPLIST_QUERY) == nQueries + 2; }));
-        Assert.Equal(new List<int> { 100, 5000 }, m_kRun.Received<GameEvent>(ProtocolType.CS_TOPLIST_QUERY)[nQueries + 1].intparam);
+        Assert.Equal(new List<int> { (int)ERankType.ERT_Zhanli, 5000 }, m_kRun.Received<GameEvent>(ProtocolType.CS_TOPLIST_QUERY)[nQueries + 1].intparam);
 
         Object.Destroy(kPanel.gameObject);
         m_kRun.Frames(2);
@@ -92,13 +92,13 @@ public class RankingTests
         m_kRun.Login();
         SYSRankingSystem kRanking = Singleton<SYSRankingSystem>.Instance();
         int nAnswers = 0;
-        MessageHandler<int> kCount = delegate(int nType) { if (nType == 1) { nAnswers++; } };
+        MessageHandler<int> kCount = delegate(int nType) { if (nType == (int)ERankType.ERT_Consume) { nAnswers++; } };
         MessageHelper.AddListener<int>(MessageName.MN_Get_RankData, kCount);
 
         // the spenders' list: its rewards by the rank's mail (two and one of the goods), none past
         // the mails
         SCTopList kList = new SCTopList();
-        kList.topCsvID = 1;
+        kList.topCsvID = (int)ERankType.ERT_Consume;
         kList.changed = true;
         kList.updateDate = 700;
         kList.topItems.Add(Item(1, 20010, "Lu Bu", 9000));
@@ -116,7 +116,7 @@ public class RankingTests
 
         // nothing changed: the list stays, the answer is still told
         SCTopList kSame = new SCTopList();
-        kSame.topCsvID = 1;
+        kSame.topCsvID = (int)ERankType.ERT_Consume;
         kSame.changed = false;
         m_kRun.Server.Push((int)ProtocolType.SC_TOPLIST_REP, kSame);
         Assert.True(m_kRun.RunUntil(delegate() { return nAnswers == 2; }));
@@ -225,7 +225,7 @@ public class RankingTests
 
         kRanking.SetLoginStartTime(nNow - 1800);
         Assert.True(m_kRun.RunUntil(delegate() { return m_kRun.ReceivedCount(ProtocolType.CS_TOPLIST_QUERY) > nQueries; }));
-        Assert.Equal(100, m_kRun.Received<GameEvent>(ProtocolType.CS_TOPLIST_QUERY)[nQueries].intparam[0]);
+        Assert.Equal((int)ERankType.ERT_Zhanli, m_kRun.Received<GameEvent>(ProtocolType.CS_TOPLIST_QUERY)[nQueries].intparam[0]);
         // the top of the power ranking scrolls over the screen
         UINotice kNotice = null;
         Assert.True(m_kRun.RunUntil(delegate()
