@@ -16,6 +16,10 @@ public class AttackTargetMgr
     {
         return m_kTarget.GetMyTarget(nUnitAttack, out kTargetPos);
     }
+    public void Release()
+    {
+        m_kTarget.Release();
+    }
 
     public class Target
     {
@@ -28,10 +32,10 @@ public class AttackTargetMgr
         public Target(Warrior kWarrior)
         {
             m_kWarrior = kWarrior;
-            // Subscribed for the object's lifetime. Removal happens only in the finalizer.
+            // Subscribed until Release, which the battlefield calls when it lets its warriors go.
             MessageHelper.AddListener<int, int>(MessageName.MN_SoldireDead, OnMSGSoldireDead);
         }
-        ~Target()
+        public void Release()
         {
             MessageHelper.RemoveListener<int, int>(MessageName.MN_SoldireDead, OnMSGSoldireDead);
         }

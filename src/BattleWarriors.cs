@@ -282,6 +282,10 @@ public class BattleWarriors
     {
         for (int i = 0; i < (int)ESide.SIDE_Count; i++)
         {
+            foreach (Warrior kWarrior in m_kMilitary[i].m_Warriors.Values)
+            {
+                kWarrior.GetAttackTargetMgr().Release();
+            }
             m_kMilitary[i].m_Warriors.Clear();
             if (m_kSkillCircles[i] != null)
             {

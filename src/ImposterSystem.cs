@@ -178,12 +178,12 @@ public class ImposterSystem {
 					}
 					if(state.m_lod0 != null) {
 						curItem.ReleaseLOD0(state.m_lod0);
-						state.m_lod0 = null;
 						if(state.m_lod0.m_shadow != null)
 						{
 							m_shadowPool.ReleaseItem(state.m_lod0.m_shadow);
 							state.m_lod0.m_shadow = null;
 						}
+						state.m_lod0 = null;
 					}
 					
 					item = curItem.GetNextLOD0();
@@ -214,8 +214,8 @@ public class ImposterSystem {
 						item.m_renderers[i].material.mainTexture = image;
 					}
 					Animation anim = item.m_transform.gameObject.animation;
-					anim.enabled = true;
 					if(anim != null) {
+						anim.enabled = true;
 						// Restores the shared clip time so a unit switching to a full model
 						// continues where its flat mesh left off.
 						anim[state.m_animName].time = state.m_animTime;
@@ -228,7 +228,7 @@ public class ImposterSystem {
 						MaterialCacheEntryContent cont = MaterialCache.getInstance().FindShadowMaterial(curItem.m_name, state);
 						item.m_shadow.m_renderer.material = cont.m_Material;
 						item.m_shadow.m_transform.localPosition = trans.position;
-						item.m_shadow.m_meshFilter.mesh = def.m_shadowMeshData;
+						item.m_shadow.m_meshFilter.mesh = def != null ? def.m_shadowMeshData : null;
 					}
 					
 				} else {
@@ -276,12 +276,13 @@ public class ImposterSystem {
 				if(item2 != null) {
 					state.m_lodLevel = LODLevel.LOD_2;
 					state.m_lodOther = item2;
-					// If def is null this is logged and the next line then dereferences it.
+					// A missing mesh definition is logged, and the item and its shadow are left
+					// without a mesh.
 					MeshDef def = m_imposterMesh.FindMesh(curItem.m_name, state.m_animName);
 					if(def == null) {
 						Debug.LogError(curItem.m_name + "can't find mesh " + state.m_animName);
 					}
-					item2.m_meshFilter.mesh = def.m_meshData;
+					item2.m_meshFilter.mesh = def != null ? def.m_meshData : null;
 					item2.m_transform.localPosition = trans.position;
 					item2.m_transform.localRotation = trans.rotation;
 					item2.m_transform.localScale = trans.localScale;
@@ -293,7 +294,7 @@ public class ImposterSystem {
 						if(item2.m_shadow != null) {
 							item2.m_shadow.m_renderer.material = cont.m_ShadowMaterial;
 							item2.m_shadow.m_transform.localPosition = trans.position;
-							item2.m_shadow.m_meshFilter.mesh = def.m_shadowMeshData;
+							item2.m_shadow.m_meshFilter.mesh = def != null ? def.m_shadowMeshData : null;
 						}
 					}
 					

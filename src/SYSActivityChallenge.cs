@@ -19,13 +19,13 @@ public class SYSActivityChallenge : SYSAcivityBase
     // 读表
     public override bool InitEx(CSVActivity.Item rItem)
     {
-        // Mode 1 opens all factions 0 to 3; modes 2 to 5 open a single faction, each being the
+        // Mode 1 opens all factions 1 to 4; modes 2 to 5 open a single faction, each being the
         // mode minus one. Other values leave the list empty.
         switch (rItem.nParam1)
         {
             case 1:
                 {
-                    for (int i = 0; i < Country_Num; i++ )
+                    for (int i = 1; i <= Country_Num; i++ )
                     {
                         m_nCountry.Add(i);
                     }                

@@ -18,6 +18,8 @@ public class UIAdventureSmall : MonoBehaviour {
     public UITexture m_kTextureMain;
     public UILabel  m_kReward;
     public UITexture m_kBg;
+    // The title's own text as the prefab gives it, kept before the player name is put in front.
+    private string m_strTitle = null;
     // Use this for initialization
     void Start ()
     {
@@ -34,9 +36,13 @@ public class UIAdventureSmall : MonoBehaviour {
     {
         m_kSCAdventureResult = kSCAdventureResult;
 
-        // The player name is put in front of the label's current text. Calling Run again without
-        // resetting the label repeats the name.
-        m_kTitle.text = PlayerData.Instance().GetPlayerName() + m_kTitle.text; //英雄的XXX
+        // The player name is put in front of the title's own text, so showing the screen again
+        // doesn't repeat the name.
+        if (m_strTitle == null)
+        {
+            m_strTitle = m_kTitle.text;
+        }
+        m_kTitle.text = PlayerData.Instance().GetPlayerName() + m_strTitle; //英雄的XXX
 
         CSVAdventure.Item adItem =CSVAdventure.Instance().GetItem(m_kSCAdventureResult.nAdventureID);
         CSVAdventureSmall.Item adSmall =CSVAdventureSmall.Instance().GetItem(adItem.nSizeID);

@@ -132,6 +132,17 @@ public class UIRankingItem : MonoBehaviour
 			this.m_kMyRank.text = ConstString.OutOfRank;
 		}
 		this.m_kLabelDefault.SetActive(false);
+		// Each received entry fills its row: the name and the list's value (power on the power
+		// lists, the server's score on the others), the player's own line in its colour.
+		for (int i = 0; i < rankItems.Count && i < this.m_TopLabels.Count; i++)
+		{
+			SYSRankingSystem.TopListItem rankItem = rankItems[i];
+			List<string> labels = new List<string>();
+			labels.Add(rankItem.playername);
+			labels.Add(this.m_iRankType >= (int)ERankType.ERT_Zhanli ? rankItem.maxZhanli.ToString() : rankItem.param2);
+			this.m_TopLabels[i].gameObject.SetActive(true);
+			this.m_TopLabels[i].SetRank(rankItem.rank, labels, (rankItem.playerID == PlayerData.Instance().GetPlayerID()) ? this.m_kMyLine : this.m_kDefaultColor);
+		}
 		// Rows past the number of received entries are hidden; with 50 rows, entries beyond the
 		// 50th have no row.
 		for (int j = rankItems.Count; j < this.m_TopLabels.Count; j++)
