@@ -87,6 +87,58 @@ public class RankingTests
     }
 
     [Fact]
+    public void TheLeaderboardPageFillsARowForEachReceivedEntryWithThePlayersLineInItsColour()
+    {
+        m_kRun.Login();
+        // the page as its prefab holds it: the row template's two labels (name, value), the drag
+        // panel's spring, the waiting text's label; the own line's colour apart from the others'
+        UIRankingItem kPanel = PanelAssets.Open<UIRankingItem>(delegate(UIRankingItem k)
+        {
+            k.m_kItem.m_kLabelFilter.m_kLabels = PanelAssets.Children<UILabel>(k.m_kItem.m_kLabelFilter, 2);
+            k.m_kDragPanel.gameObject.AddComponent<SpringPanel>();
+            k.m_kLabelDefault.AddComponent<UILabel>();
+            k.m_kMyLine = Color.yellow;
+            k.m_kDefaultColor = Color.white;
+        });
+        m_kRun.Frames(1);
+
+        // the spenders' list: its value is the score, not the power
+        SCTopList kList = new SCTopList();
+        kList.topCsvID = (int)ERankType.ERT_Consume;
+        kList.changed = true;
+        kList.updateDate = 900;
+        string[] arrNames = { "Lu Bu", "Tester", "Diao Chan" };
+        int[] arrPlayers = { 20010, 10001, 20011 };
+        for (int i = 0; i < arrNames.Length; i++)
+        {
+            SCTopItem kItem = Item(i + 1, arrPlayers[i], arrNames[i], 9000 - i);
+            kItem.score = 3000 - 1000 * i;
+            kList.topItems.Add(kItem);
+        }
+        m_kRun.Server.Push((int)ProtocolType.SC_TOPLIST_REP, kList);
+        kPanel.SetType((int)ERankType.ERT_Consume);
+        UIRankingItemFiller[] kRows = kPanel.m_kContentGrid.GetComponentsInChildren<UIRankingItemFiller>(true);
+        Assert.True(m_kRun.RunUntil(delegate() { return kRows[0].gameObject.activeSelf; }));
+
+        // a row for each entry with its name and score, the player's own in its colour
+        for (int i = 0; i < arrNames.Length; i++)
+        {
+            UILabel[] kLabels = kRows[i].m_kLabelFilter.m_kLabels;
+            Assert.True(kRows[i].gameObject.activeSelf);
+            Assert.Equal(arrNames[i], kLabels[0].text);
+            Assert.Equal((3000 - 1000 * i).ToString(), kLabels[1].text);
+            Assert.Equal(i == 1 ? Color.yellow : Color.white, kLabels[0].color);
+        }
+        // the rows past the entries hidden
+        Assert.Equal(50, kRows.Length);
+        Assert.False(kRows[3].gameObject.activeSelf);
+        Assert.False(kRows[49].gameObject.activeSelf);
+
+        Object.Destroy(kPanel.gameObject);
+        m_kRun.Frames(2);
+    }
+
+    [Fact]
     public void AnUnchangedListIsKeptAndRewardsComeFromTheRanksMail()
     {
         m_kRun.Login();
