@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using sanguoprotocol;
 using UnityEngine;
 using Xunit;
@@ -34,6 +35,17 @@ public class BattleTests
         kMsg.battleValue = nLevel;
         Game.Instance().GetNetMsgSender().Send(kMsg, ProtocolType.CS_BATTLE);
         Battles.WaitForBattlefield(m_kRun);
+    }
+
+    /// <summary>
+    /// The listeners MessageHelper holds for a message (its private list; it has no count of its own).
+    /// </summary>
+    static int ListenerCount(MessageName eName)
+    {
+        Dictionary<MessageName, List<System.Delegate>> kListeners = (Dictionary<MessageName, List<System.Delegate>>)
+            typeof(MessageHelper).GetField("ms_kListeners", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        List<System.Delegate> kList;
+        return kListeners.TryGetValue(eName, out kList) ? kList.Count : 0;
     }
 
     static int ShownStars(UIBattleResult kResult)
@@ -145,6 +157,24 @@ public class BattleTests
         Assert.Equal(30, kLaid[0].lifeRound);
         Battles.WaitForResult(m_kRun);
         Battles.CloseResult(m_kRun);
+    }
+
+    [Fact]
+    public void LeavingTheBattleStopsItsWarriorsAttackTargetsListeningForSoldierDeaths()
+    {
+        m_kRun.Login();
+        int nBefore = ListenerCount(MessageName.MN_SoldireDead);
+        FightLevel(0);
+
+        // each warrior on the field picks its targets with one soldier-death listener
+        SYSBattleSystem kBattle = Singleton<SYSBattleSystem>.Instance();
+        int nWarriors = kBattle.GetBattleWarrior(ESide.SIDE_Red).Count + kBattle.GetBattleWarrior(ESide.SIDE_Blue).Count;
+        Assert.Equal(nBefore + nWarriors, ListenerCount(MessageName.MN_SoldireDead));
+
+        // back in the city the battlefield is gone, and its warriors' listeners with it
+        Battles.CloseResult(m_kRun);
+        Assert.Null(Object.FindObjectOfType(typeof(Battlefield)));
+        Assert.Equal(nBefore, ListenerCount(MessageName.MN_SoldireDead));
     }
 
     [Fact]
