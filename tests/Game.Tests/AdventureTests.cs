@@ -99,6 +99,31 @@ public class AdventureTests : IDisposable
     }
 
     [Fact]
+    public void ASecondSmallAdventureOnTheStillOpenScreenPutsThePlayersNameOnceInFrontOfThePagesTitle()
+    {
+        m_kRun.Login();
+        // the small page's own title, as the prefab gives it
+        PanelAssets.Prefab(AdventureScreen).GetComponent<UIAdventure>().m_kSmall.m_kTitle.text = "'s adventure";
+        UIAdventure kScreen = null;
+        for (int i = 0; i < 2; i++)
+        {
+            // the second result comes while the first's reward is shown: the open screen and its page play it
+            m_kRun.Server.Push((int)ProtocolType.SC_ADVENTURE_RESULT, Result(2501, 3));
+            Assert.True(m_kRun.RunUntil(delegate()
+            {
+                UIAdventure kFound = UnityEngine.Object.FindObjectOfType<UIAdventure>();
+                return kFound != null && kFound.m_kMsg.gameObject.activeSelf && (kScreen == null || kFound == kScreen);
+            }), "the adventure was not played on the open screen");
+            kScreen = UnityEngine.Object.FindObjectOfType<UIAdventure>();
+            m_kRun.Frames(2);
+            Press(kScreen.m_kMsg.m_kBtn);
+            Assert.Equal("Tester's adventure", kScreen.m_kSmall.m_kTitle.text);
+            Press(kScreen.m_kSmall.m_kBtn);
+            Assert.True(kScreen.m_kReward.gameObject.activeSelf);
+        }
+    }
+
+    [Fact]
     public void TheTournamentTellsWhatThePlayerFoundInEachRoundAndSumsItUpInASentence()
     {
         m_kRun.Login();
