@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using sanguoprotocol;
 using UnityEngine;
 using Xunit;
@@ -209,5 +210,40 @@ public class ChallengeTests
         Assert.Equal(2, kCards[0].Key);
         Assert.Equal(8, kCards[0].Value[2]);
         Assert.Equal(1, kCards[1].Key);
+    }
+
+    [Fact]
+    public void TheChallengeActivitysAllNationsModeOpensNationsOneToFourAndTheScreenMarksAllFourTabs()
+    {
+        // the tables hold no challenge activity (type 16): a row of one
+        CSVActivity.Item kRow = new CSVActivity.Item();
+        kRow.nType = 16;
+        // a single nation's mode is its nation plus one
+        kRow.nParam1 = 2;
+        SYSActivityChallenge kOneNation = new SYSActivityChallenge();
+        kOneNation.InitEx(kRow);
+        Assert.Equal(new List<int> { (int)UIChallenge.ECountryType.ECT_Wei }, kOneNation.GetActivityState());
+
+        kRow.nParam1 = 1;
+        SYSActivityChallenge kAllNations = new SYSActivityChallenge();
+        kAllNations.InitEx(kRow);
+        Assert.Equal(new List<int> { (int)UIChallenge.ECountryType.ECT_Wei, (int)UIChallenge.ECountryType.ECT_Shu,
+            (int)UIChallenge.ECountryType.ECT_WU, (int)UIChallenge.ECountryType.ECT_QUN }, kAllNations.GetActivityState());
+
+        // the challenge screen's nation tabs (not woken: only their markers), marked for that activity
+        GameObject kObject = new GameObject("UIChallenge");
+        kObject.SetActive(false);
+        UIChallenge kScreen = kObject.AddComponent<UIChallenge>();
+        kScreen.m_kBtnIcon = new GameObject[4];
+        for (int i = 0; i < kScreen.m_kBtnIcon.Length; i++)
+        {
+            kScreen.m_kBtnIcon[i] = new GameObject("BtnIcon" + i);
+            kScreen.m_kBtnIcon[i].transform.parent = kObject.transform;
+            kScreen.m_kBtnIcon[i].SetActive(false);
+        }
+        typeof(UIChallenge).GetField("kActChallenge", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(kScreen, kAllNations);
+        kScreen.ShowActivityIcon();
+        Assert.All(kScreen.m_kBtnIcon, delegate(GameObject kIcon) { Assert.True(kIcon.activeSelf, kIcon.name + " is not marked"); });
+        Object.Destroy(kObject);
     }
 }
